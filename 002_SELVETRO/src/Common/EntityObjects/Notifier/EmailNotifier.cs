@@ -1,0 +1,6 @@
+namespace SELVETRO.Common.EntityObjects.Notifier
+{
+    public class EmailNotifier
+    {
+    }
+}

@@ -1,0 +1,24 @@
+using System.Runtime.Serialization;
+
+namespace SELVETRO.Plugin.App.SendPorts.Common.EntityObjects
+{
+    [DataContract(Name = "ExpectedMonitoringState", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/plugin/Application/SendPorts/1.0")]
+    public enum ExpectedMonitoringState
+    {
+        [EnumMember]
+        Bound,
+        /// <summary>
+        /// Pinned to 2, so Stopped is 3, Ignore is 4 and Remove is 6, and no member is 1.
+        /// </summary>
+        [EnumMember]
+        Started = 2,
+        [EnumMember]
+        Stopped,
+        [EnumMember]
+        Ignore,
+        [EnumMember]
+        UnMapped,
+        [EnumMember]
+        Remove
+    }
+}

@@ -1,0 +1,20 @@
+using System.Runtime.Serialization;
+using System.ComponentModel;
+
+namespace SELVETRO.Plugin.Folder.FTP.Common.EntityObjects
+{
+    /// <summary>
+    /// FileCount is 0, DirectorySize is 1 by order.
+    /// </summary>
+    [DataContract(Name = "FTPMonitorThresholdMetric", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/plugin")]
+
+    public enum FTPMonitorThresholdMetric
+    {
+        [EnumMember]
+        [Description("File Count")]
+        FileCount,
+        [EnumMember]
+        [Description("Directory Size")]
+        DirectorySize
+    }
+}

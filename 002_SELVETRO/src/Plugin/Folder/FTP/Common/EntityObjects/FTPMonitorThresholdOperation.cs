@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+namespace SELVETRO.Plugin.Folder.FTP.Common.EntityObjects
+{
+    /// <summary>
+    /// UnKnown is 0, the default when no operation is set.
+    /// </summary>
+    [DataContract(Name = "FTPMonitorThresholdOperation", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/plugin")]
+    public enum FTPMonitorThresholdOperation
+    {
+        [EnumMember]
+        UnKnown = 0,
+        [EnumMember]
+        AND = 1,
+        [EnumMember]
+        OR = 2
+    }
+}

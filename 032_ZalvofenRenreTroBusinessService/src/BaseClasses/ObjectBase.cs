@@ -1,0 +1,13 @@
+using Zalvofen.RenreTro.BusinessService.Cache;
+using Zalvofen.RenreTro.BusinessService.Managers.Global;
+using Zalvofen.Log;
+
+namespace Zalvofen.RenreTro.BusinessService.BaseClasses
+{
+    /// <summary>
+    /// Common root type for business-service objects; it declares no members of its own.
+    /// </summary>
+    public class ObjectBase
+    {
+    }
+}

@@ -1,0 +1,23 @@
+using System.ComponentModel;
+using Zalvofen.RenreTro.BusinessService.License;
+using Zalvofen.RenreTro.Common;
+using Zalvofen.RenreTro.BusinessService.BizTalkComponents;
+using Zalvofen.RenreTro.DataService.Handler;
+using Zalvofen.RenreTro.DataService.Handler.DatabaseHandlers;
+using Zalvofen.RenreTro.EntityObjects;
+using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using Zalvofen.RenreTro.DataService;
+using Zalvofen.RenreTro.EntityObjects.GraphicalView;
+using PostSharp.Patterns.Diagnostics;
+
+namespace Zalvofen.RenreTro.BusinessService.Main
+{
+    /// <summary>
+    /// The LicenseProvider attribute names the provider that license checks on this type go
+    /// through; the class declares no members, so only that attribute gives it behaviour.
+    /// </summary>
+    [LicenseProvider(typeof(RenreTroLicenseProvider))]
+    public class GraphDataBusinessService
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Zalvofen.RenreTro.BusinessService.Utility
+{
+    public partial class MigrationHelper
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Zalvofen.RenreTro.WCFService.Utility
+{
+    class Constants
+    {
+        public Constants()
+        {
+        }
+    }
+}
