@@ -163,8 +163,8 @@ namespace Zalvofen.RenreTro.Common.Database.Managers
         /// </summary>
         public static void GetDatabaseFileSizes(string sqlServerInstanceName, string dbName, out ChoiceYesNoUnknown datafileIsAutogrowthEnabled, out ChoiceYesNoUnknown logfileIsAutogrowthEnabled, out int datafileSizeInMB, out int logfileSizeInMB)
         {
-            logfileIsAutogrowthEnabled = ChoiceYesNoUnknown.Unknown;
-            datafileIsAutogrowthEnabled = ChoiceYesNoUnknown.Unknown;
+            logfileIsAutogrowthEnabled = ChoiceYesNoUnknown.UNKNOWN;
+            datafileIsAutogrowthEnabled = ChoiceYesNoUnknown.UNKNOWN;
             datafileSizeInMB = -1;
             logfileSizeInMB = -1;
 
@@ -183,11 +183,11 @@ namespace Zalvofen.RenreTro.Common.Database.Managers
                             case 0: //datafile
                                 // A growth of 0 means the file is fixed-size. Any other value, in
                                 // pages or percent, counts as autogrowth.
-                                datafileIsAutogrowthEnabled = (Convert.ToInt32(drDatabase["growth"]) == 0 ? ChoiceYesNoUnknown.No : ChoiceYesNoUnknown.Yes);
+                                datafileIsAutogrowthEnabled = (Convert.ToInt32(drDatabase["growth"]) == 0 ? ChoiceYesNoUnknown.NO : ChoiceYesNoUnknown.YES);
                                 datafileSizeInMB = Convert.ToInt32(drDatabase["SizeMB"]);                                
                                 break;
                             case 1://logfile
-                                logfileIsAutogrowthEnabled = (Convert.ToInt32(drDatabase["growth"]) == 0 ? ChoiceYesNoUnknown.No : ChoiceYesNoUnknown.Yes);
+                                logfileIsAutogrowthEnabled = (Convert.ToInt32(drDatabase["growth"]) == 0 ? ChoiceYesNoUnknown.NO : ChoiceYesNoUnknown.YES);
                                 logfileSizeInMB = Convert.ToInt32(drDatabase["SizeMB"]);                                
                                 break;
                         }

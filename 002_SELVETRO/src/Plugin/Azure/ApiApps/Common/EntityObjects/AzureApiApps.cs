@@ -13,7 +13,7 @@ namespace SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects
         private string nameField;
         private ApiAppstatus statusField;
         private bool isOrphanedField;
-        private WebEndpoints webEndpointsField;
+        private SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoints webEndpointsField;
 
         /// <summary>
         /// Input without a name fails to deserialize. Writing a null name throws, since null is the
@@ -37,7 +37,7 @@ namespace SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects
         }
 
         [System.Runtime.Serialization.DataMemberAttribute(IsRequired = false, EmitDefaultValue = false)]
-        public WebEndpoints webEndpoints
+        public SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoints webEndpoints
         {
             get
             {

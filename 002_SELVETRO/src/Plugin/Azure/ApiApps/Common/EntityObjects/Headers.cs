@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Runtime.Serialization;
+using SELVETRO.Plugin.WebEndpoints.Common.EntityObjects;
 
 namespace SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects
 {

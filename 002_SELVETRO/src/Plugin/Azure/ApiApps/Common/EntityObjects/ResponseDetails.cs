@@ -1,6 +1,7 @@
 using System.CodeDom.Compiler;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using SELVETRO.Plugin.WebEndpoints.Common.EntityObjects;
 
 namespace SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects
 {

@@ -122,6 +122,51 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer.Common.EntityObjects
             }
         }
     }
+
+    /// <summary>MessageBoxViewerReport: the profile and the counts read from its last report (members as the BHM plug-in and the business service's migration copy use them)</summary>
+    [System.Runtime.Serialization.DataContractAttribute(Name = "MessageBoxViewerReport", Namespace = "http://www.vendor.example/renretro/schemas/entity/alert/1.0")]
+    [System.Runtime.Serialization.KnownTypeAttribute(typeof(MonitoringMessageBoxViewerReport))]
+    public class MessageBoxViewerReport : System.ComponentModel.INotifyPropertyChanged
+    {
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 0)]
+        public int currentMaxCriticalErrors { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 1)]
+        public int currentMaxNonCriticalErrors { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 1)]
+        public bool isAnyMBVReportsPresent { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 1)]
+        public string profileId { get; set; }
+
+        [System.Runtime.Serialization.DataMemberAttribute(Order = 2)]
+        public string profileName { get; set; }
+
+        public event System.ComponentModel.PropertyChangedEventHandler PropertyChanged;
+
+        protected void RaisePropertyChanged(string propertyName)
+        {
+            System.ComponentModel.PropertyChangedEventHandler propertyChanged = this.PropertyChanged;
+            if ((propertyChanged != null))
+            {
+                propertyChanged(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+            }
+        }
+    }
+
+    /// <summary>MBV report item lists</summary>
+    [System.Runtime.Serialization.CollectionDataContractAttribute(Name = "MBVHeaders", Namespace = "http://www.vendor.example/renretro/schemas/entity/platform/1.0", ItemName = "MBVHeader")]
+    public class MBVHeaders : System.Collections.Generic.List<MBVHeader> { }
+
+    [System.Runtime.Serialization.CollectionDataContractAttribute(Name = "MBVErrors", Namespace = "http://www.vendor.example/renretro/schemas/entity/platform/1.0", ItemName = "MBVError")]
+    public class MBVErrors : System.Collections.Generic.List<MBVError> { }
+
+    [System.Runtime.Serialization.CollectionDataContractAttribute(Name = "MBVWarnings", Namespace = "http://www.vendor.example/renretro/schemas/entity/platform/1.0", ItemName = "MBVWarning")]
+    public class MBVWarnings : System.Collections.Generic.List<MBVWarning> { }
+
+    [System.Runtime.Serialization.CollectionDataContractAttribute(Name = "MBVSummaries", Namespace = "http://www.vendor.example/renretro/schemas/entity/platform/1.0", ItemName = "MBVSummary")]
+    public class MBVSummaries : System.Collections.Generic.List<MBVSummary> { }
     /// <summary>MBVHeader</summary>
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,4 +1,3 @@
-using SELVETRO.Common.EntityObjects.Common;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using SELVETRO.Common.EntityObjects;
 using SELVETRO.Common.EntityObjects.Plugin;
-using SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects.EventArgs;
 using System.Xml.Serialization;
 
 namespace SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects
