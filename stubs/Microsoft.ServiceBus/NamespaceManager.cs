@@ -3,28 +3,28 @@
 // machine: asking the namespace about a queue fails as for a namespace that cannot be reached.
 using System;
 using System.Data.Common;
+using System.Linq;
 using Microsoft.ServiceBus.Messaging;
 
 namespace Microsoft.ServiceBus
 {
     public class ServiceBusConnectionStringBuilder
     {
-        private readonly DbConnectionStringBuilder builder = new DbConnectionStringBuilder();
+        private readonly string connectionString;
 
         public ServiceBusConnectionStringBuilder(string connectionString)
         {
-            builder.ConnectionString = connectionString;
+            this.connectionString = connectionString;
         }
 
-        public TransportType TransportType
-        {
-            get { return builder.ContainsKey("TransportType") ? (TransportType)Enum.Parse(typeof(TransportType), (string)builder["TransportType"], true) : default(TransportType); }
-            set { builder["TransportType"] = value.ToString(); }
-        }
+        public TransportType TransportType { get; set; }
 
+        // The given string with its TransportType setting replaced.
         public override string ToString()
         {
-            return builder.ConnectionString;
+            return string.Join(";", connectionString.Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)
+                .Where(part => !part.Trim().StartsWith("TransportType=", StringComparison.OrdinalIgnoreCase))
+                .Concat(new[] { "TransportType=" + TransportType }));
         }
     }
 
@@ -64,7 +64,6 @@ namespace Microsoft.ServiceBus.Messaging
 {
     public enum TransportType
     {
-        NetMessaging,
         Amqp
     }
 
