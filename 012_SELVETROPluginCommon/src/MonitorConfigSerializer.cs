@@ -11,7 +11,7 @@ namespace SELVETRO.Plugin.Common
         /// <summary>
         /// Xml uses DataContractSerializer, Json uses Json.NET; any other format throws.
         /// </summary>
-        public static string Serialize<T>(T data, PluginDataFormat format)
+        public static string Serialize<T>(T data, PluginDataFormat format = PluginDataFormat.Xml)
         {
             switch (format)
             {
@@ -36,6 +36,14 @@ namespace SELVETRO.Plugin.Common
 
                     throw new ArgumentOutOfRangeException("format");
             }
+        }
+
+        /// <summary>
+        /// Reads data in the format it is written in (see GetDataFormat).
+        /// </summary>
+        public static T Deserialize<T>(string data)
+        {
+            return Deserialize<T>(data, GetDataFormat(data));
         }
 
         public static T Deserialize<T>(string data, PluginDataFormat format)

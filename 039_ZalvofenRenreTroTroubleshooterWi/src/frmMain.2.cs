@@ -512,7 +512,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows
 			// The dynamic send port table checks are only shown when the BizTalk version text
 			// contains "2013". For other versions both results are set to Unknown, which changes
 			// the check object that was passed in, and their pictures are left as they were.
-			if (config.bt360Components.bt360Dependencies.bizTalkServer.bizTalkVersion.IndexOf("2013", StringComparison.OrdinalIgnoreCase) >= 0)
+			if (config.bt360Components.bt360Dependencies.bizTalkServer?.bizTalkVersion?.IndexOf("2013", StringComparison.OrdinalIgnoreCase) >= 0)
 			{
                 pic_SQL_bts_dynamic_sendport_handlers.Visible = GetStatusVisibility(checkPermission.bts_dynamic_sendport_handlers);
 				pic_SQL_bts_dynamic_sendport_handlers.Image = GetStatusImage(checkPermission.bts_dynamic_sendport_handlers);

@@ -257,7 +257,8 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows
                 MessageBox.Show(string.Format("Message: {0} \n Stack Trace: {1}", e.Message, e.StackTrace));
                 return null;
             }
-            generalInfo.troubleshooterVersion = string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
+            if (generalInfo != null)
+                generalInfo.troubleshooterVersion = string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
             return generalInfo;
         }
 

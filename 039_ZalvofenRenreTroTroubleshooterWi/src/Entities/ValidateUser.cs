@@ -8,7 +8,9 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Entities
         Good,
         Error,
         Warning,
-        Unknown
+        Unknown,
+        Ok = Good,
+        NotOk = Error
     }
 
     /// <summary>

@@ -6,6 +6,7 @@ using System.Data.SqlClient;
 using System;
 using System.Management;
 using Microsoft.BizTalk.SnapIn.Framework;
+using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
 using System.Linq;
 
 namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers

@@ -125,7 +125,6 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer.Common.EntityObjects
 
     /// <summary>MessageBoxViewerReport: the profile and the counts read from its last report (members as the BHM plug-in and the business service's migration copy use them)</summary>
     [System.Runtime.Serialization.DataContractAttribute(Name = "MessageBoxViewerReport", Namespace = "http://www.vendor.example/renretro/schemas/entity/alert/1.0")]
-    [System.Runtime.Serialization.KnownTypeAttribute(typeof(MonitoringMessageBoxViewerReport))]
     public class MessageBoxViewerReport : System.ComponentModel.INotifyPropertyChanged
     {
         [System.Runtime.Serialization.DataMemberAttribute(Order = 0)]

@@ -9,7 +9,6 @@ namespace SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects
     /// (members as the IBMMQ plug-in and the business service use them).
     /// </summary>
     [DataContract(Name = "IBMMQueue", Namespace = "http://www.zalvofen.example/renretro/schemas/plugin/Queues/IBMMQ/1.0")]
-    [KnownType(typeof(MonitoringIBMMQueue))]
     public class IBMMQueue : INotifyPropertyChanged
     {
         [DataMember] public Guid id { get; set; }
