@@ -90,10 +90,10 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
             }
             else
             {
-                // A first-time config defaults to ping checks and OR alerting, where any
+                // A first-time config defaults to ping checks and AnyServer alerting, where any
                 // unreachable monitored server fails the check.
-                monitorConfigDetail.AvailabilityCheckProtocolType = AvailabilityCheckProtocolType.ICMP;
-                monitorConfigDetail.AlertType = AlertType.OR;
+                monitorConfigDetail.AvailabilityCheckProtocolType = AvailabilityCheckProtocolType.Ping;
+                monitorConfigDetail.AlertType = AlertType.AnyServer;
             }
 
             // Uses Windows integrated authentication and a 30-second connect timeout against the
@@ -323,9 +323,9 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
                             });
                 }
                 // Orphaned servers raise a Healthy or Unknown result to Warning but never replace
-                // an Error. Each orphan is listed as an Error issue even when the returned status
+                // a Critical. Each orphan is listed as an Error issue even when the returned status
                 // is Warning.
-                if (status != MonitorStatus.Error)
+                if (status != MonitorStatus.Critical)
                 {
                     return MonitorStatus.Warning;
                 }
@@ -379,16 +379,16 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
             {
                 GetServerStatus(monitoredServer, bizTalkServerMonitor.AvailabilityCheckProtocolType, proxySettings);
             }
-            if (bizTalkServerMonitor.AlertType == AlertType.AND)
+            if (bizTalkServerMonitor.AlertType == AlertType.AllServersareDown)
             {
-                // With AND, the result is true as long as at least one monitored server answered,
+                // With AllServersareDown, the result is true as long as at least one monitored server answered,
                 // so a failure is reported only when every monitored server is down. Example: of 3
                 // servers, 1 up and 2 down gives true.
                 result = !monitoredServers.All(server => !server.Status);
             }
             else
             {
-                // With OR, a single unreachable server makes the result false. Example: of 3
+                // With AnyServer, a single unreachable server makes the result false. Example: of 3
                 // servers, 2 up and 1 down gives false.
                 result = !monitoredServers.Any(server => !server.Status);
             }
@@ -427,11 +427,11 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
                     }
                 }
             }
-            // Error takes precedence. Warning is returned only when a flagged server is orphaned
+            // Critical takes precedence. Warning is returned only when a flagged server is orphaned
             // and no probe produced an error.
             if (issues.Where(c => c.IssueType == IssueType.Error).Any())
             {
-                return MonitorStatus.Error;
+                return MonitorStatus.Critical;
 
             }
             else if (bizTalkServerMonitor.BizTalkServers.Any(bizTalkServer => bizTalkServer.IsMonitoringRequired && bizTalkServer.IsOrphaned))
@@ -448,7 +448,7 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
             bizTalkserverEntity.ErrorLevel = string.Empty;
             switch (availabilityCheckProtocolType)
             {
-                case AvailabilityCheckProtocolType.ICMP:
+                case AvailabilityCheckProtocolType.Ping:
                     try
                     {
                         var ping = new Ping();
@@ -481,7 +481,7 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
                         bizTalkserverEntity.ErrorLevel = @"Server :" + bizTalkserverEntity?.ServerName + " Issue: " + exception.Message;
                     }
                     break;
-                case AvailabilityCheckProtocolType.TCP:
+                case AvailabilityCheckProtocolType.Telnet:
                     try
                     {
                         var telnet = new nsoftware.BribeNex.Telnet();

@@ -26,7 +26,7 @@ namespace SELVETRO.Plugin.DatabaseSize
         public static double convertbytetoUnits(this double value, DatabaseSizeSuffix suffix)
         {
             if (value == 0) return value;
-            if (suffix == DatabaseSizeSuffix.Bytes) return value;
+            if (suffix == DatabaseSizeSuffix.bytes) return value;
             return Math.Round(value * 8 / Math.Pow(1024, (int)suffix), 2);
         }
     }

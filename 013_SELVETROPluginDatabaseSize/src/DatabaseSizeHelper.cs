@@ -44,14 +44,14 @@ namespace SELVETRO.Plugin.DatabaseSize
                 databaseSize = monitoringDatabase;
                 if (monitoringDatabase.thresholdConditions?.Count > 0)
                 {
-                    var state = MonitorStatus.Success;
+                    var state = MonitorStatus.Healthy;
                     foreach (var threshold in monitoringDatabase.thresholdConditions)
                     {
                         ThresholdCheck(threshold);
                         // Once a Warning is recorded it stays, and a later Error cannot replace
-                        // it. Before that, any non-Success status overwrites the current state, so
+                        // it. Before that, any non-Healthy status overwrites the current state, so
                         // the last such status wins.
-                        if (threshold.monitorStatus != MonitorStatus.Success
+                        if (threshold.monitorStatus != MonitorStatus.Healthy
                             && state != MonitorStatus.Warning)
                             state = threshold.monitorStatus;
                     }
@@ -68,7 +68,7 @@ namespace SELVETRO.Plugin.DatabaseSize
             {
                 LoggingHelper.Error(PluginName.DatabaseSize, $"Error:The database {monitoringDatabase.databaseName} is not reachable.");
                 monitoringDatabase.isOrphaned = true;
-                monitoringDatabase.monitorStatus = MonitorStatus.Error;
+                monitoringDatabase.monitorStatus = MonitorStatus.Critical;
                 monitoringDatabase.monitorErrorDetails = $"The database {monitoringDatabase.databaseName} is not reachable.";
                 // This loop runs even when thresholdConditions is null, unlike the guarded branch
                 // above.
@@ -136,7 +136,7 @@ namespace SELVETRO.Plugin.DatabaseSize
                     }
                     // The stored sizes stay raw page counts. This only records the unit label on
                     // the database.
-                    monitoringDatabase.sizeSuffix = DatabaseSizeSuffix.Kilobytes;
+                    monitoringDatabase.sizeSuffix = DatabaseSizeSuffix.KB;
                 }
                 catch (Exception e)
                 {
@@ -191,9 +191,9 @@ namespace SELVETRO.Plugin.DatabaseSize
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.Success;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = MonitorStatus.Success.ToString();
+                ((Issue)threshold).IssueDescription = MonitorStatus.Healthy.ToString();
                 ((Issue)threshold).OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -234,7 +234,7 @@ namespace SELVETRO.Plugin.DatabaseSize
                 {
                     ((Issue)threshold.additionalCondition[i]).IssueType = ((Issue)threshold).IssueType;
                     ((Issue)threshold.additionalCondition[i]).ArtifactName = databaseSize.databaseName;
-                    ((Issue)threshold.additionalCondition[i]).IssueDescription = MonitorStatus.Success.ToString();
+                    ((Issue)threshold.additionalCondition[i]).IssueDescription = MonitorStatus.Healthy.ToString();
                     ((Issue)threshold.additionalCondition[i]).OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -255,9 +255,9 @@ namespace SELVETRO.Plugin.DatabaseSize
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.Success;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = MonitorStatus.Success.ToString();
+                ((Issue)threshold).IssueDescription = MonitorStatus.Healthy.ToString();
                 ((Issue)threshold).OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -320,24 +320,24 @@ namespace SELVETRO.Plugin.DatabaseSize
             double.TryParse(expectedValue, out var expectedVal);
             switch (thresholdOperator)
             {
-                case DatabaseSizeThresholdOperator.EqualTo:
+                case DatabaseSizeThresholdOperator.IsEqual:
                     // Exact double comparison. Converted values are rounded to 2 decimals, so
                     // equality only matches values expressible at that precision.
                     status = actualValue == expectedVal;
                     break;
-                case DatabaseSizeThresholdOperator.NotEqualTo:
+                case DatabaseSizeThresholdOperator.IsNotEqual:
                     status = actualValue != expectedVal;
                     break;
-                case DatabaseSizeThresholdOperator.GreaterThan:
+                case DatabaseSizeThresholdOperator.IsGreaterThan:
                     status = actualValue > expectedVal;
                     break;
-                case DatabaseSizeThresholdOperator.GreaterThanOrEqualTo:
+                case DatabaseSizeThresholdOperator.IsGreaterThanEqual:
                     status = actualValue >= expectedVal;
                     break;
-                case DatabaseSizeThresholdOperator.LessThan:
+                case DatabaseSizeThresholdOperator.IsLessThan:
                     status = actualValue < expectedVal;
                     break;
-                case DatabaseSizeThresholdOperator.LessThanOrEqualTo:
+                case DatabaseSizeThresholdOperator.IsLessThanEqual:
                     status = actualValue <= expectedVal;
                     break;
             }
@@ -346,18 +346,18 @@ namespace SELVETRO.Plugin.DatabaseSize
         }
 
         /// <summary>
-        /// Any IssueType other than Resolved, Error or Warning maps to Unknown.
+        /// Any IssueType other than Normal, Error or Warning maps to Unknown.
         /// </summary>
         private MonitorStatus GetMonitorStatus(IssueType type)
         {
             var status = MonitorStatus.Unknown;
             switch (type)
             {
-                case IssueType.Resolved:
-                    status = MonitorStatus.Success;
+                case IssueType.Normal:
+                    status = MonitorStatus.Healthy;
                     break;
                 case IssueType.Error:
-                    status = MonitorStatus.Error;
+                    status = MonitorStatus.Critical;
                     break;
                 case IssueType.Warning:
                     status = MonitorStatus.Warning;
@@ -398,7 +398,7 @@ namespace SELVETRO.Plugin.DatabaseSize
             // Issues accumulate on this helper across every database checked with it.
             if (issues == null)
                 issues = new List<Issue>();
-            if (threshold.monitorStatus == MonitorStatus.Success)
+            if (threshold.monitorStatus == MonitorStatus.Healthy)
                 return;
             if (threshold.additionalCondition.Count > 0)
             {

@@ -19,7 +19,7 @@ namespace SELVETRO.Plugin.DatabaseSize
 
         /// <summary>
         /// Re-runs the checks on the stored configuration so the returned config carries fresh
-        /// sizes, statuses and run times. An empty configuration yields Undefined.
+        /// sizes, statuses and run times. An empty configuration yields NotConfigured.
         /// </summary>
         public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment, string existingSerializedConfig, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out MonitorStatus status, PluginDataFormat format, GatewayProxy proxySettings)
         {
@@ -28,9 +28,9 @@ namespace SELVETRO.Plugin.DatabaseSize
 
             if (!String.IsNullOrEmpty(existingSerializedConfig))
             {
-                // Stored configuration is always read in the Default format. Only the output uses
+                // Stored configuration is always read in the Xml format. Only the output uses
                 // the requested format.
-                databaseSizes = MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(existingSerializedConfig, PluginDataFormat.Default);
+                databaseSizes = MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(existingSerializedConfig, PluginDataFormat.Xml);
                 foreach (var monitoringDatabaseSize in databaseSizes)
                 {
                     databaseSizeHelper.ThresholdChecks(monitoringDatabaseSize);
@@ -51,10 +51,10 @@ namespace SELVETRO.Plugin.DatabaseSize
                 removeMyConfig = true;
                 return newSerializedConfig;
             }
-            // Normalises incoming configuration from the caller's format into the Default storage
+            // Normalises incoming configuration from the caller's format into the Xml storage
             // format.
             var databaseSizes = MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(newSerializedConfig, format);
-            return MonitorConfigSerializer.Serialize(databaseSizes, PluginDataFormat.Default);
+            return MonitorConfigSerializer.Serialize(databaseSizes, PluginDataFormat.Xml);
         }
 
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
@@ -64,7 +64,7 @@ namespace SELVETRO.Plugin.DatabaseSize
             DatabaseSizeHelper databaseSizeHelper = new DatabaseSizeHelper(environment);
             if (!string.IsNullOrEmpty(serializedConfig))
             {
-                databaseSizes = MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(serializedConfig, PluginDataFormat.Default);
+                databaseSizes = MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(serializedConfig, PluginDataFormat.Xml);
                 foreach (var monitoringDatabaseSize in databaseSizes)
                 {
                     databaseSizeHelper.ThresholdChecks(monitoringDatabaseSize);
@@ -92,19 +92,19 @@ namespace SELVETRO.Plugin.DatabaseSize
         }
 
         /// <summary>
-        /// Undefined when there are no databases. Otherwise it uses the same fold as
-        /// ThresholdChecks: a Warning is kept once set, and any other non-Success status takes the
+        /// NotConfigured when there are no databases. Otherwise it uses the same fold as
+        /// ThresholdChecks: a Warning is kept once set, and any other non-Healthy status takes the
         /// last one seen.
         /// </summary>
         public MonitorStatus GetOverAllMonitoringStatus(MonitoringDatabaseSizes databaseSizes)
         {
-            MonitorStatus state = MonitorStatus.Undefined;
+            MonitorStatus state = MonitorStatus.NotConfigured;
             if (databaseSizes != null && databaseSizes.Count > 0)
             {
-                state = MonitorStatus.Success;
+                state = MonitorStatus.Healthy;
                 for (int i = 0; i < databaseSizes.Count; i++)
                 {
-                    if (databaseSizes[i].monitorStatus != MonitorStatus.Success
+                    if (databaseSizes[i].monitorStatus != MonitorStatus.Healthy
                         && state != MonitorStatus.Warning)
                         state = databaseSizes[i].monitorStatus;
                 }

@@ -171,7 +171,7 @@ namespace SELVETRO.Plugin.Disks
             // A clustered BizTalk group goes through the live volumes rather than the saved ones,
             // so a volume that has disappeared is not reported here, and volumes with no saved
             // entry are checked with the 10/20 defaults.
-            if (monitorGroupType == MonitorGroupType.BizTalkGroup && isclusteredserver)
+            if (monitorGroupType == MonitorGroupType.BizTalk && isclusteredserver)
             {
                 foreach (var configuredService in monitoringDisksInServer)
                 {
@@ -314,13 +314,13 @@ namespace SELVETRO.Plugin.Disks
             // Error takes precedence over warning.
             if (issues.Where(c => c.IssueType == IssueType.Error).Any())
             {
-                return MonitorStatus.Error;
+                return MonitorStatus.Critical;
             }
             if (issues.Where(c => c.IssueType == IssueType.Warning).Any())
             {
                 return MonitorStatus.Warning;
             }
-            return MonitorStatus.OK;
+            return MonitorStatus.Healthy;
         }
     }
 }

@@ -173,7 +173,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
                 // not on any stored status.
                 monitoringBHMProfile.monitorStatus = MonitorStatus.Healthy;
                 if (monitoringBHMProfile.isOrphaned)
-                    monitoringBHMProfile.monitorStatus = MonitorStatus.Orphaned;
+                    monitoringBHMProfile.monitorStatus = MonitorStatus.Warning;
                 else if ((monitoringBHMProfile.currentMaxCriticalErrors > monitoringBHMProfile.maxCriticalErrors) || (monitoringBHMProfile.currentMaxNonCriticalErrors > monitoringBHMProfile.maxNonCriticalErrors))
                 {
                     monitoringBHMProfile.monitorStatus = MonitorStatus.Critical;

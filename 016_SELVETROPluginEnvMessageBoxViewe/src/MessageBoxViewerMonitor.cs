@@ -26,7 +26,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
             {
                 // Stored config is always read as XML, because ManageSerializedMonitorConfig
                 // always saves it as XML whatever format it was sent in.
-                configuredMonitoringBHMProfiles = MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                configuredMonitoringBHMProfiles = MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(existingSerializedConfig, PluginDataFormat.Xml);
                 foreach (MonitoringMessageBoxViewerReport monitoringBHMProfile in configuredMonitoringBHMProfiles)
                 {
                     monitoringMessageBoxViewer = Helper.GetMessageBoxViewerReport(environment, monitoringBHMProfile.profileId, monitoringBHMProfile.profileName);
@@ -40,7 +40,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
                 Helper.ThresholdChecks(configuredMonitoringBHMProfiles);
             }
             // An empty or missing config gives an empty collection, so the status comes out as
-            // NotMonitored.
+            // NotConfigured.
             status = GetOverAllMonitoringStatus(configuredMonitoringBHMProfiles);
             return MonitorConfigSerializer.Serialize<MonitoringBHMProfileCollection>(configuredMonitoringBHMProfiles, format);
         }
@@ -57,7 +57,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
             MonitoringBHMProfileCollection profileCollection = MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(newSerializedConfig, format);
             // Re-serialized to XML so that the read paths, which always deserialize as XML, can
             // parse it whatever format arrived.
-            string profileToSave = MonitorConfigSerializer.Serialize<MonitoringBHMProfileCollection>(profileCollection, PluginDataFormat.XML);
+            string profileToSave = MonitorConfigSerializer.Serialize<MonitoringBHMProfileCollection>(profileCollection, PluginDataFormat.Xml);
             return profileToSave;
         }
         /// <summary>
@@ -70,7 +70,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
             MonitoringMessageBoxViewerReport monitoringMessageBoxViewerReport = null;
             if (!String.IsNullOrEmpty(serializedConfig))
             {
-                configuredMonitoringBHMProfiles = MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(serializedConfig, PluginDataFormat.XML);
+                configuredMonitoringBHMProfiles = MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(serializedConfig, PluginDataFormat.Xml);
                 foreach (MonitoringMessageBoxViewerReport monitoringBHMProfile in configuredMonitoringBHMProfiles)
                 {
                     monitoringMessageBoxViewerReport = Helper.GetMessageBoxViewerReport(environment, monitoringBHMProfile.profileId, monitoringBHMProfile.profileName);
@@ -97,7 +97,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
                             {
                                 ArtifactName = string.Empty,
                                 OptionalDetails = string.Empty,
-                                IssueType = IssueType.Critical,
+                                IssueType = IssueType.Error,
                                 IssueDescription = string.Format("{0}: Number of Critical errors in last report is more than configured level. (Current Level: {1}, Configured Level: {2}).", monitoringBHMProfile.profileName, monitoringBHMProfile.currentMaxCriticalErrors, monitoringBHMProfile.maxCriticalErrors)
                             });     
                         }
@@ -108,36 +108,36 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
                             {
                                 ArtifactName = string.Empty,
                                 OptionalDetails = string.Empty,
-                                IssueType = IssueType.Critical,
+                                IssueType = IssueType.Error,
                                 IssueDescription = string.Format("{0}: Number of Non-Critical errors in last report is more than configured level. (Current Level: {1}, Configured Level: {2}).", monitoringBHMProfile.profileName, monitoringBHMProfile.currentMaxNonCriticalErrors, monitoringBHMProfile.maxNonCriticalErrors)
                             });                         
                         }
-                        // Runs after the limit checks, so an orphaned profile ends as Orphaned
+                        // Runs after the limit checks, so an orphaned profile ends as Warning
                         // even if a limit check set it to Critical first.
                         if (monitoringBHMProfile.isOrphaned)
                         {
-                            monitoringBHMProfile.monitorStatus = MonitorStatus.Orphaned;
+                            monitoringBHMProfile.monitorStatus = MonitorStatus.Warning;
                             issues.Add(new Issue()
                             {
                                 ArtifactName = string.Empty,
                                 OptionalDetails = string.Empty,
-                                IssueType = IssueType.Orphan,
+                                IssueType = IssueType.Warning,
                                 IssueDescription = (monitoringBHMProfile.profileName + ": " + "The profile is not accessible. Please check the profile configuration is exist in the server.")
                             });
                         }
                     }
 
-            // With no config the collection is empty and the result is NotMonitored.
+            // With no config the collection is empty and the result is NotConfigured.
             return GetOverAllMonitoringStatus(configuredMonitoringBHMProfiles);
         }
         /// <summary>
         /// Once a profile is Critical the result stays Critical; otherwise the last profile's
-        /// status wins. For example, Orphaned then Healthy gives Healthy, but Critical then Healthy
+        /// status wins. For example, Warning (orphaned) then Healthy gives Healthy, but Critical then Healthy
         /// gives Critical.
         /// </summary>
         private static MonitorStatus GetOverAllMonitoringStatus(MonitoringBHMProfileCollection bhmProfiles)
         {
-            MonitorStatus monitoringOverAllStatus = MonitorStatus.NotMonitored;
+            MonitorStatus monitoringOverAllStatus = MonitorStatus.NotConfigured;
 
             if (bhmProfiles != null && bhmProfiles.Count > 0)
             {

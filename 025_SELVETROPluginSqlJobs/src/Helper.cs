@@ -5,7 +5,7 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Linq;
 using SELVETRO.Plugin.SqlJobs.Common.EntityObjects;
-using SELVETRO.Plugin.Common.Interfaces;
+using SELVETRO.Common.EntityObjects.Plugin;
 using System.ComponentModel.Composition;
 using System.Threading;
 
@@ -74,7 +74,7 @@ namespace SELVETRO.Plugin.SqlJobs
                     {
                         result.Add(new Issue
                         {
-                            IssueType = IssueType.Custom,
+                            IssueType = IssueType.Warning,
                             IssueDescription = string.Format("Configured SQL Job {0}. No longer exist in the SQL Instance {1}. So cannot change state.", sqlJob.name, monitorGroupName)
                         });
                         continue;
@@ -120,7 +120,7 @@ namespace SELVETRO.Plugin.SqlJobs
             {
                 return new Issue
                 {
-                    IssueType = IssueType.Custom,
+                    IssueType = IssueType.Warning,
                     IssueDescription = warningString
                 };
             }));

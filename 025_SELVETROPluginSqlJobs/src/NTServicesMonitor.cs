@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 using System.ComponentModel.Composition;
 using SELVETRO.Plugin.SqlJobs.Common.EntityObjects;
 using System.Data;
@@ -26,7 +27,8 @@ namespace SELVETRO.Plugin.SqlJobs
             string monitorGroupName,
             string monitorName,
             out MonitorStatus status,
-            PluginDataFormat format)
+            PluginDataFormat format,
+            GatewayProxy proxySettings)
         {
             MonitoringSqlJobs existingMonitoringSqlJobs = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
@@ -36,7 +38,7 @@ namespace SELVETRO.Plugin.SqlJobs
                 existingMonitoringSqlJobs = MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(existingSerializedConfig, PluginDataFormat.Json);
             }
 
-            SqlJobs currentSqlJobs = Helper.GetSqlJobs(monitorGroupName);
+            Common.EntityObjects.SqlJobs currentSqlJobs = Helper.GetSqlJobs(monitorGroupName);
             List<Issue> issues;
             bool isAutoCorrected;
             // Called with an empty alarm id, so the shared status check never resets counts or
@@ -227,11 +229,11 @@ namespace SELVETRO.Plugin.SqlJobs
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment,
             MonitorGroupType monitorGroupType, string monitorGroupName,
             string monitorName, string serializedConfig, out List<Issue> issues,
-            out bool isAutoCorrected)
+            out bool isAutoCorrected, GatewayProxy proxySettings)
         {
             // Here the serialized object will be in a specified format only.
             MonitoringSqlJobs configuredMonitoringSqlJobs = MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(serializedConfig, PluginDataFormat.Json);
-            SqlJobs currentSqlJobs = Helper.GetSqlJobs(monitorGroupName);
+            Common.EntityObjects.SqlJobs currentSqlJobs = Helper.GetSqlJobs(monitorGroupName);
             return GetMonitorStatus(alarmId, environment, monitorGroupType, monitorGroupName,
                      monitorName, out issues, out isAutoCorrected, configuredMonitoringSqlJobs, currentSqlJobs);
         }
@@ -243,7 +245,7 @@ namespace SELVETRO.Plugin.SqlJobs
         private static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment,
             MonitorGroupType monitorGroupType, string monitorGroupName,
             string monitorName, out List<Issue> issues, out bool isAutoCorrected,
-            MonitoringSqlJobs configuredMonitoringSqlJobs, SqlJobs currentSqlJobs)
+            MonitoringSqlJobs configuredMonitoringSqlJobs, Common.EntityObjects.SqlJobs currentSqlJobs)
         {
             issues = new List<Issue>();
             isAutoCorrected = false;
@@ -272,7 +274,7 @@ namespace SELVETRO.Plugin.SqlJobs
                     {
                         ArtifactName = configuredService.name,
                         OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, "NotPresent"),
-                        IssueType = IssueType.Missing,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("Configured SQL Job {0}. No longer exist in the SQL Instance {1}."
                     , configuredService.name, monitorGroupName)
                     });
@@ -309,7 +311,7 @@ namespace SELVETRO.Plugin.SqlJobs
                         ArtifactName = configuredService.name,
                         OptionalDetails = string.Format("Expected State:{0}|Current State:{1}", configuredService.expectedState,
                         currentService.enabled),
-                        IssueType = IssueType.InCompliance,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}). {3}",
                         configuredService.name, currentService.enabled?"Enabled":"Disabled", configuredService.expectedState, autoCorrect)
                     });
@@ -334,7 +336,7 @@ namespace SELVETRO.Plugin.SqlJobs
                     {
                         ArtifactName = configuredService.name,
                         OptionalDetails = string.Format("Expected Outcome:{0}|Current Outcome:{1}", configuredService.expectedOutcome, currentService.lastRunOutcome),
-                        IssueType = IssueType.InCompliance,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("{0}. Last run outcome for SQL job ({1}) is not equal to expected outcome ({2})."
                     , configuredService.name, currentService.lastRunOutcome, configuredService.expectedOutcome)
                     });
@@ -344,7 +346,7 @@ namespace SELVETRO.Plugin.SqlJobs
             {
                 if (toBeConfiguredForAutoCorrection.Count > 0)
                 {
-                    // Issues from the correction run are added to the report, so a status of Issue
+                    // Issues from the correction run are added to the report, so a status of Critical
                     // is returned even when correction succeeds.
                     List<Issue> autoCorrectIssues = Helper.ExecuteSqlJobsOperation(alarmId, monitorGroupType, monitorGroupName, monitorName, environment, toBeConfiguredForAutoCorrection, out isAutoCorrected);
                     issues.AddRange(autoCorrectIssues);
@@ -352,9 +354,9 @@ namespace SELVETRO.Plugin.SqlJobs
             }
             if (issues.Any())
             {
-                return MonitorStatus.Issue;
+                return MonitorStatus.Critical;
             }
-            return MonitorStatus.Good;
+            return MonitorStatus.Healthy;
         }
     }
 }

@@ -17,7 +17,7 @@ namespace SELVETRO.PluginSqlServerAvailability
         {
             SQLServersAvailabilityMonitor sQLServersAvailabilityMonitor = new SQLServersAvailabilityMonitor();
 
-            status = MonitorStatus.Disabled;
+            status = MonitorStatus.NotConfigured;
             if (!string.IsNullOrWhiteSpace(existingSerializedConfig))
             {
                 sQLServersAvailabilityMonitor = MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(existingSerializedConfig);
@@ -25,7 +25,7 @@ namespace SELVETRO.PluginSqlServerAvailability
             else
             {
                 sQLServersAvailabilityMonitor.AvailabilityCheckProtocolType = AvailabilityCheckProtocolType.Ping;
-                sQLServersAvailabilityMonitor.AlertType = AlertType.Any;
+                sQLServersAvailabilityMonitor.AlertType = AlertType.AnyServer;
             }
             List<string> sqlServerNames = DatabaseManager.GetSQLServerName(new Guid(environment.Id));
 
@@ -89,7 +89,7 @@ namespace SELVETRO.PluginSqlServerAvailability
             var isAnyServerAvailable = false;
             if (sqlServerMonitor.SqlServers.All(sqlServer => !sqlServer.IsMonitoringRequired))
             {
-                return MonitorStatus.Disabled;
+                return MonitorStatus.NotConfigured;
             }
 
             // Orphans are excluded from probing even when monitoring is required, so they never
@@ -101,10 +101,10 @@ namespace SELVETRO.PluginSqlServerAvailability
                 GetServerStatus(server, sqlServerMonitor.AvailabilityCheckProtocolType, proxySettings);
             }
 
-            // AnyNotRespondingServer raises issues only when every probed server is down; any
+            // AllServersareDown raises issues only when every probed server is down; any
             // other alert type raises them when at least one is down. With servers A up and B
             // down, the first gives no issue, the second gives one for B.
-            if(sqlServerMonitor.AlertType == AlertType.AnyNotRespondingServer)
+            if(sqlServerMonitor.AlertType == AlertType.AllServersareDown)
             {
                 isAnyServerAvailable = !monitoringActivatedSqlServers.All(server => !server.Status);
             }
@@ -149,17 +149,17 @@ namespace SELVETRO.PluginSqlServerAvailability
                 }
             }
 
-            // Any error issue makes the status Red, even if other servers answered.
+            // Any error issue makes the status Critical, even if other servers answered.
             if (issues.Where(c => c.IssueType == IssueType.Error).Any())
             {
-                 return MonitorStatus.Red;
+                 return MonitorStatus.Critical;
             }
             else if (sqlServerMonitor.SqlServers.Any(sqlServer => sqlServer.IsMonitoringRequired && sqlServer.IsOrphaned))
             {
-                return MonitorStatus.AutoCorrectionError;
+                return MonitorStatus.Warning;
             }
 
-            return MonitorStatus.Green;
+            return MonitorStatus.Healthy;
         }
         private static void GetServerStatus(SqlServerEntity sqlserverEntity, AvailabilityCheckProtocolType availabilityCheckProtocolType, GatewayProxy proxySettings)
         {
@@ -273,7 +273,7 @@ namespace SELVETRO.PluginSqlServerAvailability
             // disabled without querying the environment.
             if (string.IsNullOrEmpty(serializedConfig))
             {
-                return MonitorStatus.Disabled;
+                return MonitorStatus.NotConfigured;
             }
             SQLServersAvailabilityMonitor sqlServerMonitor = MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(serializedConfig);
 
@@ -321,9 +321,9 @@ namespace SELVETRO.PluginSqlServerAvailability
                     });
                 }
 
-                // Red from the probe stays Red; otherwise the presence of orphans turns Green or
-                // Disabled into AutoCorrectionError.
-                return status == MonitorStatus.Red ? status : MonitorStatus.AutoCorrectionError;
+                // Critical from the probe stays Critical; otherwise the presence of orphans turns Healthy or
+                // NotConfigured into Warning.
+                return status == MonitorStatus.Critical ? status : MonitorStatus.Warning;
             }
 
             return status;

@@ -1,0 +1,170 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using SELVETRO.Common.EntityObjects.Plugin;
+using SELVETRO.Plugin.BizTalkServerAvailability.Common.EntityObjects;
+using SELVETRO.Plugin.Common;
+using SELVETRO.Plugin.DatabaseSize;
+using SELVETRO.Plugin.DatabaseSize.Common.EntityObjects;
+using SELVETRO.Plugin.Env.MessageBoxViewer;
+using SELVETRO.Plugin.Env.MessageBoxViewer.Common.EntityObjects;
+using SELVETRO.Plugin.SqlJobs;
+using SELVETRO.Plugin.SqlJobs.Common.EntityObjects;
+using SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjects;
+using SELVETRO.PluginSqlServerAvailability;
+using Xunit;
+using BizTalkAlertType = SELVETRO.Plugin.BizTalkServerAvailability.Common.EntityObjects.AlertType;
+using BizTalkProtocolType = SELVETRO.Plugin.BizTalkServerAvailability.Common.EntityObjects.AvailabilityCheckProtocolType;
+using SqlAlertType = SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjects.AlertType;
+using SqlProtocolType = SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjects.AvailabilityCheckProtocolType;
+
+namespace RenreTro.Tests
+{
+    // The server plug-ins' checks read their server and job lists from SQL Server (management DB, product DB, msdb),
+    // which is absent here; these tests run the parts that need none: saving configs, and a database that cannot be reached.
+    public class PluginServerTests
+    {
+        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting
+        {
+            Id = Guid.NewGuid().ToString(), Name = "Test", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01"
+        };
+
+        // Saving keeps a server that is gone from the environment while it is still monitored, and drops it once it is not.
+        [Fact]
+        public void BizTalkServerAvailabilitySaveDropsUnmonitoredOrphans()
+        {
+            IB360MonitorPlugin plugin = new SELVETRO.Plugin.BizTalkServerAvailability.BizTalkServerAvailability();
+            var config = new BizTalkServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = BizTalkProtocolType.Telnet,
+                AlertType = BizTalkAlertType.AnyServer,
+                BizTalkServers = new List<BizTalkServerEntity>
+                {
+                    new BizTalkServerEntity { ServerName = "BTS01", IsMonitoringRequired = true },
+                    new BizTalkServerEntity { ServerName = "BTS02", IsMonitoringRequired = true, IsOrphaned = true },
+                    new BizTalkServerEntity { ServerName = "BTS03", IsOrphaned = true }
+                }
+            };
+
+            bool removeMyConfig;
+            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkServerAvailability", PluginDataFormat.Json, out removeMyConfig, new List<string>());
+
+            Assert.False(removeMyConfig);
+            var read = MonitorConfigSerializer.Deserialize<BizTalkServersAvailabilityMonitor>(saved);
+            Assert.Equal(new[] { "BTS01", "BTS02" }, read.BizTalkServers.Select(s => s.ServerName));
+            Assert.Equal(BizTalkProtocolType.Telnet, read.AvailabilityCheckProtocolType);
+        }
+
+        [Fact]
+        public void SqlServerAvailabilitySaveDropsUnmonitoredOrphans()
+        {
+            IB360MonitorPlugin plugin = new SqlServerAvailability();
+            var config = new SQLServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = SqlProtocolType.Telnet,
+                AlertType = SqlAlertType.AllServersareDown,
+                SqlServers = new List<SqlServerEntity>
+                {
+                    new SqlServerEntity { ServerName = "SQL01", IsMonitoringRequired = true, IsOrphaned = true },
+                    new SqlServerEntity { ServerName = "SQL02", IsOrphaned = true }
+                }
+            };
+
+            bool removeMyConfig;
+            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability", PluginDataFormat.Json, out removeMyConfig, new List<string>());
+
+            var read = MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(saved);
+            Assert.Equal("SQL01", Assert.Single(read.SqlServers).ServerName);
+            Assert.Equal(SqlAlertType.AllServersareDown, read.AlertType);
+        }
+
+        // A configured database on an instance that does not answer (a port on 127.0.0.1 the test opened and closed again)
+        // is marked orphaned and raises an error issue.
+        [Fact]
+        public void DatabaseSizeReportsUnreachableDatabase()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            IB360MonitorPlugin plugin = new DatabaseSizeMonitoring();
+            var config = new MonitoringDatabaseSizes
+            {
+                new MonitoringDatabaseSize
+                {
+                    id = Guid.NewGuid(),
+                    sqlInstanceName = "127.0.0.1," + port,
+                    databaseName = "BizTalkMsgBoxDb",
+                    thresholdConditions = new DatabaseSizeThresholdConditions
+                    {
+                        new DatabaseSizeThresholdCondition
+                        {
+                            id = Guid.NewGuid(), metric = DatabaseSizeThresholdMetric.DataFileSize, thresholdOperator = DatabaseSizeThresholdOperator.IsGreaterThan,
+                            expectedValue = "10", sizeSuffix = DatabaseSizeSuffix.GB, additionalCondition = new DatabaseSizeAdditionalThresholdConditions()
+                        }
+                    }
+                }
+            };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), Environment, MonitorGroupType.SqlServerInstance, "127.0.0.1," + port, "Database Size",
+                MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+            Assert.Contains(issues, issue => issue.ArtifactName == "BizTalkMsgBoxDb" && issue.IssueType == IssueType.Error);
+            Assert.False(isAutoCorrected);
+        }
+
+        // Saving auto-correct for a job that another alarm already auto-corrects is refused; otherwise a retry limit of 0 becomes 5.
+        [Fact]
+        public void SqlJobsSaveRefusesAutoCorrectInTwoAlarms()
+        {
+            Func<bool, string> jobs = autoCorrect => MonitorConfigSerializer.Serialize(new MonitoringSqlJobs
+            {
+                new MonitoringSqlJob
+                {
+                    name = "Backup", owner = "sa", description = "Nightly backup", enabled = false, lastRunOutcome = SqlJobLastRunOutcome.Succeeded,
+                    expectedState = ExpectedSqlJobState.Enabled, expectedOutcome = ExpectedSqlJobLastRunOutcome.Ignore, setToExpectedState = autoCorrect
+                }
+            }, PluginDataFormat.Json);
+            IB360MonitorPlugin plugin = new NTServicesMonitor();
+            bool removeMyConfig;
+
+            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
+                PluginDataFormat.Json, out removeMyConfig, new List<string> { jobs(false) });
+            Assert.Equal(5, Assert.Single(MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(saved, PluginDataFormat.Json)).maxAutoCorrectRetry);
+            Assert.False(removeMyConfig);
+
+            Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(Environment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
+                PluginDataFormat.Json, out removeMyConfig, new List<string> { jobs(true) }));
+        }
+
+        // The health monitor's profile limits arrive in the caller's format and are stored as XML, which its checks read.
+        [Fact]
+        public void BizTalkHealthMonitorStoresProfilesAsXml()
+        {
+            IB360MonitorPlugin plugin = new MessageBoxViewerMonitor();
+            var profiles = new MonitoringBHMProfileCollection
+            {
+                new MonitoringMessageBoxViewerReport { profileId = Guid.NewGuid().ToString(), profileName = "Daily", maxCriticalErrors = 2, maxNonCriticalErrors = 5 }
+            };
+
+            bool removeMyConfig;
+            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(profiles, PluginDataFormat.Json),
+                MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkHealthMonitor", PluginDataFormat.Json, out removeMyConfig, null);
+
+            Assert.False(removeMyConfig);
+            Assert.Equal(PluginDataFormat.Xml, MonitorConfigSerializer.GetDataFormat(saved));
+            var profile = Assert.Single(MonitorConfigSerializer.Deserialize<MonitoringBHMProfileCollection>(saved, PluginDataFormat.Xml));
+            Assert.Equal("Daily", profile.profileName);
+            Assert.Equal(2, profile.maxCriticalErrors);
+            Assert.Equal(5, profile.maxNonCriticalErrors);
+        }
+    }
+}
