@@ -89,7 +89,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                 {
                     issues.Add(new Issue
                     {
-                        IssueType = IssueType.Information,
+                        IssueType = IssueType.Warning,
                         IssueDescription = "Configured Logic Apps " + monitoringLogicApps.name + " (" + monitoringLogicApps.accessEndpoint + "). No longer exist in the Environment.So cannot change state."
                     });
                     // A missing workflow is only reported, never counted as corrected.
@@ -107,7 +107,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                         {
                             issues.Add(new Issue
                             {
-                                IssueType = IssueType.Information,
+                                IssueType = IssueType.Warning,
                                 IssueDescription = "Configured Logic Apps " + logic.Name + " (" + logic.AccessEndpoint + ") in suspended state. So cannot change state."
                             });
                             // Suspended workflows still count toward the auto-correct total even
@@ -148,7 +148,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                     {
                         issues.Add(new Issue
                         {
-                            IssueType = IssueType.Information,
+                            IssueType = IssueType.Warning,
                             IssueDescription = "Configured Logic Apps " + logic.Name + " (" + logic.AccessEndpoint + ") in suspended state. So cannot change state."
                         });
                         isAutoCorrected = true;
@@ -184,7 +184,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
             // in the result.
             issues.AddRange(warningString.Select(warningString1 => new Issue
             {
-                IssueType = IssueType.Information,
+                IssueType = IssueType.Warning,
                 IssueDescription = warningString1
             }));
             return issues;

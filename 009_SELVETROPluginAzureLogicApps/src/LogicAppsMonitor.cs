@@ -26,10 +26,10 @@ namespace SELVETRO.Plugin.Azure.LogicApps
             AzureSubscription subscription = AzureADManager.GetAzureSubscription(monitorGroupName);
             MonitoringLogicAppsCollection newConfig = new MonitoringLogicAppsCollection();
             // Without a subscription id no apps can be listed, so an empty config is returned and
-            // the monitor is marked Invalid.
+            // the monitor is marked Unknown.
             if (subscription.SubscriptionId == null)
             {
-                status = MonitorStatus.Invalid;
+                status = MonitorStatus.Unknown;
                 return MonitorConfigSerializer.Serialize(newConfig, format);
             }
             LogicAppsCollection collection = Helper.GetLogicAppsCollection(environment, monitorGroupName, proxySettings);
@@ -89,7 +89,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                 });
             }
             // Configured apps no longer in the subscription are kept, flagged as orphaned and
-            // NotPresent, so the user still sees them.
+            // Deleted, so the user still sees them.
             if (existingConfig != null && existingConfig.Any())
             {
                 foreach (MonitoringLogicApps configLogicApp in existingConfig)
@@ -100,7 +100,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                     {
 
                         configLogicApp.isOrphaned = true;
-                        configLogicApp.status = LogicAppStatus.NotPresent;
+                        configLogicApp.status = LogicAppStatus.Deleted;
                         newConfig.Add(configLogicApp);
 
                     }
@@ -139,8 +139,8 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                 }
             }
 
-            // Entries whose expected state is NotPresent are removed from the saved configuration.
-            newConfig.RemoveAll(newlyConfiguredLogicApp =>newlyConfiguredLogicApp.expectedState == ExpectedMonitoringState.NotPresent); 
+            // Entries whose expected state is Deleted are removed from the saved configuration.
+            newConfig.RemoveAll(newlyConfiguredLogicApp =>newlyConfiguredLogicApp.expectedState == ExpectedMonitoringState.Deleted); 
 
             // If nothing is left to monitor, the caller is told to drop this config; an empty list
             // also counts as nothing to monitor.
@@ -189,11 +189,11 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                     logicApp.currentAutoCorrectCount = 0;
                 }
 
-                // Marking monitored apps Invalid forces the next alarm run to check them at once
+                // Marking monitored apps Unknown forces the next alarm run to check them at once
                 // instead of waiting for the polling interval.
                 if (logicApp.expectedState != ExpectedMonitoringState.DoNotMonitor)
                 {
-                    logicApp.lastRunState = MonitorStatus.Invalid;
+                    logicApp.lastRunState = MonitorStatus.Unknown;
                     logicApp.lastRunTime = DateTime.UtcNow;
                 }
                 sendConfig.Add(logicApp);
@@ -215,16 +215,16 @@ namespace SELVETRO.Plugin.Azure.LogicApps
             issues = new List<Issue>();
             isAutoCorrected = false;
             // Null config or app list means nothing can be compared, which is reported as
-            // NotApplicable rather than Error.
+            // NotConfigured rather than Critical.
             if (configuredLogicApps == null || logicAppsCollection == null)
             {
-                return MonitorStatus.NotApplicable;
+                return MonitorStatus.NotConfigured;
             }
 
             // An empty configuration also lands here, since All over no items is true.
             if (configuredLogicApps.All(configuredLogicApp => configuredLogicApp.expectedState == ExpectedMonitoringState.DoNotMonitor))
             {
-                return MonitorStatus.NotApplicable;
+                return MonitorStatus.NotConfigured;
             }
 
             MonitoringLogicAppsCollection sendConfig = new MonitoringLogicAppsCollection();
@@ -236,10 +236,10 @@ namespace SELVETRO.Plugin.Azure.LogicApps
 
                 int pollingInterval = MonitoringDb.GetPollingInterval(environment.Id, MonitoirngModule.LogicApps);
 
-                // Only alarm runs are throttled per app; an app whose lastRunState is Invalid
+                // Only alarm runs are throttled per app; an app whose lastRunState is Unknown
                 // (just saved or changed in ManageSerializedMonitorConfig) is always checked at
                 // once.
-                if (alarmId != Guid.Empty && configuredService.lastRunState != MonitorStatus.Invalid)
+                if (alarmId != Guid.Empty && configuredService.lastRunState != MonitorStatus.Unknown)
                 {
                     DateTime currentDateTime = DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow);
                     DateTime lastRunTime = DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(configuredService.lastRunTime));
@@ -261,7 +261,7 @@ namespace SELVETRO.Plugin.Azure.LogicApps
 
                         OptionalDetails =string.Format("Expected State :{0}|Current State :{1}",configuredService.expectedState,"NotPresent"),
                          
-                        IssueType = IssueType.Notification,
+                        IssueType = IssueType.Warning,
                         IssueDescription = String.Format("Configured Logic Apps {0} no longer exist in the Environment {1}.", configuredService.name + " (" + configuredService.accessEndpoint + ")", monitorGroupName)
                     });
 
@@ -342,28 +342,28 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                     {
                         if (configuredService.issues.Count > 0)
                         {
-                            // With several issues the last one decides lastRunState; a Disabled
-                            // issue puts the app back to Invalid, which bypasses the polling
+                            // With several issues the last one decides lastRunState; an UnKnown
+                            // issue puts the app back to Unknown, which bypasses the polling
                             // throttle next time.
                             foreach (Issue issue in configuredService.issues)
                             {
                                 switch (issue.IssueType)
                                 {
                                     case IssueType.Error:
-                                        configuredService.lastRunState = MonitorStatus.Error;
+                                        configuredService.lastRunState = MonitorStatus.Critical;
                                         break;
-                                    case IssueType.Notification:
+                                    case IssueType.Warning:
                                         configuredService.lastRunState = MonitorStatus.Warning;
                                         break;
-                                    case IssueType.Disabled:
-                                        configuredService.lastRunState = MonitorStatus.Invalid;
+                                    case IssueType.UnKnown:
+                                        configuredService.lastRunState = MonitorStatus.Unknown;
                                         break;
                                 }
                             }
                         }
                         else
                         {
-                            configuredService.lastRunState = MonitorStatus.Okay;
+                            configuredService.lastRunState = MonitorStatus.Healthy;
                         }
                         MonitoringDb.GetAlertMonitorSerializedConfig(environment.Id, alarmId.ToString(), monitorGroupType.ToString(), monitorGroupName, monitorName);
                         // The whole collection is serialized and saved after each app, so
@@ -409,15 +409,15 @@ namespace SELVETRO.Plugin.Azure.LogicApps
 
             }
 
-            // Any issue, Notification included, maps to Error here; Warning is only recorded per
+            // Any issue, Warning included, maps to Critical here; Warning is only recorded per
             // app in lastRunState.
             if (issues.Any())
             {
-                return MonitorStatus.Error;
+                return MonitorStatus.Critical;
             }
             else
             {
-                return MonitorStatus.Okay;
+                return MonitorStatus.Healthy;
             }
         }
     }

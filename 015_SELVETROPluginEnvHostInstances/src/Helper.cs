@@ -73,7 +73,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                     {
                         issues.Add(new Issue
                         {
-                            IssueType = IssueType.Information,
+                            IssueType = IssueType.Warning,
                             IssueDescription = string.Format("Configured Host Instance {0}. No longer exist in the Environment. So cannot change state.", hostInstance.name),
                         });
                         continue;
@@ -85,7 +85,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                         DatabaseManager.IncreaseAutoCorrectCount(alarmId, new Guid(settings.Id), monitorGroupType, monitorGroupName, monitorName, hostInstance.hostName, hostInstance.serverName);
                         issues.Add(new Issue
                         {
-                            IssueType = IssueType.Information,
+                            IssueType = IssueType.Warning,
                             IssueDescription = string.Format("Server Name: {0} is not reachable | Host Instance: {1} is currently in the {2} State. So it cannot be changed to the expected state .", hostInstance.serverName, hostInstance.name, hostInstance.status),
                         });
                         continue;
@@ -129,11 +129,11 @@ namespace SELVETRO.Plugin.Env.HostInstances
                             hostInstanceWmi.Disable = true;
                             warnings.Add(string.Format("{0} (on server : {1}). State changed from '{2}' to '{3}' by monitoring service", hostInstance.name, hostInstance.serverName, prev, hostInstance.expectedState));
                             isAutoCorrected = true;
-                            GovernanceHelper.AuditHostInstanceOperation(settings, hostInstance.hostName, hostInstance.serverName, BizTalkHostInstanceOperation.Disble);
+                            GovernanceHelper.AuditHostInstanceOperation(settings, hostInstance.hostName, hostInstance.serverName, BizTalkHostInstanceOperation.Disable);
                         }
 
 
-                        if (hostInstance.expectedState == ExpectedMonitoringState.RestartIfAlreadyStarted && actualHostInstance.status != BizTalkHostInstanceStatus.Started)
+                        if (hostInstance.expectedState == ExpectedMonitoringState.AtleastOneActive && actualHostInstance.status != BizTalkHostInstanceStatus.Started)
                         {
                             DatabaseManager.IncreaseAutoCorrectCount(alarmId, new Guid(settings.Id), monitorGroupType, monitorGroupName, monitorName, hostInstance.hostName, hostInstance.serverName);
 
@@ -158,7 +158,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
 
             // Runs after the catch, so changes made before a failure are still reported, listed
             // after all other issues.
-            issues.AddRange(warnings.Select(warningString => new Issue { IssueType = IssueType.Information, IssueDescription = warningString }));
+            issues.AddRange(warnings.Select(warningString => new Issue { IssueType = IssueType.Warning, IssueDescription = warningString }));
 
             return issues;
         }
@@ -172,7 +172,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
 
         private static BizTalkHostInstanceStatus GetHostInstanceStatus(int serviceState, BizTalkHostType hostType)
         {
-            LoggingHelper.Info(PluginName.HostInstance,"GetHostInstanceStatus:"+serviceState.ToString());
+            LoggingHelper.Info(PluginName.HostInstances,"GetHostInstanceStatus:"+serviceState.ToString());
             // Isolated hosts get NotApplicable whatever their service state.
             if (hostType == BizTalkHostType.Isolated)
                 return BizTalkHostInstanceStatus.NotApplicable;
@@ -192,8 +192,8 @@ namespace SELVETRO.Plugin.Env.HostInstances
         private static ClusterType GetHostInstanceClusterType(int clusterType, BizTalkHostType hostType)
         {
             // Host type takes precedence over the cluster value.
-            if (hostType == BizTalkHostType.Isolated) return ClusterType.Isolated;
-            if (clusterType == 0) return ClusterType.Isolated;
+            if (hostType == BizTalkHostType.Isolated) return ClusterType.UnClustered;
+            if (clusterType == 0) return ClusterType.UnClustered;
             if (clusterType == 1 || clusterType == 2 || clusterType == 3) return ClusterType.Clustered;
             return ClusterType.Unknown;
         }

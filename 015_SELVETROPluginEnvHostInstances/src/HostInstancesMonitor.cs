@@ -47,7 +47,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
             {
                 // Instances the user has not configured yet start with no expected state and no
                 // auto-correction, so they are ignored by the status check.
-                ExpectedMonitoringState expectedState = ExpectedMonitoringState.None;
+                ExpectedMonitoringState expectedState = ExpectedMonitoringState.Ignore;
                 bool setToExpectedState = false;
                 int maxAutoCorrectRetry = 0;
                 int resetAutoCorrectDurationInMinutes = 0;
@@ -102,13 +102,13 @@ namespace SELVETRO.Plugin.Env.HostInstances
                 foreach (MonitoringBizTalkHostInstance monitoringBizTalkHostInstance in existingConfiguration)
                 {
                     // An entry counts as removed only if no environment instance has exactly the
-                    // same name and server. Such entries keep their settings but get the Removed
+                    // same name and server. Such entries keep their settings but get the NotPresent
                     // status, so the user still sees them.
                     if (!hostInstancesInEnvironment.ToList().Where(configHostInstances => configHostInstances.name == monitoringBizTalkHostInstance.name
                         && configHostInstances.serverName == monitoringBizTalkHostInstance.serverName).Any())
                     {
                         // if 'BizTalkHostInstance' configured by the user no longer exists
-                        monitoringBizTalkHostInstance.status = BizTalkHostInstanceStatus.Removed;
+                        monitoringBizTalkHostInstance.status = BizTalkHostInstanceStatus.NotPresent;
                         hostInstancesToBeConfigured.Add(monitoringBizTalkHostInstance);
                     }
                 }
@@ -158,11 +158,11 @@ namespace SELVETRO.Plugin.Env.HostInstances
             }
 
             // drop the removed host instances that are expected not to exist
-            newlyConfiguredHostInstances.RemoveAll(newlyConfiguredBizTalkHostInstance => newlyConfiguredBizTalkHostInstance.expectedState == ExpectedMonitoringState.NotExist && newlyConfiguredBizTalkHostInstance.status == BizTalkHostInstanceStatus.Removed);
+            newlyConfiguredHostInstances.RemoveAll(newlyConfiguredBizTalkHostInstance => newlyConfiguredBizTalkHostInstance.expectedState == ExpectedMonitoringState.Remove && newlyConfiguredBizTalkHostInstance.status == BizTalkHostInstanceStatus.NotPresent);
 
             // All() is true on an empty list, so a configuration left with no entries also asks
             // the caller to remove it.
-            if (newlyConfiguredHostInstances.All(newlyConfiguredBizTalkHostInstance => newlyConfiguredBizTalkHostInstance.expectedState == ExpectedMonitoringState.None))
+            if (newlyConfiguredHostInstances.All(newlyConfiguredBizTalkHostInstance => newlyConfiguredBizTalkHostInstance.expectedState == ExpectedMonitoringState.Ignore))
             {
                 removeMyConfig = true;
             }
@@ -233,7 +233,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
         }
 
         /// <summary>
-        /// The result is Ignore when there is nothing to check, Alert when any issue or alert was
+        /// The result is NotConfigured when there is nothing to check, Critical when any issue or alert was
         /// recorded, and Healthy otherwise.
         /// </summary>
         static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName,
@@ -247,13 +247,13 @@ namespace SELVETRO.Plugin.Env.HostInstances
             // monitor is ignored rather than alerted.
             if (configuredBizTalkHostInstances == null || hostInstancesInEnvironment == null)
             {
-                return MonitorStatus.Ignore;
+                return MonitorStatus.NotConfigured;
             }
 
             // This is also true for an empty configuration, which is ignored as well.
-            if (configuredBizTalkHostInstances.All(configuredBizTalkHostInstance => configuredBizTalkHostInstance.expectedState == ExpectedMonitoringState.None))
+            if (configuredBizTalkHostInstances.All(configuredBizTalkHostInstance => configuredBizTalkHostInstance.expectedState == ExpectedMonitoringState.Ignore))
             {
-                return MonitorStatus.Ignore;
+                return MonitorStatus.NotConfigured;
             }
 
             MonitoringBizTalkHostInstanceCollection nonClusteredHostInstances = new MonitoringBizTalkHostInstanceCollection();
@@ -262,18 +262,18 @@ namespace SELVETRO.Plugin.Env.HostInstances
             // split the configured host instances into those checked one by one and those checked per host
             foreach (MonitoringBizTalkHostInstance configuredService in configuredBizTalkHostInstances)
             {
-                if (configuredService.expectedState != ExpectedMonitoringState.None)
+                if (configuredService.expectedState != ExpectedMonitoringState.Ignore)
                 {
-                    // A clustered host whose expected state is anything other than
-                    // AtLeastOneStarted is checked one instance at a time, like a single host.
-                    if (configuredService.hostType == BizTalkHostType.Clustered && configuredService.expectedState != ExpectedMonitoringState.AtLeastOneStarted)
+                    // A single host, and a clustered host whose expected state is anything other
+                    // than AtleastOneActive, is checked one instance at a time.
+                    if (configuredService.clusterType != ClusterType.Clustered || configuredService.expectedState != ExpectedMonitoringState.AtleastOneActive)
                     {
                         nonClusteredHostInstances.Add(configuredService);
                     }
 
-                    if (configuredService.hostType == BizTalkHostType.Clustered && configuredService.expectedState == ExpectedMonitoringState.AtLeastOneStarted)
+                    if (configuredService.clusterType == ClusterType.Clustered && configuredService.expectedState == ExpectedMonitoringState.AtleastOneActive)
                     {
-                        // With no instance of this host in the environment, an Alert is raised and
+                        // With no instance of this host in the environment, an Error issue is raised and
                         // nothing is added to the cluster check for it.
                         if (!hostInstancesInEnvironment.Any(
                             hi => hi.hostName == configuredService.hostName))
@@ -283,7 +283,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                                 ArtifactName = configuredService.hostName,
                                 OptionalDetails = string.Format("Server Name:{0}",
                                                 configuredService.serverName),
-                                IssueType = IssueType.Alert,
+                                IssueType = IssueType.Error,
                                 IssueDescription = string.Format("There is no Host/Host Instance(s) in the environment with the configured name({0}). May be it's removed after alarm configuration.", configuredService.hostName)
                             });
                             continue;
@@ -316,7 +316,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
 
             if (issues.Any())
             {
-                return MonitorStatus.Alert;
+                return MonitorStatus.Critical;
             }
 
             return MonitorStatus.Healthy;
@@ -339,7 +339,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                 List<BizTalkHostInstance> currentNonClusteredHostInstances =
                     hostInstancesInEnvironment.Where(c => c.name.ToUpper() == configuredService.name.ToUpper()
                         && c.serverName.ToUpper() == configuredService.serverName.ToUpper()).ToList();
-                // A configured instance that is missing raises an Alert and is never queued for
+                // A configured instance that is missing raises an Error issue and is never queued for
                 // auto-correction.
                 if (!currentNonClusteredHostInstances.Any())
                 {
@@ -349,7 +349,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                     {
                         ArtifactName = configuredService.hostName,
                         OptionalDetails = issueMessage,
-                        IssueType = IssueType.Alert,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("Configured Host Instance (Host Name:{0}, Server Name:{1}). No longer exist in the Environment.", configuredService.hostName, configuredService.serverName)
                     });
                     continue;
@@ -418,7 +418,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                         ArtifactName = configuredService.hostName,
                         OptionalDetails = string.Format("Expected State :{0}|Current State :{1}|Server Name:{2}", configuredService.expectedState, curr.status,
                         configuredService.serverName),
-                        IssueType = IssueType.Issue,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}) in the Server ({3}). {4}", configuredService.name, curr.status, configuredService.expectedState, configuredService.serverName, autoCorrectMessage)
                     });
                 }
@@ -456,12 +456,12 @@ namespace SELVETRO.Plugin.Env.HostInstances
             List<Issue> issues = new List<Issue>();
             isAutoCorrected = false;
 
-            if (configuredClusteredBizTalkHostInstances.Any(c => c.hostType == BizTalkHostType.Clustered))
+            if (configuredClusteredBizTalkHostInstances.Any(c => c.clusterType == ClusterType.Clustered))
             {
                 // Entries are grouped by instance name, so a group is every server carrying that
                 // name. A group is healthy if any member in it is Started.
                 var hostNamesAndHostInstances = (from w in configuredClusteredBizTalkHostInstances
-                                                           where w.hostType == BizTalkHostType.Clustered
+                                                           where w.clusterType == ClusterType.Clustered
                                                            group w by w.name into g
                                                            select new { hostName = g.Key, hostInstances = g }).ToList();
 
@@ -542,8 +542,8 @@ namespace SELVETRO.Plugin.Env.HostInstances
                         {
                             ArtifactName = hostInstance.hostName,
                             OptionalDetails = string.Empty,
-                            IssueType = IssueType.Issue,
-                            IssueDescription = string.Format("Expected State :{2}|Host Name:{0}|Server Name:{1}. There is not at least one host instance started.", hostInstance.hostName, string.Join(",", (from biztalkServer in hostInstance.hostInstances select biztalkServer.serverName).ToList()), ExpectedMonitoringState.AtLeastOneStarted)
+                            IssueType = IssueType.Error,
+                            IssueDescription = string.Format("Expected State :{2}|Host Name:{0}|Server Name:{1}. There is not at least one host instance started.", hostInstance.hostName, string.Join(",", (from biztalkServer in hostInstance.hostInstances select biztalkServer.serverName).ToList()), ExpectedMonitoringState.AtleastOneActive)
                         });
                     }
                     else

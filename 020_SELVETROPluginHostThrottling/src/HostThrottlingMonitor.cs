@@ -21,7 +21,7 @@ namespace SELVETRO.Plugin.HostThrottling
     {
         /// <summary>
         /// Builds the config the UI edits: existing hosts keep their settings, hosts new to the
-        /// environment are appended as Disabled, and configured hosts missing from the environment
+        /// environment are appended as NotConfigured, and configured hosts missing from the environment
         /// are flagged orphaned.
         /// </summary>
         public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment,
@@ -71,14 +71,14 @@ namespace SELVETRO.Plugin.HostThrottling
                 //If the current item in BiztalkHosts doesn't exist in the Config
                 if (eHost == null)
                 {
-                    // New hosts start Disabled so they are listed but not monitored until a user
+                    // New hosts start NotConfigured so they are listed but not monitored until a user
                     // enables them.
                     var p = new HostThrottlingMonitorProcess()
                     {
                         Name = host.Name,
                         isClusteredHost = host.isClusteredHost,
                         HostInstanceEntities = host.HostInstanceEntities,
-                        MonitorStatus = MonitorStatus.Disabled
+                        MonitorStatus = MonitorStatus.NotConfigured
                     };
                     hostMonitorUtility.CheckBizTalkHostErrors(p);
                     throttlingInfo.Add(p);
@@ -126,7 +126,7 @@ namespace SELVETRO.Plugin.HostThrottling
 
 
         /// <summary>
-        /// Runtime check: reports NotOK at once if throttling data collection is stopped, otherwise
+        /// Runtime check: reports Critical at once if throttling data collection is stopped, otherwise
         /// marks orphans and runs threshold checks on enabled hosts.
         /// </summary>
         public MonitorStatus GetMonitorStatus(Guid alarmId,
@@ -157,7 +157,7 @@ namespace SELVETRO.Plugin.HostThrottling
 
             // With no collected data every check would be meaningless, so one issue is raised
             // against the first configured host and nothing else runs; an empty config skips this
-            // and stays Ok.
+            // and stays Healthy.
             if (hostThrottlingsResult.Any() && !ifThrottlingActivityIsRunning)
             {
                 issues.Add(new Issue()
@@ -167,7 +167,7 @@ namespace SELVETRO.Plugin.HostThrottling
                     IssueType = IssueType.Normal,
                     ArtifactConfiguredId = hostThrottlingsResult[0].Id.ToString()
                 });
-                return MonitorStatus.NotOK;
+                return MonitorStatus.Critical;
             }
 
             if ((hostThrottlingsResult).Any())
@@ -184,7 +184,7 @@ namespace SELVETRO.Plugin.HostThrottling
                             IssueDescription = "There is no Host/Host Instance(s) in the environment with the configured name(" + configuredHost.Name + ").",
                             ArtifactConfiguredId = configuredHost.Id.ToString()
                         });
-                        configuredHost.MonitorStatus = MonitorStatus.NotOK;
+                        configuredHost.MonitorStatus = MonitorStatus.Critical;
                     }
                 }
             }
@@ -206,34 +206,34 @@ namespace SELVETRO.Plugin.HostThrottling
 
             hostThrottlingsResult.ForEach(consolidateStatus =>
             {
-                // Missing data counts as a failure at alarm time, so it is folded into NotOK
+                // Missing data counts as a failure at alarm time, so it is folded into Critical
                 // before aggregation.
-                if (consolidateStatus.MonitorStatus == MonitorStatus.DataNotAvailable) consolidateStatus.MonitorStatus = MonitorStatus.NotOK;
+                if (consolidateStatus.MonitorStatus == MonitorStatus.Unknown) consolidateStatus.MonitorStatus = MonitorStatus.Critical;
             });
             return GetOverAllMonitoringStatus(hostThrottlingsResult);
         }
 
 
         /// <summary>
-        /// Returns Ok for a null or empty list, Disabled when no host needs monitoring, otherwise
-        /// the status of the last non-Ok enabled host, stopping once Critical is reached.
+        /// Returns Healthy for a null or empty list, NotConfigured when no host needs monitoring, otherwise
+        /// the status of the last non-Healthy enabled host, stopping once Critical is reached.
         /// </summary>
         private MonitorStatus GetOverAllMonitoringStatus(MonitoringHostThrottlings hostList)
         {
-            var status = MonitorStatus.Ok;
+            var status = MonitorStatus.Healthy;
             if (hostList != null && hostList.Count > 0)
             {
                 var hostItems = hostList.Where(host => host.IsMonitoringRequired).ToList();
                 if (hostItems == null || !hostItems.Any())
                 {
-                    return MonitorStatus.Disabled;
+                    return MonitorStatus.NotConfigured;
                 }
 
                 for (int index = 0; index < hostItems.Count(); index++)
                 {
-                    // Once Critical is taken it is kept; other non-Ok values overwrite each other
-                    // in list order, e.g. Warning then NotOK gives NotOK.
-                    if (hostItems[index].MonitorStatus != MonitorStatus.Ok && status != MonitorStatus.Critical)
+                    // Once Critical is taken it is kept; other non-Healthy values overwrite each other
+                    // in list order, e.g. Warning then Unknown gives Unknown.
+                    if (hostItems[index].MonitorStatus != MonitorStatus.Healthy && status != MonitorStatus.Critical)
                     {
                         status = hostItems[index].MonitorStatus;
                     }

@@ -38,9 +38,9 @@ namespace SELVETRO.Plugin.HostThrottling
             // an entry here.
             IssueTypeMonitorStatusMap = new Dictionary<IssueType, MonitorStatus>
             {
-                {IssueType.Unknown , MonitorStatus.Healthy},
+                {IssueType.UnKnown , MonitorStatus.Healthy},
                 {IssueType.Warning , MonitorStatus.Warning },
-                {IssueType.Critical , MonitorStatus.Critical },
+                {IssueType.Error , MonitorStatus.Critical },
 
             };
         }
@@ -103,7 +103,7 @@ namespace SELVETRO.Plugin.HostThrottling
                         if (hostInstance.ClusterType == Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.Clustered && hostInstance.Status != Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started) continue;
                         if (string.IsNullOrEmpty(hostInstance.PublishThrottlingError))
                         {
-                            Tuple<int, double> publishThrottlingData = ThrottlingDBManager.GetThrottlingData(biztalkEnvironmentSetting, hostInstance.ServerName, hostThrottlingMonitor.Name, ThrottlingType.Publish, startUTCTime, endUTCTime);
+                            Tuple<int, double> publishThrottlingData = ThrottlingDBManager.GetThrottlingData(biztalkEnvironmentSetting, hostInstance.ServerName, hostThrottlingMonitor.Name, ThrottlingType.Publishing, startUTCTime, endUTCTime);
 
                             if (!(publishThrottlingData is null))
                             {
@@ -190,7 +190,7 @@ namespace SELVETRO.Plugin.HostThrottling
             // back to 0.
             double ExpectedValue = double.Parse(threshold.ExpectedValue);
 
-            double ActualValue = threshold.ThrottlingType == ThrottlingType.Publish ?
+            double ActualValue = threshold.ThrottlingType == ThrottlingType.Publishing ?
                     GetPublishThrottlingActualValue(threshold.PublishMetric) :
                         GetDeliveryThrottlingActualValue(threshold.DeliveryMetric);
             // This raw value is overwritten just below by the value converted to the threshold's
@@ -211,7 +211,7 @@ namespace SELVETRO.Plugin.HostThrottling
             // If parsing fails, ExpectedValue stays 0, so any positive actual value exceeds it.
             double.TryParse(threshold.ExpectedValue, out ExpectedValue);
 
-            double ActualValue = threshold.ThrottlingType == ThrottlingType.Publish ?
+            double ActualValue = threshold.ThrottlingType == ThrottlingType.Publishing ?
                 GetPublishThrottlingActualValue(threshold.PublishMetric) :
                     GetDeliveryThrottlingActualValue(threshold.DeliveryMetric);
 
@@ -238,7 +238,7 @@ namespace SELVETRO.Plugin.HostThrottling
                 // leave the condition and its joining operator out of the description.
                 if (!conditionStatus)
                 {
-                    threshold.AdditionalCondition[i].IssueType = IssueType.Unknown;
+                    threshold.AdditionalCondition[i].IssueType = IssueType.UnKnown;
                     threshold.AdditionalCondition[i].ArtifactName = hostName;
                     threshold.AdditionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.AdditionalCondition[i].OptionalDetails = GetOptionalDetails();
@@ -328,7 +328,7 @@ namespace SELVETRO.Plugin.HostThrottling
 
             if (threshold.AdditionalCondition.Count > 0)
             {
-                bool hasAdditionalIssue = threshold.AdditionalCondition.Any(cond => cond.IssueType != IssueType.Unknown);
+                bool hasAdditionalIssue = threshold.AdditionalCondition.Any(cond => cond.IssueType != IssueType.UnKnown);
                 string thresholdCondition = $"{threshold.ArtifactName} ({hostInstanceEntity?.ServerName}) -{threshold.ThrottlingType} State:";
                 // Only the main condition's own result decides whether its description opens the
                 // combined issue text.
@@ -344,20 +344,20 @@ namespace SELVETRO.Plugin.HostThrottling
 
                 // The main condition's operation is appended only when the text on both sides of
                 // it is present.
-                if (isProblem && hasAdditionalIssue && threshold.AdditionalCondition[0].IssueType != IssueType.Unknown)
+                if (isProblem && hasAdditionalIssue && threshold.AdditionalCondition[0].IssueType != IssueType.UnKnown)
                 {
                     issue.IssueDescription += $" {threshold.Operation.ToString()}";
                 }
 
                 for (int i = 0; i < threshold.AdditionalCondition.Count; i++)
                 {
-                    if (threshold.AdditionalCondition[i].IssueType != IssueType.Unknown)
+                    if (threshold.AdditionalCondition[i].IssueType != IssueType.UnKnown)
                     {
                         issue.IssueDescription += $" {threshold.AdditionalCondition[i].IssueDescription}";
                     }
                     // An operator is written only when the condition that follows it is itself
                     // reported. This keeps "a or b" from becoming "a or" when b is healthy.
-                    if (threshold.AdditionalCondition.Count != (i + 1) && threshold.AdditionalCondition[i + 1].IssueType != IssueType.Unknown)
+                    if (threshold.AdditionalCondition.Count != (i + 1) && threshold.AdditionalCondition[i + 1].IssueType != IssueType.UnKnown)
                     {
                         issue.IssueDescription += $" {threshold.AdditionalCondition[i].Operation.ToString()}";
                     }
@@ -513,7 +513,7 @@ namespace SELVETRO.Plugin.HostThrottling
                     if (!hostThrottlingMonitor.isClusteredHost)
                     {
                         hostInstance.MonitorErrorDetails = $"Host Instance {hostThrottlingMonitor.Name} on Server: {hostInstance.ServerName} is not started. Status:{hostInstanceFromEnvironment.status}. So performance data won't be available, please start the host instance.";
-                        hostInstance.MonitorStatus = MonitorStatus.Disabled;
+                        hostInstance.MonitorStatus = MonitorStatus.NotConfigured;
                     }
                 }
             }
@@ -526,12 +526,12 @@ namespace SELVETRO.Plugin.HostThrottling
                 {
                     hostThrottlingMonitor.MonitorErrorDetails = $" None of the Host Instances of the Host {hostThrottlingMonitor.Name} " +
                         $"are  not started. So performance data won't be available, please start the host instance.";
-                    hostThrottlingMonitor.MonitorStatus = MonitorStatus.Disabled;
+                    hostThrottlingMonitor.MonitorStatus = MonitorStatus.NotConfigured;
                 }
                 else
                 {
                     hostThrottlingMonitor.MonitorErrorDetails = $"Host Instance {hostThrottlingMonitor.Name} on Server: {firstHostInstance.serverName} is not started. Status:{firstHostInstance.status}. So performance data won't be available, please start the host instance.";
-                    hostThrottlingMonitor.MonitorStatus = MonitorStatus.Disabled;
+                    hostThrottlingMonitor.MonitorStatus = MonitorStatus.NotConfigured;
 
                 }
 
@@ -543,7 +543,7 @@ namespace SELVETRO.Plugin.HostThrottling
             {
                 hostThrottlingMonitor.MonitorErrorDetails = $"Host {bizTalkHost.hostName} do not contain any send handlers or orchestrations or receive handlers," +
                     $" so throttling monitor cannot be performed.";
-                hostThrottlingMonitor.MonitorStatus = MonitorStatus.Disabled;
+                hostThrottlingMonitor.MonitorStatus = MonitorStatus.NotConfigured;
             }
             // Errors become issues only when monitoring is required for this host.
             if (hostThrottlingMonitor.IsMonitoringRequired)
@@ -553,25 +553,25 @@ namespace SELVETRO.Plugin.HostThrottling
         }
 
         /// <summary>
-        /// The result is NotMonitored when there are no instances. Otherwise it starts as Healthy.
-        /// On a non-clustered host, a Disabled instance raises the result to Warning unless it is
-        /// already Critical. On a clustered host, Disabled instances are ignored. Any other
+        /// The result is NotConfigured when there are no instances. Otherwise it starts as Healthy.
+        /// On a non-clustered host, a NotConfigured instance raises the result to Warning unless it is
+        /// already Critical. On a clustered host, NotConfigured instances are ignored. Any other
         /// non-healthy status is taken as long as Critical has not been reached.
         /// </summary>
         private MonitorStatus GetOverAllMonitoringStatus(List<HostInstancesEntity> hostInstances, bool isClusteredHost)
         {
-            MonitorStatus monitorStatus = MonitorStatus.NotMonitored;
+            MonitorStatus monitorStatus = MonitorStatus.NotConfigured;
 
             if (hostInstances != null && hostInstances.Count > 0)
             {
                 monitorStatus = MonitorStatus.Healthy;
                 for (int i = 0; i < hostInstances.Count; i++)
                 {
-                    if (hostInstances[i].MonitorStatus == MonitorStatus.Disabled && !isClusteredHost)
+                    if (hostInstances[i].MonitorStatus == MonitorStatus.NotConfigured && !isClusteredHost)
                     {
                         if (monitorStatus != MonitorStatus.Critical) monitorStatus = MonitorStatus.Warning;
                     }
-                    else if (hostInstances[i].MonitorStatus != MonitorStatus.Healthy && hostInstances[i].MonitorStatus != MonitorStatus.Disabled &&
+                    else if (hostInstances[i].MonitorStatus != MonitorStatus.Healthy && hostInstances[i].MonitorStatus != MonitorStatus.NotConfigured &&
                             monitorStatus != MonitorStatus.Critical)
                     {
                         monitorStatus = hostInstances[i].MonitorStatus;

@@ -1,5 +1,6 @@
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.HostThrottling.Common;
+using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
 using Microsoft.BizTalk.SnapIn.Framework;
 using System;
 using System.Collections.Generic;

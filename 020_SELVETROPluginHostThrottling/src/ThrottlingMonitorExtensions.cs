@@ -23,7 +23,7 @@ namespace SELVETRO.Plugin.HostThrottling
         /// Matches the Description attribute when one is present, else the field name, both
         /// case-sensitive; throws ArgumentException when nothing matches.
         /// </summary>
-        public static T GetValueFromDescription<T>(string description)
+        public static T GetValueFromDescription<T>(this string description)
         {
             var type = typeof(T);
             if (!type.IsEnum) throw new InvalidOperationException();

@@ -64,7 +64,7 @@ namespace SELVETRO.Plugin.NTServices
                             serverName = Convert.ToString(clusterResource["OwnerNode"]).Trim(),
                             displayName = Convert.ToString(clusterResource["Name"]).Trim(),
                             serviceName = Convert.ToString(mngClusterBaseobject.Properties["ServiceName"].Value),
-                            clusterType = ClusterType.Clustered,
+                            clusterType = ClusterType.Cluster,
                             state = (Convert.ToBoolean(clusterResource["State"]) ? NTServiceState.Running : NTServiceState.Stopped),
                         }
                     });
@@ -115,7 +115,7 @@ namespace SELVETRO.Plugin.NTServices
                                                 processId = Convert.ToInt32(queryObj["ProcessId"]),
                                                 state = Helper.ConvertToNTServiceState(queryObj["State"]),
                                                 startMode = Helper.ConvertToNTServiceStartMode(queryObj["StartMode"]),
-                                                clusterType = ClusterType.Clustered,
+                                                clusterType = ClusterType.Cluster,
                                                 logOnAs = queryObj["StartName"] != null ? Convert.ToString(queryObj["StartName"]).Trim() : Constants.DefaultNTServiceLogOnAs
                                             });
                                     }
@@ -146,7 +146,7 @@ namespace SELVETRO.Plugin.NTServices
                         processId = Convert.ToInt32(queryObj["ProcessId"]),
                         state = Helper.ConvertToNTServiceState(queryObj["State"]),
                         startMode = Helper.ConvertToNTServiceStartMode(queryObj["StartMode"]),
-                        clusterType = ClusterType.NonClustered,
+                        clusterType = ClusterType.NonCluster,
                         logOnAs = queryObj["StartName"] != null ? Convert.ToString(queryObj["StartName"]).Trim() : Constants.DefaultNTServiceLogOnAs
                     }
                     );
@@ -168,7 +168,7 @@ namespace SELVETRO.Plugin.NTServices
                             {
                                 foreach (var configNTService in configuredNTServices)
                                 {
-                                    configNTService.clusterType = ClusterType.Clustered;
+                                    configNTService.clusterType = ClusterType.Cluster;
                                 }
                             }
                         }
@@ -187,7 +187,7 @@ namespace SELVETRO.Plugin.NTServices
                         {
                             foreach (var configNTService in configuredNTServices)
                             {
-                                ntService.clusterType = ClusterType.Clustered;
+                                ntService.clusterType = ClusterType.Cluster;
                             }
                         }
                     }
@@ -213,7 +213,7 @@ namespace SELVETRO.Plugin.NTServices
                         processId = Convert.ToInt32(queryObj["ProcessId"]),
                         state = Helper.ConvertToNTServiceState(queryObj["State"]),
                         startMode = Helper.ConvertToNTServiceStartMode(queryObj["StartMode"]),
-                        clusterType = ClusterType.NonClustered,
+                        clusterType = ClusterType.NonCluster,
                         logOnAs = queryObj["StartName"] != null ? Convert.ToString(queryObj["StartName"]).Trim() : Constants.DefaultNTServiceLogOnAs
                     }
                     );
@@ -246,7 +246,7 @@ namespace SELVETRO.Plugin.NTServices
             }
             else
             {
-                return NTServiceState.Transitioning;
+                return NTServiceState.Unknown;
             }
         }
 
@@ -271,7 +271,7 @@ namespace SELVETRO.Plugin.NTServices
             }
             else
             {
-                return NTServiceStartMode.Unspecified;
+                return NTServiceStartMode.Unknown;
             }
         }
 
@@ -338,9 +338,9 @@ namespace SELVETRO.Plugin.NTServices
                             isAutoCorrected = true;
                         }
 
-                        // Running_on_active_node starts the service on the node stored with the
+                        // AtleastOneActive starts the service on the node stored with the
                         // monitored service.
-                        if (ntService.expectedState == ExpectedMonitoringState.Running_on_active_node && matchedNTService.state != NTServiceState.Running)
+                        if (ntService.expectedState == ExpectedMonitoringState.AtleastOneActive && matchedNTService.state != NTServiceState.Running)
                         {
                             DatabaseManager.IncreaseAutoCorrectCount(alarmId, new Guid(settings.Id), monitorGroupType, monitorGroupName, monitorName, ntService.name, ntService.serverName);
                             StartNTService(ntService.serverName, ntService.name);
@@ -357,7 +357,7 @@ namespace SELVETRO.Plugin.NTServices
                 // Warnings already collected are still appended at line 305.
                 issueList.Add(new Issue
                 {
-                    IssueType = IssueType.Critical,
+                    IssueType = IssueType.Error,
                     IssueDescription = $"Exception raised while trying to set SQL Job to expected state. Ex:{ex}"
                 });
             }

@@ -21,7 +21,7 @@ namespace SELVETRO.Plugin.NTServices
         {
             MonitoringNTServices existingMonitoringNTServices = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
-                existingMonitoringNTServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(existingSerializedConfig, PluginDataFormat.XML);
+                existingMonitoringNTServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(existingSerializedConfig, PluginDataFormat.Xml);
 
             var ntServicesInSelectedServer = Helper.GetNTServices(monitorGroupName);
 
@@ -36,7 +36,7 @@ namespace SELVETRO.Plugin.NTServices
             var newMonitoringNTServices = new MonitoringNTServices();
             foreach (var ntService in ntServicesInSelectedServer)
             {                
-                var expectedMonitoringState = ExpectedMonitoringState.Ignored;
+                var expectedMonitoringState = ExpectedMonitoringState.Ignore;
                 var setToExpectedState = false;
                 var maxAutoCorrectRetry = 0;
                 var resetAutoCorrectDurationInMinutes = 0;
@@ -92,13 +92,13 @@ namespace SELVETRO.Plugin.NTServices
             {
                 foreach (var monitoringNTService in existingMonitoringNTServices)
                 {
-                    // Configured services no longer found on the server are kept with a Warning
+                    // Configured services no longer found on the server are kept with a NotPresent
                     // state while they are still monitored, so the alarm can report them missing.
                     if (!ntServicesInSelectedServer.ToList().Where(configuredNTServiceInServer => Helper.GetPerUserServiceName(configuredNTServiceInServer.name) == Helper.GetPerUserServiceName(monitoringNTService.name) && configuredNTServiceInServer.serverName.ToUpperInvariant().Trim() == monitoringNTService.serverName.ToUpperInvariant().Trim()).Any())
                     {
-                        if (monitoringNTService.expectedState != ExpectedMonitoringState.Ignored)
+                        if (monitoringNTService.expectedState != ExpectedMonitoringState.Ignore)
                         {
-                            monitoringNTService.state = NTServiceState.Warning;
+                            monitoringNTService.state = NTServiceState.NotPresent;
                             newMonitoringNTServices.Add(monitoringNTService);
                         }
                         else
@@ -125,7 +125,7 @@ namespace SELVETRO.Plugin.NTServices
 
             MonitoringNTServices existingMonitoringNTServices = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
-                existingMonitoringNTServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(existingSerializedConfig, PluginDataFormat.XML);
+                existingMonitoringNTServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(existingSerializedConfig, PluginDataFormat.Xml);
 
             if (existingMonitoringNTServices != null && existingMonitoringNTServices.Count > 0)
             {
@@ -140,13 +140,13 @@ namespace SELVETRO.Plugin.NTServices
                 }
             }
 
-            // Entries expected NotPresent that were carried over as missing (Warning) are dropped.
-            newlyConfiguredMonitoringNTServices.RemoveAll(newlyConfiguredNTService => newlyConfiguredNTService.expectedState == ExpectedMonitoringState.NotPresent && newlyConfiguredNTService.state == NTServiceState.Warning);
+            // Entries expected Remove that were carried over as missing (NotPresent) are dropped.
+            newlyConfiguredMonitoringNTServices.RemoveAll(newlyConfiguredNTService => newlyConfiguredNTService.expectedState == ExpectedMonitoringState.Remove && newlyConfiguredNTService.state == NTServiceState.NotPresent);
 
 
             // If nothing is monitored, the caller is told to drop this configuration. The check
             // runs after the merge, so existing entries count too.
-            if (newlyConfiguredMonitoringNTServices.All(newlyConfiguredNTService => newlyConfiguredNTService.expectedState == ExpectedMonitoringState.Ignored))
+            if (newlyConfiguredMonitoringNTServices.All(newlyConfiguredNTService => newlyConfiguredNTService.expectedState == ExpectedMonitoringState.Ignore))
             {
                 removeMyConfig = true;
             }
@@ -155,7 +155,7 @@ namespace SELVETRO.Plugin.NTServices
             {
                 foreach (var serializedConfig in allExistingSerializedConfigs)
                 {
-                    var ntServiceCollection = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(serializedConfig, PluginDataFormat.XML);
+                    var ntServiceCollection = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(serializedConfig, PluginDataFormat.Xml);
                     foreach (var ntService in newlyConfiguredMonitoringNTServices)
                     {
                         // Auto-correct for a service name may be enabled in only one
@@ -197,49 +197,49 @@ namespace SELVETRO.Plugin.NTServices
                 
             }
 
-            return MonitorConfigSerializer.Serialize<MonitoringNTServices>(newAndAlreadyAutoCorrectConfiguredMonitoringNTServices, PluginDataFormat.XML);
+            return MonitorConfigSerializer.Serialize<MonitoringNTServices>(newAndAlreadyAutoCorrectConfiguredMonitoringNTServices, PluginDataFormat.Xml);
         }
 
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
         {
             // The stored configuration is always read as XML whatever format the caller uses
             // elsewhere, matching the XML written by ManageSerializedMonitorConfig.
-            MonitoringNTServices configuredServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(serializedConfig, PluginDataFormat.XML);
+            MonitoringNTServices configuredServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(serializedConfig, PluginDataFormat.Xml);
             var servicesInServer = Helper.GetNTServices(monitorGroupName);
             return GetMonitorStatus(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, out issues, out isAutoCorrected, configuredServices, servicesInServer, proxySettings);
         }
 
-        private static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out List<Issue> issues, out bool isAutoCorrected, MonitoringNTServices configuredNTServices, NTServices servicesInServer, GatewayProxy proxySettings)
+        private static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out List<Issue> issues, out bool isAutoCorrected, MonitoringNTServices configuredNTServices, Common.EntityObjects.NTServices servicesInServer, GatewayProxy proxySettings)
         {
             issues = new List<Issue>();
             isAutoCorrected = false;
 
-            // With no configuration or no server list, the monitor reports Disabled rather than an
+            // With no configuration or no server list, the monitor reports NotConfigured rather than an
             // issue.
             if (configuredNTServices == null || servicesInServer == null)
-                return MonitorStatus.Disabled;
+                return MonitorStatus.NotConfigured;
 
             // This also holds for an empty configuration, since All is true on an empty list.
-            if (configuredNTServices.All(configuredNTService => configuredNTService.expectedState == ExpectedMonitoringState.Ignored))
-                return MonitorStatus.Disabled;
+            if (configuredNTServices.All(configuredNTService => configuredNTService.expectedState == ExpectedMonitoringState.Ignore))
+                return MonitorStatus.NotConfigured;
 
             var clusteredNTServices = new MonitoringNTServices();
             var nonClusteredNTServices = new MonitoringNTServices();
 
             foreach (var configuredService in configuredNTServices)
             {
-                if (configuredService.expectedState != ExpectedMonitoringState.Ignored)
+                if (configuredService.expectedState != ExpectedMonitoringState.Ignore)
                 {
 
-                    // Every non-Ignored, non-Warning entry goes to the non-clustered check
+                    // Every non-Ignored, non-AtleastOneActive entry goes to the non-clustered check
                     // whatever its clusterType, so clustered services expected Running or Stopped
                     // are checked one node at a time.
-                    if (configuredService.expectedState != ExpectedMonitoringState.Warning)
+                    if (configuredService.expectedState != ExpectedMonitoringState.AtleastOneActive)
                             nonClusteredNTServices.Add(configuredService);
 
-                    // Only clustered entries expected as Warning are judged as a group, where any
+                    // Only clustered entries expected as AtleastOneActive are judged as a group, where any
                     // one running node counts as healthy.
-                    if (configuredService.clusterType == ClusterType.Cluster && configuredService.expectedState == ExpectedMonitoringState.Warning)
+                    if (configuredService.clusterType == ClusterType.Cluster && configuredService.expectedState == ExpectedMonitoringState.AtleastOneActive)
                     {
                         // Check if the clustered configuring service in the configured table is existing in the server
                         bool isServiceInstanceExistInConfiguredClusteredTable = servicesInServer.Any(clusterNTService => clusterNTService.name == configuredService.name);
@@ -249,7 +249,7 @@ namespace SELVETRO.Plugin.NTServices
                             {
                                 ArtifactName = configuredService.displayName,
                                 OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, "NotPresent"),
-                                IssueType = IssueType.ArtifactNotFound,
+                                IssueType = IssueType.Error,
                                 IssueDescription = string.Format("Configured Service {0}. No longer exist in the Server {1}.", configuredService.displayName, monitorGroupName)
                             });
                         }
@@ -277,12 +277,12 @@ namespace SELVETRO.Plugin.NTServices
             issues.AddRange(clusteredNTServicesResultIssues);
 
             if (issues.Any())
-                return MonitorStatus.Issue;
+                return MonitorStatus.Critical;
 
-            return MonitorStatus.Ok;
+            return MonitorStatus.Healthy;
         }
 
-        private static IEnumerable<Issue> IsNonClusteredNTServicesHealthy(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, MonitoringNTServices configuredNTServices, NTServices servicesInServer, out bool isAutoCorrected)
+        private static IEnumerable<Issue> IsNonClusteredNTServicesHealthy(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, MonitoringNTServices configuredNTServices, Common.EntityObjects.NTServices servicesInServer, out bool isAutoCorrected)
         {
             var issues = new List<Issue>();
             isAutoCorrected = false;
@@ -296,13 +296,13 @@ namespace SELVETRO.Plugin.NTServices
 
                 if (!ntServices.Any())
                 {
-                    if (configuredService.expectedState != ExpectedMonitoringState.Ignored)
+                    if (configuredService.expectedState != ExpectedMonitoringState.Ignore)
                     {
                             issues.Add(new Issue
                             {
                                 ArtifactName = configuredService.displayName,
                                 OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, "NotPresent"),
-                                IssueType = IssueType.ArtifactNotFound,  
+                                IssueType = IssueType.Error,  
                                 IssueDescription = string.Format("Configured Service {0}. No longer exist in the Server {1}.", configuredService.displayName, monitorGroupName)
                             });
                     }
@@ -376,7 +376,7 @@ namespace SELVETRO.Plugin.NTServices
                     {
                         ArtifactName = ntService.displayName,
                         OptionalDetails = string.Format("Expected State:{0}|Current State:{1}", configuredService.expectedState, ntService.state),
-                        IssueType = IssueType.ExpectedStateMismatch,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("NTService Name: {0}| Server Name: {4}. Current State ({1}) is not equal to expected State ({2}). {3}", ntService.displayName, ntService.state, configuredService.expectedState, extraMessage, configuredService.serverName)
                     });
                 }
@@ -396,7 +396,7 @@ namespace SELVETRO.Plugin.NTServices
             return issues;
         }
 
-        private static IEnumerable<Issue> IsClusteredNTServicesHealthy(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, MonitoringNTServices configuredClusteredNTServices, NTServices servicesInServer, out bool isAutoCorrected)
+        private static IEnumerable<Issue> IsClusteredNTServicesHealthy(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, MonitoringNTServices configuredClusteredNTServices, Common.EntityObjects.NTServices servicesInServer, out bool isAutoCorrected)
         {
             LoggingHelper.Info(PluginName.NTService, "Cluster Check: Started");
             var issues = new List<Issue>();
@@ -482,8 +482,8 @@ namespace SELVETRO.Plugin.NTServices
                         {
                             ArtifactName = grp.ntServiceName,
                             OptionalDetails = string.Empty,
-                            IssueType = IssueType.ExpectedStateMismatch,
-                            IssueDescription = string.Format("Expected State: {2}| NTService Name: {0}| Server Name: {1}. None of the Clustered NT Services are not in started state.", grp.ntServiceName, string.Join(",", grp.ntServices.Select(ntService => ntService.serverName).ToList()), ExpectedMonitoringState.Warning)
+                            IssueType = IssueType.Error,
+                            IssueDescription = string.Format("Expected State: {2}| NTService Name: {0}| Server Name: {1}. None of the Clustered NT Services are not in started state.", grp.ntServiceName, string.Join(",", grp.ntServices.Select(ntService => ntService.serverName).ToList()), ExpectedMonitoringState.AtleastOneActive)
                         });
                     }
                     else

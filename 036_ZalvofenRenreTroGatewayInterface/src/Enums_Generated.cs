@@ -11,7 +11,11 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces
         [EnumMember]
         Activated,
         [EnumMember]
-        Deactivated
+        Deactivated,
+        [EnumMember]
+        Activate,
+        [EnumMember]
+        Deactivate
     }
 
     [DataContract(Name="LicenseEdition", Namespace="http://www.licensing.example/renretro/license/schemas/entity/1.0"), GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]
@@ -54,7 +58,11 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces
         [EnumMember]
         Partner,
         [EnumMember]
-        ProductSpecialist
+        ProductSpecialist,
+        [EnumMember]
+        NoS,
+        [EnumMember]
+        TrialNoS
     }
 
     [DataContract(Name="ProductName", Namespace="http://www.licensing.example/renretro/license/schemas/entity/1.0"), GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]

@@ -5,6 +5,7 @@ using System.Xml;
 using System.Windows.Forms;
 using System.EnterpriseServices.Internal;
 using System.Diagnostics;
+using Process = System.Diagnostics.Process;
 using System.Reflection;
 
 using Microsoft.Win32;

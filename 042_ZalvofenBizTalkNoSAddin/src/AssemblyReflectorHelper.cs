@@ -8,7 +8,6 @@ using Microsoft.BizTalk.ExplorerOM;
 using System.Reflection;
 
 using Zalvofen.BizTalkNoS.EntityObjects;
-using Zalvofen.BizTalkNoS.Addin.Interfaces;
 using Microsoft.Deployment.Compression.Cab;
 
 namespace Zalvofen.BizTalkNoS.Addin

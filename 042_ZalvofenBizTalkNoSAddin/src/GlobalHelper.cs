@@ -481,7 +481,7 @@ namespace Zalvofen.BizTalkNoS.Addin
         /// The output pane argument is not used; the message goes only to the debug listener. The
         /// "hh" format is a 12-hour clock with no AM/PM.
         /// </summary>
-        internal static void VerboseMessage(String methodname, String message, OutputWindowPane windowOutputWindowPane)
+        internal static void VerboseMessage(String methodname, String message, OutputWindowPane windowOutputWindowPane = null)
         {
             System.Diagnostics.Debug.WriteLine("-" + AddinName + "-" + methodname + "---" + message + "..." + DateTime.Now.ToString("hh.mm.ss.ffffff")+ "\r\n");
         }

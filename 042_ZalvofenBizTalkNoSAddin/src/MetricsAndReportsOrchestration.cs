@@ -698,7 +698,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 // several shapes is counted each time in globalCost and complexity.
                 this.globalCost = this.globalCost + GlobalHelper.GetFileSize(uri);
                 long complextForSourceCode = 0;
-                HTMLUriReturn = HTMLUriReturn + " Size: " + this.reportHandler.addBold(GlobalHelper.GetFileSize(uri).ToString() + " Kb " + this.solh.GetHTMLMapMetrics(uri, out complextForSourceCode));
+                HTMLUriReturn = HTMLUriReturn + " Size: " + this.reportHandler.addBold(GlobalHelper.GetFileSize(uri).ToString() + " Kb " + this.solh.GetHTMLMapMetrics(uri, ref complextForSourceCode));
                 this.orch.complexity = this.orch.complexity + complextForSourceCode;
                 return HTMLUriReturn;
             }

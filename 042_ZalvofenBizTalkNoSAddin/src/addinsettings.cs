@@ -19,7 +19,6 @@ using Zalvofen.BizTalkNoS.EntityObjects;
 using Zalvofen.RenreTro.Gateway.Interfaces;
 using Zalvofen.BizTalkNoS.Addin.License;
 using Zalvofen.BizTalkNoS.Addin.Gateway;
-using Zalvofen.BizTalkNoS.AddIn.Log4Net;
 
 namespace Zalvofen.BizTalkNoS.Addin
 {

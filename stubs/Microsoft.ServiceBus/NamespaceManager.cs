@@ -28,7 +28,7 @@ namespace Microsoft.ServiceBus
         }
     }
 
-    public class NamespaceManager
+    public partial class NamespaceManager
     {
         private readonly string endpoint;
 

@@ -1,5 +1,4 @@
 using System.Runtime.Serialization;
-using Zalvofen.RenreTro.BusinessService.Common;
 using Microsoft.BizTalk.ExplorerOM;
 
 namespace Zalvofen.RenreTro.BusinessService.EntityObjects

@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.Serialization;
-using Zalvofen.RenreTro.BusinessService.ServiceObjects.Common;
 
 namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 {

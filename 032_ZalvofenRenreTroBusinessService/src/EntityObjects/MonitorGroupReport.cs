@@ -22,7 +22,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects {
 
         private bool isAutoCorrectedField;
 
-        private EmailAttachments attachmentNamesField;
+        private SELVETRO.Common.EntityObjects.Notifier.EmailAttachments attachmentNamesField;
 
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData
         {
@@ -115,7 +115,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects {
         }
 
         [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false, Order = 6)]
-        public EmailAttachments attachmentNames
+        public SELVETRO.Common.EntityObjects.Notifier.EmailAttachments attachmentNames
         {
             get
             {

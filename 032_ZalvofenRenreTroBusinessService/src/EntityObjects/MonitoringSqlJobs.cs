@@ -3,6 +3,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     using System.Diagnostics;
     using System.Xml.Serialization;
     using System.Runtime.Serialization;
+    using MonitoringSqlJob = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJob;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

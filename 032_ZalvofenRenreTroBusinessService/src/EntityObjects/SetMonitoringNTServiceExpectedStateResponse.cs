@@ -3,6 +3,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     using System.Diagnostics;
     using System.Xml.Serialization;
     using System.Runtime.Serialization;
+    using ExpectedMonitoringState = SELVETRO.Plugin.NTServices.Common.EntityObjects.ExpectedMonitoringState;
     
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

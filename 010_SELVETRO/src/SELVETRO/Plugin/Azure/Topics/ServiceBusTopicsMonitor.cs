@@ -37,7 +37,7 @@ namespace SELVETRO.Plugin.Azure.Topics
 
             if (existingMonitorConfigs == null)
             {
-                status = MonitorStatus.Disabled;
+                status = MonitorStatus.NotConfigured;
                 return MonitorConfigSerializer.Serialize(monitoringServiceBusTopics, format);
             }
 
@@ -161,7 +161,7 @@ namespace SELVETRO.Plugin.Azure.Topics
                     LoggingHelper.Info(PluginName.AzureServiceBusTopics, string.Format("Checking status of each Azure Service Bus Topics."));
                     //Check for poling interval
                     int pollingIntervel = MonitoringDb.GetPollingInterval(environment.Id, MonitoirngModule.AzureServiceBusTopics);
-                    if ((topic.monitorStatus == MonitorStatus.Information || (DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow) >= DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(topic.lastRunTimeInUtc)).AddMinutes(Convert.ToInt32(pollingIntervel)))))
+                    if ((topic.monitorStatus == MonitorStatus.NotConfigured || (DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow) >= DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(topic.lastRunTimeInUtc)).AddMinutes(Convert.ToInt32(pollingIntervel)))))
                     {
                         topic.lastRunTimeInUtc = DateTime.UtcNow;
                         topic.issues = new List<Issue>();
@@ -169,7 +169,7 @@ namespace SELVETRO.Plugin.Azure.Topics
 
                         helper.ThresholdChecks(topic);
 
-                        if (topic.expectedState != (ExpectedMonitoringState)topic.status && topic.expectedState != ExpectedMonitoringState.Unknown)
+                        if (topic.expectedState != (ExpectedMonitoringState)topic.status && topic.expectedState != ExpectedMonitoringState.DoNotMonitor)
                         {
                             var lastAutoCoreectTime = string.Empty;
                             if (topic.setToExpectedState && topic.isOrphaned == false)
@@ -249,7 +249,7 @@ namespace SELVETRO.Plugin.Azure.Topics
 
                             foreach (var issue in helper.Issues)
                             {
-                                if (issue.IssueType != IssueType.AllOk)
+                                if (issue.IssueType != IssueType.Normal)
                                 {
                                     topic.issues.Add(
                                     new Issue
@@ -317,7 +317,7 @@ namespace SELVETRO.Plugin.Azure.Topics
 
         private MonitorStatus GetOverAllMonitoringStatus(MonitoringServiceBusTopics topics)
         {
-            var status = MonitorStatus.Information;
+            var status = MonitorStatus.NotConfigured;
 
             if (topics != null && topics.Count > 0)
             {
@@ -325,18 +325,18 @@ namespace SELVETRO.Plugin.Azure.Topics
 
                 for (var index = 0; index < topics.Count; index++)
                 {
-                    if ((topics[index].monitorStatus != MonitorStatus.Healthy) && (status != MonitorStatus.Csta))
+                    if ((topics[index].monitorStatus != MonitorStatus.Healthy) && (status != MonitorStatus.Critical))
                     {
                         status = topics[index].monitorStatus;
                     }
 
-                    if (status != MonitorStatus.Csta)
+                    if (status != MonitorStatus.Critical)
                     {
                         topics[index].subscriptions?.ForEach((subscription) =>
                         {
                             if (subscription?.monitorStatus != MonitorStatus.Healthy)
                             {
-                                if (subscription?.monitorStatus != MonitorStatus.Information && status != MonitorStatus.Csta)
+                                if (subscription?.monitorStatus != MonitorStatus.NotConfigured && status != MonitorStatus.Critical)
                                 {
                                     status = subscription.monitorStatus;
                                 }

@@ -33,14 +33,14 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 queue = monitoringQueue;
 
                 if(monitoringQueue.thresholdConditions.Count > 0) {
-                    MonitorStatus overallStatus = MonitorStatus.Normal;
+                    MonitorStatus overallStatus = MonitorStatus.Healthy;
                     foreach(var threshold in monitoringQueue.thresholdConditions) {
                         ThresholdCheck(threshold);
 
-                        // Once any threshold yields Alerting the overall status stays Alerting,
+                        // Once any threshold yields Warning the overall status stays Warning,
                         // even if a later one is Critical; otherwise the last non-normal status
                         // checked wins, so order of thresholdConditions matters.
-                        if(threshold.monitorStatus != MonitorStatus.Normal && overallStatus != MonitorStatus.Alerting) {
+                        if(threshold.monitorStatus != MonitorStatus.Healthy && overallStatus != MonitorStatus.Warning) {
                             overallStatus = threshold.monitorStatus;
                         }
                     }
@@ -94,12 +94,12 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 // The password value is masked before the property list is written to the log.
                 propsList = propsList + property.Key?.ToString() + ":" + ("password".Equals(property.Key) ? "****" : property.Value?.ToString()) + ",";
             }
-            LoggingHelper.Info(PluginName.Queue, "Properties used:" + propsList);
+            LoggingHelper.Info(PluginName.IBMMQ, "Properties used:" + propsList);
             try {
                 qMgr = new MQQueueManager(monitoringQueue.queueManagerName, props);
             }
             catch(MQException ex) {
-                LoggingHelper.Error(PluginName.Queue, "Exception while accessing queue: " + ex.Message);
+                LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
                 monitoringQueue.isOrphaned = true;
                 monitoringQueue.monitorStatus = MonitorStatus.Critical;
                 monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
@@ -123,14 +123,14 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 // as a normal state, but the method still returns false so no thresholds are
                 // evaluated and lastRun is not updated.
                 if(ex.Message == "MQRC_NO_MSG_AVAILABLE" || ex.Message == "2033") {
-                    LoggingHelper.Error(PluginName.Queue, "Exception while accessing queue: " + ex.Message);
-                    monitoringQueue.monitorStatus = MonitorStatus.Normal;
+                    LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
+                    monitoringQueue.monitorStatus = MonitorStatus.Healthy;
                     monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
                     qMgr.Disconnect(); // MQRC_2033 - No message availble | 2033
                     return false;
                 }
                 #endregion
-                LoggingHelper.Error(PluginName.Queue, "Exception while accessing queue: " + ex.Message);
+                LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
                 monitoringQueue.isOrphaned = true;
                 monitoringQueue.monitorStatus = MonitorStatus.Critical;
                 monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
@@ -202,9 +202,9 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             else {
-                threshold.monitorStatus = MonitorStatus.Normal;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = queue.queueName;
-                threshold.IssueDescription = MonitorStatus.Normal.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -238,7 +238,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 else {
                     threshold.additionalCondition[x].IssueType = threshold.IssueType;
                     threshold.additionalCondition[x].ArtifactName = queue.queueName;
-                    threshold.additionalCondition[x].IssueDescription = MonitorStatus.Normal.ToString();
+                    threshold.additionalCondition[x].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.additionalCondition[x].OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -259,9 +259,9 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             else {
-                threshold.monitorStatus = MonitorStatus.Normal;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = queue.queueName;
-                threshold.IssueDescription = MonitorStatus.Normal.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
 
@@ -275,12 +275,12 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
 
             // Non-range operators read a single integer; unparsable text leaves the expected value
             // at 0, so thresholds silently compare against 0.
-            if((threshold.thresholdOperator != IBMMQueueThresholdOperator.RaisedRange) && (threshold.thresholdOperator != IBMMQueueThresholdOperator.LoweredRange)){
+            if((threshold.thresholdOperator != IBMMQueueThresholdOperator.IsBetween) && (threshold.thresholdOperator != IBMMQueueThresholdOperator.IsNotBetween)){
                 int.TryParse(threshold.expectedValue, out expectedNumberValue);
             }
             else {
                 // Range values are written as low-high, e.g. "10-50". Without a dash both bounds
-                // stay 0, making RaisedRange never true and LoweredRange always true.
+                // stay 0, making IsBetween never true and IsNotBetween always true.
                 if(threshold.expectedValue.Contains(ValueSplitChar.ToString())) {
                     var expectedArray = threshold.expectedValue.Split(ValueSplitChar);
                     int.TryParse(expectedArray[0], out expectedNumberFirstValue);
@@ -293,37 +293,37 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             dynamic actualValue = GetActualValue(threshold.metric, threshold.timeSuffix);
             threshold.actualValue = actualValue.ToString();
             switch(threshold.thresholdOperator) {
-                case IBMMQueueThresholdOperator.EqualTo: {
+                case IBMMQueueThresholdOperator.IsEqual: {
                         thresholdExeeded = actualValue == expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.NotEqualTo: {
+                case IBMMQueueThresholdOperator.IsNotEqual: {
                         thresholdExeeded = actualValue != expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.GreaterThan: {
+                case IBMMQueueThresholdOperator.IsGreaterThan: {
                         thresholdExeeded = actualValue > expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.GreaterThanOrEqualTo: {
+                case IBMMQueueThresholdOperator.IsGreaterThanEqual: {
                         thresholdExeeded = actualValue >= expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.LesserThan: {
+                case IBMMQueueThresholdOperator.IsLessThan: {
                         thresholdExeeded = actualValue < expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.LesserThanOrEqualTo: {
+                case IBMMQueueThresholdOperator.IsLessThanEqual: {
                         thresholdExeeded = actualValue <= expectedNumberValue;
                         break;
                     }
-                // Both bounds are exclusive: with "10-50", values 11 to 49 trip RaisedRange, while
-                // 10 and 50 trip LoweredRange.
-                case IBMMQueueThresholdOperator.RaisedRange: {
+                // Both bounds are exclusive: with "10-50", values 11 to 49 trip IsBetween, while
+                // 10 and 50 trip IsNotBetween.
+                case IBMMQueueThresholdOperator.IsBetween: {
                         thresholdExeeded = (actualValue > expectedNumberFirstValue && actualValue < expectedNumberSecondValue);
                         break;
                     }
-                case IBMMQueueThresholdOperator.LoweredRange: {
+                case IBMMQueueThresholdOperator.IsNotBetween: {
                         thresholdExeeded = !(actualValue > expectedNumberFirstValue && actualValue < expectedNumberSecondValue);
                         break;
                     }
@@ -335,7 +335,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             bool thresholdExeeded = false;
             int expectedNumberValue = 0, expectedNumberFirstValue = 0, expectedNumberSecondValue = 0;
 
-            if((threshold.thresholdOperator != IBMMQueueThresholdOperator.RaisedRange) && (threshold.thresholdOperator != IBMMQueueThresholdOperator.LoweredRange)) {
+            if((threshold.thresholdOperator != IBMMQueueThresholdOperator.IsBetween) && (threshold.thresholdOperator != IBMMQueueThresholdOperator.IsNotBetween)) {
                 int.TryParse(threshold.expectedValue, out expectedNumberValue);
             }
             else {
@@ -349,35 +349,35 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             dynamic actualValue = GetActualValue(threshold.metric, threshold.timeSuffix);
             threshold.actualValue = actualValue.ToString();
             switch(threshold.thresholdOperator) {
-                case IBMMQueueThresholdOperator.EqualTo: {
+                case IBMMQueueThresholdOperator.IsEqual: {
                         thresholdExeeded = actualValue == expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.NotEqualTo: {
+                case IBMMQueueThresholdOperator.IsNotEqual: {
                         thresholdExeeded = actualValue != expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.GreaterThan: {
+                case IBMMQueueThresholdOperator.IsGreaterThan: {
                         thresholdExeeded = actualValue > expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.GreaterThanOrEqualTo: {
+                case IBMMQueueThresholdOperator.IsGreaterThanEqual: {
                         thresholdExeeded = actualValue >= expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.LesserThan: {
+                case IBMMQueueThresholdOperator.IsLessThan: {
                         thresholdExeeded = actualValue < expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.LesserThanOrEqualTo: {
+                case IBMMQueueThresholdOperator.IsLessThanEqual: {
                         thresholdExeeded = actualValue <= expectedNumberValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.RaisedRange: {
+                case IBMMQueueThresholdOperator.IsBetween: {
                         thresholdExeeded = actualValue > expectedNumberFirstValue && actualValue < expectedNumberSecondValue;
                         break;
                     }
-                case IBMMQueueThresholdOperator.LoweredRange: {
+                case IBMMQueueThresholdOperator.IsNotBetween: {
                         thresholdExeeded = !(actualValue > expectedNumberFirstValue && actualValue < expectedNumberSecondValue);
                         break;
                     }
@@ -392,7 +392,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
         private object GetActualValue(IBMMQueueThresholdMetric value, IBMQueueTimeSuffix timeSuffix) {
             object actualValue = 0;
             switch(value) {
-                case IBMMQueueThresholdMetric.CurrentDepth: {
+                case IBMMQueueThresholdMetric.CurrentQueueDepth: {
                         actualValue = Convert.ToInt32(queue.currentDepth);
                         break;
                     }
@@ -426,19 +426,19 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             var messageCreatedAt = messageAge;
 
             switch(timeSuffix) {
-                case IBMQueueTimeSuffix.day: {
+                case IBMQueueTimeSuffix.Day: {
                         timeAge = Math.Round(messageCreatedAt.TotalDays);
                         break;
                     }
-                case IBMQueueTimeSuffix.hr: {
+                case IBMQueueTimeSuffix.Hour: {
                         timeAge = Math.Round(messageCreatedAt.TotalHours);
                         break;
                     }
-                case IBMQueueTimeSuffix.min: {
+                case IBMQueueTimeSuffix.Minute: {
                         timeAge = Math.Round(messageCreatedAt.TotalMinutes);
                         break;
                     }
-                case IBMQueueTimeSuffix.sec: {
+                case IBMQueueTimeSuffix.Second: {
                         timeAge = Math.Round(messageCreatedAt.TotalSeconds);
                         break;
                     }
@@ -451,20 +451,20 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             MonitorStatus status = MonitorStatus.Unknown;
             switch(type) {
                 case IssueType.Normal: {
-                        status = MonitorStatus.Normal;
+                        status = MonitorStatus.Healthy;
                         break;
                     }
-                case IssueType.Critical: {
+                case IssueType.Error: {
                         status = MonitorStatus.Critical;
                         break;
                     }
                 case IssueType.Warning: {
-                        // A warning issue maps to Alerting, which ThresholdChecks treats as sticky
+                        // A warning issue maps to Warning, which ThresholdChecks treats as sticky
                         // for the overall status.
-                        status = MonitorStatus.Alerting;
+                        status = MonitorStatus.Warning;
                         break;
                     }
-                case IssueType.Unknown: {
+                case IssueType.UnKnown: {
                         status = MonitorStatus.Unknown;
                         break;
                     }
@@ -497,7 +497,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 Issues = new List<Issue>();
             }
 
-            if(threshold.monitorStatus == MonitorStatus.Normal) {
+            if(threshold.monitorStatus == MonitorStatus.Healthy) {
                 return;
             }
 

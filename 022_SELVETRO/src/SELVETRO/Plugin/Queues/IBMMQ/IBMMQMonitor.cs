@@ -3,7 +3,6 @@ using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.Common.Database;
-using Zalvofen.RenreTro.Common.Database.EntityObjects;
 using Zalvofen.RenreTro.Common.Database.Managers;
 using System;
 using System.Collections.Generic;
@@ -58,7 +57,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
             {
                 ibmMQQueues.ForEach(monitor =>
                 {
-                    monitor.lastRunState = MonitorStatus.NotCalculated;
+                    monitor.lastRunState = MonitorStatus.NotConfigured;
                     monitor.lastRunTime = DateTime.UtcNow;
                     if(!string.IsNullOrEmpty(monitor.password))
                         monitor.password = RenreTroCryptoGraphyHandler.EncryptToServer(monitor.password);
@@ -83,7 +82,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
                 foreach (var ibmQueue in ibmMQQueues)
                 {
                     var pollingInterval = MonitoringDb.GetPollingInterval(environment.Id, MonitoirngModule.IBMQueue);
-                    if ((ibmQueue.lastRunState == MonitorStatus.NotCalculated ||
+                    if ((ibmQueue.lastRunState == MonitorStatus.NotConfigured ||
                         DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow) >= DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(ibmQueue.lastRunTime)).AddMinutes(Convert.ToInt32(pollingInterval))))
                     {
                         ibmQueue.issue = new List<Issue>();
@@ -93,7 +92,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
                         {
                             foreach (var issue in helper.Issues)
                             {
-                                if (issue.IssueType != IssueType.None)
+                                if (issue.IssueType != IssueType.Normal)
                                 {
 
                                     ibmQueue.issue.Add(new Issue()
@@ -113,7 +112,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
                             ibmQueue.issue.Add(new Issue()
                             {
                                 ArtifactName = ibmQueue.queueName,
-                                IssueType = IssueType.Misconfigured,
+                                IssueType = IssueType.Error,
                                 IssueDescription = "Queue(" + ibmQueue.queueName +"): Queue is not able to reach."
                             });
                         }
@@ -149,24 +148,24 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
 
         private MonitorStatus GetOverAllMonitoringStatus(MonitoringIBMMQueues queues)
         {
-            MonitorStatus status = MonitorStatus.Disabled;
+            MonitorStatus status = MonitorStatus.NotConfigured;
             if (queues != null && queues.Count > 0)
             {
-                status = MonitorStatus.NoData;
+                status = MonitorStatus.Unknown;
                 for (int count = 0; count < queues.Count; count++)
                 {
                     if (!queues[count].canMonitor)
                     {
                         if (status != MonitorStatus.Critical)
                         {
-                            status = MonitorStatus.Unhealthy;
+                            status = MonitorStatus.MonitorError;
                         }
                         else
                         {
                             status = MonitorStatus.Critical;
                         }
                     }
-                    else if (queues[count].monitorStatus != MonitorStatus.NoData && status != MonitorStatus.Critical)
+                    else if (queues[count].monitorStatus != MonitorStatus.Unknown && status != MonitorStatus.Critical)
                     {
                         status = queues[count].monitorStatus;
                     }

@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using SELVETRO.Plugin.Azure.LogicApps;
+using SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects;
+using SELVETRO.Plugin.Common;
+using SELVETRO.Plugin.Env.HostInstances;
+using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
+using SELVETRO.Plugin.NTServices;
+using SELVETRO.Plugin.NTServices.Common.EntityObjects;
+using Xunit;
+using HostInstanceState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState;
+using LogicAppState = SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.ExpectedMonitoringState;
+using NTServiceExpectedState = SELVETRO.Plugin.NTServices.Common.EntityObjects.ExpectedMonitoringState;
+
+namespace RenreTro.Tests
+{
+    // The checks of these plug-ins need WMI, the product database or Azure; saving a configuration
+    // runs here: auto-correct of one artifact may be enabled in one alarm only.
+    public class PluginEnvironmentTests
+    {
+        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting { Id = Guid.NewGuid().ToString(), Name = "Group", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01" };
+
+        private static void AssertSaveRejected(IB360MonitorPlugin plugin, MonitorGroupType groupType, string groupName, string monitorName, string newConfig, string otherAlarmConfig)
+        {
+            bool removeMyConfig;
+            var ex = Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(Environment, null, newConfig, groupType, groupName, monitorName,
+                PluginDataFormat.Xml, out removeMyConfig, new List<string> { otherAlarmConfig }));
+            Assert.Contains("Auto correction option is already enabled", ex.Message);
+        }
+
+        [Fact]
+        public void HostInstanceAutoCorrectInTwoAlarmsIsRejected()
+        {
+            Func<MonitoringBizTalkHostInstanceCollection> config = () => new MonitoringBizTalkHostInstanceCollection
+            {
+                new MonitoringBizTalkHostInstance { name = "BizTalkServerApplication", hostName = "BizTalkServerApplication", serverName = "BTS01", expectedState = HostInstanceState.Started, setToExpectedState = true, maxAutoCorrectRetry = 3 }
+            };
+            AssertSaveRejected(new HostInstancesMonitor(), MonitorGroupType.BizTalkEnvironment, "Group", "HostInstances",
+                MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml), MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml));
+        }
+
+        [Fact]
+        public void NTServiceAutoCorrectInTwoAlarmsIsRejected()
+        {
+            Func<string, MonitoringNTServices> config = name => new MonitoringNTServices
+            {
+                new MonitoringNTService { name = name, displayName = "World Wide Web Publishing Service", serverName = "WEB01", logOnAs = "LocalSystem", expectedState = NTServiceExpectedState.Running, setToExpectedState = true, maxAutoCorrectRetry = 3 }
+            };
+            AssertSaveRejected(new NTServicesMonitor(), MonitorGroupType.Servers, "WEB01", "NTService",
+                MonitorConfigSerializer.Serialize(config("W3SVC"), PluginDataFormat.Xml), MonitorConfigSerializer.Serialize(config("w3svc"), PluginDataFormat.Xml));
+        }
+
+        [Fact]
+        public void LogicAppAutoCorrectInTwoAlarmsIsRejected()
+        {
+            Func<MonitoringLogicAppsCollection> config = () => new MonitoringLogicAppsCollection
+            {
+                new MonitoringLogicApps { name = "orders", accessEndpoint = "https://prod.example/workflows/orders", changedTime = "None", expectedState = LogicAppState.Enabled, setToExpectedState = true, maxAutoCorrectRetry = 3 }
+            };
+            AssertSaveRejected(new LogicAppsMonitor(), MonitorGroupType.AzureServices, "Subscription", "LogicApps",
+                MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml), MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml));
+        }
+    }
+}
