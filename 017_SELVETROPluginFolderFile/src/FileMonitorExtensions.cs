@@ -50,7 +50,7 @@ namespace SELVETRO.Plugin.Folder.File
         {
             if (value == 0)
                 return 0;
-            if(suffix==DirectorySizeSuffix.Byte)
+            if(suffix==DirectorySizeSuffix.bytes)
             {
                 return value;
             }

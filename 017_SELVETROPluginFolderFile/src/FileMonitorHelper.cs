@@ -13,9 +13,9 @@ namespace SELVETRO.Plugin.Folder.File
     public class FileMonitorHelper
     {
         private readonly Dictionary<IssueType, MonitorStatus> IssueTypeMonitorStatusMap = new Dictionary<IssueType, MonitorStatus>(){
-            { IssueType.Ideal, MonitorStatus.Ideal },
+            { IssueType.Normal, MonitorStatus.Healthy },
             { IssueType.Warning, MonitorStatus.Warning },
-            { IssueType.Critical, MonitorStatus.Critical }
+            { IssueType.Error, MonitorStatus.Critical }
         };
 
         public List<Issue> Issues { get; set; }
@@ -42,12 +42,12 @@ namespace SELVETRO.Plugin.Folder.File
                 {
                     // Once a threshold reports Critical, later Warning results cannot lower the
                     // final status.
-                    var finalStatus = MonitorStatus.Ideal;
+                    var finalStatus = MonitorStatus.Healthy;
                     foreach (var threshold in fileMonitoring.ThresholdConditions)
                     {
                         ThresholdCheck(threshold);
 
-                        if (threshold.monitorStatus != MonitorStatus.Ideal && finalStatus != MonitorStatus.Critical)
+                        if (threshold.monitorStatus != MonitorStatus.Healthy && finalStatus != MonitorStatus.Critical)
                         {
                             finalStatus = threshold.monitorStatus;
                         }
@@ -81,8 +81,8 @@ namespace SELVETRO.Plugin.Folder.File
             catch (Exception ex)
             {
                 DateTime currentLocalTime = DateTime.Now;
-                LoggingHelper.Info(PluginName.FileMonitoring, ex.Message);
-                LoggingHelper.Info(PluginName.FileMonitoring, string.Format("(UTC Converted) UTC Time: {0}", ConvertToUTCTime(currentLocalTime)));
+                LoggingHelper.Info(PluginName.File, ex.Message);
+                LoggingHelper.Info(PluginName.File, string.Format("(UTC Converted) UTC Time: {0}", ConvertToUTCTime(currentLocalTime)));
                 // Rethrowing with "throw ex" resets the stack trace to this method.
                 throw ex;
             }
@@ -101,7 +101,7 @@ namespace SELVETRO.Plugin.Folder.File
 
             double firstValue = 0, secondValue = 0;
 
-            if (threshold.ThresholdOperator != FileMonitorThresholdOperator.BetweenValueInclusive && threshold.ThresholdOperator != FileMonitorThresholdOperator.BetweenValueExclusive)
+            if (threshold.ThresholdOperator != FileMonitorThresholdOperator.IsBetween && threshold.ThresholdOperator != FileMonitorThresholdOperator.IsNotBetween)
             {
                 Double.TryParse(threshold.ExpectedValue, out firstValue);
             }
@@ -123,31 +123,31 @@ namespace SELVETRO.Plugin.Folder.File
 
             switch (threshold.ThresholdOperator)
             {
-                case FileMonitorThresholdOperator.Eq:
+                case FileMonitorThresholdOperator.IsEqual:
                     isMetThreshold = expectedValue == firstValue;
                     break;
-                case FileMonitorThresholdOperator.NotEqual:
+                case FileMonitorThresholdOperator.IsNotEqual:
                     isMetThreshold = expectedValue != firstValue;
                     break;
-                case FileMonitorThresholdOperator.GreaterThan:
+                case FileMonitorThresholdOperator.IsGreaterThan:
                     isMetThreshold = expectedValue > firstValue;
                     break;
-                case FileMonitorThresholdOperator.GreaterThanOrEqual:
+                case FileMonitorThresholdOperator.IsGreaterThanEqual:
                     isMetThreshold = expectedValue >= firstValue;
                     break;
-                case FileMonitorThresholdOperator.SmallerThan:
+                case FileMonitorThresholdOperator.IsLessThan:
                     isMetThreshold = expectedValue < firstValue;
                     break;
-                case FileMonitorThresholdOperator.SmallerThanOrEqual:
+                case FileMonitorThresholdOperator.IsLessThanEqual:
                     isMetThreshold = expectedValue <= firstValue;
                     break;
-                // BetweenValueInclusive compares strictly and BetweenValueExclusive matches
+                // IsBetween compares strictly and IsNotBetween matches
                 // outside or on the bounds; both names and checks should be read together before
                 // changing either.
-                case FileMonitorThresholdOperator.BetweenValueInclusive:
+                case FileMonitorThresholdOperator.IsBetween:
                     isMetThreshold = expectedValue > firstValue && expectedValue < secondValue;
                     break;
-                case FileMonitorThresholdOperator.BetweenValueExclusive:
+                case FileMonitorThresholdOperator.IsNotBetween:
                     isMetThreshold = expectedValue <= firstValue || expectedValue >= secondValue;
                     break;
             }
@@ -163,7 +163,7 @@ namespace SELVETRO.Plugin.Folder.File
 
             double firstValue = 0, secondValue = 0;
 
-            if (threshold.ThresholdOperator != FileMonitorThresholdOperator.BetweenValueInclusive && threshold.ThresholdOperator != FileMonitorThresholdOperator.BetweenValueExclusive)
+            if (threshold.ThresholdOperator != FileMonitorThresholdOperator.IsBetween && threshold.ThresholdOperator != FileMonitorThresholdOperator.IsNotBetween)
             {
                 Double.TryParse(threshold.ExpectedValue, out firstValue);
             }
@@ -181,28 +181,28 @@ namespace SELVETRO.Plugin.Folder.File
 
             switch (threshold.ThresholdOperator)
             {
-                case FileMonitorThresholdOperator.Eq:
+                case FileMonitorThresholdOperator.IsEqual:
                     isMetThreshold = expectedValue == firstValue;
                     break;
-                case FileMonitorThresholdOperator.NotEqual:
+                case FileMonitorThresholdOperator.IsNotEqual:
                     isMetThreshold = expectedValue != firstValue;
                     break;
-                case FileMonitorThresholdOperator.GreaterThan:
+                case FileMonitorThresholdOperator.IsGreaterThan:
                     isMetThreshold = expectedValue > firstValue;
                     break;
-                case FileMonitorThresholdOperator.GreaterThanOrEqual:
+                case FileMonitorThresholdOperator.IsGreaterThanEqual:
                     isMetThreshold = expectedValue >= firstValue;
                     break;
-                case FileMonitorThresholdOperator.SmallerThan:
+                case FileMonitorThresholdOperator.IsLessThan:
                     isMetThreshold = expectedValue < firstValue;
                     break;
-                case FileMonitorThresholdOperator.SmallerThanOrEqual:
+                case FileMonitorThresholdOperator.IsLessThanEqual:
                     isMetThreshold = expectedValue <= firstValue;
                     break;
-                case FileMonitorThresholdOperator.BetweenValueInclusive:
+                case FileMonitorThresholdOperator.IsBetween:
                     isMetThreshold = expectedValue > firstValue && expectedValue < secondValue;
                     break;
-                case FileMonitorThresholdOperator.BetweenValueExclusive:
+                case FileMonitorThresholdOperator.IsNotBetween:
                     isMetThreshold = expectedValue <= firstValue || expectedValue >= secondValue;
                     break;
             }
@@ -244,7 +244,7 @@ namespace SELVETRO.Plugin.Folder.File
             {
                 Issues = new List<Issue>();
             }
-            if (threshold.monitorStatus != MonitorStatus.Ideal)
+            if (threshold.monitorStatus != MonitorStatus.Healthy)
             {
                 if (threshold.AdditionalCondition.Count > 0)
                 {
@@ -280,11 +280,11 @@ namespace SELVETRO.Plugin.Folder.File
             double returnValue = 0;
             switch (value)
             {
-                case FileMonitorThresholdMetric.Count:
+                case FileMonitorThresholdMetric.FileCount:
                     // Convert.ToInt32 throws on counts above Int32.MaxValue.
                     returnValue = Convert.ToInt32(fileMonitor.FileCount);
                     break;
-                case FileMonitorThresholdMetric.Size:
+                case FileMonitorThresholdMetric.DirectorySize:
 
                     returnValue = fileMonitor.DirectorySizeWithoutUnits.convertbytetoUnits(suffix);
 
@@ -318,7 +318,7 @@ namespace SELVETRO.Plugin.Folder.File
 
         private string GetThresholdDesc(FileMonitorThresholdCondition threshold)
         {
-            if (threshold.Metric == FileMonitorThresholdMetric.Size)
+            if (threshold.Metric == FileMonitorThresholdMetric.DirectorySize)
             {
                 return string.Format("{0} - {1}({2}) is {3} to expected value {4} {5}", threshold.ArtifactName, threshold.Metric.Description(), threshold.ActualValue, threshold.ThresholdOperator.Description(), threshold.ExpectedValue, threshold.sizeSuffix);
             }
@@ -330,7 +330,7 @@ namespace SELVETRO.Plugin.Folder.File
 
         private string GetThresholdDesc(FileMonitorAdditionalThresholdCondition threshold)
         {
-            if (threshold.Metric == FileMonitorThresholdMetric.Size)
+            if (threshold.Metric == FileMonitorThresholdMetric.DirectorySize)
             {
                 return string.Format("{0} - {1}({2}) is {3} to expected value {4} {5}", threshold.ArtifactName, threshold.Metric.Description(), threshold.ActualValue, threshold.ThresholdOperator.Description(), threshold.ExpectedValue, threshold.sizeSuffix);
             }
@@ -408,8 +408,8 @@ namespace SELVETRO.Plugin.Folder.File
                 fileMonitoringProcess.IsOrphaned = true;
                 fileMonitoringProcess.MonitorStatus = MonitorStatus.Warning;
 
-                LoggingHelper.Info(PluginName.FileMonitoring, ex.Message);
-                LoggingHelper.Info(PluginName.FileMonitoring, string.Format("(UTC Converted) UTC Time: {0}", ConvertToUTCTime(currentLocalTime)));
+                LoggingHelper.Info(PluginName.File, ex.Message);
+                LoggingHelper.Info(PluginName.File, string.Format("(UTC Converted) UTC Time: {0}", ConvertToUTCTime(currentLocalTime)));
 
                 return false;
             }
@@ -508,7 +508,7 @@ namespace SELVETRO.Plugin.Folder.File
                     threshold.AdditionalCondition[i].IssueType = threshold.IssueType;
                     threshold.AdditionalCondition[i].ArtifactName = fileMonitor.Name;
                     // Additional conditions that do not hold get the description "Ideal".
-                    threshold.AdditionalCondition[i].IssueDescription = MonitorStatus.Ideal.ToString();
+                    threshold.AdditionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.AdditionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -530,9 +530,9 @@ namespace SELVETRO.Plugin.Folder.File
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.Ideal;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = fileMonitor.Name;
-                threshold.IssueDescription = MonitorStatus.Ideal.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -546,9 +546,9 @@ namespace SELVETRO.Plugin.Folder.File
                 throw new ArgumentOutOfRangeException("threshold");
 
             bool conditionResult = ConditionCheck(threshold);
-            threshold.monitorStatus = conditionResult ? IssueTypeMonitorStatusMap[threshold.IssueType] : MonitorStatus.Ideal;
+            threshold.monitorStatus = conditionResult ? IssueTypeMonitorStatusMap[threshold.IssueType] : MonitorStatus.Healthy;
             threshold.ArtifactName = fileMonitor.Name;
-            threshold.IssueDescription = conditionResult ? GetThresholdDesc(threshold) : MonitorStatus.Ideal.ToString();
+            threshold.IssueDescription = conditionResult ? GetThresholdDesc(threshold) : MonitorStatus.Healthy.ToString();
             threshold.OptionalDetails = GetOptionalDetails();
             FillIssues(threshold);
         }

@@ -136,7 +136,7 @@ namespace SELVETRO.Plugin.Folder.FTP
             {
                 monitoringFTP.IsOrphaned = true;
                 monitoringFTP.MonitorErrorDetails = ex.Message;
-                monitoringFTP.MonitorStatus = MonitorStatus.ERROR;
+                monitoringFTP.MonitorStatus = MonitorStatus.Warning;
                 FillIssues(ex.Message, monitoringFTP.name);
                 DateTime currentDateTime = DateTime.Now;
                 LoggingHelper.Info(PluginName.FTP, "Logging for the Artifact: " + monitoringFTP.name);
@@ -165,7 +165,7 @@ namespace SELVETRO.Plugin.Folder.FTP
             }
             catch (Exception ex)
             {
-                monitoringFTP.MonitorStatus = MonitorStatus.ERROR;
+                monitoringFTP.MonitorStatus = MonitorStatus.Warning;
                 monitoringFTP.IsOrphaned = true;
                 monitoringFTP.MonitorErrorDetails = ex.Message;
                 FillIssues(ex.Message, monitoringFTP.name);
@@ -283,15 +283,15 @@ namespace SELVETRO.Plugin.Folder.FTP
                 // listed.
                 if (monitoringFTP.ThresholdConditions.Count > 0)
                 {
-                    var monitorStatus = MonitorStatus.OK;
+                    var monitorStatus = MonitorStatus.Healthy;
 
                     foreach (var threshold in monitoringFTP.ThresholdConditions)
                     {
                         ThresholdCheck(threshold);
                         // Once the overall status reaches Critical it stays there. Otherwise each
-                        // non-OK threshold overwrites it, so the later one wins (for example,
-                        // ERROR after NotApplicable).
-                        if (threshold.MonitorStatus != MonitorStatus.OK && monitorStatus != MonitorStatus.Critical)
+                        // non-Healthy threshold overwrites it, so the later one wins (for example,
+                        // Warning after Unknown).
+                        if (threshold.MonitorStatus != MonitorStatus.Healthy && monitorStatus != MonitorStatus.Critical)
                         {
                             monitorStatus = threshold.MonitorStatus;
                         }
@@ -364,9 +364,9 @@ namespace SELVETRO.Plugin.Folder.FTP
             }
             else
             {
-                threshold.MonitorStatus = MonitorStatus.OK;
+                threshold.MonitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = monitor.name;
-                threshold.IssueDescription = MonitorStatus.OK.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -404,7 +404,7 @@ namespace SELVETRO.Plugin.Folder.FTP
                 {
                     threshold.AdditionalCondition[i].IssueType = threshold.IssueType;
                     threshold.AdditionalCondition[i].ArtifactName = monitor.name;
-                    threshold.AdditionalCondition[i].IssueDescription = MonitorStatus.OK.ToString();
+                    threshold.AdditionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.AdditionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -431,9 +431,9 @@ namespace SELVETRO.Plugin.Folder.FTP
             }
             else
             {
-                threshold.MonitorStatus = MonitorStatus.OK;
+                threshold.MonitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = monitor.name;
-                threshold.IssueDescription = MonitorStatus.OK.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -445,9 +445,9 @@ namespace SELVETRO.Plugin.Folder.FTP
             double expectedValue = 0;
             double fromValue = expectedValue, toValue = expectedValue;
 
-            if (threshold.ThresholdOperator != FTPMonitorThresholdOperator.BETWEEN && threshold.ThresholdOperator != FTPMonitorThresholdOperator.NOT_BETWEEN)
+            if (threshold.ThresholdOperator != FTPMonitorThresholdOperator.IsBetween && threshold.ThresholdOperator != FTPMonitorThresholdOperator.IsNotBetween)
             {
-                // An unparsable expected value leaves 0, so "abc" with GREATER_THAN matches any
+                // An unparsable expected value leaves 0, so "abc" with IsGreaterThan matches any
                 // count above zero.
                 double.TryParse(threshold.ExpectedValue, out expectedValue);
             }
@@ -465,37 +465,37 @@ namespace SELVETRO.Plugin.Folder.FTP
 
             switch (threshold.ThresholdOperator)
             {
-                case FTPMonitorThresholdOperator.EQUALS:
+                case FTPMonitorThresholdOperator.IsEqual:
                     condition = (actualValue == expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.NOT:
+                case FTPMonitorThresholdOperator.IsNotEqual:
                     condition = (actualValue != expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.GREATER_THAN:
+                case FTPMonitorThresholdOperator.IsGreaterThan:
                     condition = (actualValue > expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.GREATER_THAN_EQUAL_TO:
+                case FTPMonitorThresholdOperator.IsGreaterThanEqual:
                     condition = (actualValue >= expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.LESS_THAN:
+                case FTPMonitorThresholdOperator.IsLessThan:
                     condition = (actualValue < expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.LESS_THAN_EQUAL_TO:
+                case FTPMonitorThresholdOperator.IsLessThanEqual:
                     condition = (actualValue <= expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.BETWEEN:
-                    // BETWEEN excludes both bounds and NOT_BETWEEN includes them. With "10-20", a
-                    // value of 10 is NOT_BETWEEN, 15 is BETWEEN and 20 is NOT_BETWEEN.
+                case FTPMonitorThresholdOperator.IsBetween:
+                    // IsBetween excludes both bounds and IsNotBetween includes them. With "10-20", a
+                    // value of 10 is IsNotBetween, 15 is IsBetween and 20 is IsNotBetween.
                     condition = (actualValue > fromValue && actualValue < toValue);
                     break;
 
-                case FTPMonitorThresholdOperator.NOT_BETWEEN:
+                case FTPMonitorThresholdOperator.IsNotBetween:
                     condition = (actualValue <= fromValue || actualValue >= toValue);
                     break;
             }
@@ -508,7 +508,7 @@ namespace SELVETRO.Plugin.Folder.FTP
             double expectedValue = 0;
             double fromValue = expectedValue, toValue = expectedValue;
 
-            if (threshold.ThresholdOperator != FTPMonitorThresholdOperator.BETWEEN && threshold.ThresholdOperator != FTPMonitorThresholdOperator.NOT_BETWEEN)
+            if (threshold.ThresholdOperator != FTPMonitorThresholdOperator.IsBetween && threshold.ThresholdOperator != FTPMonitorThresholdOperator.IsNotBetween)
             {
                 double.TryParse(threshold.ExpectedValue, out expectedValue);
             }
@@ -524,35 +524,35 @@ namespace SELVETRO.Plugin.Folder.FTP
 
             switch (threshold.ThresholdOperator)
             {
-                case FTPMonitorThresholdOperator.EQUALS:
+                case FTPMonitorThresholdOperator.IsEqual:
                     condition = (actualValue == expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.NOT:
+                case FTPMonitorThresholdOperator.IsNotEqual:
                     condition = (actualValue != expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.GREATER_THAN:
+                case FTPMonitorThresholdOperator.IsGreaterThan:
                     condition = (actualValue > expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.GREATER_THAN_EQUAL_TO:
+                case FTPMonitorThresholdOperator.IsGreaterThanEqual:
                     condition = (actualValue >= expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.LESS_THAN:
+                case FTPMonitorThresholdOperator.IsLessThan:
                     condition = (actualValue < expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.LESS_THAN_EQUAL_TO:
+                case FTPMonitorThresholdOperator.IsLessThanEqual:
                     condition = (actualValue <= expectedValue);
                     break;
 
-                case FTPMonitorThresholdOperator.BETWEEN:
+                case FTPMonitorThresholdOperator.IsBetween:
                     condition = (actualValue > fromValue && actualValue < toValue);
                     break;
 
-                case FTPMonitorThresholdOperator.NOT_BETWEEN:
+                case FTPMonitorThresholdOperator.IsNotBetween:
                     condition = (actualValue <= fromValue || actualValue >= toValue);
                     break;
             }
@@ -563,10 +563,10 @@ namespace SELVETRO.Plugin.Folder.FTP
         {
             switch (value)
             {
-                case FTPMonitorThresholdMetric.FILE_COUNT:
+                case FTPMonitorThresholdMetric.FileCount:
                     return monitor.FileCount;
 
-                case FTPMonitorThresholdMetric.DIRECTORY_SIZE:
+                case FTPMonitorThresholdMetric.DirectorySize:
                     // The size is compared in the unit chosen on the condition, so the expected
                     // value must be given in that same unit.
                     return monitor.DirectorySize.convertbytetoUnits(sizeSuffix);
@@ -577,24 +577,24 @@ namespace SELVETRO.Plugin.Folder.FTP
         }
 
         /// <summary>
-        /// WARNING maps to ERROR. Any type not listed here yields NotApplicable, which the overall
-        /// status treats as non-OK.
+        /// Warning maps to Warning. Any type not listed here yields Unknown, which the overall
+        /// status treats as non-Healthy.
         /// </summary>
         private MonitorStatus GetMonitorStatus(IssueType type)
         {
-            var monitorStatus = MonitorStatus.NotApplicable;
+            var monitorStatus = MonitorStatus.Unknown;
 
             switch (type)
             {
-                case IssueType.INFORMATION:
-                    monitorStatus = MonitorStatus.OK;
+                case IssueType.Normal:
+                    monitorStatus = MonitorStatus.Healthy;
                     break;
 
-                case IssueType.WARNING:
-                    monitorStatus = MonitorStatus.ERROR;
+                case IssueType.Warning:
+                    monitorStatus = MonitorStatus.Warning;
                     break;
 
-                case IssueType.CRITICAL:
+                case IssueType.Error:
                     monitorStatus = MonitorStatus.Critical;
                     break;
             }
@@ -604,7 +604,7 @@ namespace SELVETRO.Plugin.Folder.FTP
 
         private string GetThresholdDesc(FTPMonitorThresholdCondition threshold)
         {
-            if (threshold.Metric == FTPMonitorThresholdMetric.DIRECTORY_SIZE)
+            if (threshold.Metric == FTPMonitorThresholdMetric.DirectorySize)
             {
                 return string.Format("{0} - {1}({2}) is {3} to expected value {4} {5}", threshold.ArtifactName, threshold.Metric.Description(), threshold.ActualValue, threshold.ThresholdOperator.Description(), threshold.ExpectedValue, threshold.SizeSuffix);
             }
@@ -614,7 +614,7 @@ namespace SELVETRO.Plugin.Folder.FTP
 
         private string GetThresholdDesc(FTPMonitorAdditionalThresholdCondition threshold)
         {
-            if (threshold.Metric == FTPMonitorThresholdMetric.DIRECTORY_SIZE)
+            if (threshold.Metric == FTPMonitorThresholdMetric.DirectorySize)
             {
                 return string.Format("{0} - {1}({2}) is {3} to expected value {4} {5}", threshold.ArtifactName, threshold.Metric.Description(), threshold.ActualValue, threshold.ThresholdOperator.Description(), threshold.ExpectedValue, threshold.SizeSuffix);
             }
@@ -634,8 +634,8 @@ namespace SELVETRO.Plugin.Folder.FTP
                 Issues = new List<Issue>();
             }
 
-            // Thresholds with OK status are never recorded as issues.
-            if (threshold.MonitorStatus == MonitorStatus.OK)
+            // Thresholds with Healthy status are never recorded as issues.
+            if (threshold.MonitorStatus == MonitorStatus.Healthy)
             {
                 return;
             }
@@ -683,8 +683,8 @@ namespace SELVETRO.Plugin.Folder.FTP
                 return;
             }
 
-            // Connection and listing failures are always reported as CRITICAL.
-            Issues.Add(new Issue { ArtifactName = artifactName, IssueDescription = artifactName + " - " + errorMessage, IssueType = IssueType.CRITICAL });
+            // Connection and listing failures are always reported as Error.
+            Issues.Add(new Issue { ArtifactName = artifactName, IssueDescription = artifactName + " - " + errorMessage, IssueType = IssueType.Error });
         }
     }
 }

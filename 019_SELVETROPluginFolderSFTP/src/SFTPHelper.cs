@@ -360,11 +360,11 @@ namespace SELVETRO.Plugin.Folder.SFTP
 
                 if (monitoringSFTP.ThresholdConditions.Count > 0)
                 {
-                    MonitorStatus monitorResult = MonitorStatus.OK;
+                    MonitorStatus monitorResult = MonitorStatus.Healthy;
                     foreach (SFTPMonitorThresholdCondition threshold in monitoringSFTP.ThresholdConditions) //Checking for all the threshold available for the folder.
                     {
                         ThresholdCheck(threshold);
-                        if (threshold.monitorStatus != MonitorStatus.OK && monitorResult != MonitorStatus.Critical)
+                        if (threshold.monitorStatus != MonitorStatus.Healthy && monitorResult != MonitorStatus.Critical)
                         {
                             monitorResult = threshold.monitorStatus;
                         }
@@ -453,9 +453,9 @@ namespace SELVETRO.Plugin.Folder.SFTP
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.OK;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = monitor.Name;
-                threshold.IssueDescription = MonitorStatus.OK.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -485,7 +485,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
                 {
                     threshold.additionalCondition[i].IssueType = threshold.IssueType;
                     threshold.additionalCondition[i].ArtifactName = monitor.Name;
-                    threshold.additionalCondition[i].IssueDescription = MonitorStatus.OK.ToString();
+                    threshold.additionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.additionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -506,9 +506,9 @@ namespace SELVETRO.Plugin.Folder.SFTP
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.OK;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = monitor.Name;
-                threshold.IssueDescription = MonitorStatus.OK.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
@@ -518,7 +518,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
         {
             bool actualResult = false;
             double expectedLo = 0, expectedHi = 0, expected = 0;
-            if (threshold.thresholdOperator != SFTPMonitorThresholdOperator.Within && threshold.thresholdOperator != SFTPMonitorThresholdOperator.NWithin)
+            if (threshold.thresholdOperator != SFTPMonitorThresholdOperator.IsBetween && threshold.thresholdOperator != SFTPMonitorThresholdOperator.IsNotBetween)
             {
                 double.TryParse(threshold.expectedValue, out expected);
             }
@@ -532,28 +532,28 @@ namespace SELVETRO.Plugin.Folder.SFTP
             threshold.actualValue = actualvalue.ToString();
             switch (threshold.thresholdOperator)
             {
-                case SFTPMonitorThresholdOperator.Equal:
+                case SFTPMonitorThresholdOperator.IsEqual:
                     actualResult = actualvalue == expected;
                     break;
-                case SFTPMonitorThresholdOperator.NEqual:
+                case SFTPMonitorThresholdOperator.IsNotEqual:
                     actualResult = actualvalue != expected;
                     break;
-                case SFTPMonitorThresholdOperator.Greater:
+                case SFTPMonitorThresholdOperator.IsGreaterThan:
                     actualResult = actualvalue > expected;
                     break;
-                case SFTPMonitorThresholdOperator.GreaterEqual:
+                case SFTPMonitorThresholdOperator.IsGreaterThanEqual:
                     actualResult = actualvalue >= expected;
                     break;
-                case SFTPMonitorThresholdOperator.Less:
+                case SFTPMonitorThresholdOperator.IsLessThan:
                     actualResult = actualvalue < expected;
                     break;
-                case SFTPMonitorThresholdOperator.LessEqual:
+                case SFTPMonitorThresholdOperator.IsLessThanEqual:
                     actualResult = actualvalue <= expected;
                     break;
-                case SFTPMonitorThresholdOperator.Within:
+                case SFTPMonitorThresholdOperator.IsBetween:
                     actualResult = (actualvalue > expectedLo && actualvalue < expectedHi);
                     break;
-                case SFTPMonitorThresholdOperator.NWithin:
+                case SFTPMonitorThresholdOperator.IsNotBetween:
                     actualResult = !(actualvalue > expectedLo) || !(actualvalue < expectedHi);
                     break;
             }
@@ -564,7 +564,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
         {
             bool actualResult = false;
             double expectedLo = 0, expectedHi = 0, expected = 0;
-            if (threshold.thresholdOperator != SFTPMonitorThresholdOperator.Within && threshold.thresholdOperator != SFTPMonitorThresholdOperator.NWithin)
+            if (threshold.thresholdOperator != SFTPMonitorThresholdOperator.IsBetween && threshold.thresholdOperator != SFTPMonitorThresholdOperator.IsNotBetween)
             {
                 double.TryParse(threshold.expectedValue, out expected);
             }
@@ -578,28 +578,28 @@ namespace SELVETRO.Plugin.Folder.SFTP
             threshold.actualValue = actualvalue.ToString();
             switch (threshold.thresholdOperator)
             {
-                case SFTPMonitorThresholdOperator.Equal:
+                case SFTPMonitorThresholdOperator.IsEqual:
                     actualResult = actualvalue == expected;
                     break;
-                case SFTPMonitorThresholdOperator.NEqual:
+                case SFTPMonitorThresholdOperator.IsNotEqual:
                     actualResult = actualvalue != expected;
                     break;
-                case SFTPMonitorThresholdOperator.Greater:
+                case SFTPMonitorThresholdOperator.IsGreaterThan:
                     actualResult = actualvalue > expected;
                     break;
-                case SFTPMonitorThresholdOperator.GreaterEqual:
+                case SFTPMonitorThresholdOperator.IsGreaterThanEqual:
                     actualResult = actualvalue >= expected;
                     break;
-                case SFTPMonitorThresholdOperator.Less:
+                case SFTPMonitorThresholdOperator.IsLessThan:
                     actualResult = actualvalue < expected;
                     break;
-                case SFTPMonitorThresholdOperator.LessEqual:
+                case SFTPMonitorThresholdOperator.IsLessThanEqual:
                     actualResult = actualvalue <= expected;
                     break;
-                case SFTPMonitorThresholdOperator.Within:
+                case SFTPMonitorThresholdOperator.IsBetween:
                     actualResult = (actualvalue > expectedLo && actualvalue < expectedHi);
                     break;
-                case SFTPMonitorThresholdOperator.NWithin:
+                case SFTPMonitorThresholdOperator.IsNotBetween:
                     actualResult = !(actualvalue > expectedLo) || !(actualvalue < expectedHi);
                     break;
             }
@@ -620,16 +620,16 @@ namespace SELVETRO.Plugin.Folder.SFTP
 
         private MonitorStatus GetMonitorStatus(IssueType type)
         {
-            var monitorStatus = MonitorStatus.Orphaned;
+            var monitorStatus = MonitorStatus.Unknown;
             switch (type)
             {
-                case IssueType.None:
-                    monitorStatus = MonitorStatus.OK;
+                case IssueType.Normal:
+                    monitorStatus = MonitorStatus.Healthy;
                     break;
                 case IssueType.Warning:
                     monitorStatus = MonitorStatus.Warning;
                     break;
-                case IssueType.Critical:
+                case IssueType.Error:
                     monitorStatus = MonitorStatus.Critical;
                     break;
             }
@@ -669,7 +669,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
             {
                 Issues = new List<Issue>();
             }
-            if (threshold.monitorStatus == MonitorStatus.OK) return;
+            if (threshold.monitorStatus == MonitorStatus.Healthy) return;
             if (threshold.additionalCondition.Count > 0)
             {
                 Issue issue = new Issue
@@ -707,7 +707,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
             {
                 ArtifactName = artifactName,
                 IssueDescription = artifactName + " -" + errorMessage,
-                IssueType = IssueType.Critical
+                IssueType = IssueType.Error
             });
         }
 

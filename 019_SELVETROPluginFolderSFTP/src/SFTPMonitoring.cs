@@ -35,7 +35,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
             {
                 // Saved configs are always read as JSON, whatever format the caller asks for on
                 // output.
-                MonitoringSFTPList existingConfig = MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(existingSerializedConfig, PluginDataFormat.JSON);
+                MonitoringSFTPList existingConfig = MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(existingSerializedConfig, PluginDataFormat.Json);
 
                 // Because of backward compatibility we are modifying the URIs from BizTalk.
                 (from sftp in sftplocationsList
@@ -176,9 +176,9 @@ namespace SELVETRO.Plugin.Folder.SFTP
             {
                 monitorList.ForEach(monitor =>
                 {
-                    // NotApplicable forces a check on the next status run, whatever the polling
+                    // NotConfigured forces a check on the next status run, whatever the polling
                     // interval is.
-                    monitor.lastRunState = MonitorStatus.NotApplicable;
+                    monitor.lastRunState = MonitorStatus.NotConfigured;
                     monitor.lastRunTime = DateTime.UtcNow;
 
                     // Passwords are encrypted for server storage before the config is returned.
@@ -203,7 +203,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
                 });
             }
             // Output is always JSON, even though the input was read in the given format.
-            return MonitorConfigSerializer.Serialize(monitorList, PluginDataFormat.JSON);
+            return MonitorConfigSerializer.Serialize(monitorList, PluginDataFormat.Json);
         }
 
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType,
@@ -215,7 +215,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
             SFTPHelper helper = new SFTPHelper();
             if (!string.IsNullOrEmpty(serializedConfig))
             {
-                monitorConfig = MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(serializedConfig, PluginDataFormat.JSON);
+                monitorConfig = MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(serializedConfig, PluginDataFormat.Json);
 
                 // Because of backward compatibility we are modifying the URIs from BizTalk.
                 (from sftp in sftplocations
@@ -255,16 +255,16 @@ namespace SELVETRO.Plugin.Folder.SFTP
                         sftpLocationFromBiztalk = sftplocations.FirstOrDefault(q => q.ApplicationName == sftpLocation.ApplicationName && q.Name == sftpLocation.Name && String.Equals(q.URI, uri, StringComparison.InvariantCultureIgnoreCase));
                     }
 
-                    // A location that no longer matches the management database is reported as an
-                    // Orphaned issue instead of being checked.
+                    // A location that no longer matches the management database is reported as a
+                    // Warning issue instead of being checked.
                     sftpLocation.CanMonitor = sftpLocationFromBiztalk != null;
 
                     int pollingintervalInMinutes = MonitoringDb.GetPollingInterval(environment.Id, MonitoirngModule.SFTP); // Get polling interval for the SFTP Monitoring
-                    // A location is checked when it was never run (NotApplicable, as set on save)
+                    // A location is checked when it was never run (NotConfigured, as set on save)
                     // or when its polling interval has passed. With a last run at 10:00 and an
                     // interval of 5, it runs at or after 10:05. Both sides go through the same
                     // local conversion, so the compare is consistent.
-                    if (sftpLocation.lastRunState == MonitorStatus.NotApplicable || ((SELVETRO.Plugin.Common.DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow) >= SELVETRO.Plugin.Common.DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(sftpLocation.lastRunTime)).AddMinutes(Convert.ToInt32(pollingintervalInMinutes)))))
+                    if (sftpLocation.lastRunState == MonitorStatus.NotConfigured || ((SELVETRO.Plugin.Common.DateTimeHelper.ConvertToLocalTime(DateTime.UtcNow) >= SELVETRO.Plugin.Common.DateTimeHelper.ConvertToLocalTime(Convert.ToDateTime(sftpLocation.lastRunTime)).AddMinutes(Convert.ToInt32(pollingintervalInMinutes)))))
                     {
                         sftpLocation.issue = new List<Issue>();
                         // The helper collects issues across calls, so it is reset for each
@@ -279,8 +279,8 @@ namespace SELVETRO.Plugin.Folder.SFTP
                             {
                                 foreach (var issue in helper.Issues)
                                 {
-                                    // NoPoll issues are never reported as alerts.
-                                    if (issue.IssueType != IssueType.NoPoll)
+                                    // Normal issues are never reported as alerts.
+                                    if (issue.IssueType != IssueType.Normal)
                                     {
                                         sftpLocation.issue.Add(new Issue
                                         {
@@ -301,7 +301,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
                             sftpLocation.issue.Add(new Issue
                             {
                                 ArtifactName = sftpLocation.Name,
-                                IssueType = IssueType.Orphaned,
+                                IssueType = IssueType.Warning,
                                 IssueDescription = sftpLocation.Name + " - Application / Port /URI is not available in BizTalk"
                             });
 
@@ -317,7 +317,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
                         // The whole list is serialized and saved after each checked location. Each
                         // save holds the results of every location handled so far in this call.
                         var existingConfigs = MonitoringDb.GetAlertMonitorSerializedConfig(environment.Id, alarmId.ToString(), monitorGroupType.ToString(), monitorGroupName, monitorName);
-                        var newConfig = MonitorConfigSerializer.Serialize(monitorConfig, PluginDataFormat.JSON);
+                        var newConfig = MonitorConfigSerializer.Serialize(monitorConfig, PluginDataFormat.Json);
                         bool removeMyConfig;
                         MonitoringDb.ManageAlertMonitorConfig(environment.Id, alarmId.ToString(), monitorGroupType.ToString(), monitorGroupName, monitorName, newConfig, out removeMyConfig);
                     }
@@ -361,22 +361,22 @@ namespace SELVETRO.Plugin.Folder.SFTP
         #region Private Methods
 
         /// <summary>
-        /// Not-configured entries don't count, and an empty result gives NotMonitored. Once
-        /// Critical is reached it stays. Otherwise the last non-Success status wins: Warning then
+        /// Not-configured entries don't count, and an empty result gives NotConfigured. Once
+        /// Critical is reached it stays. Otherwise the last non-Healthy status wins: Warning then
         /// Critical gives Critical, and Critical then Warning also gives Critical.
         /// </summary>
         private MonitorStatus GetOverAllMonitoringStatus(List<MonitoringSFTP> sftpList)
         {
-            var overAllStatus = MonitorStatus.NotMonitored;
+            var overAllStatus = MonitorStatus.NotConfigured;
             sftpList = (from sftp in sftpList
                         where sftp.IsNotConfigured == false
                         select sftp).ToList();
             if (sftpList != null && sftpList.Count > 0)
             {
-                overAllStatus = MonitorStatus.Success;
+                overAllStatus = MonitorStatus.Healthy;
                 for (int i = 0; i < sftpList.Count; i++)
                 {
-                    if (sftpList[i].MonitorStatus != MonitorStatus.Success && overAllStatus != MonitorStatus.Critical)
+                    if (sftpList[i].MonitorStatus != MonitorStatus.Healthy && overAllStatus != MonitorStatus.Critical)
                         overAllStatus = sftpList[i].MonitorStatus;
                 }
             }
@@ -418,7 +418,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
                  select new MonitoringSFTP
                  {
                      ApplicationName = Convert.ToString(sftpSendPort["ApplicationName"]),
-                     ArtifactType = LocationArtifactTypes.SendLocation.Description(),
+                     ArtifactType = LocationArtifactTypes.SendPort.Description(),
                      Name = Convert.ToString(sftpSendPort["SendPortName"]),
                      URI = Convert.ToString(sftpSendPort["URI"]),
                      SftpAdapterType = Convert.ToString(sftpSendPort["SftpAdapterType"])

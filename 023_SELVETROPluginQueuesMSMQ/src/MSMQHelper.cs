@@ -43,16 +43,16 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
                 if (monitoringQueue.thresholdConditions.Count > 0)
                 {
-                    MonitorStatus status = MonitorStatus.PASSIVE;
+                    MonitorStatus status = MonitorStatus.Healthy;
 
                     foreach (var item in monitoringQueue.thresholdConditions)
                     {
                         ThresholdCheck(item);
 
-                        // Once any condition yields ERROR the aggregate stays ERROR; otherwise the
-                        // last non-passive condition wins, so a later WARNING replaces an earlier
-                        // one but never an ERROR.
-                        if (item.monitorStatus != MonitorStatus.PASSIVE && status != MonitorStatus.ERROR)
+                        // Once any condition yields Critical the aggregate stays Critical; otherwise the
+                        // last non-Healthy condition wins, so a later Warning replaces an earlier
+                        // one but never a Critical.
+                        if (item.monitorStatus != MonitorStatus.Healthy && status != MonitorStatus.Critical)
                         {
                             status = item.monitorStatus;
                         }
@@ -63,7 +63,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                 }
                 else
                 {
-                    // A queue that exists but has no conditions is an error, not a passive result.
+                    // A queue that exists but has no conditions is an error, not a Healthy result.
                     throw new Exception($"There is no Threshold condition configured for monitoring the {monitoringQueue.name}");
                 }
             }
@@ -179,10 +179,10 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                     return true;
                 }
 
-                // A missing queue skips every threshold check. Its status becomes WARNING, and the
+                // A missing queue skips every threshold check. Its status becomes Warning, and the
                 // orphan issue has already been recorded by the availability check.
                 monitoringQueue.isOrphaned = true;
-                monitoringQueue.monitorStatus = MonitorStatus.WARNING;
+                monitoringQueue.monitorStatus = MonitorStatus.Warning;
 
                 return false;
             }
@@ -232,7 +232,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
         {
             if (ConditionCheck(threshold))
             {
-                // A Resolution issue type maps to PASSIVE, so a matched condition of that type is
+                // A Normal issue type maps to Healthy, so a matched condition of that type is
                 // not reported as an issue.
                 threshold.monitorStatus = GetMonitorStatus(threshold.IssueType);
                 threshold.ArtifactName = queue.name;
@@ -241,9 +241,9 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.PASSIVE;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = queue.name;
-                threshold.IssueDescription = MonitorStatus.PASSIVE.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
 
@@ -286,7 +286,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                 {
                     threshold.additionalCondition[i].IssueType = threshold.IssueType;
                     threshold.additionalCondition[i].ArtifactName = queue.name;
-                    threshold.additionalCondition[i].IssueDescription = MonitorStatus.PASSIVE.ToString();
+                    threshold.additionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
                     threshold.additionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
             }
@@ -314,9 +314,9 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             }
             else
             {
-                threshold.monitorStatus = MonitorStatus.PASSIVE;
+                threshold.monitorStatus = MonitorStatus.Healthy;
                 threshold.ArtifactName = queue.name;
-                threshold.IssueDescription = MonitorStatus.PASSIVE.ToString();
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
                 threshold.OptionalDetails = GetOptionalDetails();
             }
 
@@ -325,7 +325,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
         private bool ConditionCheck(MSMQueueThresholdCondition threshold)
         {
-            if (MSMQueueThresholdMetric.Size == threshold.metric)
+            if (MSMQueueThresholdMetric.QueueSize == threshold.metric)
             {
                 threshold.actualValue = $"{queue.size} {queue.sizeSuffix}";
                 return ValidateSize(threshold.thresholdOperator, threshold.expectedValue, threshold.sizeSuffix);
@@ -338,8 +338,8 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             int expectedMinValue = value;
             int expectedMaxValue = value;
 
-            if (MSMQueueThresholdOperator.BetWeen != threshold.thresholdOperator
-                                                    && MSMQueueThresholdOperator.NotBetWeen != threshold.thresholdOperator)
+            if (MSMQueueThresholdOperator.IsBetween != threshold.thresholdOperator
+                                                    && MSMQueueThresholdOperator.IsNotBetween != threshold.thresholdOperator)
             {
                 // A value that fails to parse leaves expectedValue at 0, so the comparison runs
                 // against zero rather than failing.
@@ -357,37 +357,37 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
             switch (threshold.thresholdOperator)
             {
-                case MSMQueueThresholdOperator.Equals:
+                case MSMQueueThresholdOperator.IsEqual:
                     result = actualValue == expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.NotEquals:
+                case MSMQueueThresholdOperator.IsNotEqual:
                     result = actualValue != expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThan:
+                case MSMQueueThresholdOperator.IsGreaterThan:
                     result = actualValue > expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThanOrEquals:
+                case MSMQueueThresholdOperator.IsGreaterThanEqual:
                     result = actualValue >= expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.LessThan:
+                case MSMQueueThresholdOperator.IsLessThan:
                     result = actualValue < expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.LessThanOrEquals:
+                case MSMQueueThresholdOperator.IsLessThanEqual:
                     result = actualValue <= expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.BetWeen:
+                case MSMQueueThresholdOperator.IsBetween:
                     // Between is exclusive at both ends: "5-10" matches 6..9 only. NotBetween is
                     // its exact complement, inclusive at both ends.
                     result = actualValue > expectedMinValue && actualValue < expectedMaxValue;
                     break;
 
-                case MSMQueueThresholdOperator.NotBetWeen:
+                case MSMQueueThresholdOperator.IsNotBetween:
                     result = actualValue <= expectedMinValue || actualValue >= expectedMaxValue;
                     break;
             }
@@ -397,7 +397,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
         private bool ConditionCheck(MSMQueueAdditionalThresholdCondition threshold)
         {
-            if (MSMQueueThresholdMetric.Size == threshold.metric)
+            if (MSMQueueThresholdMetric.QueueSize == threshold.metric)
             {
                 threshold.actualValue = $"{queue.size} {queue.sizeSuffix}";
                 return ValidateSize(threshold.thresholdOperator, threshold.expectedValue, threshold.sizeSuffix);
@@ -410,8 +410,8 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             int expectedMinValue = value;
             int expectedMaxValue = value;
 
-            if (MSMQueueThresholdOperator.BetWeen != threshold.thresholdOperator
-                                                    && MSMQueueThresholdOperator.NotBetWeen != threshold.thresholdOperator)
+            if (MSMQueueThresholdOperator.IsBetween != threshold.thresholdOperator
+                                                    && MSMQueueThresholdOperator.IsNotBetween != threshold.thresholdOperator)
             {
                 int.TryParse(threshold.expectedValue, out expectedValue);
             }
@@ -429,35 +429,35 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
             switch (threshold.thresholdOperator)
             {
-                case MSMQueueThresholdOperator.Equals:
+                case MSMQueueThresholdOperator.IsEqual:
                     result = actualValue == expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.NotEquals:
+                case MSMQueueThresholdOperator.IsNotEqual:
                     result = actualValue != expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThan:
+                case MSMQueueThresholdOperator.IsGreaterThan:
                     result = actualValue > expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThanOrEquals:
+                case MSMQueueThresholdOperator.IsGreaterThanEqual:
                     result = actualValue >= expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.LessThan:
+                case MSMQueueThresholdOperator.IsLessThan:
                     result = actualValue < expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.LessThanOrEquals:
+                case MSMQueueThresholdOperator.IsLessThanEqual:
                     result = actualValue <= expectedValue;
                     break;
 
-                case MSMQueueThresholdOperator.BetWeen:
+                case MSMQueueThresholdOperator.IsBetween:
                     result = actualValue > expectedMinValue && actualValue < expectedMaxValue;
                     break;
 
-                case MSMQueueThresholdOperator.NotBetWeen:
+                case MSMQueueThresholdOperator.IsNotBetween:
                     result = actualValue <= expectedMinValue || actualValue >= expectedMaxValue;
                     break;
             }
@@ -471,21 +471,21 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
             switch (value)
             {
-                case MSMQueueThresholdMetric.Size:
+                case MSMQueueThresholdMetric.QueueSize:
                     // Convert.ToInt32 rounds the size number in the queue's own unit; the unit
                     // itself is dropped.
                     actualValue = Convert.ToInt32(queue.size);
                     break;
 
-                case MSMQueueThresholdMetric.DeadLetters:
+                case MSMQueueThresholdMetric.DeadLetterCount:
                     actualValue = queue.deadLetters;
                     break;
 
-                case MSMQueueThresholdMetric.ActiveMessages:
+                case MSMQueueThresholdMetric.ActiveCount:
                     actualValue = queue.activeMessages;
                     break;
 
-                case MSMQueueThresholdMetric.JournalMessages:
+                case MSMQueueThresholdMetric.JournalCount:
                     actualValue = queue.journalMessages;
                     break;
 
@@ -540,17 +540,17 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
             switch (thresholdOperator)
             {
-                case MSMQueueThresholdOperator.Equals:
+                case MSMQueueThresholdOperator.IsEqual:
                     result = originalSystemValue.Item1 == queue.size 
                                 && originalSystemValue.Item2 == queue.sizeSuffix;
                     break;
 
-                case MSMQueueThresholdOperator.NotEquals:
+                case MSMQueueThresholdOperator.IsNotEqual:
                     result = originalSystemValue.Item1 != queue.size
                                 || originalSystemValue.Item2 != queue.sizeSuffix;
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThan:
+                case MSMQueueThresholdOperator.IsGreaterThan:
                     // Sizes are compared by suffix rank first and by number only when the suffixes
                     // match. This relies on the suffix enum being ordered from smallest to largest
                     // unit.
@@ -559,25 +559,25 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                                 && queue.sizeSuffix == originalSystemValue.Item2);
                     break;
 
-                case MSMQueueThresholdOperator.GreaterThanOrEquals:
+                case MSMQueueThresholdOperator.IsGreaterThanEqual:
                     result = queue.sizeSuffix > originalSystemValue.Item2
                         || ((queue.size > originalSystemValue.Item1 ||queue.size == originalSystemValue.Item1) 
                                 && queue.sizeSuffix == originalSystemValue.Item2);
                     break;
 
-                case MSMQueueThresholdOperator.LessThan:
+                case MSMQueueThresholdOperator.IsLessThan:
                     result = queue.sizeSuffix < originalSystemValue.Item2
                         || (queue.sizeSuffix == originalSystemValue.Item2 
                                 && queue.size < originalSystemValue.Item1);
                     break;
 
-                case MSMQueueThresholdOperator.LessThanOrEquals:
+                case MSMQueueThresholdOperator.IsLessThanEqual:
                     result = queue.sizeSuffix < originalSystemValue.Item2
                         || ((queue.size < originalSystemValue.Item1 || queue.size == originalSystemValue.Item1) 
                                 && queue.sizeSuffix == originalSystemValue.Item2);
                     break;
 
-                case MSMQueueThresholdOperator.BetWeen:
+                case MSMQueueThresholdOperator.IsBetween:
                     if (expectedValue.Contains(VALUE_SPLIT_CHAR.ToString()))
                     {
                         double expectedMinValue = 0;
@@ -595,7 +595,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                     }
                     break;
 
-                case MSMQueueThresholdOperator.NotBetWeen:
+                case MSMQueueThresholdOperator.IsNotBetween:
                     if (expectedValue.Contains(VALUE_SPLIT_CHAR.ToString()))
                     {
                         double expectedMinValue = 0;
@@ -639,19 +639,19 @@ namespace SELVETRO.Plugin.Queues.MSMQ
 
         private MonitorStatus GetMonitorStatus(IssueType type)
         {
-            // Issue types not listed stay UNKNOWN, which the aggregation treats as non-passive.
-            MonitorStatus status = MonitorStatus.UNKNOWN;
+            // Issue types not listed stay Unknown, which the aggregation treats as non-Healthy.
+            MonitorStatus status = MonitorStatus.Unknown;
 
             switch (type)
             {
-                case IssueType.Resolution:
-                    status = MonitorStatus.PASSIVE;
+                case IssueType.Normal:
+                    status = MonitorStatus.Healthy;
                     break;
-                case IssueType.CriticalError:
-                    status = MonitorStatus.ERROR;
+                case IssueType.Error:
+                    status = MonitorStatus.Critical;
                     break;
                 case IssueType.Warning:
-                    status = MonitorStatus.WARNING;
+                    status = MonitorStatus.Warning;
                     break;
             }
 
@@ -663,7 +663,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             string size = string.Empty;
             string timeSuffix = string.Empty;
 
-            size = threshold.metric == MSMQueueThresholdMetric.Size ? threshold.sizeSuffix.Description() : string.Empty;
+            size = threshold.metric == MSMQueueThresholdMetric.QueueSize ? threshold.sizeSuffix.Description() : string.Empty;
 
             timeSuffix = threshold.metric == MSMQueueThresholdMetric.MessageAge ? threshold.timeSuffix.Description() : string.Empty;
 
@@ -681,7 +681,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ
             string size = string.Empty;
             string timeSuffix = string.Empty;
 
-            size = threshold.metric == MSMQueueThresholdMetric.Size ? threshold.sizeSuffix.Description() : string.Empty;
+            size = threshold.metric == MSMQueueThresholdMetric.QueueSize ? threshold.sizeSuffix.Description() : string.Empty;
 
             timeSuffix = threshold.metric == MSMQueueThresholdMetric.MessageAge ? threshold.timeSuffix.Description() : string.Empty;
 
@@ -706,9 +706,9 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                 Issues = new List<Issue>();
             }
 
-            // Only non-passive results become issues. A combined condition produces one issue
+            // Only non-Healthy results become issues. A combined condition produces one issue
             // joining all the descriptions with their operations.
-            if (threshold.monitorStatus != MonitorStatus.PASSIVE)
+            if (threshold.monitorStatus != MonitorStatus.Healthy)
             {
                 if (threshold.additionalCondition.Count > 0)
                 {

@@ -37,14 +37,14 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 				this.queue = monitoringQueue;
 				if (monitoringQueue.thresholdConditions.Count > 0)
 				{
-					MonitorStatus status = MonitorStatus.Running;
-					// Once any condition yields Stopped, the overall status stays Stopped.
-					// Otherwise the last non-Running condition status wins, and Running remains
+					MonitorStatus status = MonitorStatus.Healthy;
+					// Once any condition yields Critical, the overall status stays Critical.
+					// Otherwise the last non-Healthy condition status wins, and Healthy remains
 					// only if every condition passed.
 					foreach (ThresholdCondition item in monitoringQueue.thresholdConditions)
 					{
 						ThresholdCheck(item);
-						if (item.monitorStatus != MonitorStatus.Running && status != MonitorStatus.Stopped)
+						if (item.monitorStatus != MonitorStatus.Healthy && status != MonitorStatus.Critical)
 							status = item.monitorStatus;
 					}
 					monitoringQueue.monitorStatus = status;
@@ -166,9 +166,9 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			}
 			else
 			{
-				threshold.monitorStatus = MonitorStatus.Running;
+				threshold.monitorStatus = MonitorStatus.Healthy;
 				threshold.ArtifactName = queue.name + PARA_START + queue.namespaceName + PARA_END;
-				threshold.IssueDescription = MonitorStatus.Running.ToString();
+				threshold.IssueDescription = MonitorStatus.Healthy.ToString();
 				threshold.OptionalDetails = GetOptionalDetails();
 			}
 			FillIssues(threshold);
@@ -208,7 +208,7 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 				{
 					threshold.additionalCondition[i].IssueType = threshold.IssueType;
 					threshold.additionalCondition[i].ArtifactName = queue.name;
-					threshold.additionalCondition[i].IssueDescription = MonitorStatus.Running.ToString();
+					threshold.additionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
 					threshold.additionalCondition[i].OptionalDetails = GetOptionalDetails();
 				}
 			}
@@ -232,9 +232,9 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			}
 			else
 			{
-				threshold.monitorStatus = MonitorStatus.Running;
+				threshold.monitorStatus = MonitorStatus.Healthy;
 				threshold.ArtifactName = queue.name + PARA_START + queue.namespaceName + PARA_END;
-				threshold.IssueDescription = MonitorStatus.Running.ToString();
+				threshold.IssueDescription = MonitorStatus.Healthy.ToString();
 				threshold.OptionalDetails = GetOptionalDetails();
 			}
 
@@ -247,12 +247,12 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 		/// </summary>
 		private bool ConditionCheck(ThresholdCondition threshold)
 		{
-			if (threshold.metric == ThresholdMetric.Size)
+			if (threshold.metric == ThresholdMetric.QueueSize)
 			{
 				threshold.actualValue = queue.size + SPLIT_CHAR.ToString() + queue.sizeSuffix;
 				return ValidateSize(threshold.thresholdOperator, threshold.expectedValue, threshold.sizeSuffix);
 			}
-			else if (threshold.metric == ThresholdMetric.Status)
+			else if (threshold.metric == ThresholdMetric.QueueStatus)
 			{
 				threshold.actualValue = queue.status.ToString();
 				return ValidateStatus(threshold.thresholdOperator, threshold.expectedValue);
@@ -263,7 +263,7 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			expectedMax = expectedMin = expected = 0.0;
 			// Between and NotBetween expect "min-max". Without a '-', both bounds stay 0. An
 			// unparsable value also becomes 0.
-			if (threshold.thresholdOperator != ThresholdOperator.Between && threshold.thresholdOperator != ThresholdOperator.NotBetween)
+			if (threshold.thresholdOperator != ThresholdOperator.IsBetween && threshold.thresholdOperator != ThresholdOperator.IsNotBetween)
 				double.TryParse(threshold.expectedValue, out expected);
 			else if (threshold.expectedValue.Contains(VALUE_SPLIT_CHAR.ToString()))
 			{
@@ -276,30 +276,30 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			threshold.actualValue = actual.ToString();
 			switch (threshold.thresholdOperator)
 			{
-				case ThresholdOperator.EqualTo:
+				case ThresholdOperator.IsEqual:
 					validationResult = actual.Equals(expected);
 					break;
-				case ThresholdOperator.NotEqualTo:
+				case ThresholdOperator.IsNotEqual:
 					validationResult = !actual.Equals(expected);
 					break;
-				case ThresholdOperator.GreaterThan:
+				case ThresholdOperator.IsGreaterThan:
 					validationResult = actual > expected;
 					break;
-				case ThresholdOperator.GreaterThanEqualTo:
+				case ThresholdOperator.IsGreaterThanEqual:
 					validationResult = actual >= expected;
 					break;
-				case ThresholdOperator.LessThan:
+				case ThresholdOperator.IsLessThan:
 					validationResult = actual < expected;
 					break;
-				case ThresholdOperator.LessThanEqualTo:
+				case ThresholdOperator.IsLessThanEqual:
 					validationResult = actual <= expected;
 					break;
-				case ThresholdOperator.Between:
+				case ThresholdOperator.IsBetween:
 					// Between excludes both bounds. For example, 5 with "5-10" is not between, but
 					// 5 is reported by NotBetween.
 					validationResult = actual > expectedMin && actual < expectedMax;
 					break;
-				case ThresholdOperator.NotBetween:
+				case ThresholdOperator.IsNotBetween:
 					validationResult = !(actual > expectedMin) || !(actual < expectedMax);
 					break;
 				default:
@@ -314,12 +314,12 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 		/// </summary>
 		private bool ConditionCheck(AdditionalThresholdCondition threshold)
 		{
-			if (threshold.metric == ThresholdMetric.Size)
+			if (threshold.metric == ThresholdMetric.QueueSize)
 			{
 				threshold.actualValue = queue.size + SPLIT_CHAR.ToString() + queue.sizeSuffix;
 				return ValidateSize(threshold.thresholdOperator, threshold.expectedValue, threshold.sizeSuffix);
 			}
-			else if (threshold.metric == ThresholdMetric.Status)
+			else if (threshold.metric == ThresholdMetric.QueueStatus)
 			{
 				threshold.actualValue = queue.status.ToString();
 				return ValidateStatus(threshold.thresholdOperator, threshold.expectedValue);
@@ -328,7 +328,7 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			bool validationResult = false;
 			int expected, expectedMin, expectedMax;
 			expectedMax = expectedMin = expected = 0;
-			if (threshold.thresholdOperator != ThresholdOperator.Between && threshold.thresholdOperator != ThresholdOperator.NotBetween)
+			if (threshold.thresholdOperator != ThresholdOperator.IsBetween && threshold.thresholdOperator != ThresholdOperator.IsNotBetween)
 				int.TryParse(threshold.expectedValue, out expected);
 			else if (threshold.expectedValue.Contains(VALUE_SPLIT_CHAR.ToString()))
 			{
@@ -343,28 +343,28 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 
 			switch (threshold.thresholdOperator)
 			{
-				case ThresholdOperator.EqualTo:
+				case ThresholdOperator.IsEqual:
 					validationResult = actual.Equals(expected);
 					break;
-				case ThresholdOperator.NotEqualTo:
+				case ThresholdOperator.IsNotEqual:
 					validationResult = !actual.Equals(expected);
 					break;
-				case ThresholdOperator.GreaterThan:
+				case ThresholdOperator.IsGreaterThan:
 					validationResult = actual > expected;
 					break;
-				case ThresholdOperator.GreaterThanEqualTo:
+				case ThresholdOperator.IsGreaterThanEqual:
 					validationResult = actual >= expected;
 					break;
-				case ThresholdOperator.LessThan:
+				case ThresholdOperator.IsLessThan:
 					validationResult = actual < expected;
 					break;
-				case ThresholdOperator.LessThanEqualTo:
+				case ThresholdOperator.IsLessThanEqual:
 					validationResult = actual <= expected;
 					break;
-				case ThresholdOperator.Between:
+				case ThresholdOperator.IsBetween:
 					validationResult = actual > expectedMin && actual < expectedMax;
 					break;
-				case ThresholdOperator.NotBetween:
+				case ThresholdOperator.IsNotBetween:
 					validationResult = !(actual > expectedMin) || !(actual < expectedMax);
 					break;
 				default:
@@ -383,28 +383,28 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			dynamic actualValue = 0;
 			switch (value)
 			{
-				case ThresholdMetric.Status:
+				case ThresholdMetric.QueueStatus:
 					actualValue = 0;
 					break;
-				case ThresholdMetric.Size:
+				case ThresholdMetric.QueueSize:
 					actualValue = queue.size;
 					break;
-				case ThresholdMetric.MessageCount:
+				case ThresholdMetric.MessagesCount:
 					actualValue = queue.messageCount;
 					break;
-				case ThresholdMetric.ActiveMessages:
+				case ThresholdMetric.ActiveCount:
 					actualValue = queue.activeMessages;
 					break;
-				case ThresholdMetric.ScheduledMessages:
+				case ThresholdMetric.ScheduledCount:
 					actualValue = queue.scheduledMessages;
 					break;
-				case ThresholdMetric.DeadLetterMessages:
+				case ThresholdMetric.DeadLetterCount:
 					actualValue = queue.deadLetterMessages;
 					break;
-				case ThresholdMetric.TransferMessages:
+				case ThresholdMetric.TransferCount:
 					actualValue = queue.transferMessages;
 					break;
-				case ThresholdMetric.TransferDeadLetterMessages:
+				case ThresholdMetric.TransferDeadLetterCount:
 					actualValue = queue.transferDeadLetterMessages;
 					break;
 				default:
@@ -429,26 +429,26 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 
 			switch (thresholdOperator)
 			{
-				case ThresholdOperator.EqualTo:
+				case ThresholdOperator.IsEqual:
 					isValid = modified.Item1.Equals(queue.size) && modified.Item2.Equals(queue.sizeSuffix);
 					break;
-				case ThresholdOperator.NotEqualTo:
+				case ThresholdOperator.IsNotEqual:
 					isValid = !modified.Item1.Equals(queue.size) && !modified.Item2.Equals(queue.sizeSuffix);
 					break;
-				case ThresholdOperator.GreaterThan:
+				case ThresholdOperator.IsGreaterThan:
 					isValid = queue.size > modified.Item1 && (queue.sizeSuffix.Equals(modified.Item2) || queue.sizeSuffix > modified.Item2);
 					break;
-				case ThresholdOperator.GreaterThanEqualTo:
+				case ThresholdOperator.IsGreaterThanEqual:
 					isValid = queue.size >= modified.Item1 && !(queue.sizeSuffix < modified.Item2);
 					break;
-				case ThresholdOperator.LessThan:
+				case ThresholdOperator.IsLessThan:
 					isValid = queue.size < modified.Item1 && (queue.sizeSuffix.Equals(modified.Item2) || queue.sizeSuffix < modified.Item2);
 					break;
-				case ThresholdOperator.LessThanEqualTo:
+				case ThresholdOperator.IsLessThanEqual:
 					isValid = queue.size <= modified.Item1 && !(queue.sizeSuffix > modified.Item2);
 					break;
-				case ThresholdOperator.NotBetween:
-				case ThresholdOperator.Between:
+				case ThresholdOperator.IsNotBetween:
+				case ThresholdOperator.IsBetween:
 				default:
 					isValid = false;
 					break;
@@ -467,17 +467,17 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			EntityStatus status = expectedValue.ToEnum<EntityStatus>();
 			switch (thresholdOperator)
 			{
-				case ThresholdOperator.EqualTo:
+				case ThresholdOperator.IsEqual:
 					isValid = status.Equals(queue.status);
 					break;
-				case ThresholdOperator.NotEqualTo:
+				case ThresholdOperator.IsNotEqual:
 					isValid = !status.Equals(queue.status); break;
-				case ThresholdOperator.GreaterThan:
-				case ThresholdOperator.GreaterThanEqualTo:
-				case ThresholdOperator.LessThan:
-				case ThresholdOperator.LessThanEqualTo:
-				case ThresholdOperator.Between:
-				case ThresholdOperator.NotBetween:
+				case ThresholdOperator.IsGreaterThan:
+				case ThresholdOperator.IsGreaterThanEqual:
+				case ThresholdOperator.IsLessThan:
+				case ThresholdOperator.IsLessThanEqual:
+				case ThresholdOperator.IsBetween:
+				case ThresholdOperator.IsNotBetween:
 				default:
 					isValid = false;
 					break;
@@ -504,25 +504,25 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 		}
 
 		/// <summary>
-		/// Error maps to Stopped and Warning maps to Unknown. Any unlisted issue type becomes
-		/// WarningNotConfigured.
+		/// Error maps to Critical and Warning maps to Unknown. Any unlisted issue type becomes
+		/// NotConfigured.
 		/// </summary>
 		private MonitorStatus GetMonitorStatus(IssueType type)
 		{
-			MonitorStatus status = MonitorStatus.WarningNotConfigured;
+			MonitorStatus status = MonitorStatus.NotConfigured;
 			switch (type)
 			{
 				case IssueType.Normal:
-					status = MonitorStatus.Running;
+					status = MonitorStatus.Healthy;
 					break;
 				case IssueType.Error:
-					status = MonitorStatus.Stopped;
+					status = MonitorStatus.Critical;
 					break;
 				case IssueType.Warning:
 					status = MonitorStatus.Unknown;
 					break;
 				default:
-					status = MonitorStatus.WarningNotConfigured;
+					status = MonitorStatus.NotConfigured;
 					break;
 			}
 			return status;
@@ -533,11 +533,11 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			string sizeSuffixDescription = string.Empty;
 			string thresholdExpected = string.Empty;
 
-			sizeSuffixDescription = threshold.metric == ThresholdMetric.Size ? threshold.sizeSuffix.Description() : string.Empty;
+			sizeSuffixDescription = threshold.metric == ThresholdMetric.QueueSize ? threshold.sizeSuffix.Description() : string.Empty;
 
 			// Status expected values are shown as the EntityStatus name of their integer. A
 			// non-numeric value displays as status 0.
-			if (threshold.metric == ThresholdMetric.Status)
+			if (threshold.metric == ThresholdMetric.QueueStatus)
 			{
 				int statusRepresent = 0;
 				int.TryParse(threshold.expectedValue, out statusRepresent);
@@ -557,9 +557,9 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			string sizeSuffixDescription = string.Empty;
 			string thresholdExpected = string.Empty;
 
-			sizeSuffixDescription = threshold.metric == ThresholdMetric.Size ? threshold.sizeSuffix.Description() : string.Empty;
+			sizeSuffixDescription = threshold.metric == ThresholdMetric.QueueSize ? threshold.sizeSuffix.Description() : string.Empty;
 
-			if (threshold.metric == ThresholdMetric.Status)
+			if (threshold.metric == ThresholdMetric.QueueStatus)
 			{
 				int statusRepresent = 0;
 				int.TryParse(threshold.expectedValue, out statusRepresent);
@@ -590,7 +590,7 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 			{
 				Issues = new List<Issue>();
 			}
-			if (threshold.monitorStatus != MonitorStatus.Running)
+			if (threshold.monitorStatus != MonitorStatus.Healthy)
 			{
 				if (threshold.additionalCondition.Count > 0)
 				{

@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using SELVETRO.Common.EntityObjects.Plugin;
+using SELVETRO.Plugin.Common;
+using SELVETRO.Plugin.Folder.File;
+using SELVETRO.Plugin.Folder.File.Common.EntityObjects;
+using SELVETRO.Plugin.Folder.FTP;
+using SELVETRO.Plugin.Folder.FTP.Common.EntityObjects;
+using Xunit;
+using FileSizeSuffix = SELVETRO.Plugin.Folder.File.Common.EntityObjects.DirectorySizeSuffix;
+using FtpSizeSuffix = SELVETRO.Plugin.Folder.FTP.Common.EntityObjects.DirectorySizeSuffix;
+
+namespace RenreTro.Tests
+{
+    // The folder plug-ins' status checks first read their polling interval from the product database (absent here), so these
+    // tests run the checks through GetSerializedMonitorConfig, which the configuration screen calls and which needs no database.
+    // FTP and SFTP read the servers tests/RenreTro.Tests/servers.sh starts (folder inbox: a1-a3.txt of 1 KB each, b.log of 2 KB).
+    public class PluginFolderTests
+    {
+        private const string ServersDirectory = "/tmp/renretro-servers";
+
+        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting
+        {
+            Id = Guid.NewGuid().ToString(), Name = "Test", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01"
+        };
+
+        // A folder the test makes: three *.txt files are more than the 2 allowed (Error, so Critical); the folder's 5 KB are not over 10 KB.
+        [Fact]
+        public void FileChecksFileCountAndFolderSize()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "renretro-file-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                for (int i = 1; i <= 3; i++)
+                {
+                    System.IO.File.WriteAllBytes(Path.Combine(folder, "a" + i + ".txt"), new byte[1024]);
+                }
+                System.IO.File.WriteAllBytes(Path.Combine(folder, "b.log"), new byte[2048]);
+                var config = new FileMonitoringProcessList
+                {
+                    new FileMonitoringProcess
+                    {
+                        Id = Guid.NewGuid(), Name = "Inbox", FolderLocation = folder, FileMask = "*.txt", CanMonitor = true,
+                        ThresholdConditions = new FileMonitorThresholdConditions
+                        {
+                            new FileMonitorThresholdCondition
+                            {
+                                Id = Guid.NewGuid(), Metric = FileMonitorThresholdMetric.FileCount, ThresholdOperator = FileMonitorThresholdOperator.IsGreaterThan,
+                                ExpectedValue = "2", IssueType = IssueType.Error, AdditionalCondition = new FileMonitorAdditionalThresholdConditions()
+                            },
+                            new FileMonitorThresholdCondition
+                            {
+                                Id = Guid.NewGuid(), Metric = FileMonitorThresholdMetric.DirectorySize, ThresholdOperator = FileMonitorThresholdOperator.IsGreaterThan,
+                                ExpectedValue = "10", sizeSuffix = FileSizeSuffix.KB, IssueType = IssueType.Warning, AdditionalCondition = new FileMonitorAdditionalThresholdConditions()
+                            }
+                        }
+                    }
+                };
+
+                IB360MonitorPlugin plugin = new FileMonitoring();
+                MonitorStatus status;
+                var result = plugin.GetSerializedMonitorConfig(Environment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                    MonitorGroupType.FileLocation, "Folders", "File", out status, PluginDataFormat.Json, null);
+
+                Assert.Equal(MonitorStatus.Critical, status);
+                var checkedFolder = Assert.Single(MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(result));
+                Assert.False(checkedFolder.IsOrphaned);
+                Assert.Equal(3, checkedFolder.FileCount);
+                Assert.Equal(MonitorStatus.Critical, checkedFolder.ThresholdConditions[0].monitorStatus);
+                Assert.Equal(MonitorStatus.Healthy, checkedFolder.ThresholdConditions[1].monitorStatus);
+                Assert.Equal("5", checkedFolder.ThresholdConditions[1].ActualValue);
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        // vsftpd on 127.0.0.1:2121, anonymous: three *.txt files are more than the 2 allowed (Warning); the 5 KB listed are not over 10 KB.
+        [Fact]
+        public void FtpChecksFileCountAndFolderSize()
+        {
+            var config = new MonitoringFTPList
+            {
+                new MonitoringFTP
+                {
+                    Id = Guid.NewGuid(), name = "Inbox", FtpServer = "127.0.0.1", FtpPort = 2121, FolderLocation = "inbox", FileMask = "*.txt",
+                    FirewallType = "None", ConnectionTimeOut = 10, CanMonitor = true,
+                    ThresholdConditions = new FTPMonitorThresholdConditions
+                    {
+                        new FTPMonitorThresholdCondition
+                        {
+                            Id = Guid.NewGuid(), Metric = FTPMonitorThresholdMetric.FileCount, ThresholdOperator = FTPMonitorThresholdOperator.IsGreaterThan,
+                            ExpectedValue = "2", IssueType = IssueType.Warning, AdditionalCondition = new FTPMonitorAdditionalThresholdConditions()
+                        },
+                        new FTPMonitorThresholdCondition
+                        {
+                            Id = Guid.NewGuid(), Metric = FTPMonitorThresholdMetric.DirectorySize, ThresholdOperator = FTPMonitorThresholdOperator.IsGreaterThan,
+                            ExpectedValue = "10", SizeSuffix = FtpSizeSuffix.KB, IssueType = IssueType.Error,
+                            AdditionalCondition = new FTPMonitorAdditionalThresholdConditions()
+                        }
+                    }
+                }
+            };
+
+            IB360MonitorPlugin plugin = new FTPMonitoring();
+            MonitorStatus status;
+            var result = plugin.GetSerializedMonitorConfig(Environment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                MonitorGroupType.FileLocation, "Folders", "FTP", out status, PluginDataFormat.Json, null);
+
+            var checkedFolder = Assert.Single(MonitorConfigSerializer.Deserialize<MonitoringFTPList>(result));
+            Assert.Null(checkedFolder.MonitorErrorDetails);
+            Assert.Equal(MonitorStatus.Warning, status);
+            Assert.Equal(3, checkedFolder.FileCount);
+            Assert.Equal("5", checkedFolder.ThresholdConditions[1].ActualValue);
+        }
+    }
+}
