@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 using Entity = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using Microsoft.BizTalk.ExplorerOM;
 
@@ -36,7 +37,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
         }
 
         /// <summary>
-        /// Errors for one orchestration become Failure issues and the loop continues with the next.
+        /// Errors for one orchestration become Error issues and the loop continues with the next.
         /// State-change warnings are appended after every other issue.
         /// </summary>
         internal List<Issue> ChangeOrchestrationStatus(Guid alarmId, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, MonitoringOrchestrationCollection orchestrations, out bool isAutoCorrected)
@@ -81,7 +82,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                         {
                             var state = btsOrch.Status;
                             // The conversion throws on any status other than Enlisted, Started or
-                            // Unenlisted. The catch below then reports a Failure and makes no
+                            // Unenlisted. The catch below then reports an Error and makes no
                             // change for this orchestration.
                             var converted = ConvertExplorerOMEnum(btsOrch.Status);
                             var btsState = state;
@@ -128,7 +129,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                                 warnings.Add(string.Format("{0}. State changed from '{1}' to '{2}' by monitoring service", orch.assemblyQualifiedName, converted, orch.expectedState));
                                 isAutoCorrected = true;
 
-                                orchAudit.Add(new OrchestrationAudit { ApplicationName = orch.applicationName, OrchestrationName = orch.name, AssemblyName = orch.assemblyQualifiedName, Operation = ApplicationAuditOperation.Deenlist });
+                                orchAudit.Add(new OrchestrationAudit { ApplicationName = orch.applicationName, OrchestrationName = orch.name, AssemblyName = orch.assemblyQualifiedName, Operation = ApplicationAuditOperation.Unenlist });
                             }
 
                             // The change is saved per orchestration, so a failed save affects only
@@ -139,7 +140,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                         {
                             issues.Add(new Issue
                             {
-                                IssueType = IssueType.Failure,
+                                IssueType = IssueType.Error,
                                 IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:" + ex)
                             });
                         }
@@ -161,7 +162,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
             {
                 issues.Add(new Issue
                 {
-                    IssueType = IssueType.Failure,
+                    IssueType = IssueType.Error,
                     IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:" + ex)
                 });
             }

@@ -4,9 +4,11 @@ using System.Linq;
 using System.Linq.Expressions;
 using SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 using System.ComponentModel.Composition;
 using SELVETRO;
 using Microsoft.BizTalk.ExplorerOM;
+using OrchestrationStatus = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.OrchestrationStatus;
 
 namespace SELVETRO.Plugin.App.Orchestrations
 {
@@ -25,14 +27,14 @@ namespace SELVETRO.Plugin.App.Orchestrations
         public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment,
           string existingSerializedConfig,
             MonitorGroupType monitorGroupType, string monitorGroupName,
-          string monitorName, out MonitorStatus status, PluginDataFormat format)
+          string monitorName, out MonitorStatus status, PluginDataFormat format, GatewayProxy proxySettings)
         {
             MonitoringOrchestrationCollection existingConfiguredPorts = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                // Stored configuration is always read as binary, whatever format is requested for
+                // Stored configuration is always read as XML, whatever format is requested for
                 // the output.
-                existingConfiguredPorts = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig, PluginDataFormat.Bin);
+                existingConfiguredPorts = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             OrchestrationCollection portsInEnvironment = Helper.GetOrchestrationCollection(environment, monitorGroupName);
@@ -114,7 +116,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
             MonitoringOrchestrationCollection existingOrchestrationCollection = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                existingOrchestrationCollection = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig, PluginDataFormat.Bin);
+                existingOrchestrationCollection = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
             // Saved entries not in the new selection are carried over, compared by
             // assembly-qualified name ignoring case, so earlier choices survive a partial submit.
@@ -145,7 +147,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
             {
                 foreach (string existingSerializedConfig1 in allExistingSerializedConfigs)
                 {
-                    var existingMonitoringOrchList = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig1, PluginDataFormat.Bin);
+                    var existingMonitoringOrchList = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(existingSerializedConfig1, PluginDataFormat.Xml);
                     foreach (var orchestration in selectedOrchestrationCollection)
                     {
                         if (orchestration.setToExpectedState)
@@ -171,13 +173,13 @@ namespace SELVETRO.Plugin.App.Orchestrations
                 returnedSerializedValue.Add(monitoringOrchestration);
             }
 
-            // Always saved as binary, matching how every reader deserializes it.
-            return MonitorConfigSerializer.Serialize(returnedSerializedValue, PluginDataFormat.Bin);
+            // Always saved as XML, matching how every reader deserializes it.
+            return MonitorConfigSerializer.Serialize(returnedSerializedValue, PluginDataFormat.Xml);
         }
 
-        public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected)
+        public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
         {
-            MonitoringOrchestrationCollection configuredOrchestrations = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(serializedConfig, PluginDataFormat.Bin);
+            MonitoringOrchestrationCollection configuredOrchestrations = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(serializedConfig, PluginDataFormat.Xml);
             OrchestrationCollection orchestrationCollection = Helper.GetOrchestrationCollection(environment, monitorGroupName);
             return GetMonitorStatus(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, out issues, out isAutoCorrected, configuredOrchestrations, orchestrationCollection);
         }
@@ -193,7 +195,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
             if (configuredOrchestrations == null || sendPortInEnvironment == null)
                 return MonitorStatus.Unknown;
 
-            // A configuration that watches nothing reports Unknown rather than Ok.
+            // A configuration that watches nothing reports Unknown rather than Healthy.
             if (configuredOrchestrations.All(x => x.expectedState == ExpectedMonitoringState.Ignore))
                 return MonitorStatus.Unknown;
             var monitoringOrchestrationCollection = new MonitoringOrchestrationCollection();
@@ -207,7 +209,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                     {
                         ArtifactName = configuredService.assemblyQualifiedName,
                         OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, "NotPresent"),
-                        IssueType = IssueType.NotPresent,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("Configured Orchestration {0} no longer exist in the Environment {1}.", configuredService.assemblyQualifiedName,  monitorGroupName)
                     });
                 }
@@ -244,7 +246,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                             OptionalDetails =
                                 string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState
                                               , availableService.status),
-                            IssueType = IssueType.Incomplete,
+                            IssueType = IssueType.Error,
                             IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}). {3}", configuredService.assemblyQualifiedName, availableService.status, configuredService.expectedState, autoResetMessage)
                         });
                     }
@@ -270,12 +272,12 @@ namespace SELVETRO.Plugin.App.Orchestrations
                 issues.AddRange(autoCorrectIssues);
             }
 
-            // Any issue, including those from correction attempts, makes the status NotOk.
+            // Any issue, including those from correction attempts, makes the status Critical.
             if (issues.Any())
             {
-                return MonitorStatus.NotOk;
+                return MonitorStatus.Critical;
             }
-            return MonitorStatus.Ok;
+            return MonitorStatus.Healthy;
         }
 
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 using Microsoft.BizTalk.ExplorerOM;
 using BtsApplication = Microsoft.BizTalk.ExplorerOM.Application;
 using BtsReceiveLocation = Microsoft.BizTalk.ExplorerOM.ReceiveLocation;
@@ -78,7 +79,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                     {
                         issues.Add(new Issue
                         {
-                            IssueType = IssueType.Information,
+                            IssueType = IssueType.Warning,
                             IssueDescription =
                                 string.Format(
                                     "Configured Receive Location {0}. No longer exist in the Environment. . So cannot change state.",
@@ -99,7 +100,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                             audits.Add(new ReceiveLocationAudit
                             {
                                 ApplicationName = receiveLocation.ReceivePort.Application.Name,
-                                Operation = ApplicationAuditOperation.ActivatedReceiveLocation,
+                                Operation = ApplicationAuditOperation.Enable,
                                 ReceiveLocationName = receiveLocation.Name
                             });
                         }
@@ -111,7 +112,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                             audits.Add(new ReceiveLocationAudit
                             {
                                 ApplicationName = receiveLocation.ReceivePort.Application.Name,
-                                Operation = ApplicationAuditOperation.DeActivatedReceiveLocation,
+                                Operation = ApplicationAuditOperation.Disable,
                                 ReceiveLocationName = receiveLocation.Name
                             });
                         }
@@ -147,7 +148,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
             }
 
             // Warnings are appended after any error issue, so callers see the failure first.
-            issues.AddRange(warnings.Select(warningString => new Issue { IssueType = IssueType.Information, IssueDescription = warningString }));
+            issues.AddRange(warnings.Select(warningString => new Issue { IssueType = IssueType.Warning, IssueDescription = warningString }));
             return issues;
         }
 

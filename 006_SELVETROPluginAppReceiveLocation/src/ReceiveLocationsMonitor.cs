@@ -6,6 +6,7 @@ using SELVETRO.Plugin.App.ReceiveLocations;
 using SELVETRO.Plugin.App.ReceiveLocations.Common;
 using SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 
 namespace SELVETRO.Plugin.App.ReceiveLocations
 {
@@ -18,14 +19,14 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
         /// settings saved under the same name. Saved entries whose endpoint is gone are kept and
         /// marked orphaned.
         /// </summary>
-        public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment, string existingSerializedConfig, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out MonitorStatus status, PluginDataFormat format)
+        public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment, string existingSerializedConfig, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out MonitorStatus status, PluginDataFormat format, GatewayProxy proxySettings)
         {
             MonitoringReceiveLocationCollection monitorededReceiveLocations = null;
 
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
                 // Stored config is always XML, whatever format is asked for on output.
-                monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             var receiveLocationCollection = Helper.GetReceiveLocationCollection(environment, monitorGroupName);
@@ -128,7 +129,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
 
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             if (monitorededReceiveLocations != null && monitorededReceiveLocations.Count > 0)
@@ -159,7 +160,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
             {
                 foreach (var allExistingSerializedConfig in allExistingSerializedConfigs)
                 {
-                    var receiveLocationCollectionSameGroup = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(allExistingSerializedConfig, PluginDataFormat.XML);
+                    var receiveLocationCollectionSameGroup = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(allExistingSerializedConfig, PluginDataFormat.Xml);
 
                     foreach (var receiveLocation in newMonitorededReceiveLocations)
                     {
@@ -193,12 +194,12 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
 
             // The stored form is always XML whatever format came in; the readers above deserialize
             // the stored config as XML.
-            return MonitorConfigSerializer.Serialize(newConfig, PluginDataFormat.XML);
+            return MonitorConfigSerializer.Serialize(newConfig, PluginDataFormat.Xml);
         }
 
-        public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected)
+        public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
         {
-            var monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(serializedConfig, PluginDataFormat.XML);
+            var monitorededReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(serializedConfig, PluginDataFormat.Xml);
 
             var receiveLocationCollection = Helper.GetReceiveLocationCollection(environment, monitorGroupName);
 
@@ -206,24 +207,24 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
         }
 
         /// <summary>
-        /// Shared check used both by alarm runs and by the config preview. Any issue gives Red; no
-        /// issue gives Green.
+        /// Shared check used both by alarm runs and by the config preview. Any issue gives Critical; no
+        /// issue gives Healthy.
         /// </summary>
         private static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out List<Issue> issues, out bool isAutoCorrected, MonitoringReceiveLocationCollection monitorededReceiveLocations, ReceiveLocationCollection receiveLocationCollection)
         {
             issues = new List<Issue>();
             isAutoCorrected = false;
-            // A missing config or endpoint list gives Error with no issues, not Red.
+            // A missing config or endpoint list gives NotConfigured with no issues, not Critical.
             if (monitorededReceiveLocations == null || receiveLocationCollection == null)
             {
-                return MonitorStatus.Error;
+                return MonitorStatus.NotConfigured;
             }
 
-            // Where every entry is Ignore, there is nothing to check, and Error is returned rather
-            // than Green.
+            // Where every entry is Ignore, there is nothing to check, and NotConfigured is returned rather
+            // than Healthy.
             if (monitorededReceiveLocations.All(x => x.expectedState == ExpectedMonitoringState.Ignore))
             {
-                return MonitorStatus.Error; // No monitoring is enabled
+                return MonitorStatus.NotConfigured; // No monitoring is enabled
             }
 
             var autoCorrect = new MonitoringReceiveLocationCollection();
@@ -239,7 +240,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                     {
                         ArtifactName = monitoringReceiveLocation.name,
                         OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", monitoringReceiveLocation.expectedState, "NotPresent"),
-                        IssueType = IssueType.Configuration,
+                        IssueType = IssueType.Warning,
                         IssueDescription = string.Format("Configured Receive Location {0}. No longer exist in the Environment {1}.", monitoringReceiveLocation.name, monitorGroupName)
                     });
                 }
@@ -272,7 +273,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                                         {
                                             ArtifactName = monitoringReceiveLocation.name,
                                             OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", monitoringReceiveLocation.expectedState, currentConfig),
-                                            IssueType = IssueType.Mismatch,
+                                            IssueType = IssueType.Error,
                                             IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}). {3}", monitoringReceiveLocation.name, currentConfig, monitoringReceiveLocation.expectedState, autoCorrectNote)
                                         });
                     }
@@ -297,7 +298,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                             {
                                 ArtifactName = monitoringReceiveLocation.name,
                                 OptionalDetails = string.Empty,
-                                IssueType = IssueType.Configuration,
+                                IssueType = IssueType.Warning,
                                 IssueDescription = string.Format("Global Tracking is disabled for environment {0}({1}). Process monitoring will not work.", environment.Name, environment.MgmtDbSqlInstanceName)
                             });
                         }
@@ -313,7 +314,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                 var autoCorrectIssues = helper.ChangeReceiveLocationStatus(alarmId, monitorGroupType, monitorGroupName, monitorName, autoCorrect, out isAutoCorrected);
                 issues.AddRange(autoCorrectIssues);
             }
-            return issues.Any() ? MonitorStatus.Red : MonitorStatus.Green;
+            return issues.Any() ? MonitorStatus.Critical : MonitorStatus.Healthy;
         }
 
         private static IEnumerable<Issue> ProcessMonitorCheck(BizTalkDTADetail dtaDetail, MonitoringReceiveLocation monitoringReceiveLocation)
@@ -339,7 +340,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                     //1 day monitoring
                     if (p.monitoringType == ProcessMonitoringType.Daily)
                     {
-                        LoggingHelper.Info(PluginName.ReceiveLocations, "Daily -  Monitoring Configured for Receive Location " + monitoringReceiveLocation.name);
+                        LoggingHelper.Info(PluginName.ReceiveLocation, "Daily -  Monitoring Configured for Receive Location " + monitoringReceiveLocation.name);
                         // The daily count is taken only in the hour equal to the business day end,
                         // or at hour 0 for a day ending at 24, so it is raised at most once per
                         // day for each run in that hour.
@@ -367,17 +368,17 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                                 throw new Exception("Unexpected DateTime Combination");
                             }
 
-                            LoggingHelper.Info(PluginName.ReceiveLocations, string.Format("Daily - Receive Port:{0},Address:{1},Start:{2},End:{3}", monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd));
+                            LoggingHelper.Info(PluginName.ReceiveLocation, string.Format("Daily - Receive Port:{0},Address:{1},Start:{2},End:{3}", monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd));
                             var instanceCount = Helper.GetInstanceCount(dtaDetail, monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd);
-                            LoggingHelper.Info(PluginName.ReceiveLocations, string.Format("Daily - Instance Count, Result:{0}, Configured{1}", instanceCount, p.minimumInstCount));
+                            LoggingHelper.Info(PluginName.ReceiveLocation, string.Format("Daily - Instance Count, Result:{0}, Configured{1}", instanceCount, p.minimumInstCount));
                             if (instanceCount < p.minimumInstCount)
                             {
-                                LoggingHelper.Info(PluginName.ReceiveLocations, string.Format("Daily -  Count less than configured value, so issue raised. Configured:{0}, Result:{1}", p.minimumInstCount, instanceCount));
+                                LoggingHelper.Info(PluginName.ReceiveLocation, string.Format("Daily -  Count less than configured value, so issue raised. Configured:{0}, Result:{1}", p.minimumInstCount, instanceCount));
                                 issues.Add(new Issue
                                                 {
                                                     ArtifactName = monitoringReceiveLocation.name,
                                                     OptionalDetails = string.Empty,
-                                                    IssueType = IssueType.Mismatch,
+                                                    IssueType = IssueType.Error,
                                                     IssueDescription =
                                                         String.Format("Process Monitoring ({0}): Expected to process {1} instances of '{2}' {3} ( {4} to {5}), but actual instances processed : {6} at {7}:{8}.", p.name,
                                                                       p.minimumInstCount, monitoringReceiveLocation.name, " during business day",
@@ -390,7 +391,7 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
 
                     if (p.monitoringType == ProcessMonitoringType.Hourly)
                     {
-                        LoggingHelper.Info(PluginName.ReceiveLocations, "Hourly - Monitoring Configured for port " + monitoringReceiveLocation.name);
+                        LoggingHelper.Info(PluginName.ReceiveLocation, "Hourly - Monitoring Configured for port " + monitoringReceiveLocation.name);
                         // The hour just past the business day start is the first full hour inside
                         // the day, so for a 9-to-17 day checks run at 10 through 17, each counting
                         // the hour before.
@@ -400,14 +401,14 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                             // 13:00:00 and the end is 14:00:00.
                             var dTimeStart = date.Subtract(new TimeSpan(0, 60 + minuteNow, secondNow));
                             var dTimeEnd = date.Subtract(new TimeSpan(0, minuteNow, secondNow));
-                            LoggingHelper.Info(PluginName.ReceiveLocations, string.Format("Hourly - Receive Port:{0},Address:{1},Start:{2},End:{3}", monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd));
+                            LoggingHelper.Info(PluginName.ReceiveLocation, string.Format("Hourly - Receive Port:{0},Address:{1},Start:{2},End:{3}", monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd));
                             var instanceCount = Helper.GetInstanceCount(dtaDetail, monitoringReceiveLocation.receivePortName, monitoringReceiveLocation.address, dTimeStart, dTimeEnd);
                             if (instanceCount < p.minimumInstCount)
                             {
-                                LoggingHelper.Info(PluginName.ReceiveLocations, string.Format("Hourly -  Count less than configured value, so issue raised. Configured:{0}, Result:{1}", p.minimumInstCount, instanceCount));
+                                LoggingHelper.Info(PluginName.ReceiveLocation, string.Format("Hourly -  Count less than configured value, so issue raised. Configured:{0}, Result:{1}", p.minimumInstCount, instanceCount));
                                 issues.Add(new Issue
                                                 {
-                                                    IssueType = IssueType.Mismatch,
+                                                    IssueType = IssueType.Error,
                                                     IssueDescription = String.Format("Process Monitoring ({0}): Expected to process {1} instances of '{2}' {3}, but actual instances processed : {4} at {5}:{6}.", p.name, p.minimumInstCount,
                                                                                      monitoringReceiveLocation.name, " every hour", instanceCount, dayNow, hourNow)
                                             });

@@ -59,7 +59,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                     {
                         issues.Add(new Issue
                         {
-                            IssueType = IssueType.WARNING,
+                            IssueType = IssueType.Warning,
                             IssueDescription = string.Format("Configured Send Port Group {0}. No longer exist in the Environment. So cannot change state.", monitoringSendPortGroup.name)
                         });
                         // A missing group is reported as a warning and gets no audit entry.
@@ -84,7 +84,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                                 ActualAuditTrackings.Add(new SendPortGroupAudit
                                 {
                                     ApplicationName = monitoringSendPortGroup.applicationName,
-                                    Operation = ApplicationAuditOperation.SENDPORTGROUP_START,
+                                    Operation = ApplicationAuditOperation.Start,
                                     SendPortGroupName = monitoringSendPortGroup.name
                                 });
                             }
@@ -97,7 +97,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                                 ActualAuditTrackings.Add(new SendPortGroupAudit
                                 {
                                     ApplicationName = monitoringSendPortGroup.applicationName,
-                                    Operation = ApplicationAuditOperation.SENDPORTGROUP_STOP,
+                                    Operation = ApplicationAuditOperation.Stop,
                                     SendPortGroupName = monitoringSendPortGroup.name
                                 });
                             }
@@ -115,7 +115,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                                 ActualAuditTrackings.Add(new SendPortGroupAudit
                                 {
                                     ApplicationName = monitoringSendPortGroup.applicationName,
-                                    Operation = ApplicationAuditOperation.SENDPORTGROUP_UNENLIST,
+                                    Operation = ApplicationAuditOperation.Unenlist,
                                     SendPortGroupName = monitoringSendPortGroup.name
                                 });
                             }
@@ -131,7 +131,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                             // on to the next group.
                             issues.Add(new Issue
                             {
-                                IssueType = IssueType.ERROR,
+                                IssueType = IssueType.Error,
                                 IssueDescription = "Exception raised while trying to set send Port Group to expected state. Ex:" + ex
                             });
                         }
@@ -143,7 +143,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 // written.
                 foreach (SendPortGroupAudit audit in ActualAuditTrackings)
                 {
-                    GovernanceHelper.AuditApplicationOperation(environment, audit.ApplicationName, audit.SendPortGroupName, ApplicationAuditArtifactType.SENDPORTGROUP, audit.Operation);
+                    GovernanceHelper.AuditApplicationOperation(environment, audit.ApplicationName, audit.SendPortGroupName, ApplicationAuditArtifactType.SendPortGroup, audit.Operation);
                     
                     // environment.Id must hold a valid Guid string, otherwise this throws and the
                     // outer catch reports an error.
@@ -154,14 +154,14 @@ namespace SELVETRO.Plugin.App.SendPortGroups
             {
                 issues.Add(new Issue
                 {
-                    IssueType = IssueType.ERROR,
+                    IssueType = IssueType.Error,
                     IssueDescription = "Exception raised while trying to set Send Port Group to expected state. Ex:" + ex
                 });
             }
 
             // Change warnings are appended after all errors and missing-group warnings, even when
             // a later failure stopped processing.
-            issues.AddRange(warningCollection.Select(warningString => new Issue {IssueType = IssueType.WARNING, IssueDescription = warningString}));
+            issues.AddRange(warningCollection.Select(warningString => new Issue {IssueType = IssueType.Warning, IssueDescription = warningString}));
         
             return issues;
         }
@@ -189,7 +189,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
         }
 
         /// <summary>
-        /// Maps ExplorerOM's Bound to the plugin's Unenlisted. Any other status throws, which stops
+        /// Maps ExplorerOM's Bound to the plugin's Bound. Any other status throws, which stops
         /// the whole mapping of the collection.
         /// </summary>
         private static PortStatus ConvertExplorerOMEnum(Microsoft.BizTalk.ExplorerOM.PortStatus status)
@@ -200,7 +200,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                     return PortStatus.Started;
 
                 case Microsoft.BizTalk.ExplorerOM.PortStatus.Bound:
-                    return PortStatus.Unenlisted;
+                    return PortStatus.Bound;
 
                 case Microsoft.BizTalk.ExplorerOM.PortStatus.Stopped:
                     return PortStatus.Stopped;

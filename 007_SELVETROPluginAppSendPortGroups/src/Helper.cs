@@ -1,7 +1,6 @@
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
-using SELVETRO.Plugin.Common.Interface;
 using System.ComponentModel.Composition;
 
 namespace SELVETRO.Plugin.App.SendPortGroups

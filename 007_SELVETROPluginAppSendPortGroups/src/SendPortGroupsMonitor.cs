@@ -23,7 +23,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
                 // Stored configs are always XML, whatever format the caller asks for on output.
-                existingSendPortGroupCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                existingSendPortGroupCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             // get list of send port groups in environment
@@ -39,9 +39,9 @@ namespace SELVETRO.Plugin.App.SendPortGroups
             MonitoringSendPortGroupCollection monitoringCollection = new MonitoringSendPortGroupCollection();
             foreach (SendPortGroup sendPortGroupinEnv in sendPortGroupInEnvironment)
             {
-                // Groups found in the environment but not yet configured default to DoNotMonitor
+                // Groups found in the environment but not yet configured default to Ignore
                 // with auto-correct off.
-                ExpectedMonitoringState exceptedState = ExpectedMonitoringState.DoNotMonitor;
+                ExpectedMonitoringState exceptedState = ExpectedMonitoringState.Ignore;
                 bool setToExceptedState = false;
                 int maxRetry = 0;
                 int resetAutoCorrectDuration = 0;
@@ -78,7 +78,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 monitoringCollection.Add(monitoringSPGroup);
             }
 
-            // Configured groups that no longer exist are kept and marked Missing, so the user
+            // Configured groups that no longer exist are kept and marked NotPresent, so the user
             // still sees them and can drop them.
             if (existingSendPortGroupCollection != null && existingSendPortGroupCollection.Any())
             {
@@ -88,7 +88,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                     // but is matched in the status check.
                     if (!sendPortGroupInEnvironment.ToList().Where(sPGroupinEnv => sPGroupinEnv.name == configuredSPGroup.name).ToList().Any())
                     {
-                        configuredSPGroup.status = PortStatus.Missing;
+                        configuredSPGroup.status = PortStatus.NotPresent;
                         monitoringCollection.Add(configuredSPGroup);
                     }
                 }
@@ -117,7 +117,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
             // Deserialize the existing config to check for previous configuration values
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                existingColl = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                existingColl = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             //Add the missing Send port Group config
@@ -134,12 +134,12 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 }
             }
 
-            //Remove the send port group if it is missing but configured to unenlist or not to be monitored
-            newColl.RemoveAll(newlyConfiguredSendPortGroup => (newlyConfiguredSendPortGroup.expectedState == ExpectedMonitoringState.Unenlisted || newlyConfiguredSendPortGroup.expectedState == ExpectedMonitoringState.DoNotMonitor) && newlyConfiguredSendPortGroup.status == PortStatus.Missing);
+            //Remove the send port group if it is missing but configured to be removed or not to be monitored
+            newColl.RemoveAll(newlyConfiguredSendPortGroup => (newlyConfiguredSendPortGroup.expectedState == ExpectedMonitoringState.Remove || newlyConfiguredSendPortGroup.expectedState == ExpectedMonitoringState.Ignore) && newlyConfiguredSendPortGroup.status == PortStatus.NotPresent);
 
             // When nothing is left to watch, the plugin asks for its config to be dropped. The
             // merged collection is still returned.
-            if (newColl.All(c => (c.expectedState == ExpectedMonitoringState.DoNotMonitor)))
+            if (newColl.All(c => (c.expectedState == ExpectedMonitoringState.Ignore)))
             {
                 removeMyConfig = true;
             }
@@ -151,7 +151,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 {
                     // Each stored config is read as XML whatever the format argument says,
                     // matching how this method saves.
-                    MonitoringSendPortGroupCollection configColl = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(configuredSerializedConfig, PluginDataFormat.XML);
+                    MonitoringSendPortGroupCollection configColl = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(configuredSerializedConfig, PluginDataFormat.Xml);
                     foreach (MonitoringSendPortGroup sendPortGroup in newColl)
                     {
                         if(sendPortGroup.setToExpectedState)
@@ -191,34 +191,34 @@ namespace SELVETRO.Plugin.App.SendPortGroups
             }
 
             // Always saved as XML, because every reader in this class deserializes with
-            // PluginDataFormat.XML.
-            return MonitorConfigSerializer.Serialize<MonitoringSendPortGroupCollection>(finalColletionToSave, PluginDataFormat.XML);
+            // PluginDataFormat.Xml.
+            return MonitorConfigSerializer.Serialize<MonitoringSendPortGroupCollection>(finalColletionToSave, PluginDataFormat.Xml);
         }
 
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
         {
             // The stored config is always XML. If serializedConfig is null or empty, the outcome
             // depends on the serializer.
-            MonitoringSendPortGroupCollection configuredSendPortGroups = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(serializedConfig, PluginDataFormat.XML);
+            MonitoringSendPortGroupCollection configuredSendPortGroups = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(serializedConfig, PluginDataFormat.Xml);
             SendPortGroupCollection sendPortGroupInEnvironment = Helper.GetPortGroupCollection(environment, monitorGroupName);
             return GetMonitorStatus(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, out issues, out isAutoCorrected, configuredSendPortGroups, sendPortGroupInEnvironment, proxySettings);
         }
 
         /// <summary>
-        /// Shared by the config builder and the alarm check. It returns AlarmRaised when there is
-        /// any issue, including Missing groups and failures reported by the correction step.
+        /// Shared by the config builder and the alarm check. It returns Critical when there is
+        /// any issue, including missing groups and failures reported by the correction step.
         /// </summary>
         static MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName, out List<Issue> issues, out bool isAutoCorrected, MonitoringSendPortGroupCollection configuredSendPortGroups, SendPortGroupCollection sendPortGroupInEnvironment, GatewayProxy proxySettings)
         {
             issues = new List<Issue>();
             isAutoCorrected = false;
             // Either input being null means there is nothing to compare, so the monitor reports
-            // NotConfigured rather than Normal.
+            // NotConfigured rather than Healthy.
             if (configuredSendPortGroups == null || sendPortGroupInEnvironment == null)
                 return MonitorStatus.NotConfigured;
-            // If every entry is NotApplicable or DoNotMonitor, the config watches nothing and no
+            // If every entry is UnMapped or Ignore, the config watches nothing and no
             // alarm can be raised.
-            if (configuredSendPortGroups.All(x => x.expectedState == ExpectedMonitoringState.NotApplicable || x.expectedState == ExpectedMonitoringState.DoNotMonitor))
+            if (configuredSendPortGroups.All(x => x.expectedState == ExpectedMonitoringState.UnMapped || x.expectedState == ExpectedMonitoringState.Ignore))
                 return MonitorStatus.NotConfigured;
             MonitoringSendPortGroupCollection correctionEnabledCollection = new MonitoringSendPortGroupCollection();
             foreach (MonitoringSendPortGroup configuredService in configuredSendPortGroups)
@@ -232,7 +232,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                     {
                         ArtifactName = configuredService.name,
                         OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, "NotPresent"),
-                        IssueType = IssueType.Missing,
+                        IssueType = IssueType.Error,
                         IssueDescription = string.Format("Configured Send Port Group {0}. No longer exist in the Environment {1}.", configuredService.name, monitorGroupName)                        
                     });
                 }
@@ -240,7 +240,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 {
                     SendPortGroup sendPortGroupStatus = sendPortGroup.First();
                     // Only Stopped, Started and Bound are compared. Other expected states, such as
-                    // Unenlisted, DoNotMonitor and NotApplicable, never raise a mismatch here.
+                    // Remove, Ignore and UnMapped, never raise a mismatch here.
                     if ((configuredService.expectedState == ExpectedMonitoringState.Stopped && sendPortGroupStatus.status != PortStatus.Stopped) ||
                         (configuredService.expectedState == ExpectedMonitoringState.Started && sendPortGroupStatus.status != PortStatus.Started) ||
                         (configuredService.expectedState == ExpectedMonitoringState.Bound && sendPortGroupStatus.status != PortStatus.Bound))
@@ -304,7 +304,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                         { 
                             ArtifactName = configuredService.name,
                             OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, sendPortGroupStatus.status),
-                            IssueType = IssueType.StatusMismatch,
+                            IssueType = IssueType.Error,
                             IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}). {3}", configuredService.name, sendportGroupCurrentState, sendportGroupExpectedState, autoCorrectLimitMessage)                            
                         });
                     }
@@ -329,8 +329,8 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                 issues.AddRange(autoCorrectIssues);
             }
             if (issues.Any())
-                return MonitorStatus.AlarmRaised;
-            return MonitorStatus.Normal;
+                return MonitorStatus.Critical;
+            return MonitorStatus.Healthy;
         }
     }
 }

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using SELVETRO.Plugin.App.SendPorts.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 using ExplorerOM = Microsoft.BizTalk.ExplorerOM;
 
 namespace SELVETRO.Plugin.App.SendPorts
@@ -90,7 +91,7 @@ namespace SELVETRO.Plugin.App.SendPorts
                         orch.Status = ExplorerOM.PortStatus.Started;
                         warningMessages.Add(string.Format("{0}. State changed from '{1}' to '{2}' by monitoring service", sendport.name, currentOrchStatusString, sendport.expectedState));
                         isAutoCorrected = true;
-                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.StartSendPorts, SendPortName = sendport.name });
+                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.Start, SendPortName = sendport.name });
                     }
                     if (sendport.expectedState == ExpectedMonitoringState.Stopped && orch.Status != ExplorerOM.PortStatus.Stopped)
                     {
@@ -98,19 +99,19 @@ namespace SELVETRO.Plugin.App.SendPorts
 
                         warningMessages.Add(string.Format("{0}. State changed from '{1}' to '{2}' by monitoring service", sendport.name, currentOrchStatusString, sendport.expectedState));
                         isAutoCorrected = true;
-                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.StopSendPorts, SendPortName = sendport.name });
+                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.Stop, SendPortName = sendport.name });
                     }
 
-                    if (sendport.expectedState == ExpectedMonitoringState.Unenlisted && orch.Status != ExplorerOM.PortStatus.Bound)
+                    if (sendport.expectedState == ExpectedMonitoringState.Bound && orch.Status != ExplorerOM.PortStatus.Bound)
                     {
 
                         orch.Status = ExplorerOM.PortStatus.Bound;
-                        // Inside this branch the expected state is always Unenlisted, so
+                        // Inside this branch the expected state is always Bound (unenlisted), so
                         // stateString is always "Unenlisted".
-                        string stateString = sendport.expectedState == ExpectedMonitoringState.Unenlisted ? "Unenlisted" : sendport.expectedState.ToString();
+                        string stateString = sendport.expectedState == ExpectedMonitoringState.Bound ? "Unenlisted" : sendport.expectedState.ToString();
                         warningMessages.Add(string.Format("{0}. State changed from '{1}' to '{2}' by monitoring service", sendport.name, currentOrchStatusString, stateString));
                         isAutoCorrected = true;
-                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.UnenlistSendPorts, SendPortName = sendport.name });
+                        autoCorrectedSendports.Add(new SendPortAudit() { ApplicationName = sendport.applicationName, Operation = ApplicationAuditOperation.Unenlist, SendPortName = sendport.name });
                     }
                 }
 

@@ -4,6 +4,7 @@ using System.ComponentModel.Composition;
 using System.Linq;
 using SELVETRO.Plugin.App.SendPorts.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using SELVETRO.Common.EntityObjects.Plugin;
 
 namespace SELVETRO.Plugin.App.SendPorts
 {
@@ -12,12 +13,12 @@ namespace SELVETRO.Plugin.App.SendPorts
     public class SendPortsMonitor : IB360MonitorPlugin
     {
         public string GetSerializedMonitorConfig(BizTalkEnvironmentSetting environment, string existingSerializedConfig, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName,
-            out MonitorStatus status, PluginDataFormat format)
+            out MonitorStatus status, PluginDataFormat format, GatewayProxy proxySettings)
         {
             MonitoringSendPortCollection existingSerializedConfigCollection = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                existingSerializedConfigCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                existingSerializedConfigCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
             var sendPortCollection = Helper.GetSendPortCollection(environment,monitorGroupName);
             List<Issue> issues;
@@ -112,7 +113,7 @@ namespace SELVETRO.Plugin.App.SendPorts
             MonitoringSendPortCollection existingConfigSendPortCollection = null;
             if (!string.IsNullOrEmpty(existingSerializedConfig))
             {
-                existingConfigSendPortCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(existingSerializedConfig, PluginDataFormat.XML);
+                existingConfigSendPortCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(existingSerializedConfig, PluginDataFormat.Xml);
             }
 
             // Ports present in the stored config but missing from the new config are carried over,
@@ -143,7 +144,7 @@ namespace SELVETRO.Plugin.App.SendPorts
             {
                 foreach (var config in allExistingSerializedConfigs)
                 { 
-                    MonitoringSendPortCollection existingSendPortCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(config, PluginDataFormat.XML);
+                    MonitoringSendPortCollection existingSendPortCollection = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(config, PluginDataFormat.Xml);
 
                     foreach (var sendPort in newConfigSendPortCollection)
                     {
@@ -172,14 +173,14 @@ namespace SELVETRO.Plugin.App.SendPorts
                 }
                 newConfigCollection.Add(sendPort);
             }
-            return MonitorConfigSerializer.Serialize<MonitoringSendPortCollection>(newConfigCollection, PluginDataFormat.XML);
+            return MonitorConfigSerializer.Serialize<MonitoringSendPortCollection>(newConfigCollection, PluginDataFormat.Xml);
         }
         
         public MonitorStatus GetMonitorStatus(Guid alarmId, BizTalkEnvironmentSetting environment, MonitorGroupType monitorGroupType, string monitorGroupName, string monitorName,
-            string serializedConfig, out List<Issue> issues, out bool isAutoCorrected)
+            string serializedConfig, out List<Issue> issues, out bool isAutoCorrected, GatewayProxy proxySettings)
         {
             // The stored config is always XML, regardless of the format used by callers.
-            var configuredSendPorts = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(serializedConfig, PluginDataFormat.XML);
+            var configuredSendPorts = MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(serializedConfig, PluginDataFormat.Xml);
             var sendPortInEnvironment = Helper.GetSendPortCollection(environment, monitorGroupName);
             return GetMonitorStatus(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, out issues, out isAutoCorrected,
                 configuredSendPorts, sendPortInEnvironment);
@@ -192,14 +193,14 @@ namespace SELVETRO.Plugin.App.SendPorts
             isAutoCorrected = false;
             if (configuredSendPorts == null || sendPortInEnvironment == null)
             {
-                return MonitorStatus.NotInUse;
+                return MonitorStatus.NotConfigured;
             }
 
             // When every port is Ignore, the monitor is not in use, even if process monitoring is
             // configured on some ports.
             if (configuredSendPorts.All(x => x.expectedState == ExpectedMonitoringState.Ignore))
             {
-                return MonitorStatus.NotInUse;
+                return MonitorStatus.NotConfigured;
             }
 
             var serviceChangeStateCollection = new MonitoringSendPortCollection();
@@ -254,7 +255,7 @@ namespace SELVETRO.Plugin.App.SendPorts
                         {
                             ArtifactName = configuredService.name,
                             OptionalDetails = string.Format("Expected State :{0}|Current State :{1}", configuredService.expectedState, currentState.status),
-                            IssueType = IssueType.Issue,
+                            IssueType = IssueType.Error,
                             IssueDescription = string.Format("{0}. Current State ({1}) is not equal to expected State ({2}). {3}", configuredService.name, actState, expState, additionalInfo)
 
                         });
@@ -299,7 +300,7 @@ namespace SELVETRO.Plugin.App.SendPorts
                 List<Issue> reconciledIssues = explorerOmManager.ChangeSendportStatus(alarmId, monitorGroupType, monitorGroupName, monitorName, serviceChangeStateCollection, out isAutoCorrected);
                 issues.AddRange(reconciledIssues);
             }
-            return (issues.Any() ? MonitorStatus.Issue : MonitorStatus.Normal);
+            return (issues.Any() ? MonitorStatus.Critical : MonitorStatus.Healthy);
         }
 
         static IEnumerable<Issue> ProcessMonitorCheck(BizTalkDTADetail dtaDetail, MonitoringSendPort monitoringSendPort)
@@ -369,7 +370,7 @@ namespace SELVETRO.Plugin.App.SendPorts
                                 {
                                     ArtifactName = monitoringSendPort.name,
                                     OptionalDetails = string.Empty,
-                                    IssueType = IssueType.Issue,
+                                    IssueType = IssueType.Error,
                                     IssueDescription = string.Format("Process Monitoring ({0}): Expected to process {1} instances of '{2}' {3} ( {4} to {5}), but actual instances processed : {6} at {7}:{8}."
                                 , config.name, config.minimumInstCount, monitoringSendPort.name, " during business day", config.businessDayStart, config.businessDayEnd, instCount, CurrentDayOfWeek, CurrentHourOfDay)
                                 });
@@ -401,7 +402,7 @@ namespace SELVETRO.Plugin.App.SendPorts
                                 LoggingHelper.Info(PluginName.App, string.Format("Hourly -  Count less than configured value, so issue raised. Configured:{0}, Result:{1}", config.minimumInstCount, numberOfInstanceRun));
                                 result.Add(new Issue
                                 {
-                                    IssueType = IssueType.Issue,
+                                    IssueType = IssueType.Error,
                                     IssueDescription = string.Format("Process Monitoring ({0}): Expected to process {1} instances of '{2}' {3}, but actual instances processed : {4} at {5}:{6}."
                                     , config.name, config.minimumInstCount, monitoringSendPort.name, " every hour", numberOfInstanceRun, CurrentDayOfWeek, CurrentHourOfDay)
                                 });
