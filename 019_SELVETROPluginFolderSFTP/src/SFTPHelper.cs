@@ -10,6 +10,7 @@ using System.Linq;
 using nsoftware.RaldaRix;
 using SELVETRO.Common.EntityObjects.Plugin;
 using Certificate = nsoftware.RaldaRix.Certificate;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Folder.SFTP
 {

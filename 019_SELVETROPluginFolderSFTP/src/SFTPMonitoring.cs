@@ -12,6 +12,8 @@ using System.Data;
 using System.Net;
 using Zalvofen.RenreTro.Common.Database.Managers;
 using Zalvofen.RenreTro.Common.Database;
+using Zalvofen.RenreTro.BusinessService.Utility;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Folder.SFTP
 {

@@ -9,6 +9,8 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces {
         
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
         
+        private string EnvironmentIdField;
+        
         private EnvironmentType EnvironmentTypeField;
         
         private string OrderNumberField;
@@ -39,12 +41,24 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces {
         
         private string MachineNameField;
         
+        private bool OnlyValidateField;
+        
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;
             }
             set {
                 this.extensionDataField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, EmitDefaultValue=false)]
+        public string EnvironmentId {
+            get {
+                return this.EnvironmentIdField;
+            }
+            set {
+                this.EnvironmentIdField = value;
             }
         }
         
@@ -195,6 +209,16 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces {
             }
             set {
                 this.MachineNameField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(Order=15)]
+        public bool OnlyValidate {
+            get {
+                return this.OnlyValidateField;
+            }
+            set {
+                this.OnlyValidateField = value;
             }
         }
     }

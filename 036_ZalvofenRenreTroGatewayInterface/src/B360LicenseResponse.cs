@@ -29,6 +29,10 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces {
         
         private System.DateTime IssuedTimeField;
         
+        private CommercialLicenseType CommercialLicenseTypeField;
+        
+        private ProductLicenseType ProductLicenseTypeField;
+        
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData {
             get {
                 return this.extensionDataField;
@@ -135,6 +139,26 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces {
             }
             set {
                 this.IssuedTimeField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Order=10)]
+        public CommercialLicenseType CommercialLicenseType {
+            get {
+                return this.CommercialLicenseTypeField;
+            }
+            set {
+                this.CommercialLicenseTypeField = value;
+            }
+        }
+        
+        [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, Order=11)]
+        public ProductLicenseType ProductLicenseType {
+            get {
+                return this.ProductLicenseTypeField;
+            }
+            set {
+                this.ProductLicenseTypeField = value;
             }
         }
     }

@@ -1,15 +1,19 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Folder.File;
 using SELVETRO.Plugin.Folder.File.Common.EntityObjects;
 using SELVETRO.Plugin.Folder.FTP;
 using SELVETRO.Plugin.Folder.FTP.Common.EntityObjects;
+using SELVETRO.Plugin.Folder.SFTP;
+using SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects;
 using Xunit;
 using FileSizeSuffix = SELVETRO.Plugin.Folder.File.Common.EntityObjects.DirectorySizeSuffix;
 using FtpSizeSuffix = SELVETRO.Plugin.Folder.FTP.Common.EntityObjects.DirectorySizeSuffix;
+using SftpSizeSuffix = SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects.DirectorySizeSuffix;
 
 namespace RenreTro.Tests
 {
@@ -115,6 +119,45 @@ namespace RenreTro.Tests
             Assert.Equal(MonitorStatus.Warning, status);
             Assert.Equal(3, checkedFolder.FileCount);
             Assert.Equal("5", checkedFolder.ThresholdConditions[1].ActualValue);
+        }
+
+        // sshd on 127.0.0.1:2222 (user renretro, password renretro). The SFTP monitor first lists the SFTP locations from the
+        // management database (absent here), so this runs its check (SFTPHelper.ThresholdChecks) on a saved location whose
+        // password is encrypted with the plug-in's own server cipher, as it is stored.
+        [Fact]
+        public void SftpChecksFileCountAndFolderSize()
+        {
+            var aesType = typeof(SFTPHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Utility.RenreTroAES");
+            var aes = Activator.CreateInstance(aesType, true);
+            var password = (string)aesType.GetMethod("EncryptToString", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(aes, new object[] { "renretro" });
+            var location = new MonitoringSFTP
+            {
+                Id = Guid.NewGuid(), Name = "Inbox", ServerAddress = "127.0.0.1", SftpPort = 2222, SftpUser = "renretro", SftpPassword = password,
+                ClientAuthenticationMode = "Password", AcceptAnySSHserverHostKey = true, FolderLocation = ServersDirectory + "/sftp/inbox", FileMask = "*.txt",
+                ConnectionTimeOut = 10, CanMonitor = true,
+                ThresholdConditions = new SFTPMonitorThresholdConditions
+                {
+                    new SFTPMonitorThresholdCondition
+                    {
+                        id = Guid.NewGuid(), metric = SFTPMonitorThresholdMetric.FileCount, thresholdOperator = SFTPMonitorThresholdOperator.IsGreaterThan,
+                        expectedValue = "2", IssueType = IssueType.Warning, additionalCondition = new SFTPMonitorAdditionalThresholdConditions()
+                    },
+                    new SFTPMonitorThresholdCondition
+                    {
+                        id = Guid.NewGuid(), metric = SFTPMonitorThresholdMetric.DirectorySize, thresholdOperator = SFTPMonitorThresholdOperator.IsGreaterThan,
+                        expectedValue = "10", SizeSuffix = SftpSizeSuffix.KB, IssueType = IssueType.Error, additionalCondition = new SFTPMonitorAdditionalThresholdConditions()
+                    }
+                }
+            };
+
+            var helper = new SFTPHelper();
+            helper.ThresholdChecks(location, null);
+
+            Assert.Null(location.MonitorErrorDetails);
+            Assert.Equal(MonitorStatus.Warning, location.MonitorStatus);
+            Assert.Equal(3, location.FileCount);
+            Assert.Equal("5", location.ThresholdConditions[1].actualValue);
+            Assert.Contains(helper.Issues, issue => issue.IssueType == IssueType.Warning && issue.ArtifactName == "Inbox");
         }
     }
 }

@@ -1,11 +1,10 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Exceptions;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Registry;
-using Zalvofen.RenreTro.BusinessService.Contracts;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Collections.Generic;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {
     class AdminManagement

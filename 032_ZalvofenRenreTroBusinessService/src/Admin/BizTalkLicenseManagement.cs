@@ -1,11 +1,11 @@
 using System;
 using System.Linq;
 using Zalvofen.RenreTro.BusinessService.Admin;
-using Zalvofen.RenreTro.BusinessService.Contracts;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Registry;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {
     internal static class BizTalkLicenseManagement

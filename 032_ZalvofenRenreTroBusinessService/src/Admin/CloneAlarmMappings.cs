@@ -31,6 +31,13 @@ using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Xml;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
+using LoggingHelper = Zalvofen.RenreTro.BusinessService.Utility.LoggingHelper;
+using MonitoringNTServices = SELVETRO.Plugin.NTServices.Common.EntityObjects.MonitoringNTServices;
+using MonitoringSqlJobs = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJobs;
+using WebEndpoint = SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoint;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {
@@ -356,7 +363,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     // the exception ends the whole copy.
                     receiveLocationConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -391,7 +398,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringSendPortCollection initialDeserializedData = new MonitoringSendPortCollection();
                     sendportConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -420,7 +427,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringSendPortGroupCollection initialDeserializedData = new MonitoringSendPortGroupCollection();
                     sendPortGroupConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -450,7 +457,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringOrchestrationCollection initialDeserializedData = new MonitoringOrchestrationCollection();
                     getOrchestrationConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
                     // Orchestrations get the same auto-correct reset before saving.
@@ -503,7 +510,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringLogicAppsCollection initialDeserializedData = new MonitoringLogicAppsCollection();
                     logicAppsConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringLogicAppsCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringLogicAppsCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -532,7 +539,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringApiAppsCollection initialDeserializedData = new MonitoringApiAppsCollection();
                     apiAppsConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringApiAppsCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringApiAppsCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -560,7 +567,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                 string serializedMonitorConfig = string.Empty;
                 foreach (MappingSection serviceTopics in getTopicsConfigurations)
                 {
-                    foreach (MonitoringServiceBusTopic monitoringServiceBusTopic in MonitorConfigSerializer.Deserialize<MonitoringServiceBusTopics>(serviceTopics.serializedMonitorConfig, PluginDataFormat.XML))
+                    foreach (MonitoringServiceBusTopic monitoringServiceBusTopic in MonitorConfigSerializer.Deserialize<MonitoringServiceBusTopics>(serviceTopics.serializedMonitorConfig, PluginDataFormat.Xml))
                     {
                         topics.Add(monitoringServiceBusTopic);
                     }
@@ -606,7 +613,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringBizTalkHostInstanceCollection initialDeserializedData = new MonitoringBizTalkHostInstanceCollection();
                     hostInstanceConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringBizTalkHostInstanceCollection>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringBizTalkHostInstanceCollection>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -637,7 +644,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                 MonitoringHostThrottlings initialDeserializedData = new MonitoringHostThrottlings();
                 foreach (MappingSection mappingSection in getHostThrottlingConfigurations)
                 {
-                    foreach (HostThrottlingMonitorProcess item in MonitorConfigSerializer.Deserialize<MonitoringHostThrottlings>(mappingSection.serializedMonitorConfig, PluginDataFormat.XML))
+                    foreach (HostThrottlingMonitorProcess item in MonitorConfigSerializer.Deserialize<MonitoringHostThrottlings>(mappingSection.serializedMonitorConfig, PluginDataFormat.Xml))
                     {
                         initialDeserializedData.Add(item);
                     }
@@ -662,7 +669,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                 foreach (MappingSection mappingSection in getWebEndPointConfigurations)
                 {
 
-                    foreach (WebEndpoint item in MonitorConfigSerializer.Deserialize<WebEndpoints>(mappingSection.serializedMonitorConfig, PluginDataFormat.XML))
+                    foreach (WebEndpoint item in MonitorConfigSerializer.Deserialize<WebEndpoints>(mappingSection.serializedMonitorConfig, PluginDataFormat.Xml))
                     {
                         initialDeserializedData.Add(item);
                     }
@@ -685,7 +692,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                 foreach (MappingSection mappingSection in getDataBaseQueryConfigurations)
                 {
 
-                    foreach (DatabaseQueryObj item in MonitorConfigSerializer.Deserialize<DatabaseQueries>(mappingSection.serializedMonitorConfig, PluginDataFormat.XML))
+                    foreach (DatabaseQueryObj item in MonitorConfigSerializer.Deserialize<DatabaseQueries>(mappingSection.serializedMonitorConfig, PluginDataFormat.Xml))
                     {
                         initialDeserializedData.Add(item);
                     }
@@ -722,7 +729,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                 foreach (MappingSection mappingSection in getDatabaseSizesConfigurations)
                 {
 
-                    foreach (MonitoringDatabaseSize item in MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(mappingSection.serializedMonitorConfig, PluginDataFormat.XML))
+                    foreach (MonitoringDatabaseSize item in MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(mappingSection.serializedMonitorConfig, PluginDataFormat.Xml))
                     {
                         initialDeserializedData.Add(item);
                     }
@@ -794,7 +801,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringNTServices initialDeserializedData = new MonitoringNTServices();
                     ntServicesIntegrationConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
                     initialDeserializedData.ForEach(ntServiceConfig =>
@@ -829,7 +836,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringSqlJobs initialDeserializedData = new MonitoringSqlJobs();
                     sqlJobIntegrationConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(m.serializedMonitorConfig, PluginDataFormat.Xml));
 
                         return true;
                     });
@@ -910,7 +917,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringNTServices initialDeserializedData = new MonitoringNTServices();
                     ntServicesIntegrationConfigurations.All(m =>
                     {
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.XML));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
                     initialDeserializedData.ForEach(ntServiceConfig =>
@@ -945,7 +952,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     FileMonitoringProcessList monitorFileList = new FileMonitoringProcessList();
                     foreach (MappingSection fileMapping in getFileConfigurations)
                     {
-                        foreach (FileMonitoringProcess monitorFileMapping in MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(fileMapping.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (FileMonitoringProcess monitorFileMapping in MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(fileMapping.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorFileList.Add(monitorFileMapping);
                         }
@@ -970,7 +977,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringFTPList monitorFtpList = new MonitoringFTPList();
                     foreach (MappingSection ftpMappings in getFileConfigurations)
                     {
-                        foreach (MonitoringFTP monitorFtpMapping in MonitorConfigSerializer.Deserialize<MonitoringFTPList>(ftpMappings.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (MonitoringFTP monitorFtpMapping in MonitorConfigSerializer.Deserialize<MonitoringFTPList>(ftpMappings.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorFtpList.Add(monitorFtpMapping);
                         }
@@ -987,7 +994,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringSFTPList monitorSftpList = new MonitoringSFTPList();
                     foreach (MappingSection sftpMappings in getFileConfigurations)
                     {
-                        foreach (MonitoringSFTP monitorSftpMapping in MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(sftpMappings.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (MonitoringSFTP monitorSftpMapping in MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(sftpMappings.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorSftpList.Add(monitorSftpMapping);
                         }
@@ -1017,7 +1024,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringMSMQueues monitorMsmqs = new MonitoringMSMQueues();
                     foreach (MappingSection msmqMapping in queueMappings)
                     {
-                        foreach (MonitoringMSMQueue monitorMsmqMapping in MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(msmqMapping.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (MonitoringMSMQueue monitorMsmqMapping in MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(msmqMapping.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorMsmqs.Add(monitorMsmqMapping);
                         }
@@ -1038,7 +1045,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringServiceBusQueues monitorAzureServiceBusQueues = new MonitoringServiceBusQueues();
                     foreach (MappingSection azureServices in queueMappings)
                     {
-                        foreach (MonitoringServiceBusQueue monitorServiceBusQueues in MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(azureServices.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (MonitoringServiceBusQueue monitorServiceBusQueues in MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(azureServices.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorAzureServiceBusQueues.Add(monitorServiceBusQueues);
                         }
@@ -1055,7 +1062,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     MonitoringIBMMQueues monitorIbmMqs = new MonitoringIBMMQueues();
                     foreach (MappingSection ibmMqMapping in queueMappings)
                     {
-                        foreach (MonitoringIBMMQueue monitorIbmMqMapping in MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(ibmMqMapping.serializedMonitorConfig, PluginDataFormat.XML))
+                        foreach (MonitoringIBMMQueue monitorIbmMqMapping in MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(ibmMqMapping.serializedMonitorConfig, PluginDataFormat.Xml))
                         {
                             monitorIbmMqs.Add(monitorIbmMqMapping);
                         }

@@ -1,6 +1,5 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Contracts;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using SELVETRO.Plugin.Common;
 using System;
@@ -12,6 +11,9 @@ using System.Threading.Tasks;
 using System.Runtime.CompilerServices;
 using System.IO;
 using System.Threading;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using LoggingHelper = Zalvofen.RenreTro.BusinessService.Utility.LoggingHelper;
+using GatewayProxy = SELVETRO.Plugin.Common.GatewayProxy;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

@@ -3,6 +3,7 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System;
 using System.Reflection;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

@@ -3,6 +3,7 @@ using System;
 using System.Web;
 using System.IO;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

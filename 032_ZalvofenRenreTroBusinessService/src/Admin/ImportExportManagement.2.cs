@@ -7,6 +7,8 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Newtonsoft.Json;
 using IdentityHelper = Zalvofen.RenreTro.BusinessService.Utility.IdentityHelper;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

@@ -16,6 +16,9 @@ using System.Web;
 using System.ServiceModel.Web;
 using System.Xml;
 using System.Text.RegularExpressions;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {
@@ -194,12 +197,12 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                 // endpoint switched on, so the imported endpoints stay monitored.
                                 if (!alarmMapping.serializedMonitorConfig.Contains("<isEnabledForMonitoring>"))
                                 {
-                                    var webEndpointsObject = MonitorConfigSerializer.Deserialize<WebEndpoints>(alarmMapping.serializedMonitorConfig, PluginDataFormat.XML);
+                                    var webEndpointsObject = MonitorConfigSerializer.Deserialize<WebEndpoints>(alarmMapping.serializedMonitorConfig, PluginDataFormat.Xml);
                                     foreach (var webendpoint in webEndpointsObject)
                                     {
                                         webendpoint.isEnabledForMonitoring = true;
                                     }
-                                    alarmMapping.serializedMonitorConfig = MonitorConfigSerializer.Serialize(webEndpointsObject, PluginDataFormat.XML);
+                                    alarmMapping.serializedMonitorConfig = MonitorConfigSerializer.Serialize(webEndpointsObject, PluginDataFormat.Xml);
                                 }
                             }
 
@@ -217,7 +220,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                             {
                                 var databaseSizeProperty =
                                     MonitorConfigSerializer.Deserialize<MonitoringDatabaseSizes>(
-                                        alarmMapping.serializedMonitorConfig, PluginDataFormat.XML);
+                                        alarmMapping.serializedMonitorConfig, PluginDataFormat.Xml);
                                 //For updating the SQL instance names
                                 foreach (
                                     var sqlserver in dataMapping.sqlServerInstanceNames)
@@ -235,7 +238,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                     }
                                 }
                                 alarmMapping.serializedMonitorConfig =
-                                    MonitorConfigSerializer.Serialize(databaseSizeProperty, PluginDataFormat.XML);
+                                    MonitorConfigSerializer.Serialize(databaseSizeProperty, PluginDataFormat.Xml);
                                 break;
                             }
                         case "BizTalkHealthMonitor":
@@ -278,7 +281,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                         MonitoringBHMProfileCollection monitoringProfileList =
                                             MonitorConfigSerializer.Deserialize
                                                <
-                                                   MonitoringBHMProfileCollection>(alarmMapping.serializedMonitorConfig, PluginDataFormat.XML);
+                                                   MonitoringBHMProfileCollection>(alarmMapping.serializedMonitorConfig, PluginDataFormat.Xml);
 
 
                                         var monitoringProfileFilteredList =
@@ -313,7 +316,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                             // profiles had no scheduled match. For example, 3
                                             // exported and 2 matched gives isProfileMapped true.
                                             isProfileMapped = monitoringProfileList.Count != filteredProfileList.Count;
-                                            alarmMapping.serializedMonitorConfig = MonitorConfigSerializer.Serialize(filteredProfileList, PluginDataFormat.XML);
+                                            alarmMapping.serializedMonitorConfig = MonitorConfigSerializer.Serialize(filteredProfileList, PluginDataFormat.Xml);
                                         }
                                     }
                                 }

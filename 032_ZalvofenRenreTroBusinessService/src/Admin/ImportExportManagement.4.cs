@@ -7,6 +7,7 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Scheduler;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

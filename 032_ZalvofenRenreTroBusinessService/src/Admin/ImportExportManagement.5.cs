@@ -11,6 +11,9 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Transactions;
 using System.Xml.XPath;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

@@ -3,15 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Serialization;
 using SELVETRO.Plugin.Common;
-using Zalvofen.RenreTro.BusinessService.CommonLib.Constant;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Exceptions;
-using Zalvofen.RenreTro.BusinessService.Managers.Azure;
-using Zalvofen.RenreTro.BusinessService.Managers.B2B;
-using Zalvofen.RenreTro.BusinessService.Managers.BizTalk;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.Throttling;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
+using DatabaseManager = Zalvofen.RenreTro.BusinessService.Managers.Database.DatabaseManager;
+using AuthenticationMode = SELVETRO.Plugin.DatabaseQuery.Common.EntityObjects.AuthenticationMode;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

@@ -1,5 +1,3 @@
-using Zalvofen.RenreTro.BusinessService.Admin.Encryption;
-using Zalvofen.RenreTro.BusinessService.Admin.Tracing;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
@@ -8,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {
@@ -163,7 +162,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                     {
                                         // Each ESB tag makes a separate call for its filter
                                         // column.
-                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = Main.Rest.ESBManagementBusinessService.GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.Application);
+                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.Application);
                                         // When the ESB call returns warnings, the tag value is
                                         // cleared on the caller's own NameValue and no message is
                                         // added. The caller's list therefore comes back changed,
@@ -182,7 +181,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                 case KBESBPortalTag.Category:
                                     if (!string.IsNullOrEmpty(kbArticleTagConfiguration.PropValue))
                                     {
-                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = Main.Rest.ESBManagementBusinessService.GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.FailureCategory);
+                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.FailureCategory);
                                         if (getESBFaultFilterColumnValuesResponse.warnings != null)
                                         {
                                             kbArticleTagConfiguration.PropValue = string.Empty;
@@ -197,7 +196,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                 case KBESBPortalTag.ErrorType:
                                     if (!string.IsNullOrEmpty(kbArticleTagConfiguration.PropValue))
                                     {
-                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = Main.Rest.ESBManagementBusinessService.GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.ErrorType);
+                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.ErrorType);
                                         if (getESBFaultFilterColumnValuesResponse.warnings != null)
                                         {
                                             kbArticleTagConfiguration.PropValue = string.Empty;
@@ -212,7 +211,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                 case KBESBPortalTag.FaultSeverity:
                                     if (!string.IsNullOrEmpty(kbArticleTagConfiguration.PropValue))
                                     {
-                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = Main.Rest.ESBManagementBusinessService.GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.FaultSeverity);
+                                        GetESBFaultFilterColumnValuesResponse getESBFaultFilterColumnValuesResponse = GetESBFaultFilterColumnValues(bizTalkEnvironmentSetting.id, ESBFaultFilterColumn.FaultSeverity);
                                         if (getESBFaultFilterColumnValuesResponse.warnings != null)
                                         {
                                             kbArticleTagConfiguration.PropValue = string.Empty;

@@ -4,6 +4,7 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Admin
 {

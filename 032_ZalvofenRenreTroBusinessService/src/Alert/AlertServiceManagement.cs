@@ -13,6 +13,7 @@ using System.Security.Principal;
 using System.Text;
 using System.Xml.Linq;
 using System.Xml.Schema;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {

@@ -1,8 +1,6 @@
 using Zalvofen.RenreTro.BusinessService.Managers;
 using System;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.DataAccess;
-using Zalvofen.RenreTro.BusinessService.Managers.WCF;
 using System.ServiceModel;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Data.SqlClient;

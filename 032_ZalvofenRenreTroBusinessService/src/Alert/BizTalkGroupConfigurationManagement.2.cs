@@ -12,6 +12,7 @@ using ReceiveLocationMonitoringState = SELVETRO.Plugin.App.ReceiveLocations.Comm
 using SendPortMonitoringState = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.ExpectedMonitoringState;
 using SendPortGroupMonitoringState = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.ExpectedMonitoringState;
 using OrchestrationMonitoringState = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.ExpectedMonitoringState;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -61,7 +62,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         initialDeserializedData.AddRange(
                             MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(
-                                m.serializedMonitorConfig, PluginDataFormat.XML));
+                                m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
                     // Auto-correct settings are cleared on every merged entry, so the saved
@@ -96,7 +97,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     // state, an empty collection is still serialized and saved, which replaces the
                     // application's stored configuration.
                     string serializedXml =
-                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.XML);
+                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.Xml);
                     // Save the merged configuration for the application
                     B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName,
                         environmentSettings, globalAlarmId, "Application", applicationGroupName,
@@ -122,7 +123,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         initialDeserializedData.AddRange(
                             MonitorConfigSerializer.Deserialize<MonitoringSendPortCollection>(
-                                m.serializedMonitorConfig, PluginDataFormat.XML));
+                                m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
 
@@ -147,7 +148,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             configuredSendPort.name != stoppedSendPort.name)));
 
                     var unEnlistedSendPorts = initialDeserializedData.FindAll(s =>
-                         s.expectedState == SendPortMonitoringState.UnEnlisted);
+                         s.expectedState == SendPortMonitoringState.Bound);
                     configuredSendPorts.AddRange(unEnlistedSendPorts.Where(unEnlisted =>
                         configuredSendPorts.All(configuredSendPort =>
                             configuredSendPort.name != unEnlisted.name)));
@@ -158,7 +159,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             .SelectMany(listOne => listOne.GroupBy(s => s.expectedState),
                                 (listOne, listTwo) => listTwo.First()));
                     string serializedXml =
-                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.XML);
+                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.Xml);
                     // Save the merged configuration for the application
                     B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName,
                         environmentSettings, globalAlarmId, "Application", sendPortApplicationName,
@@ -184,7 +185,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         initialDeserializedData.AddRange(
                             MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(
-                                m.serializedMonitorConfig, PluginDataFormat.XML));
+                                m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
 
@@ -203,7 +204,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         r.expectedState == SendPortGroupMonitoringState.Stopped);
 
                     var unEnlistedSendPortGroupItems = initialDeserializedData.FindAll(i =>
-                        i.expectedState == SendPortGroupMonitoringState.UnEnlisted);
+                        i.expectedState == SendPortGroupMonitoringState.Bound);
                     // For send port groups the priority order is Started, then Stopped, then
                     // UnEnlisted. Stopped must be added before UnEnlisted, because the UnEnlisted
                     // check only sees names that are already in the list.
@@ -222,7 +223,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             .SelectMany(listOne => listOne.GroupBy(s => s.expectedState),
                                 (listOne, listTwo) => listTwo.First()));
                     string serializedXml =
-                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.XML);
+                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.Xml);
                     // Save the merged configuration for the application
                     B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName,
                         environmentSettings, globalAlarmId, "Application", sendPortGroupName,
@@ -248,7 +249,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         initialDeserializedData.AddRange(
                             MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(
-                                m.serializedMonitorConfig, PluginDataFormat.XML));
+                                m.serializedMonitorConfig, PluginDataFormat.Xml));
                         return true;
                     });
 
@@ -265,7 +266,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var stoppedOrchestrations = initialDeserializedData.FindAll(r =>
                         r.expectedState == OrchestrationMonitoringState.Stopped);
                     var unEnlistedOrchestrations = initialDeserializedData.FindAll(unEnlisted =>
-                        unEnlisted.expectedState == OrchestrationMonitoringState.UnEnlisted);
+                        unEnlisted.expectedState == OrchestrationMonitoringState.Bound);
                     // For orchestrations the priority order is Started, then Stopped, then
                     // UnEnlisted, and it is enforced by the order of the two AddRange calls that
                     // follow.
@@ -283,7 +284,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             .SelectMany(listOne => listOne.GroupBy(s => s.expectedState),
                                 (listOne, listTwo) => listTwo.First()));
                     string serializedXml =
-                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.XML);
+                        MonitorConfigSerializer.Serialize(mergerdData, PluginDataFormat.Xml);
                     // Save the merged configuration for the application
                     B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName,
                         environmentSettings, globalAlarmId, "Application", orchestrationGroupName,

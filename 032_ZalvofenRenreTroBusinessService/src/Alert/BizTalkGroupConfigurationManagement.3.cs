@@ -6,6 +6,7 @@ using System.Linq;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Collections.Generic;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -54,9 +55,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var applicationConfiguredLogicApps = new MonitoringLogicAppsCollection();
                     // Only Running and Stopped entries are carried forward, so entries with any
                     // other expected state are dropped from the saved setup.
-                    applicationConfiguredLogicApps.AddRange(logicAppsCollections.FindAll(r => r.expectedState == ExpectedMonitoringState.Running));
+                    applicationConfiguredLogicApps.AddRange(logicAppsCollections.FindAll(r => r.expectedState == SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.ExpectedMonitoringState.Enabled));
 
-                    var expectedStoppedLogicApps = logicAppsCollections.FindAll(r => r.expectedState == ExpectedMonitoringState.Stopped);
+                    var expectedStoppedLogicApps = logicAppsCollections.FindAll(r => r.expectedState == SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.ExpectedMonitoringState.Disabled);
 
                     // Stopped entries join only when no Running entry has the same name, so
                     // Running wins for that name. After this step every name holds one state, and
@@ -103,9 +104,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     });
 
                     var applicationConfiguredApiApps = new MonitoringApiAppsCollection();
-                    applicationConfiguredApiApps.AddRange(apiAppsCollection.FindAll(r => r.expectedState == ExpectedMonitoringState.Running));
+                    applicationConfiguredApiApps.AddRange(apiAppsCollection.FindAll(r => r.expectedState == SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.ExpectedMonitoringState.Running));
 
-                    var expectedStoppedApiApps = apiAppsCollection.FindAll(r => r.expectedState == ExpectedMonitoringState.Stopped);
+                    var expectedStoppedApiApps = apiAppsCollection.FindAll(r => r.expectedState == SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.ExpectedMonitoringState.Stopped);
 
                     // Running takes precedence over Stopped for the same name, as with workflow
                     // apps.

@@ -4,13 +4,13 @@ using SELVETRO.Plugin.DatabaseQuery.Common.EntityObjects;
 using SELVETRO.Plugin.DatabaseSize.Common.EntityObjects;
 using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
 using SELVETRO.Plugin.HostThrottling.Common;
-using SELVETRO.Plugin.IO.Common.EntityObjects;
 using SELVETRO.Plugin.WebEndpoints.Common.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -18,16 +18,8 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
 	/// Builds one alert configuration per monitoring type from the sections an administrator mapped
 	/// to the integration server group, and saves each under the "BizTalkEnvironment" scope.
 	/// </summary>
-	internal class BizTalkGroupConfigurationManagement
+	internal partial class BizTalkGroupConfigurationManagement
 	{
-		private readonly BizTalkEnvironmentSetting environmentSettings;
-
-		private readonly string domainName;
-
-		private readonly string userName;
-
-		private string globalAlarmId;
-
 		/// <summary>
 		/// Each plugin type is handled only when at least one section of that type is mapped, so an
 		/// unmapped type never overwrites a stored configuration with an empty set.
@@ -67,10 +59,10 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
 
 					// Only the three known expected states are carried forward. An entry with any
 					// other state is dropped from the saved set.
-					configuredHostInstances.AddRange(initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.MonitorConfigurationStatusOK));
+					configuredHostInstances.AddRange(initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.Started));
 
-					List<MonitoringBizTalkHostInstance> stoppedHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.MonitorConfigurationStatusWarning);
-					List<MonitoringBizTalkHostInstance> disabledHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.MonitorConfigurationStatusAlarm);
+					List<MonitoringBizTalkHostInstance> stoppedHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.Stopped);
+					List<MonitoringBizTalkHostInstance> disabledHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.Disabled);
 
 					// A warning entry is added only when no entry with the same name is already
 					// present. This makes an OK entry win over a warning or alarm entry for the

@@ -5,6 +5,10 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Collections.Generic;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using MonitoringNTServices = SELVETRO.Plugin.NTServices.Common.EntityObjects.MonitoringNTServices;
+using MonitoringSqlJobs = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJobs;
+using ExpectedSqlJobState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -93,7 +97,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     configuredNTServices = new MonitoringNTServices();
                     //For listed service in NTServices add it and for remaining setToExpectedState as false
 
-                    configuredNTServices.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.Listed));
+                    configuredNTServices.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.Running));
                     // Entries whose expectedState is neither Listed nor Stopped are dropped here
                     // and never reach the saved configuration.
                     var stoppedNTServices = initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.Stopped);
@@ -184,10 +188,10 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var configuredSqlJobs = new MonitoringSqlJobs();
                     //For listed sqlJob in SQL Agent Jobs, add it. For remaining setToExpectedState as false.
 
-                    configuredSqlJobs.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Listed));
+                    configuredSqlJobs.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Enabled));
                     // Jobs in any state other than Listed or Stopped are left out at this point.
                     // Only the Successful and Other rows are added back below.
-                    var stoppedServices = initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Stopped);
+                    var stoppedServices = initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Disabled);
                     // A stopped job is taken only if no listed job has the same name, so a listed
                     // expectation takes precedence over a stopped one.
                     configuredSqlJobs.AddRange(stoppedServices.Where(stoppedSqlJob =>
@@ -220,7 +224,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     //For duplicate sqljob, only monitor configuration with "Last Run Outcome as Successful and State as unexected(Other)" withh listed jobNames will be added
                     //which will inturn add this in JobEngineHistory.As other services are removed here , it won't be monitored for history
 
-                    var unExpectedJobsThatMayFallAsDuplicate = initialDeserializedData.FindAll(sqlJob => sqlJob.expectedOutcome == ExpectedSqlJobLastRunOutcome.Successful && sqlJob.expectedState == ExpectedSqlJobState.Other);
+                    var unExpectedJobsThatMayFallAsDuplicate = initialDeserializedData.FindAll(sqlJob => sqlJob.expectedOutcome == ExpectedSqlJobLastRunOutcome.Succeeded && sqlJob.expectedState == ExpectedSqlJobState.Ignore);
 
                     // When no job expects a Successful outcome together with the Other state,
                     // nothing extra is added and only the listed and stopped rows are saved.

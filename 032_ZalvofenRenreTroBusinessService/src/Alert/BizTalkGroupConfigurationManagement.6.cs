@@ -10,6 +10,8 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Collections.Generic;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using MonitoringNTServices = SELVETRO.Plugin.NTServices.Common.EntityObjects.MonitoringNTServices;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -80,7 +82,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         // Each mapping holds a JSON list of services; all lists for the group are
                         // concatenated before filtering.
-                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.JSON));
+                        initialDeserializedData.AddRange(MonitorConfigSerializer.Deserialize<MonitoringNTServices>(m.serializedMonitorConfig, PluginDataFormat.Json));
                         return true;
                     });
 
@@ -114,7 +116,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
 
                     // The merged list is stored under the NT service plugin name and the shared
                     // group name.
-                    string serializedConfigData = MonitorConfigSerializer.Serialize(getServices, PluginDataFormat.JSON);
+                    string serializedConfigData = MonitorConfigSerializer.Serialize(getServices, PluginDataFormat.Json);
                     var monitoringNTServices = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "BizTalk",
                                 ntServiceGroupName, PluginNames.NTService, serializedConfigData, out bool isUpdated);
                 }
@@ -139,14 +141,14 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         // Entries from all mappings are appended in order with no deduplication,
                         // so a location present in two mappings appears twice in the stored list.
-                        foreach (FileMonitoringProcess metaData in MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (FileMonitoringProcess metaData in MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             fileConfigurationMappings.Add(metaData);
                         }
                     }
                     // If the input list is empty, an empty list is still serialized and stored for
                     // the plugin.
-                    serializedConfigData = MonitorConfigSerializer.Serialize(fileConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(fileConfigurationMappings, PluginDataFormat.Json);
                     var fileMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "FileLocation",
                        groupMappingName, pluginName, serializedConfigData, out bool isUpdated);
                     break;
@@ -154,12 +156,12 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var ftpConfigurationMappings = new MonitoringFTPList();
                     foreach (MappingSection getFileConfigurationMapping in getFileConfigurations)
                     {
-                        foreach (MonitoringFTP metaData in MonitorConfigSerializer.Deserialize<MonitoringFTPList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (MonitoringFTP metaData in MonitorConfigSerializer.Deserialize<MonitoringFTPList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             ftpConfigurationMappings.Add(metaData);
                         }
                     }
-                    serializedConfigData = MonitorConfigSerializer.Serialize(ftpConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(ftpConfigurationMappings, PluginDataFormat.Json);
                     var ftpMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "FileLocation",
                        groupMappingName, pluginName, serializedConfigData, out bool isFTPServerUpdated);
                     break;
@@ -167,12 +169,12 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var sftpConfigurationMappings = new MonitoringSFTPList();
                     foreach (MappingSection getFileConfigurationMapping in getFileConfigurations)
                     {
-                        foreach (MonitoringSFTP metaData in MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (MonitoringSFTP metaData in MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(getFileConfigurationMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             sftpConfigurationMappings.Add(metaData);
                         }
                     }
-                    serializedConfigData = MonitorConfigSerializer.Serialize(sftpConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(sftpConfigurationMappings, PluginDataFormat.Json);
                     var sftpMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "FileLocation",
                        groupMappingName, pluginName, serializedConfigData, out bool isSFTPServerUpdated);
                     break;
@@ -194,13 +196,13 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     foreach (MappingSection getMSMQMapping in queueMappings)
                     {
                         // Queue entries are concatenated across mappings without removing repeats.
-                        foreach (MonitoringMSMQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(getMSMQMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (MonitoringMSMQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(getMSMQMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             msmqConfigurationMappings.Add(metaData);
                         }
                     }
                     // An empty mapping list still writes a record holding an empty queue list.
-                    serializedConfigData = MonitorConfigSerializer.Serialize(msmqConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(msmqConfigurationMappings, PluginDataFormat.Json);
                     var msmqMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "Queues",
                        groupMappingName, pluginName, serializedConfigData, out bool isMSMQUpdated);
                     break;
@@ -208,12 +210,12 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var azureServiceBusConfigurationMappings = new MonitoringServiceBusQueues();
                     foreach (MappingSection getAzureMapping in queueMappings)
                     {
-                        foreach (MonitoringServiceBusQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(getAzureMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (MonitoringServiceBusQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(getAzureMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             azureServiceBusConfigurationMappings.Add(metaData);
                         }
                     }
-                    serializedConfigData = MonitorConfigSerializer.Serialize(azureServiceBusConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(azureServiceBusConfigurationMappings, PluginDataFormat.Json);
                     var azureServiceBusMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "Queues",
                        groupMappingName, pluginName, serializedConfigData, out bool isServiceBusUpdated);
                     break;
@@ -221,12 +223,12 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     var ibmMQConfigurationMappings = new MonitoringIBMMQueues();
                     foreach (MappingSection getIBMMQMapping in queueMappings)
                     {
-                        foreach (MonitoringIBMMQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(getIBMMQMapping.serializedMonitorConfig, PluginDataFormat.JSON))
+                        foreach (MonitoringIBMMQueue metaData in MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(getIBMMQMapping.serializedMonitorConfig, PluginDataFormat.Json))
                         {
                             ibmMQConfigurationMappings.Add(metaData);
                         }
                     }
-                    serializedConfigData = MonitorConfigSerializer.Serialize(ibmMQConfigurationMappings, PluginDataFormat.JSON);
+                    serializedConfigData = MonitorConfigSerializer.Serialize(ibmMQConfigurationMappings, PluginDataFormat.Json);
                     var ibmMQMonitor = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environmentSettings, globalAlarmId, "Queues",
                        groupMappingName, pluginName, serializedConfigData, out bool isIBMMQUpdated);
                     break;

@@ -223,8 +223,8 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             break;
 
                         case "WebEndpoints":
-                            IEnumerable<SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.WebEndpoint> webEndpointMonitors = MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.WebEndpoints>(filteredMapping.serializedMonitorConfig);
-                            foreach (SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.WebEndpoint webEndpoint in webEndpointMonitors)
+                            IEnumerable<SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoint> webEndpointMonitors = MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoints>(filteredMapping.serializedMonitorConfig);
+                            foreach (SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoint webEndpoint in webEndpointMonitors)
                             {
                                 if (webEndpoint.name == issue.artifactName)
                                 {

@@ -14,6 +14,8 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using MonitoringNTServices = SELVETRO.Plugin.NTServices.Common.EntityObjects.MonitoringNTServices;
+using MonitoringDisk = SELVETRO.Plugin.Disks.Common.EntityObjects.MonitoringDisk;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -33,7 +35,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     switch (filteredMapping.pluginName)
                     {
                         case "MSMQ":
-                            List<MonitoringMSMQueue> mappedMsmqConfig = (List<MonitoringMSMQueue>)MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringMSMQueue> mappedMsmqConfig = (List<MonitoringMSMQueue>)MonitorConfigSerializer.Deserialize<MonitoringMSMQueues>(filteredMapping.serializedMonitorConfig);
                             if (issue.optionalDetails != null)
                             {
                                 // optionalDetails is split on both '-' and ' ', so the last token
@@ -79,7 +81,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             // queue name. For "orders(Active)" that is "orders", and a name
                             // without '(' is compared whole.
                             string[] Azurequeuemonitor = issue.artifactName.Split('(');
-                            List<MonitoringServiceBusQueue> AzureSBqueue = (List<MonitoringServiceBusQueue>)MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringServiceBusQueue> AzureSBqueue = (List<MonitoringServiceBusQueue>)MonitorConfigSerializer.Deserialize<MonitoringServiceBusQueues>(filteredMapping.serializedMonitorConfig);
                             foreach(var sbq in AzureSBqueue)
                             {
                                 if(sbq.name == Azurequeuemonitor[0])
@@ -95,7 +97,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             }
                             break;
                         case "IBMMQ":
-                            List<MonitoringIBMMQueue> mappedIBMMQueue = (List<MonitoringIBMMQueue>)MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringIBMMQueue> mappedIBMMQueue = (List<MonitoringIBMMQueue>)MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedIBMMQ in mappedIBMMQueue)
                             {
                                 if (mappedIBMMQ.queueName == issue.artifactName)
@@ -130,7 +132,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     switch (filteredMapping.pluginName)
                     {
                         case "File":
-                            List<FileMonitoringProcess> mappedFileConfig = (List<FileMonitoringProcess>)MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<FileMonitoringProcess> mappedFileConfig = (List<FileMonitoringProcess>)MonitorConfigSerializer.Deserialize<FileMonitoringProcessList>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedFileConfigs in mappedFileConfig)
                             {
                                 if (mappedFileConfigs.Name == issue.artifactName)
@@ -146,7 +148,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             }
                             break;
                         case "FTP":
-                            List<MonitoringFTP> mappedFTPConfig = (List<MonitoringFTP>)MonitorConfigSerializer.Deserialize<MonitoringFTPList>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringFTP> mappedFTPConfig = (List<MonitoringFTP>)MonitorConfigSerializer.Deserialize<MonitoringFTPList>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedFTPConfigs in mappedFTPConfig)
                             {
                                 if (mappedFTPConfigs.name == issue.artifactName)
@@ -162,7 +164,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             }
                             break;
                         case "SFTP":
-                            List<MonitoringSFTP> mappedSFTPConfig = (List<MonitoringSFTP>)MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringSFTP> mappedSFTPConfig = (List<MonitoringSFTP>)MonitorConfigSerializer.Deserialize<MonitoringSFTPList>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedSFTPConfigs in mappedSFTPConfig)
                             {
                                 if (mappedSFTPConfigs.Name == issue.artifactName)
@@ -205,7 +207,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             // same for one disk or many. With an empty disk list nothing is
                             // assigned.
                             case "Disks":
-                            List<MonitoringDisk> mappedDiskConfig = (List<MonitoringDisk>)MonitorConfigSerializer.Deserialize<MonitoringDisks>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringDisk> mappedDiskConfig = (List<MonitoringDisk>)MonitorConfigSerializer.Deserialize<MonitoringDisks>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedDiskConfigs in mappedDiskConfig)
                             {
                                 alarmCount = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
@@ -214,7 +216,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             }
                             break;
                         case "NTService":
-                            List<MonitoringNTService> mappedNTServiceConfig = (List<MonitoringNTService>)MonitorConfigSerializer.Deserialize<MonitoringNTServices>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            List<MonitoringNTService> mappedNTServiceConfig = (List<MonitoringNTService>)MonitorConfigSerializer.Deserialize<MonitoringNTServices>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedNTServiceConfigs in mappedNTServiceConfig)
                             {
                                 if (mappedNTServiceConfigs.displayName == issue.artifactName)
@@ -234,7 +236,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         case "System Resources":
                             // The deserialized settings are not used. Only the mapping's alarm is
                             // applied.
-                            SystemResourceUsage mappedSystemResources = (SystemResourceUsage)MonitorConfigSerializer.Deserialize<SystemResourceUsage>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary);
+                            SystemResourceUsage mappedSystemResources = (SystemResourceUsage)MonitorConfigSerializer.Deserialize<SystemResourceUsage>(filteredMapping.serializedMonitorConfig);
                             alarmCount = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
                             issue.alarmId = alarmCount.alarmId;
                             issue.alarmName = alarmCount.alarmName;
@@ -242,7 +244,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         case "EventLogs":
                             // Only the eventLogAlerts list inside the deserialized EventLogAlertUI
                             // is searched.
-                            List<EventLogAlert> mappedEventLogAlert = ((EventLogAlertUI)MonitorConfigSerializer.Deserialize<EventLogAlertUI>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary)).eventLogAlerts;
+                            List<EventLogAlert> mappedEventLogAlert = ((EventLogAlertUI)MonitorConfigSerializer.Deserialize<EventLogAlertUI>(filteredMapping.serializedMonitorConfig)).eventLogAlerts;
                             foreach (var mappedEventLogAlerts in mappedEventLogAlert)
                             {
                                 if (mappedEventLogAlerts.alertName == issue.artifactName)
@@ -277,7 +279,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     switch (filteredMapping.pluginName)
                     {
                         case "BizTalkServerAvailability":
-                            List<BizTalkServerEntity> mappedBizTalkServerAvailability = ((BizTalkServersAvailabilityMonitor)MonitorConfigSerializer.Deserialize<BizTalkServersAvailabilityMonitor>(filteredMapping.serializedMonitorConfig, PluginDataFormat.Binary)).BizTalkServers;
+                            List<BizTalkServerEntity> mappedBizTalkServerAvailability = ((BizTalkServersAvailabilityMonitor)MonitorConfigSerializer.Deserialize<BizTalkServersAvailabilityMonitor>(filteredMapping.serializedMonitorConfig)).BizTalkServers;
                             foreach (var bizTalkServerAvailability in mappedBizTalkServerAvailability)
                             {
                                 // This runs for every configured server even though it depends

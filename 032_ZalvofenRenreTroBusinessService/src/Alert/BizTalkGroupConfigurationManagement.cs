@@ -7,6 +7,8 @@ using System.Configuration;
 using System.Linq;
 using AdminDb = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.AdminDb;
 using MonitoringDb = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -257,13 +259,13 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             if (alarmMappings.fileLocation != null && alarmMappings.fileLocation.Count > 0)
             {
                 // File locations are split by plugin name because FileMapping is called once per
-                // plugin. Rows with any plugin name other than Local, FTP or SFTP are not mapped.
-                List<MappingSection> localArtifact = alarmMappings.fileLocation.FindAll(file => file.pluginName == PluginName.Local.ToString());
+                // plugin. Rows with any plugin name other than File, FTP or SFTP are not mapped.
+                List<MappingSection> localArtifact = alarmMappings.fileLocation.FindAll(file => file.pluginName == PluginName.File.ToString());
                 List<MappingSection> ftpArtifact = alarmMappings.fileLocation.FindAll(ftp => ftp.pluginName == PluginName.FTP.ToString());
                 List<MappingSection> sFtpArtifact = alarmMappings.fileLocation.FindAll(sftp => sftp.pluginName == PluginName.SFTP.ToString());
                 if (localArtifact.Count > 0)
                 {
-                    FileMapping(localArtifact, PluginName.Local.ToString());
+                    FileMapping(localArtifact, PluginName.File.ToString());
                 }
                 if (ftpArtifact.Count > 0)
                 {

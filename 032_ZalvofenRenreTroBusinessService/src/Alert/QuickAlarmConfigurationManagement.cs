@@ -16,6 +16,7 @@ using System.Diagnostics;
 using System.Linq;
 using System.Management;
 using System.Xml;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Alert
 {
@@ -227,7 +228,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         MappingThresholdArtifacts(environment, userAlarm, groupName, "Disks", SELVETRO.Plugin.Common.MonitorGroupType.SqlServer, userName);
                         if (environment.licensePolicy.canAccessSqlInstance)
                         {
-                            MappingThresholdArtifacts(environment, userAlarm, groupName, "SqlJobs", SELVETRO.Plugin.Common.MonitorGroupType.SqlInstance, userName);
+                            MappingThresholdArtifacts(environment, userAlarm, groupName, "SqlJobs", SELVETRO.Plugin.Common.MonitorGroupType.SqlServerInstance, userName);
 
 
                         }
@@ -393,7 +394,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         }
 
                     };
-                    serializedMonitoringData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(systemRetourceUsage, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                    serializedMonitoringData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(systemRetourceUsage, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                     break;
                 case "Disks":
                     SELVETRO.Plugin.Disks.Common.EntityObjects.MonitoringDisks monitoringDisks = GetMonitoringDisks(serverName);
@@ -418,7 +419,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             errorLevel = errorLevel
                         });
                     }
-                    serializedMonitoringData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(mformattedMonitoringDisks, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                    serializedMonitoringData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(mformattedMonitoringDisks, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                     break;
             }
             return serializedMonitoringData;
@@ -497,34 +498,34 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         }
         internal string GetSqlJobsMonitorConfigXmlData(string monitorPluginNames, string monitorGroup)
         {
-            // Each job starts with an UNKNOWN expected state and outcome, so the status checks in
-            // the loop leave both statuses as Healthy.
+            // Each job starts with an Ignore expected state and outcome, so the status checks in
+            // the loop leave both statuses as Unknown.
             SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobs sqlJobs = GetSqlJobs(monitorGroup);
             SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJobs monitoringSqljobs = new SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJobs();
             foreach (var sqljob in sqlJobs)
             {
 
-                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState expectedSqlJobState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.UNKNOWN;
-                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome expectedSqlJobLastRunOutcome = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.UNKNOWN;
-                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Healthy;
-                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Healthy;
+                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState expectedSqlJobState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Ignore;
+                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome expectedSqlJobLastRunOutcome = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.Ignore;
+                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Unknown;
+                SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Unknown;
                 bool setToExpectedState = false;
                 int maxAutoCorrectRetry = 0;
-                if (expectedSqlJobLastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.SUCCEEDED && sqljob.lastRunOutcome != SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Success)
+                if (expectedSqlJobLastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.Succeeded && sqljob.lastRunOutcome != SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Succeeded)
                 {
-                    currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.ActionNeeded;
+                    currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Error;
                 }
-                if (expectedSqlJobLastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.SUCCEEDED && sqljob.lastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Success)
+                if (expectedSqlJobLastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobLastRunOutcome.Succeeded && sqljob.lastRunOutcome == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Succeeded)
                 {
-                    currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.PreWarning;
+                    currentMonitoringOutcomeStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Good;
                 }
-                if ((expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.START && sqljob.enabled == false) || (expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.STOP && sqljob.enabled == true))
+                if ((expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Enabled && sqljob.enabled == false) || (expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Disabled && sqljob.enabled == true))
                 {
-                    currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.ActionNeeded;
+                    currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Error;
                 }
-                if ((expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.START && sqljob.enabled == true) || (expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.STOP && sqljob.enabled == false))
+                if ((expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Enabled && sqljob.enabled == true) || (expectedSqlJobState == SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Disabled && sqljob.enabled == false))
                 {
-                    currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.PreWarning;
+                    currentMonitoringStatus = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.CurrentMonitoringStatus.Good;
                 }
                 monitoringSqljobs.Add(new SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJob()
                 {
@@ -543,9 +544,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
 
                 });
             }
-            monitoringSqljobs[0].expectedState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.START;
+            monitoringSqljobs[0].expectedState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState.Enabled;
 
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSqljobs, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSqljobs, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
         }
 
         internal static SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobs GetSqlJobs(string sqlServerInstanceName)
@@ -598,9 +599,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                 case 0:
                     return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Failed;
                 case 1:
-                    return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Success;
+                    return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Succeeded;
                 case 3:
-                    return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Cancel;
+                    return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Canceled;
                 case 5:
                     return SELVETRO.Plugin.SqlJobs.Common.EntityObjects.SqlJobLastRunOutcome.Unknown;
                 default:
@@ -640,11 +641,11 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                            {
                                id = Guid.NewGuid(),
                                monitorStatus = SELVETRO.Common.EntityObjects.Plugin.MonitorStatus.Healthy,
-                               metric = SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdMetric.DataFile,
-                               thresholdOperator = SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdOperator.GreaterThan,
+                               metric = SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdMetric.DataFileSize,
+                               thresholdOperator = SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdOperator.IsGreaterThan,
                                expectedValue = "20",
                                actualValue="0 Bytes",
-                               operation= SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdOperation.IncreasedBy,
+                               operation= SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeThresholdOperation.UnKnown,
                                additionalCondition=new SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeAdditionalThresholdConditions(),
                                sizeSuffix=SELVETRO.Plugin.DatabaseSize.Common.EntityObjects.DatabaseSizeSuffix.MB,
                                IssueDescription="Healthy"
@@ -653,7 +654,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                         isOrphaned = false
                     });
                 }
-                formattedData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringDatabaseSizes, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                formattedData = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringDatabaseSizes, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
             }
             return formattedData;
         }
@@ -676,12 +677,12 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                 LastRun = new DateTime(1968, 01, 12, 00, 00, 00),
                 ThresholdConditions = new SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdConditions()
                 {
-                    new SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdCondition(){AdditionalCondition =new SELVETRO.Plugin.HostThrottling.Common.ThrotlingMonitorAdditionalThresholdConditions(),ExpectedValue="60",Id=Guid.NewGuid(),IssueDescription="",IssueType=SELVETRO.Common.EntityObjects.Plugin.IssueType.BetweenlRenreTroandMgmtDB,monitorStatus= SELVETRO.Common.EntityObjects.Plugin.MonitorStatus.Healthy,Operation=SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdOperation.ExceedsBy,PublishMetric=SELVETRO.Plugin.HostThrottling.Common.PublishThrottlingMonitorThresholdMetric.CurrentThrottlingValue,ThrottlingType= SELVETRO.Plugin.HostThrottling.Common.ThrottlingType.Publishing,ThrottlingTimeUnit=SELVETRO.Plugin.HostThrottling.Common.ThrottlingTimeUnit.Minutes },
-                    new SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdCondition(){DeliveryMetric=SELVETRO.Plugin.HostThrottling.Common.DeliveryThrottlingMonitorThresholdMetric.ETA,AdditionalCondition =new SELVETRO.Plugin.HostThrottling.Common.ThrotlingMonitorAdditionalThresholdConditions(),ExpectedValue="60",Id=Guid.NewGuid(),IssueDescription="",IssueType=SELVETRO.Common.EntityObjects.Plugin.IssueType.BetweenlRenreTroandMgmtDB,monitorStatus= SELVETRO.Common.EntityObjects.Plugin.MonitorStatus.Healthy,Operation=SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdOperation.ExceedsBy,PublishMetric=SELVETRO.Plugin.HostThrottling.Common.PublishThrottlingMonitorThresholdMetric.CurrentThrottlingValue,ThrottlingType= SELVETRO.Plugin.HostThrottling.Common.ThrottlingType.Delivery,ThrottlingTimeUnit=SELVETRO.Plugin.HostThrottling.Common.ThrottlingTimeUnit.Minutes }
+                    new SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdCondition(){AdditionalCondition =new SELVETRO.Plugin.HostThrottling.Common.ThrotlingMonitorAdditionalThresholdConditions(),ExpectedValue="60",Id=Guid.NewGuid(),IssueDescription="",IssueType=SELVETRO.Common.EntityObjects.Plugin.IssueType.UnKnown,monitorStatus= SELVETRO.Common.EntityObjects.Plugin.MonitorStatus.Healthy,Operation=SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdOperation.UnKnown,PublishMetric=SELVETRO.Plugin.HostThrottling.Common.PublishThrottlingMonitorThresholdMetric.Any,ThrottlingType= SELVETRO.Plugin.HostThrottling.Common.ThrottlingType.Publishing,ThrottlingTimeUnit=SELVETRO.Plugin.HostThrottling.Common.ThrottlingTimeUnit.Minutes },
+                    new SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdCondition(){DeliveryMetric=SELVETRO.Plugin.HostThrottling.Common.DeliveryThrottlingMonitorThresholdMetric.Any,AdditionalCondition =new SELVETRO.Plugin.HostThrottling.Common.ThrotlingMonitorAdditionalThresholdConditions(),ExpectedValue="60",Id=Guid.NewGuid(),IssueDescription="",IssueType=SELVETRO.Common.EntityObjects.Plugin.IssueType.UnKnown,monitorStatus= SELVETRO.Common.EntityObjects.Plugin.MonitorStatus.Healthy,Operation=SELVETRO.Plugin.HostThrottling.Common.ThrottlingMonitorThresholdOperation.UnKnown,PublishMetric=SELVETRO.Plugin.HostThrottling.Common.PublishThrottlingMonitorThresholdMetric.Any,ThrottlingType= SELVETRO.Plugin.HostThrottling.Common.ThrottlingType.Delivery,ThrottlingTimeUnit=SELVETRO.Plugin.HostThrottling.Common.ThrottlingTimeUnit.Minutes }
                 }
             });
 
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringHostThrottlingCollection, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringHostThrottlingCollection, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
         }
 
         internal static string HostIntance(SELVETRO.Plugin.Common.BizTalkEnvironmentSetting environment)
@@ -703,7 +704,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     logOn = hostInstance.logOn,
                     installationContext = hostInstance.installationContext,
                     status = hostInstance.status,
-                    expectedState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState.ENABLE,
+                    expectedState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = setToExpectedState,
                     maxAutoCorrectRetry = maxAutoCorrectRetry,
                     currentAutoCorrectCount = 0
@@ -713,7 +714,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.MonitoringBizTalkHostInstanceCollection monitoringBizTalkHostInstances = new SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.MonitoringBizTalkHostInstanceCollection();
             monitoringBizTalkHostInstances.Add(new SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.MonitoringBizTalkHostInstance()
             {
-                expectedState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState.DISABLE,
+                expectedState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState.Disabled,
                 setToExpectedState = false,
                 maxAutoCorrectRetry = 0,
                 currentAutoCorrectCount = 5,
@@ -726,7 +727,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                 status = getBizTalkHosts[0].status,
                 clusterType = getBizTalkHosts[0].clusterType
             });
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringBizTalkHostInstances, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringBizTalkHostInstances, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
         }
         /// <summary>
         /// Host instances are queried from the group's management database through WMI. Only
@@ -783,16 +784,16 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         {
             if (hostType == SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostType.Isolated) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.NotApplicable; }
 
-            if (serviceState == 1) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.NotRunning; }
-            if (serviceState == 2) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
+            if (serviceState == 1) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Stopped; }
+            if (serviceState == 2) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
 
-            if (serviceState == 3) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
-            if (serviceState == 4) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
-            if (serviceState == 5) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
-            if (serviceState == 6) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
+            if (serviceState == 3) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
+            if (serviceState == 4) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
+            if (serviceState == 5) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
+            if (serviceState == 6) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
             if (serviceState == 7) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Unknown; }
-            if (serviceState == 8) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Running; }
-            return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.PossiblyRunning;
+            if (serviceState == 8) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Started; }
+            return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostInstanceStatus.Unknown;
         }
 
         /// <summary>
@@ -801,9 +802,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         /// </summary>
         private static SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType GetHostInstanceClusterType(int clusterType, SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostType hostType)
         {
-            if (hostType == SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostType.Isolated) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.NonClustered; }
+            if (hostType == SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.BizTalkHostType.Isolated) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.UnClustered; }
 
-            if (clusterType == 0) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.NonClustered; }
+            if (clusterType == 0) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.UnClustered; }
             if (clusterType == 1 || clusterType == 2 || clusterType == 3) { return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.Clustered; }
             return SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ClusterType.Unknown;
         }
@@ -869,7 +870,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             }
                         },
                         receivePortName = receiveLocation.receivePortName,
-                        expectedState = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.ExpectedMonitoringState.ENABLE,
+                        expectedState = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.ExpectedMonitoringState.Enabled,
                         setToExpectedState = setToExpectedState,
                         maxAutoCorrectRetry = maxAutoCorrectRetry,
                         currentAutoCorrectCount = 0
@@ -880,7 +881,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     }
                     monitoringReceiveLocationCollection.Add(monitoringReceiveLocation);
                 }
-                SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringReceiveLocationCollection, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+                SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringReceiveLocationCollection, SELVETRO.Plugin.Common.PluginDataFormat.Json);
                 try
                 {
                     isSendNotificationB360AlarmsDatabaseEvent = ApplicationReceiveLocation(monitoringReceiveLocationCollection, domainName, userName, environment, userAlarm, receiveLocationApplicationName);
@@ -898,16 +899,16 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         {
             try
             {
-                var serializedMonitoringReceiveLocations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(receiveLocations, SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                var serializedMonitoringReceiveLocations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(receiveLocations, SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                 bool isSendNotificationB360AlarmsDatabaseEvent;
-                var isMap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), bizTalkApplicationName, "ReceiveLocations", serializedMonitoringReceiveLocations, out isSendNotificationB360AlarmsDatabaseEvent);
+                var isMap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), bizTalkApplicationName, "ReceiveLocations", serializedMonitoringReceiveLocations, out isSendNotificationB360AlarmsDatabaseEvent);
                 if (isMap && isSendNotificationB360AlarmsDatabaseEvent)
                 {
                     XmlDocument doc = new XmlDocument();
                     doc.LoadXml(serializedMonitoringReceiveLocations);
                     string jsonText = JsonConvert.SerializeXmlNode(doc);
                     Utility.AuditHelper auditHelper = new Utility.AuditHelper(environment);
-                    auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, bizTalkApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), "ReceiveLocations", jsonText, RenreTroAuditOperation.Map);
+                    auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, bizTalkApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), "ReceiveLocations", jsonText, RenreTroAuditOperation.Map);
                 }
             }
             catch (Exception ex)
@@ -919,11 +920,11 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         }
         internal static SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection ApplicationReceiveLocationSerializeData(string monitoringReceiveLocations)
         {
-            SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection receiveLocationDetails = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection>(monitoringReceiveLocations, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection receiveLocationDetails = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection>(monitoringReceiveLocations, SELVETRO.Plugin.Common.PluginDataFormat.Json);
             SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection monitoringReceiveLocationCollection = new SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocationCollection();
             monitoringReceiveLocationCollection.Add(new SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.MonitoringReceiveLocation()
             {
-                expectedState = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.ExpectedMonitoringState.ENABLE,
+                expectedState = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.ExpectedMonitoringState.Enabled,
                 setToExpectedState = receiveLocationDetails[0].setToExpectedState,
                 maxAutoCorrectRetry = receiveLocationDetails[0].maxAutoCorrectRetry,
                 currentAutoCorrectCount = receiveLocationDetails[0].currentAutoCorrectCount,
@@ -959,8 +960,8 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     {
                         address = sendPort.primaryTransport.address
                     },
-                    status = sendPort.status,
-                    expectedState = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.ExpectedMonitoringState.START,
+                    status = (SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.PortStatus)sendPort.status,
+                    expectedState = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = setToExpectedState,
                     maxAutoCorrectRetry = maxAutoCorrectRetry,
                     currentAutoCorrectCount = 0
@@ -970,7 +971,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                 monitoringSendPortCollection.Add(monitoringSendPort);
 
             }
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSendPortCollection, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSendPortCollection, SELVETRO.Plugin.Common.PluginDataFormat.Json);
         }
 
 
@@ -1027,7 +1028,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     return SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.PortStatus.Stopped;
 
                 case Microsoft.BizTalk.ExplorerOM.PortStatus.Bound:
-                    return SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.PortStatus.Unenlisted;
+                    return SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.PortStatus.Bound;
                 default:
                     throw new Exception("Unknown port status");
             }
@@ -1041,21 +1042,21 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         /// </summary>
         private bool ApplicationSendPort(string bizTalkApplicationJson, string domainName, string userName, EntityObjects.BizTalkEnvironmentSetting environment, EntityObjects.UserAlarm userAlarm)
         {
-            SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.MonitoringSendPortCollection sendPorts = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.MonitoringSendPortCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.MonitoringSendPortCollection sendPorts = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.MonitoringSendPortCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.Json);
             try
             {
                 foreach (string sendPortApplicationName in sendPorts.Select(sendPort => sendPort.applicationName).Distinct())
                 {
-                    string serializedMonitoringSendPorts = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationSendPortSerializeData(sendPorts.FindAll(sendPortItem => sendPortItem.applicationName == sendPortApplicationName).ToList()), SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                    string serializedMonitoringSendPorts = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationSendPortSerializeData(sendPorts.FindAll(sendPortItem => sendPortItem.applicationName == sendPortApplicationName).ToList()), SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                     bool isSendNotificationB360AlarmsDatabaseEvent;
-                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), sendPortApplicationName, "SendPorts", serializedMonitoringSendPorts, out isSendNotificationB360AlarmsDatabaseEvent);
+                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), sendPortApplicationName, "SendPorts", serializedMonitoringSendPorts, out isSendNotificationB360AlarmsDatabaseEvent);
                     if (ismap && isSendNotificationB360AlarmsDatabaseEvent)
                     {
                         XmlDocument doc = new XmlDocument();
                         doc.LoadXml(serializedMonitoringSendPorts);
                         string jsonText = JsonConvert.SerializeXmlNode(doc);
                         Utility.AuditHelper auditHelper = new Utility.AuditHelper(environment);
-                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, sendPortApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), "SendPorts", jsonText, RenreTroAuditOperation.Map);
+                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, sendPortApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), "SendPorts", jsonText, RenreTroAuditOperation.Map);
                     }
                 }
             }
@@ -1077,7 +1078,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             {
                 monitoringSendPortCollection.Add(new SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.MonitoringSendPort()
                 {
-                    expectedState = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.ExpectedMonitoringState.STARTED,
+                    expectedState = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = sendPort.setToExpectedState,
                     maxAutoCorrectRetry = sendPort.maxAutoCorrectRetry,
                     currentAutoCorrectCount = sendPort.currentAutoCorrectCount,
@@ -1099,7 +1100,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             {
                 monitoringSendPortGroupCollection.Add(new SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.MonitoringSendPortGroup()
                 {
-                    expectedState = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.ExpectedMonitoringState.STARTED,
+                    expectedState = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = sendPortGroup.setToExpectedState,
                     maxAutoCorrectRetry = sendPortGroup.maxAutoCorrectRetry,
                     currentAutoCorrectCount = sendPortGroup.currentAutoCorrectCount,
@@ -1127,14 +1128,14 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     description = orchestration.description,
                     assemblyQualifiedName = orchestration.assemblyQualifiedName,
                     hostName = orchestration.host.name,
-                    status = orchestration.status,
-                    expectedState = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.ExpectedMonitoringState.START,
+                    status = (SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.OrchestrationStatus)orchestration.status,
+                    expectedState = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = setToExpectedState,
                     maxAutoCorrectRetry = maxAutoCorrectRetry,
                     currentAutoCorrectCount = 0
                 });
             }
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringOrchestrationCollection, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringOrchestrationCollection, SELVETRO.Plugin.Common.PluginDataFormat.Json);
         }
         private static SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.OrchestrationStatus ConvertOrchestrationExplorerOMEnum(Microsoft.BizTalk.ExplorerOM.OrchestrationStatus status)
         {
@@ -1159,21 +1160,21 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         /// </summary>
         private bool ApplicationOrchestration(string bizTalkApplicationJson, string domainName, string userName, EntityObjects.BizTalkEnvironmentSetting environment, EntityObjects.UserAlarm userAlarm)
         {
-            SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.MonitoringOrchestrationCollection orchestrations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.MonitoringOrchestrationCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.MonitoringOrchestrationCollection orchestrations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.MonitoringOrchestrationCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.Json);
             try
             {
                 foreach (string applicationName in orchestrations.Select(orches => orches.applicationName).Distinct())
                 {
-                    string serializedMonitoringOrchestrations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationOrchestrationSerializeData(orchestrations.FindAll(orchestration => orchestration.applicationName == applicationName)), SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                    string serializedMonitoringOrchestrations = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationOrchestrationSerializeData(orchestrations.FindAll(orchestration => orchestration.applicationName == applicationName)), SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                     bool isSendNotificationB360AlarmsDatabaseEvent;
-                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), applicationName, "Orchestrations", serializedMonitoringOrchestrations, out isSendNotificationB360AlarmsDatabaseEvent);
+                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), applicationName, "Orchestrations", serializedMonitoringOrchestrations, out isSendNotificationB360AlarmsDatabaseEvent);
                     if (ismap && isSendNotificationB360AlarmsDatabaseEvent)
                     {
                         XmlDocument doc = new XmlDocument();
                         doc.LoadXml(serializedMonitoringOrchestrations);
                         string jsonText = JsonConvert.SerializeXmlNode(doc);
                         Utility.AuditHelper auditHelper = new Utility.AuditHelper(environment);
-                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, applicationName, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), "Orchestrations", jsonText, RenreTroAuditOperation.Map);
+                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, applicationName, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), "Orchestrations", jsonText, RenreTroAuditOperation.Map);
                     }
                 }
             }
@@ -1191,7 +1192,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             {
                 monitoringOrchestrationCollection.Add(new SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.MonitoringOrchestration()
                 {
-                    expectedState = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.ExpectedMonitoringState.STARTED,
+                    expectedState = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = orchestration.setToExpectedState,
                     maxAutoCorrectRetry = orchestration.maxAutoCorrectRetry,
                     currentAutoCorrectCount = orchestration.currentAutoCorrectCount,
@@ -1274,15 +1275,15 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                 {
                     name = applicationGroup.name,
                     applicationName = applicationGroup.applicationName,
-                    status = applicationGroup.status,
-                    expectedState = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.ExpectedMonitoringState.START,
+                    status = (SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.PortStatus)applicationGroup.status,
+                    expectedState = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.ExpectedMonitoringState.Started,
                     setToExpectedState = setToExpectedState,
                     maxAutoCorrectRetry = maxAutoCorrectRetry,
                     currentAutoCorrectCount = 0,
                     resetAutoCorrectDurationInMinutes = 0
                 });
             }
-            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSendPortGroupCollection, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            return SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(monitoringSendPortGroupCollection, SELVETRO.Plugin.Common.PluginDataFormat.Json);
         }
         /// <summary>
         /// Send port groups are grouped per application in the same way as send ports. The first
@@ -1290,21 +1291,21 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
         /// </summary>
         private bool ApplicationSendPortGroup(string bizTalkApplicationJson, string domainName, string userName, EntityObjects.BizTalkEnvironmentSetting environment, EntityObjects.UserAlarm userAlarm)
         {
-            SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.MonitoringSendPortGroupCollection monitoringSendPortGroupDetails = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.MonitoringSendPortGroupCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.JSON);
+            SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.MonitoringSendPortGroupCollection monitoringSendPortGroupDetails = SELVETRO.Plugin.Common.MonitorConfigSerializer.Deserialize<SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects.MonitoringSendPortGroupCollection>(bizTalkApplicationJson, SELVETRO.Plugin.Common.PluginDataFormat.Json);
             try
             {
                 foreach (string sendPortGroupApplicationName in monitoringSendPortGroupDetails.Select(sendportGroup => sendportGroup.applicationName).Distinct())
                 {
-                    string serializedMonitoringSendPortGroups = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationSendPortGroupSerializeData(monitoringSendPortGroupDetails.FindAll(sendPortGroup => sendPortGroup.applicationName == sendPortGroupApplicationName).ToList()), SELVETRO.Plugin.Common.PluginDataFormat.XML);
+                    string serializedMonitoringSendPortGroups = SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(ApplicationSendPortGroupSerializeData(monitoringSendPortGroupDetails.FindAll(sendPortGroup => sendPortGroup.applicationName == sendPortGroupApplicationName).ToList()), SELVETRO.Plugin.Common.PluginDataFormat.Xml);
                     bool isSendNotificationB360AlarmsDatabaseEvent;
-                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), sendPortGroupApplicationName, "SendPortGroups", serializedMonitoringSendPortGroups, out isSendNotificationB360AlarmsDatabaseEvent);
+                    var ismap = B360Database.MonitoringDb.ManageAlertMonitorConfig(domainName, userName, environment, userAlarm, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), sendPortGroupApplicationName, "SendPortGroups", serializedMonitoringSendPortGroups, out isSendNotificationB360AlarmsDatabaseEvent);
                     if (ismap && isSendNotificationB360AlarmsDatabaseEvent)
                     {
                         XmlDocument doc = new XmlDocument();
                         doc.LoadXml(serializedMonitoringSendPortGroups);
                         string jsonText = JsonConvert.SerializeXmlNode(doc);
                         Utility.AuditHelper auditHelper = new Utility.AuditHelper(environment);
-                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, sendPortGroupApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.BizTalkApplications.ToString(), "SendPortGroups", jsonText, RenreTroAuditOperation.Map);
+                        auditHelper.AuditMappingArtifactsActivities(userAlarm.alarmId, sendPortGroupApplicationName, SELVETRO.Plugin.Common.MonitorGroupType.Application.ToString(), "SendPortGroups", jsonText, RenreTroAuditOperation.Map);
                     }
                 }
             }

@@ -10,6 +10,8 @@ using ApiAuthDocOperationList = Zalvofen.RenreTro.BusinessService.EntityObjects.
 using ApiAuthDocService = Zalvofen.RenreTro.BusinessService.EntityObjects.ApiAuthDocService;
 using ApiAuthDocServiceList = Zalvofen.RenreTro.BusinessService.EntityObjects.ApiAuthDocServiceList;
 using StringList = Zalvofen.RenreTro.BusinessService.EntityObjects.StringList;
+using IAnalyticsDataService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IAnalyticsDataService;
+using IEDIManagementService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IEDIManagementService;
 
 namespace Zalvofen.RenreTro.BusinessService.ApiSecurity
 {

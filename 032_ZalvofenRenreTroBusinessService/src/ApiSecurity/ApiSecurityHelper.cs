@@ -8,6 +8,17 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
+using ActivityMonitoringBusinessService = Zalvofen.RenreTro.BusinessService.Main.ActivityMonitoringBusinessService;
+using ESBManagementBusinessService = Zalvofen.RenreTro.BusinessService.Main.ESBManagementBusinessService;
+using EnvironmentMgmtBusinessService = Zalvofen.RenreTro.BusinessService.Main.EnvironmentMgmtBusinessService;
+using RulesEngineBusinessService = Zalvofen.RenreTro.BusinessService.Main.RulesEngineBusinessService;
+using AlertBusinessService = Zalvofen.RenreTro.BusinessService.Main.AlertBusinessService;
+using BizTalkApplicationBusinessService = Zalvofen.RenreTro.BusinessService.Main.BizTalkApplicationBusinessService;
+using BizTalkGroupBusinessService = Zalvofen.RenreTro.BusinessService.Main.BizTalkGroupBusinessService;
+using BizTalkQueryBusinessService = Zalvofen.RenreTro.BusinessService.Main.BizTalkQueryBusinessService;
+using AdvancedEventViewerBusinessService = Zalvofen.RenreTro.BusinessService.Main.AdvancedEventViewerBusinessService;
+using AdminBusinessService = Zalvofen.RenreTro.BusinessService.Main.AdminBusinessService;
+using BizTalkTrackingQueryBusinessService = Zalvofen.RenreTro.BusinessService.Main.BizTalkTrackingQueryBusinessService;
 
 namespace Zalvofen.RenreTro.BusinessService.ApiSecurity
 {

@@ -7,6 +7,7 @@ using System.Xml;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using PropertyInfo = System.Reflection.PropertyInfo;
 
 
 namespace Zalvofen.RenreTro.BusinessService.ApiSecurity

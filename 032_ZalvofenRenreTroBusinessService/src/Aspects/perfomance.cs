@@ -1,7 +1,5 @@
 using Microsoft.BizTalk.ExplorerOM;
 using Zalvofen.RenreTro.Common.WMI;
-using Zalvofen.RenreTro.BAMDataAccess.BAMExplorerOM;
-using Zalvofen.RenreTro.BAMDataAccess.BAMExplorerOM.Operations;
 using Microsoft.BizTalk.Management.Query;
 using System.Management;
 using Microsoft.BizTalk.Management.Query.QueryInformation;
@@ -10,6 +8,7 @@ using System.Security.Cryptography;
 using System.Diagnostics.Eventing.Reader;
 using System.Diagnostics.Eventing;
 using PostSharp.Aspects;
+using Zalvofen.RenreTro.Diagnostics.Tracing.Aspects;
 using Microsoft.BizTalk.ApplicationDeployment.Engine;
 
 namespace Zalvofen.RenreTro.BusinessService.Aspects

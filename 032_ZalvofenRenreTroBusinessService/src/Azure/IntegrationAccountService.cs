@@ -7,6 +7,7 @@ using Microsoft.Azure.Management.Logic.Models;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Http;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
 
 namespace Zalvofen.RenreTro.BusinessService.Azure
 {

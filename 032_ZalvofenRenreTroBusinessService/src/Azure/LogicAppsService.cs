@@ -19,6 +19,7 @@ using PluginBizTalkEnvironmentSetting = SELVETRO.Plugin.Common.BizTalkEnvironmen
 using PluginAzureLogicApps = SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.AzureLogicApps;
 using SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects;
 using System.Net.Http;
+using PropertiesList = Zalvofen.RenreTro.BusinessService.EntityObjects.PropertiesList;
 
 
 namespace Zalvofen.RenreTro.BusinessService.Azure
@@ -250,7 +251,7 @@ namespace Zalvofen.RenreTro.BusinessService.Azure
                     // rather than defaulted.
                     if (triggers?.Recurrence?.Schedule?.MonthlyOccurrences != null)
                     {
-                        monthlyOccurrenceLists.AddRange(triggers?.Recurrence?.Schedule?.MonthlyOccurrences.Select(mon => new { mon, mon.Day }).Where(a => a.Day != null).Select(a => new { a, a.mon.Occurrence }).Where(a => a.Occurrence != null).Select(a => new LogicAppRecurrenceScheduleOccurrence { day = a.a.Day.Value, occurrence = a.Occurrence.Value }));
+                        monthlyOccurrenceLists.AddRange(triggers?.Recurrence?.Schedule?.MonthlyOccurrences.Select(mon => new { mon, mon.Day }).Where(a => a.Day != null).Select(a => new { a, a.mon.Occurrence }).Where(a => a.Occurrence != null).Select(a => new LogicAppRecurrenceScheduleOccurrence { day = (DayOfWeek)a.a.Day.Value, occurrence = a.Occurrence.Value }));
                     }
                     if (triggers?.Recurrence?.Schedule?.WeekDays != null)
                     {
@@ -533,7 +534,7 @@ namespace Zalvofen.RenreTro.BusinessService.Azure
                 accessEndpoint = item.accessEndpoint,
                 isOrphaned = item.isOrphaned,
                 changedTime = !string.IsNullOrEmpty(item.changedTime) ? item.changedTime : string.Empty,
-                status = item.status
+                status = (LogicAppStatus)Enum.Parse(typeof(LogicAppStatus), item.status.ToString())
             }));
 
             logicAppHandler.LogicAppsOperation(subscriptionName, (LogicAppOperation)operation, appList);

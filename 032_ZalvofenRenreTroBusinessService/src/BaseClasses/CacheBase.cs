@@ -1,11 +1,3 @@
-using RenreTro.Model.Generic;
-using RenreTro.Model.Search.SearchV2;
-using RenreTro.Model.Statistics;
-using RenreTro.Model.Monitoring;
-using RenreTro.Model.Settings;
-using RenreTro.StatisticsReport.Trigger;
-using Zalvofen.Log;
-
 namespace Zalvofen.RenreTro.BusinessService.BaseClasses
 {
     /// <summary>

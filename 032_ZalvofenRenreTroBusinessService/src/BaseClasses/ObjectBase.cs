@@ -1,7 +1,3 @@
-using Zalvofen.RenreTro.BusinessService.Cache;
-using Zalvofen.RenreTro.BusinessService.Managers.Global;
-using Zalvofen.Log;
-
 namespace Zalvofen.RenreTro.BusinessService.BaseClasses
 {
     /// <summary>

@@ -14,6 +14,9 @@ using Microsoft.BizTalk.B2B.PartnerManagement;
 using Microsoft.BizTalk.Edi.BatchHelper;
 using Microsoft.BizTalk.Edi.Shared;
 using Microsoft.BizTalk.ExplorerOM;
+using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
+using FilterOperator = Microsoft.BizTalk.B2B.PartnerManagement.FilterOperator;
+using SendPort = Microsoft.BizTalk.ExplorerOM.SendPort;
 
 namespace Zalvofen.RenreTro.BusinessService.EDIMgmt
 {
@@ -1971,7 +1974,7 @@ namespace Zalvofen.RenreTro.BusinessService.EDIMgmt
                 // end.
                 if (batchDescription.TerminationCount > 0)
                 {
-                    BatchConfiguration.terminationOption = ((int)EDIBatchTerminateOptions.EndAfterCount).ToString();
+                    BatchConfiguration.terminationOption = ((int)EDIBatchTerminateOptions.EndAfter).ToString();
                 }
                 else
                 {

@@ -1,5 +1,6 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using System;
+using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
 
 namespace Zalvofen.RenreTro.BusinessService.EDIMgmt
 {

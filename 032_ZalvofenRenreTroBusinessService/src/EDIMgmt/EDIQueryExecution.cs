@@ -2,6 +2,7 @@ using System;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
 
 
 namespace Zalvofen.RenreTro.BusinessService.EDIMgmt

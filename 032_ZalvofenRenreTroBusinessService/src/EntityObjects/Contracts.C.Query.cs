@@ -197,13 +197,6 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
-    public partial class GetMessagesSentTodayResponse : BaseResponse
-    {
-        [DataMember(EmitDefaultValue = false)]
-        public int limit { get; set; }
-    }
-
-    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
     public partial class GetMessageVolumeBySchemaResponse : BaseResponse
     {
         [DataMember(EmitDefaultValue = false)]
@@ -221,13 +214,6 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     public partial class GetQueryDefinitionListResponse : BaseResponse
     {
 
-    }
-
-    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
-    public partial class GetRemainingMessagesResponse : BaseResponse
-    {
-        [DataMember(EmitDefaultValue = false)]
-        public int limit { get; set; }
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
@@ -470,12 +456,6 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 
         [DataMember(EmitDefaultValue = false)]
         public SearchArtifactQueryType queryType { get; set; }
-    }
-
-    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
-    public partial class SendMessageResponse : BaseResponse
-    {
-
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]

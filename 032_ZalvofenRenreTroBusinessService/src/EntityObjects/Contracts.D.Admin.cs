@@ -45,22 +45,22 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetPurgingPolicyResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetPurgingPolicyResponse : BaseResponse
+    public partial class GetPurgingPolicyResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetDbCompatibilityInfoResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetDbCompatibilityInfoResponse : BaseResponse
+    public partial class GetDbCompatibilityInfoResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetDefaultUserAccessPolicyResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetDefaultUserAccessPolicyResponse : BaseResponse
+    public partial class GetDefaultUserAccessPolicyResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetStoredUserAccessPoliciesResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetStoredUserAccessPoliciesResponse : BaseResponse
+    public partial class GetStoredUserAccessPoliciesResponse : BaseResponse
     {
     }
 
@@ -97,12 +97,12 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetBHMReportResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetBHMReportResponse : BaseResponse
+    public partial class GetBHMReportResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetConfiguredStandbySQLInstanceResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/admin/1.0")]
-    public class GetConfiguredStandbySQLInstanceResponse : BaseResponse
+    public partial class GetConfiguredStandbySQLInstanceResponse : BaseResponse
     {
     }
 

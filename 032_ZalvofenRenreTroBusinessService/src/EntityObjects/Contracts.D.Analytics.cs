@@ -586,7 +586,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "DataPoints", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/analytics/1.0")]
-    public class DataPoints : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class DataPoints : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }

@@ -28,7 +28,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetLogicAppsDataResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/azure/1.0")]
-    public class GetLogicAppsDataResponse : BaseResponse
+    public partial class GetLogicAppsDataResponse : BaseResponse
     {
     }
 

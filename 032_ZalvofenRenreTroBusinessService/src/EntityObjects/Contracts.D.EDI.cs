@@ -556,7 +556,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfAS2MessagesByPartner", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfAS2MessagesByPartner : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfAS2MessagesByPartner : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -587,7 +587,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfInterchangesByEdiEncoding", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfInterchangesByEdiEncoding : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfInterchangesByEdiEncoding : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -598,7 +598,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfInterchangesByPartnerId", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfInterchangesByPartnerId : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfInterchangesByPartnerId : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -629,7 +629,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfMessagesByMDNStatus", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfMessagesByMDNStatus : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfMessagesByMDNStatus : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -640,7 +640,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfTransactionsByAckStatus", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfTransactionsByAckStatus : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfTransactionsByAckStatus : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -651,7 +651,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfTransactionsByPartnerId", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfTransactionsByPartnerId : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfTransactionsByPartnerId : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }
@@ -662,7 +662,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "NumberOfTransactionsByTransactionTypeId", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/ediManagement/1.0")]
-    public class NumberOfTransactionsByTransactionTypeId : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class NumberOfTransactionsByTransactionTypeId : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }

@@ -168,7 +168,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetRulePoliciesResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/rulesEngine/1.0")]
-    public class GetRulePoliciesResponse : BaseResponse
+    public partial class GetRulePoliciesResponse : BaseResponse
     {
     }
 

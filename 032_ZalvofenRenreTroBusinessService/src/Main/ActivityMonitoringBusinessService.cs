@@ -20,6 +20,7 @@ using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using Zalvofen.RenreTro.BusinessService.Utility.ExceptionHandling;
 
 namespace Zalvofen.RenreTro.BusinessService.Main
 {

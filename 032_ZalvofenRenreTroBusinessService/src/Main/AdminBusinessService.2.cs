@@ -8,17 +8,11 @@ using System.ServiceModel.Channels;
 using System.Web;
 using Ionic.Zip;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
-using Zalvofen.RenreTro.BusinessService.ApplicationExtension;
-using Zalvofen.RenreTro.BusinessService.Caching;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.HAPortalSettings;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
-using Zalvofen.RenreTro.BusinessService.Managers.Database.BizTalkDatebase;
-using Zalvofen.RenreTro.BusinessService.Managers.Database.Common;
-using Zalvofen.RenreTro.BusinessService.Notification;
 using Zalvofen.RenreTro.BusinessService.Utility;
-using DataExportHelper = Zalvofen.RenreTro.BusinessService.Utility.DataExportHelper;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Main
 {

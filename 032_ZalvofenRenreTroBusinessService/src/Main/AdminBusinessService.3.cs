@@ -6,6 +6,7 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using B360RestHelper = Zalvofen.RenreTro.BusinessService.Main.Rest.RestHelper;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Main
 {
@@ -77,7 +78,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
             // SubmitManualLicenseActivation is called with the response.
             if (request.isManualActivation)
             {
-                var manualActivationCode = LicenseRequestHelper.GetManualActivationOrDeactivationRequest(environment, licenseRequest, Gateway.Interfaces.LicenseAction.Activation, Gateway.Interfaces.ManualLicenseRequestType.Activation);
+                var manualActivationCode = LicenseRequestHelper.GetManualActivationOrDeactivationRequest(environment, licenseRequest, Gateway.Interfaces.LicenseAction.Activate, Gateway.Interfaces.ManualLicenseRequestType.Activation);
 
                 return new LicenseActivationResponse
                 {
@@ -200,7 +201,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
             // whatever happens to the code.
             if (request.isManualDeactivation)
             {
-                manualDeactivationCode = LicenseRequestHelper.GetManualActivationOrDeactivationRequest(environment, licenseRequest, Gateway.Interfaces.LicenseAction.Deactivation, Gateway.Interfaces.ManualLicenseRequestType.Deactivation);
+                manualDeactivationCode = LicenseRequestHelper.GetManualActivationOrDeactivationRequest(environment, licenseRequest, Gateway.Interfaces.LicenseAction.Deactivate, Gateway.Interfaces.ManualLicenseRequestType.Deactivation);
                 LicenseRequestHelper.LocalDeactivation(
                     environment,
                     licenseRequest);

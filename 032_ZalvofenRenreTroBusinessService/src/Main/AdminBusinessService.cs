@@ -17,25 +17,13 @@ using System.DirectoryServices;
 using PostSharp.Patterns.Diagnostics;
 using PostSharp.Patterns.Model;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.Intellisense;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.Validate;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.TrackingParser;
-using Zalvofen.RenreTro.BusinessService.Interface;
 using Zalvofen.RenreTro.BusinessService.Managers;
-using Zalvofen.RenreTro.BusinessService.Managers.Logger;
 using Zalvofen.RenreTro.Gateway.Interfaces;
 using Zalvofen.RenreTro.BusinessService.Utility;
-using Zalvofen.RenreTro.BusinessService.Managers.Gateway;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.Redis;
-using Zalvofen.RenreTro.BusinessService.InstrumentedServices;
 using Zalvofen.RenreTro.BusinessService.License;
-using Zalvofen.RenreTro.BusinessService.Managers.ZohoDesk;
-using Zalvofen.RenreTro.BusinessService.Managers.AssumptionEngine;
-using Zalvofen.RenreTro.BusinessService.Managers.IdentityPlatform;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
-using Zalvofen.RenreTro.BusinessService.Managers.API;
-using Zalvofen.RenreTro.BusinessService.Managers.API.SDK.SMTP;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 
 namespace Zalvofen.RenreTro.BusinessService.Main

@@ -8,20 +8,15 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using log4net;
 using Ionic.Zip;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
-using Zalvofen.RenreTro.BusinessService.Exceptions;
 using Zalvofen.RenreTro.BusinessService.Managers;
-using Zalvofen.RenreTro.BusinessService.Managers.EventManager;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.EMail;
-using Zalvofen.RenreTro.BusinessService.Managers.Plugins;
 using Zalvofen.RenreTro.Common;
 using Microsoft.BizTalk.ExplorerOM;
 using Zalvofen.RenreTro.BusinessService.License;
 using System.Management;
-using Zalvofen.RenreTro.BusinessService.Managers.RSAudit;
-using Zalvofen.RenreTro.BusinessService.Managers.MessageRoutingSearch;
 using Newtonsoft.Json;
-using Zalvofen.RenreTro.BusinessService.Queue;
+using Zalvofen.RenreTro.Diagnostics.Tracing.Aspects;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Main
 {

@@ -8,6 +8,9 @@ using System.Data;
 using System.Data.SqlClient;
 using Ionic.Zip;
 using System.Dynamic;
+using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using Zalvofen.RenreTro.BusinessService.Utility;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 
 namespace Zalvofen.RenreTro.BusinessService.Main
@@ -38,7 +41,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         {
             string filterClause = CompositeFilter.GetWhereClauseString(filter);
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             // A missing connection string is reported as a successful call with a warning and null
             // data, not as a failure. Callers must check warnings before using the result.
             if (string.IsNullOrEmpty(esbDbConnectionString))
@@ -47,15 +50,15 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                 {
                     success = true,
                     faults = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            ESBFaults faults = ESBManagementDbAccess.GetFaults(filterClause, maxMatches, esbDbConnectionString);
+            ESBFaults faults = new EsbExceptionDb(environmentId).GetFaults(filterClause, maxMatches);
 
             // When no portal definitions exist, the faults are returned without article
             // suggestions.
-            var esbPortalDefinitiond = ESBManagementDataService.GetESBPortalDefinitions();
+            var esbPortalDefinitiond = B360Database.KnowledgebaseDb.GetESBPortalTags();
             if (esbPortalDefinitiond != null)
             {
                 foreach (var fault in faults)
@@ -147,18 +150,18 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetESBFaultFilterColumnValuesResponse GetESBFaultFilterColumnValues(ESBFaultFilterColumn column)
         {
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             if (string.IsNullOrEmpty(esbDbConnectionString))
             {
                 return new GetESBFaultFilterColumnValuesResponse()
                 {
                     success = true,
                     esbFaultFilterColumnValues = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            List<string> result = ESBManagementDbAccess.GetESBFaultFilterColumnValues(column, esbDbConnectionString);
+            List<string> result = new EsbExceptionDb(environmentId).GetDistinctESBFaultDataColumn(column);
 
             ESBFaultFilterColumnValues columnValues = new ESBFaultFilterColumnValues();
             columnValues.AddRange(result);
@@ -173,18 +176,18 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetESBFaultExceptionResponse GetESBFaultException(string faultId)
         {
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             if (string.IsNullOrEmpty(esbDbConnectionString))
             {
                 return new GetESBFaultExceptionResponse()
                 {
                     success = true,
                     esbFaultException = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            ESBFaultException esbFaultException = ESBManagementDbAccess.GetFaultException(faultId, esbDbConnectionString);
+            ESBFaultException esbFaultException = new EsbExceptionDb(environmentId).GetESBFaultException(faultId);
 
             return new GetESBFaultExceptionResponse() { success = true, esbFaultException = esbFaultException };
         }
@@ -196,18 +199,18 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetESBFaultMessageInstancesResponse GetESBFaultMessageInstances(string faultId)
         {
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             if (string.IsNullOrEmpty(esbDbConnectionString))
             {
                 return new GetESBFaultMessageInstancesResponse()
                 {
                     success = true,
                     messageInstances = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            ESBFaultMessageInstances messageInstances = ESBManagementDbAccess.GetFaultMessageInstances(faultId, esbDbConnectionString);
+            ESBFaultMessageInstances messageInstances = new EsbExceptionDb(environmentId).GetESBFaultMessageInstances(faultId);
 
             return new GetESBFaultMessageInstancesResponse() { success = true, messageInstances = messageInstances };
         }
@@ -219,18 +222,18 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetESBFaultMessageContextPropertiesResponse GetESBFaultMessageContextProperties(string messageId)
         {
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             if (string.IsNullOrEmpty(esbDbConnectionString))
             {
                 return new GetESBFaultMessageContextPropertiesResponse()
                 {
                     success = true,
                     contextProperties = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            ESBFaultMessageContextProperties contextProperties = ESBManagementDbAccess.GetFaultMessageContextProperties(messageId, esbDbConnectionString);
+            ESBFaultMessageContextProperties contextProperties = new EsbExceptionDb(environmentId).GetESBMessageContextProperties(messageId);
 
             return new GetESBFaultMessageContextPropertiesResponse() { success = true, contextProperties = contextProperties };
         }
@@ -244,18 +247,18 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetESBFaultMessageContentResponse GetESBFaultMessageContent(string messageId)
         {
             string environmentId = environmentSetting.id;
-            string esbDbConnectionString = ESBManagementDbAccess.GetESBDatabaseConnectionString(environmentId);
+            string esbDbConnectionString = EsbExceptionDb.GetConnectionString(environmentId);
             if (string.IsNullOrEmpty(esbDbConnectionString))
             {
                 return new GetESBFaultMessageContentResponse()
                 {
                     success = true,
                     messagePart = null,
-                    warnings = EntityHelper.GetString(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
+                    warnings = ErrorsWarningsHelper.CreateBaseWarnings(TranslateString.cInformation + ":" + cConnectionToESBPortalDatabaseNotConfigured)
                 };
             }
 
-            ESBFaultMessagePart messageContent = ESBManagementDbAccess.GetFaultMessageContent(messageId, esbDbConnectionString);
+            ESBFaultMessagePart messageContent = new EsbExceptionDb(environmentId).GetESBFaultMessageContent(messageId);
 
             return new GetESBFaultMessageContentResponse() { success = true, messagePart = messageContent };
         }

@@ -5,10 +5,11 @@ namespace Zalvofen.RenreTro.BusinessService.Main
     using Zalvofen.RenreTro.BusinessService.EntityObjects;
     using Zalvofen.RenreTro.BusinessService.Managers.Database;
     using Zalvofen.RenreTro.BusinessService.Utility;
-    using Zalvofen.RenreTro.ExceptionHandling;
     using Zalvofen.RenreTro.BusinessService.License;
     using Zalvofen.RenreTro.BusinessService.ApiSecurity;
     using PostSharp.Aspects;
+    using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+    using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
     /// <summary>
     /// This class exposes methods for Environment management related activities

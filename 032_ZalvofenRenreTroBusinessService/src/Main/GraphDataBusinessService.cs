@@ -1,13 +1,7 @@
 using System.ComponentModel;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.Common;
-using Zalvofen.RenreTro.BusinessService.BizTalkComponents;
-using Zalvofen.RenreTro.DataService.Handler;
-using Zalvofen.RenreTro.DataService.Handler.DatabaseHandlers;
-using Zalvofen.RenreTro.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.DataService;
-using Zalvofen.RenreTro.EntityObjects.GraphicalView;
 using PostSharp.Patterns.Diagnostics;
 
 namespace Zalvofen.RenreTro.BusinessService.Main
@@ -17,7 +11,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
     /// through; the class declares no members, so only that attribute gives it behaviour.
     /// </summary>
     [LicenseProvider(typeof(RenreTroLicenseProvider))]
-    public class GraphDataBusinessService
+    public partial class GraphDataBusinessService
     {
     }
 }

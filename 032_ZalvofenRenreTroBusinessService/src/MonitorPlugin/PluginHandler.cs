@@ -6,6 +6,7 @@ using System.ComponentModel.Composition.Hosting;
 using System.IO;
 using System.Linq;
 using System.Web.Hosting;
+using PluginDataFormat = SELVETRO.Plugin.Common.PluginDataFormat;
 
 namespace Zalvofen.RenreTro.BusinessService.MonitorPlugin
 {

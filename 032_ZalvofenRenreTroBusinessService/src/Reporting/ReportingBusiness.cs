@@ -9,6 +9,8 @@ using System.Xml.Linq;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Threading.Tasks;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using AdminBusinessService = Zalvofen.RenreTro.BusinessService.Main.AdminBusinessService;
 
 namespace Zalvofen.RenreTro.BusinessService.Reporting
 {

@@ -10,6 +10,7 @@ using Zalvofen.RenreTro.BusinessService.Analytics;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Linq;
 using System.Text;
+using AuthenticationMode = SELVETRO.Plugin.DatabaseQuery.Common.EntityObjects.AuthenticationMode;
 
 namespace Zalvofen.RenreTro.BusinessService.Reporting
 {

@@ -8,6 +8,14 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.Queries;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Microsoft.RuleEngine;
+using PipelineTrackingTypes = Microsoft.BizTalk.ExplorerOM.PipelineTrackingTypes;
+using TrackingTypes = Microsoft.BizTalk.ExplorerOM.TrackingTypes;
+using OrchestrationTrackingTypes = Microsoft.BizTalk.ExplorerOM.OrchestrationTrackingTypes;
+using Schema = Microsoft.BizTalk.ExplorerOM.Schema;
+using SchemaType = Microsoft.BizTalk.ExplorerOM.SchemaType;
+using SendPort = Microsoft.BizTalk.ExplorerOM.SendPort;
+using ReceivePort = Microsoft.BizTalk.ExplorerOM.ReceivePort;
+using Pipeline = Microsoft.BizTalk.ExplorerOM.Pipeline;
 namespace Zalvofen.RenreTro.BusinessService.Tracking
 {
     /// <summary>
@@ -894,7 +902,7 @@ namespace Zalvofen.RenreTro.BusinessService.Tracking
                         rule.ruleName = ruleset.Name;
                         rule.ruleMajorVerison = ruleset.MajorRevision.ToString();
                         rule.ruleMinorVersion = ruleset.MinorRevision.ToString();
-                        BREPolicyStatus policyStatus = ruleset.Published ? BREPolicyStatus.Published : BREPolicyStatus.Unpublished;
+                        BREPolicyStatus policyStatus = ruleset.Published ? BREPolicyStatus.Published : BREPolicyStatus.Saved;
                         // Deployed takes precedence over the published flag.
                         if (driver.IsRuleSetDeployed(ruleset))
                         {

@@ -33,6 +33,12 @@ using LogicAppState = SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.Expec
 using ApiAppState = SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects.ExpectedMonitoringState;
 using HostInstanceState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState;
 using NTServiceState = SELVETRO.Plugin.NTServices.Common.EntityObjects.ExpectedMonitoringState;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using MonitoringSqlJobs = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.MonitoringSqlJobs;
+using ExpectedSqlJobState = SELVETRO.Plugin.SqlJobs.Common.EntityObjects.ExpectedSqlJobState;
+using MonitoringNTServices = SELVETRO.Plugin.NTServices.Common.EntityObjects.MonitoringNTServices;
+using WebEndpoint = SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.WebEndpoint;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {
@@ -806,11 +812,11 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredOrchestrations = MonitorConfigSerializer.Deserialize<MonitoringOrchestrationCollection>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // Only orchestrations with a concrete expected state survive. NotMonitored and
-                    // Any are both excluded, so an orchestration that accepts any state does not
+                    // Only orchestrations with a concrete expected state survive. Ignore and
+                    // UnMapped are both excluded, so an orchestration that is not watched does not
                     // count as watched. Duplicates by name keep the first occurrence in config
                     // order.
-                    return configuredOrchestrations.Where(configuredOrchestration => configuredOrchestration.expectedState != OrchestrationState.NotMonitored && configuredOrchestration.expectedState != OrchestrationState.Any).ToList().GroupBy(orchestration => orchestration.name).Select(groupBy => groupBy.First()).ToList();
+                    return configuredOrchestrations.Where(configuredOrchestration => configuredOrchestration.expectedState != OrchestrationState.Ignore && configuredOrchestration.expectedState != OrchestrationState.UnMapped).ToList().GroupBy(orchestration => orchestration.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "ReceiveLocations":
                     MonitoringReceiveLocationCollection configuredReceiveLocations = new MonitoringReceiveLocationCollection();
@@ -818,10 +824,9 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredReceiveLocations = MonitorConfigSerializer.Deserialize<MonitoringReceiveLocationCollection>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // Receive locations drop NotMonitored and the cluster-allocated NotMonitored
-                    // variant. Unlike orchestrations, there is no Any exclusion here, and the
-                    // first entry per name wins.
-                    return configuredReceiveLocations.Where(configuredReceiveLocation => configuredReceiveLocation.expectedState != ReceiveLocationState.NotMonitored && configuredReceiveLocation.expectedState != ReceiveLocationState.NotMonitored_DirectlyAllocatedtoAnyCluster).ToList().GroupBy(receiveLocation => receiveLocation.name).Select(groupBy => groupBy.First()).ToList();
+                    // Receive locations drop Ignore and UnMapped, the two not-watched states, and
+                    // the first entry per name wins.
+                    return configuredReceiveLocations.Where(configuredReceiveLocation => configuredReceiveLocation.expectedState != ReceiveLocationState.Ignore && configuredReceiveLocation.expectedState != ReceiveLocationState.UnMapped).ToList().GroupBy(receiveLocation => receiveLocation.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "SendPorts":
                     MonitoringSendPortCollection configuredSendPorts = new MonitoringSendPortCollection();
@@ -831,7 +836,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     }
                     // Send ports use the same exclusion pair as receive locations. The first entry
                     // per name wins.
-                    return configuredSendPorts.Where(configuredSendPort => configuredSendPort.expectedState != SendPortState.NotMonitored && configuredSendPort.expectedState != SendPortState.NotMonitored_DirectlyAllocatedtoAnyCluster).ToList().GroupBy(sendPort => sendPort.name).Select(groupBy => groupBy.First()).ToList();
+                    return configuredSendPorts.Where(configuredSendPort => configuredSendPort.expectedState != SendPortState.Ignore && configuredSendPort.expectedState != SendPortState.UnMapped).ToList().GroupBy(sendPort => sendPort.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "SendPortGroups":
                     MonitoringSendPortGroupCollection configuredSendPortGroups = new MonitoringSendPortGroupCollection();
@@ -839,8 +844,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredSendPortGroups = MonitorConfigSerializer.Deserialize<MonitoringSendPortGroupCollection>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // Send port groups exclude NotMonitored and Any, mirroring orchestrations.
-                    return configuredSendPortGroups.Where(configuredSendPortGroup => configuredSendPortGroup.expectedState != SendPortGroupState.NotMonitored && configuredSendPortGroup.expectedState != SendPortGroupState.Any).ToList().GroupBy(sendPortGroup => sendPortGroup.name).Select(groupBy => groupBy.First()).ToList();
+                    // Send port groups exclude Ignore and UnMapped, mirroring orchestrations.
+                    return configuredSendPortGroups.Where(configuredSendPortGroup => configuredSendPortGroup.expectedState != SendPortGroupState.Ignore && configuredSendPortGroup.expectedState != SendPortGroupState.UnMapped).ToList().GroupBy(sendPortGroup => sendPortGroup.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "LogicApps":
                     MonitoringLogicAppsCollection configuredLogicAppsArtifacts = new MonitoringLogicAppsCollection();
@@ -850,7 +855,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     }
                     // Logic apps are de-duplicated by name only. The same name in two resource
                     // groups keeps just the first one read.
-                    return configuredLogicAppsArtifacts.Where(configuredLogicApps => configuredLogicApps.expectedState != LogicAppState.NotMonitored).ToList().GroupBy(logicApp => logicApp.name).Select(groupBy => groupBy.First()).ToList();
+                    return configuredLogicAppsArtifacts.Where(configuredLogicApps => configuredLogicApps.expectedState != LogicAppState.DoNotMonitor).ToList().GroupBy(logicApp => logicApp.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "ApiApps":
                     MonitoringApiAppsCollection configuredApiAppsArtifacts = new MonitoringApiAppsCollection();
@@ -858,7 +863,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredApiAppsArtifacts = MonitorConfigSerializer.Deserialize<MonitoringApiAppsCollection>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    return configuredApiAppsArtifacts.Where(configuredApiApps => configuredApiApps.expectedState != ApiAppState.NotMonitored).ToList().GroupBy(apiApp => apiApp.name).Select(groupBy => groupBy.First()).ToList();
+                    return configuredApiAppsArtifacts.Where(configuredApiApps => configuredApiApps.expectedState != ApiAppState.DoNotMonitor).ToList().GroupBy(apiApp => apiApp.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "AzureServiceBusTopics":
                     MonitoringServiceBusTopics configuredServiceBusTopics = new MonitoringServiceBusTopics();
@@ -880,7 +885,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     // Host instances are de-duplicated by name only, even though the mapping also
                     // carries serverName. The same host instance name on several servers yields
                     // one entry.
-                    return configuredHostInstanceArtifacts.Where(configuredhostInstances => configuredhostInstances.expectedState != HostInstanceState.NotMonitored).ToList().GroupBy(hostInstance => hostInstance.name).Select(groupBy => groupBy.First()).ToList();
+                    return configuredHostInstanceArtifacts.Where(configuredhostInstances => configuredhostInstances.expectedState != HostInstanceState.Ignore).ToList().GroupBy(hostInstance => hostInstance.name).Select(groupBy => groupBy.First()).ToList();
 
                 case "HostThrottling":
                     MonitoringHostThrottlings configurehostThrottling = new MonitoringHostThrottlings();
@@ -940,10 +945,10 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredNTServices = MonitorConfigSerializer.Deserialize<MonitoringNTServices>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // NT services are kept unless they are marked NotInstalled, and they are
+                    // NT services are kept unless they are marked Remove, and they are
                     // de-duplicated by display name. The same display name on two servers keeps
                     // only the first server's entry.
-                    return configuredNTServices.Where(configuredNTService => configuredNTService.expectedState != NTServiceState.NotInstalled).ToList().GroupBy(ntService => ntService.displayName).Select(groupBy => groupBy.First()).ToList();
+                    return configuredNTServices.Where(configuredNTService => configuredNTService.expectedState != NTServiceState.Remove).ToList().GroupBy(ntService => ntService.displayName).Select(groupBy => groupBy.First()).ToList();
 
                 case "EventLogs":
                     EventLogAlertUI configuredEventLogAlerts = new EventLogAlertUI();
@@ -1019,8 +1024,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredSqlJobArtifacts = MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // Jobs marked NotMonitored are dropped. The first job per name is kept.
-                    return configuredSqlJobArtifacts.Where(configuredIBMMQ => configuredIBMMQ.expectedState != ExpectedSqlJobState.NotMonitored).ToList().GroupBy(sqlJobs => sqlJobs.name).Select(groupBy => groupBy.First()).ToList();
+                    // Jobs marked Ignore are dropped. The first job per name is kept.
+                    return configuredSqlJobArtifacts.Where(configuredIBMMQ => configuredIBMMQ.expectedState != ExpectedSqlJobState.Ignore).ToList().GroupBy(sqlJobs => sqlJobs.name).Select(groupBy => groupBy.First()).ToList();
                 default:
                     break;
             }

@@ -61,7 +61,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     // More than one job can carry this name. The result is Yes if any of them is
                     // enabled.
                     var isJobEnabled = backupBizTalkServerJobs.Where(c => c.enabled).Any();
-                    backupHealth.isBackupJobEnabled = (isJobEnabled ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No);
+                    backupHealth.isBackupJobEnabled = (isJobEnabled ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
                 }
             }
             else
@@ -78,7 +78,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 backupHealth.lastFiveHistoryRecords = backupJobHistoryRecords;
     
                 var isBackupJobHistoryHealthy = backupJobHistoryRecords.All(s => s.status == SQLJobStatus.Succeeded);
-                backupHealth.isJobHistoryHealthy = (isBackupJobHistoryHealthy ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No);
+                backupHealth.isJobHistoryHealthy = (isBackupJobHistoryHealthy ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
             }
             else
             {
@@ -141,7 +141,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         // Unlike the live check, every matching job must be enabled to report Yes.
                         var allJobsEnabled = allLogShippingJobs.All(s => s.enabled);
-                        backupHealth.isRestoreJobsEnabled = (allJobsEnabled ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No);
+                        backupHealth.isRestoreJobsEnabled = (allJobsEnabled ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
                     }
     
                     //Job History, check for all 2 jobs successful
@@ -155,7 +155,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     backupHealth.lastFiveHistoryRecords = lastFiveHistoryRecords;
     
                     var isJobHistoryHealthy = lastFiveHistoryRecords.All(s => s.status == SQLJobStatus.Succeeded);
-                    backupHealth.isJobHistoryHealthy = (isJobHistoryHealthy ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No);
+                    backupHealth.isJobHistoryHealthy = (isJobHistoryHealthy ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
                 }
                 else
                 {

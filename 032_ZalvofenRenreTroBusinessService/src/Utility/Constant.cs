@@ -203,7 +203,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
     TestPolicy,
     GetRulesAuditData,
     GetSpecificPolicy,
-    GetPolicyRule
+    GetPolicyRule,
+    AddVocabulary
   }
 
   /// <summary>

@@ -13,6 +13,10 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
 
     using BaseError = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseError;
     using BaseErrors = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseErrors;
+    using LicenseAction = Zalvofen.RenreTro.Gateway.Interfaces.LicenseAction;
+    using LicenseEdition = Zalvofen.RenreTro.Gateway.Interfaces.LicenseEdition;
+    using CommercialLicenseType = Zalvofen.RenreTro.Gateway.Interfaces.CommercialLicenseType;
+    using ProductLicenseType = Zalvofen.RenreTro.Gateway.Interfaces.ProductLicenseType;
 
     internal class GatewayApiHelper
     {
@@ -540,8 +544,6 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                         licenseRequest.OnlyValidate ? "true" : "false"
                         );
                     break;
-                // None is rejected explicitly, just like any undefined enum value.
-                case LicenseAction.None:
                     throw new ArgumentOutOfRangeException("action");
                 default:
                     throw new ArgumentOutOfRangeException("action");

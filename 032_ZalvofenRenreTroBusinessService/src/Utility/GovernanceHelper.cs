@@ -5,6 +5,13 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using ReceivePort = Microsoft.BizTalk.ExplorerOM.ReceivePort;
+using SendPort = Microsoft.BizTalk.ExplorerOM.SendPort;
+using Pipeline = Microsoft.BizTalk.ExplorerOM.Pipeline;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using TrackingTypes = Microsoft.BizTalk.ExplorerOM.TrackingTypes;
+using OrchestrationTrackingTypes = Microsoft.BizTalk.ExplorerOM.OrchestrationTrackingTypes;
+using PipelineTrackingTypes = Microsoft.BizTalk.ExplorerOM.PipelineTrackingTypes;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {
@@ -20,7 +21,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         private static DateTime baseDate = new DateTime(1970, 1, 1);
         public static string UTCZoneId = "UTC";
 
-        public static double GetMilliSeconds(DateTime dateTimeObj)
+        public static double GetMilliSeconds(this DateTime dateTimeObj)
         {
             return (dateTimeObj - baseDate).TotalMilliseconds;
         }
@@ -38,7 +39,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// <summary>
         /// Expects a UTC or Unspecified value. ConvertTimeFromUtc throws if dt.Kind is Local.
         /// </summary>
-        public static DateTime ConvertToLocalTime(DateTime dt)
+        public static DateTime ConvertToLocalTime(this DateTime dt)
         {
             return TimeZoneInfo.ConvertTimeFromUtc(dt, TimeZoneInfo.Local);
         }
@@ -91,7 +92,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             return System.Convert.ToDateTime(dt);
         }
 
-        public static DateTime ConvertToDateTime(string dt)
+        public static DateTime ConvertToDateTime(this string dt)
         {
             return System.Convert.ToDateTime(dt);
         }
@@ -166,7 +167,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// The kind is forced to Utc, so ToUniversalTime never shifts the value. A local time is
         /// therefore written unchanged, with no trailing Z.
         /// </summary>
-        public static string ConvertToUTCDateTimeString(DateTime dateTime)
+        public static string ConvertToUTCDateTimeString(this DateTime dateTime)
         {
             DateTime dt = DateTime.SpecifyKind(dateTime, DateTimeKind.Utc);
             return dt.ToUniversalTime().ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss'.'fff''");

@@ -7,6 +7,8 @@ using System.ServiceModel.Web;
 using System.ServiceModel;
 using System.Security.Principal;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using Environment = System.Environment;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

@@ -4,6 +4,10 @@ using Zalvofen.RenreTro.Gateway.Interfaces;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Transactions;
+using BaseErrors = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseErrors;
+using BaseWarnings = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseWarnings;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
+using Environment = System.Environment;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {
@@ -290,7 +294,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 MaxBizTalkApplications = licenseResponse.MaxBizTalkApplications,
                 MaxBizTalkServers = licenseResponse.MaxBizTalkServers,
                 LicenseAction = EntityObjects.LicenseAction.Activated,
-                LicenseEdition = licenseResponse.LicenseEdition
+                LicenseEdition = (EntityObjects.LicenseEdition)licenseResponse.LicenseEdition
             };
 
             switch (licenseResponse.LicenseEdition)

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Xml;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

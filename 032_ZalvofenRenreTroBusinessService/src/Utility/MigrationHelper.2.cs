@@ -9,6 +9,8 @@ using System.Xml;
 using System.IO;
 using System.Transactions;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

@@ -6,16 +6,11 @@ using System.Linq;
 using System.Transactions;
 using Newtonsoft.Json;
 using SELVETRO.Common.EntityObjects;
-using MonitorCollectionType = SELVETRO.Common.EntityObjects.MonitorCollectionType;
 using Zalvofen.RenreTro.BusinessService;
 using Zalvofen.RenreTro.BusinessService.MigrationObjects;
-using Zalvofen.RenreTro.BusinessService.Utility.Encryption;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.Database.DatabaseScripts;
-using Zalvofen.RenreTro.BusinessService.Managers.Database.SqlHelper;
-using Zalvofen.RenreTro.BusinessService.Managers.ExceptionHandling;
-using Zalvofen.RenreTro.BusinessService.Managers.ExceptionHandling.ExceptionExtensions;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

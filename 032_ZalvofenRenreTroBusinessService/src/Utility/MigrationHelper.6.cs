@@ -1,11 +1,7 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalk;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Managers;
-using Zalvofen.RenreTro.BusinessService.Managers.Alert;
-using Zalvofen.RenreTro.BusinessService.Managers.BizTalk;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.Database.ClientDB;
 using Zalvofen.RenreTro.BusinessService.Reporting;
 using Newtonsoft.Json;
 using System;
@@ -13,6 +9,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {
@@ -121,8 +118,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         public static void AddSqlServerForDataCollectionMigration()
         {
             var moniteredServerNames = new StringList();
-            var monitoredSqlServersForMigration = B360Database.EnvironmentDb.GetAllMoniteredServers("SQL");
             var configuredSqlServers = B360Database.AdminDb.GetAllConfiguredSQLServers();
+            var monitoredSqlServersForMigration = configuredSqlServers.SelectMany(environment => B360Database.EnvironmentDb.GetMoniteredServers(environment.environmentId, "SQL")).ToList();
 
             // When no SQL servers were saved as monitored, nothing is updated, not even the
             // configured environments.
@@ -135,7 +132,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     moniteredServerNames = new StringList();
                     foreach (var savedSqlServer in monitoredSqlServersForMigration) //Monitored environment from SELVETRO data store
                     {
-                        if (environmentSqlServer.environmentId == savedSqlServer.environmentId && savedSqlServer.isSQLServer)
+                        if (environmentSqlServer.environmentId == savedSqlServer.environmentId && string.Equals(savedSqlServer.type, "SQL", StringComparison.OrdinalIgnoreCase))
                         {
                             moniteredServerNames.Clear();
                             // The list starts from the names already configured, so the update at

@@ -1,6 +1,5 @@
 using SELVETRO.Plugin.WebEndpoints.Common.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.ServerGroup;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility.NotificationChannelMigration;
 using Zalvofen.RenreTro.Common.WMI;
@@ -18,6 +17,11 @@ using System.Text.RegularExpressions;
 using System.Transactions;
 using System.Xml;
 using BusinessServiceMigrationObjects = Zalvofen.RenreTro.BusinessService.MigrationObjects;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
+using BaseResponse = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseResponse;
+using BaseError = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseError;
+using BaseErrors = Zalvofen.RenreTro.BusinessService.EntityObjects.BaseErrors;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {
@@ -106,7 +110,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 webEndpoint.httpVersion = 1;
                 webEndpoint.id = objWebEndpoint.id;
                 webEndpoint.issue = new SELVETRO.Common.EntityObjects.Plugin.Issue();
-                webEndpoint.issue.IssueType = SELVETRO.Common.EntityObjects.Plugin.IssueType.Unknown;
+                webEndpoint.issue.IssueType = SELVETRO.Common.EntityObjects.Plugin.IssueType.UnKnown;
                 webEndpoint.name = objWebEndpoint.name;
                 // A proxy is enabled only when a server name was stored; otherwise the port is set
                 // to 25 and the server name left empty.
@@ -134,7 +138,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 webEndpoint.responseDetails.statusCodeAlert.enabled = true;
                 SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.StatusAlertObject statusAlertObject = new SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.StatusAlertObject();
                 webEndpoint.responseDetails.statusCodeAlert.statusCodeAlerts = new SELVETRO.Plugin.WebEndpoints.Common.EntityObjects.StatusAlertObjects();
-                statusAlertObject.alertType = SELVETRO.Common.EntityObjects.Plugin.IssueType.OK;
+                statusAlertObject.alertType = SELVETRO.Common.EntityObjects.Plugin.IssueType.Normal;
                 statusAlertObject.value = objWebEndpoint.expectedReturnCode;
                 statusAlertObject.expectedState = true;
                 webEndpoint.responseDetails.statusCodeAlert.statusCodeAlerts.Add(statusAlertObject);
@@ -283,7 +287,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         public static void ScheduleMaintenanceMigration(BizTalkEnvironmentSetting environmentSetting)
         {
             AlertMaintenancesBeforeMigration maintenances = new AlertMaintenancesBeforeMigration();
-            maintenances = Managers.Database.B360Database.AdminDb.GetAlertMaintenances(environmentSetting, isMigrationService: true);
+            maintenances = Managers.Database.B360Database.AdminDb.GetAlertMaintenances(environmentSetting, true);
             if (maintenances != null)
             {
                 foreach (AlertMaintenanceBeforeMigration oldMaintenance in maintenances)

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Management;
 using System.ServiceProcess;
 using Microsoft.Win32;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

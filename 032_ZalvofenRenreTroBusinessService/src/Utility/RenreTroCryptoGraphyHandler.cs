@@ -4,6 +4,7 @@ using SELVETRO.Plugin.Common;
 using Zalvofen.RenreTro.Gateway.Interfaces;
 using System.ServiceModel;
 using log4net;
+using GatewayProxy = Zalvofen.RenreTro.BusinessService.EntityObjects.GatewayProxy;
 
 namespace Zalvofen.RenreTro.BusinessService.Utility
 {

@@ -1,6 +1,5 @@
 using PostSharp.Patterns.Diagnostics;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.Messages;
 using System;
 using Zalvofen.RenreTro.BusinessService.License;
 using System.Collections.Generic;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.Authentication;
+using PluginDataFormat = SELVETRO.Plugin.Common.PluginDataFormat;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 {

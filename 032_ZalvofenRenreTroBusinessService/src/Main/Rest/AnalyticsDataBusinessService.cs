@@ -390,7 +390,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             var enbironmentDb = new EnvironmentDb();
             ApiSecurityHelper.ValidateApiOperationAuthorization(RestHelper.EnrichBizTalkEnvironmentSetting(environmentId),
                                      AnalyticsServiceOperation.ManageFlow);
-            enbironmentDb.ManageFlow(environmentId, manageFlows);
+            enbironmentDb.ManageFlow(environmentId, manageFlows.flowUid, manageFlows.isHidden);
             var manageFlowResponse = new ManageFlowResponse
             {
                 success = true
@@ -971,7 +971,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
                     else
                     {
                         dataPointStatus = Managers.B360Database.ThrottlingDb.IsThrottlindDataAvailable(serverDetail, host, server,
-                                        startUTCDateTime, endUTCDateTime, throttlingType) ? ThrottlingHostInstanceDataPointStatus.DataAvailable : ThrottlingHostInstanceDataPointStatus.NoDataAvailable;
+                                        startUTCDateTime, endUTCDateTime, throttlingType) ? ThrottlingHostInstanceDataPointStatus.DataAvailable : ThrottlingHostInstanceDataPointStatus.DataNotAvailable;
                     }
 
                     ThrottlingErrors errors = null;

@@ -1,7 +1,7 @@
 using System;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main;
-using Zalvofen.RenreTro.Logging;
+using PostSharp.Patterns.Diagnostics;
 using PostSharp.Aspects;
 using Zalvofen.RenreTro.BusinessService.License;
 using System.ComponentModel;

@@ -10,6 +10,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.ServiceModel;
 using System.Web;
+using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 {

@@ -8,6 +8,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 {

@@ -9,6 +9,7 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Web;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 {

@@ -1,6 +1,4 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Main.SecureHandler;
-using static Zalvofen.RenreTro.Common.ConstantValue;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.V2
 {

@@ -8,6 +8,7 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Linq;
 using System.Configuration;
 using System.Collections.Generic;
+using Environment = System.Environment;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.B360Database
 {

@@ -1,4 +1,6 @@
 using Zalvofen.RenreTro.BusinessService.EDIMgmt;
+using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
+using Zalvofen.RenreTro.BusinessService.V2.Managers.Database;
 using System;
 using System.Data.SqlClient;
 using System.Globalization;

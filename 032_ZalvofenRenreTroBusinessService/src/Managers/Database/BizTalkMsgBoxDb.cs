@@ -3,12 +3,8 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Text;
 using Zalvofen.RenreTro.BusinessService.Utility;
-using Zalvofen.RenreTro.Managers.Database.SQLQueries;
 using System.Collections.Generic;
-using Zalvofen.RenreTro.Managers.Infrastructure.queries;
 using System.Linq;
-using RenreTro.Model.Database;
-using Zalvofen.RenreTro.BusinessService.Cache;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database
 {

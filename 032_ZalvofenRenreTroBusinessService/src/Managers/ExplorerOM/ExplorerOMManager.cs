@@ -5,6 +5,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using PortStatus = Zalvofen.RenreTro.BusinessService.EntityObjects.PortStatus;
+using OrchestrationStatus = Zalvofen.RenreTro.BusinessService.EntityObjects.OrchestrationStatus;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM
 {
@@ -1264,7 +1266,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM
                 name = policyA.Name,
                 majorRevision = policyA.MajorRevision,
                 minorRevision = policyA.MinorRevision,
-                published = policyA.Deployed ? BREPolicyStatus.Yes : BREPolicyStatus.No
+                published = policyA.Deployed ? BREPolicyStatus.Deployed : BREPolicyStatus.Unknown
             };
 
             return policyB;

@@ -33,7 +33,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Wmi
                     messageBoxDb.biztalkDatabaseType = BizTalkDatabaseType.BizTalkMsgboxDb;
                     messageBoxDb.name = msgbox;
                     messageBoxDb.sqlInstanceName = sqlInstance;
-                    messageBoxDb.sqlPhysicalServerName = Environment.GetPhysicalServerName(sqlInstance, msgbox);
+                    messageBoxDb.sqlPhysicalServerName = Database.Environment.GetPhysicalServerName(sqlInstance, msgbox);
                     // The bool casts throw if the provider returns null for either flag.
                     messageBoxDb.isMaster = (bool)instance["IsMasterMsgBox"];
                     messageBoxDb.isPublicationDisabled = (bool)instance["DisableNewMessagePublication"];
@@ -42,7 +42,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Wmi
                     ChoiceYesNoUnknown logFileIsAutoGrowthEnabled;
                     int dataFileSize;
                     int logFileSize;
-                    Environment.GetDatabaseFileSizes(sqlInstance, msgbox, out dataFileIsAutoGrowthEnabled, out logFileIsAutoGrowthEnabled, out dataFileSize, out logFileSize);
+                    Database.Environment.GetDatabaseFileSizes(sqlInstance, msgbox, out dataFileIsAutoGrowthEnabled, out logFileIsAutoGrowthEnabled, out dataFileSize, out logFileSize);
                     messageBoxDb.dataFileIsAutoGrowthEnabled = dataFileIsAutoGrowthEnabled;
                     messageBoxDb.logFileIsAutoGrowthEnabled = logFileIsAutoGrowthEnabled;
                     messageBoxDb.dataFileSize = dataFileSize;

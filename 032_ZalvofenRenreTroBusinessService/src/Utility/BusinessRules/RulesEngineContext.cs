@@ -242,7 +242,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.BusinessRules
         /// </summary>
         BREPolicy MapPolicy(RuleSetInfo rInfo, bool mapRules = true)
         {
-            var state = rInfo.Published ? BREPolicyStatus.Published : BREPolicyStatus.NotPublished;
+            var state = rInfo.Published ? BREPolicyStatus.Published : BREPolicyStatus.Saved;
             // Deployed takes precedence over the published flag in the reported state.
             if (driver.IsRuleSetDeployed(rInfo))
             {

@@ -9,6 +9,7 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Linq;
 using System.Text;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

@@ -7,6 +7,8 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using System.Web.Configuration;
 using Newtonsoft.Json;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

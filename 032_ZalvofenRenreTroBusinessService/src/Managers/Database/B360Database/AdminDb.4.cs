@@ -10,6 +10,8 @@ using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Globalization;
 using System.Linq;
+using DayOfWeek = System.DayOfWeek;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

@@ -7,6 +7,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Linq;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

@@ -11,6 +11,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Newtonsoft.Json;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {
@@ -41,7 +42,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
             // The stored XmlContent is read with the UTF-32 helper, so it has to be written with
             // the matching encoding.
-            return Utility.XmlSerializerHelper.DeserializeUTF32<BHMReport>((string)xmlResult);
+            return XmlSerializerHelper.DeserializeUTF32<BHMReport>((string)xmlResult);
         }
 
         /// <summary>
@@ -152,7 +153,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             if (string.IsNullOrEmpty(xmlcontent))
                 throw new Exception("The last report content is empty. Looks like the Message Box Viewer execution is having some problem.");
 
-            return Utility.XmlSerializerHelper.DeserializeUTF32<BHMReport>(xmlcontent);
+            return XmlSerializerHelper.DeserializeUTF32<BHMReport>(xmlcontent);
         }
 
         /// <summary>

@@ -10,11 +10,14 @@ using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using System.Transactions;
+using AuthenticationMode = SELVETRO.Plugin.DatabaseQuery.Common.EntityObjects.AuthenticationMode;
 using System.Xml;
 using System.Xml.Linq;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using SELVETRO.Plugin.Common;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
 
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database

@@ -1,8 +1,5 @@
-using Zalvofen.RenreTro.BusinessService.Managers.Database.Client;
-using Zalvofen.RenreTro.CommonLibrary;
 using System;
 using System.Data;
-using Zalvofen.RenreTro.CommonLibrary.EntityObjects;
 using System.Transactions;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database

@@ -9,6 +9,7 @@ using System.Data.SqlTypes;
 using System.Text;
 using System.Data;
 using System.Web.Script.Serialization;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

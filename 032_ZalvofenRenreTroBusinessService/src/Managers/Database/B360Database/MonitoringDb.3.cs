@@ -1,7 +1,4 @@
-using Zalvofen.RenreTro.BusinessService.AzureHelper;
-using Zalvofen.RenreTro.BusinessService.DBModel;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Provider;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Microsoft.BizTalk.ExplorerOM;
 using System;

@@ -5,6 +5,7 @@ using System.Data.SqlClient;
 using System.Linq;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

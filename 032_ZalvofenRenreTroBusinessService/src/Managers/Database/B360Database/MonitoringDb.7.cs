@@ -2,6 +2,7 @@ using SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
 using SELVETRO.Plugin.App.SendPorts.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
 using SELVETRO.Plugin.WebEndpoints.Common.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
@@ -11,6 +12,10 @@ using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
+using OrchestrationCollection = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects.OrchestrationCollection;
+using ReceiveLocationCollection = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects.ReceiveLocationCollection;
+using SendPortCollection = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects.SendPortCollection;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

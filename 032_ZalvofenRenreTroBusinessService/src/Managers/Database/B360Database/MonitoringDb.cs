@@ -13,6 +13,7 @@ using Microsoft.BizTalk.Operations.Service;
 using Microsoft.BizTalk.Operations.Specification;
 using System.Text.RegularExpressions;
 using System.Transactions;
+using AuthenticationMode = SELVETRO.Plugin.DatabaseQuery.Common.EntityObjects.AuthenticationMode;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

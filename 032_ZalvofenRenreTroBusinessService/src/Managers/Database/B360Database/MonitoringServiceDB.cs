@@ -116,7 +116,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 // distinguishable to callers.
                 if (dr["IsPaused"] != DBNull.Value)
                 {
-                    monitoringService.isPaused = Convert.ToBoolean(dr["IsPaused"]) ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No;
+                    monitoringService.isPaused = Convert.ToBoolean(dr["IsPaused"]) ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {
@@ -125,7 +125,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
                 if (dr["IsRunning"] != DBNull.Value)
                 {
-                    monitoringService.isRunning = Convert.ToBoolean(dr["IsRunning"]) ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No;
+                    monitoringService.isRunning = Convert.ToBoolean(dr["IsRunning"]) ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {
@@ -135,7 +135,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
                 if (dr["IsLastExecutionSuccess"] != DBNull.Value)
                 {
-                    monitoringService.isLastExecutionSuccessful = Convert.ToBoolean(dr["IsLastExecutionSuccess"]) ? ChoiceYesNoUnknown.Yes : ChoiceYesNoUnknown.No;
+                    monitoringService.isLastExecutionSuccessful = Convert.ToBoolean(dr["IsLastExecutionSuccess"]) ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {

@@ -12,6 +12,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Scheduler;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

@@ -11,6 +11,7 @@ using System.Data.SqlTypes;
 using System.Linq;
 using System.Text;
 using System.Transactions;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

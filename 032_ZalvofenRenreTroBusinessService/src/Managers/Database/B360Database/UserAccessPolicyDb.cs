@@ -11,11 +11,12 @@ using System.Text;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Transactions;
-using Zalvofen.RenreTro.BusinessService.Interfaces;
 using Microsoft.BizTalk.Deployment.ConfigUtil;
 using Microsoft.Web.Administration;
 using Zalvofen.RenreTro.Common.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 {

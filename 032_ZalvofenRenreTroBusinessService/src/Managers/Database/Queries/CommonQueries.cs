@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Query;
+using MessageStatus = Zalvofen.RenreTro.BusinessService.Query.MessageStatus;
+using ServiceClass = Zalvofen.RenreTro.BusinessService.Query.ServiceClass;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
 {

@@ -9,6 +9,7 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.Common.Database;
 using Zalvofen.RenreTro.Common.Database.Managers;
 using ServiceBusTopic = SELVETRO.Plugin.Azure.ServiceBus.Topics.Common.EntityObjects.ServiceBusTopic;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Azure.Topics
 {

@@ -8,6 +8,7 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Queues.IBMMQ {
     public class IBMMQHelper {

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Security.Principal;
+using Zalvofen.RenreTro.TroubleshooterWindows.Helpers;
 
 namespace Zalvofen.RenreTro.Troubleshooter.Helper
 {

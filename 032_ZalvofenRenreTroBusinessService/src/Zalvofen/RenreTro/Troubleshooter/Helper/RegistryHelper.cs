@@ -1,5 +1,4 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.ServiceClasses;
 using Microsoft.Win32;
 using System;
 using System.Diagnostics;

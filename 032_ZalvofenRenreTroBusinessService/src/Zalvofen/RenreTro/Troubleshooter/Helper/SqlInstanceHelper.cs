@@ -1,5 +1,4 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.ServiceClasses;
 using System;
 using System.Data;
 using System.Data.SqlClient;

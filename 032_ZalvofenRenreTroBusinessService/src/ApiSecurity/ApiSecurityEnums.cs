@@ -1,0 +1,61 @@
+// The enums of the other copy of ApiSecurityResourceHandler (part 033); this part's copy lacks them.
+namespace Zalvofen.RenreTro.BusinessService.ApiSecurity
+{
+    /// <summary>
+    /// Filters to be applied for api method for roles which can access
+    /// </summary>
+    internal enum ApiOperationCondition
+    {
+        /// <summary>Use AND operator.</summary>
+        And,
+
+        /// <summary>Use OR operator.</summary>
+        Or
+    }
+
+    /// <summary>
+    /// Name of the exposed service that can be accessible via API
+    /// </summary>
+    public enum ApiService
+    {
+        ActivityMonitoringService,
+
+        AdminService,
+
+        AdvancedEventViewerService,
+
+        AlertService,
+
+        AnalyticsDataService,
+
+        BizTalkApplicationService,
+
+        BizTalkGroupService,
+
+        BizTalkQueryService,
+
+        EDIManagementService,
+
+        ESBManagementService,
+        
+        RulesEngineService,
+
+        SchedulerService,
+
+        EnvironmentMgmtService,
+
+        AzureService
+    }
+
+    /// <summary>
+    /// Application sections whose roles can be read from the configuration
+    /// </summary>
+    enum UAPSections
+    {
+        canAccessOperationSection,
+
+        canAccessAnalyticSection,
+
+        canAccessMonitoringSection,
+    }
+}
