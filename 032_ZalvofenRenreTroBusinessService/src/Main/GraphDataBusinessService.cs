@@ -8,7 +8,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
 {
     /// <summary>
     /// The LicenseProvider attribute names the provider that license checks on this type go
-    /// through; the class declares no members, so only that attribute gives it behaviour.
+    /// through; its members are in GraphDataBusinessService.2.cs.
     /// </summary>
     [LicenseProvider(typeof(RenreTroLicenseProvider))]
     public partial class GraphDataBusinessService
