@@ -14,13 +14,8 @@ using SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects;
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Admin
 {
-    internal class BizTalkGroupConfigurationManagement
+    internal partial class BizTalkGroupConfigurationManagement
     {
-        /// <summary>
-        /// Lookup of alarm id to display name, used to copy the alarm name onto matched issues.
-        /// </summary>
-        private List<AlarmCount> alarmNames;
-
         #region MapAlarmName
 
         /// <summary>

@@ -2,7 +2,6 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 using System.Net;
 using System.Threading.Tasks;
 

@@ -2,19 +2,11 @@ using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
 using System.Linq;
 using SELVETRO.Common.EntityObjects;
-using SELVETRO.Common.EntityObjects.Biztalk.Polling;
-using SELVETRO.PluginCollection.DefinitionManagement;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using System.Collections;
 using System.Collections.Generic;
-using Zalvofen.RenreTro.BusinessService.V2.Connect;
-using Zalvofen.RenreTro.BusinessService.V2.Auth;
-using Zalvofen.RenreTro.BusinessService.V2.Cache;
 using System.Data;
-using Zalvofen.RenreTro.BusinessService.Management;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
-using Zalvofen.RenreTro.BusinessService.SettingsManagement;
-using Zalvofen.RenreTro.Troubleshooter.Common;
 namespace Zalvofen.RenreTro.BusinessService.V2.Admin
 {
     /// <summary>

@@ -11,8 +11,6 @@ using SELVETRO.Plugin.App.SendPorts.Common.EntityObjects;
 using SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects;
 using SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using SELVETRO.Plugin.App.ServiceInstances.Common.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.BAMConfig;
-using Zalvofen.RenreTro.Core;
 using SELVETRO.Common.EntityObjects;
 using System.Text.RegularExpressions;
 using SELVETRO.Plugin.Azure.ApiApps.Common.EntityObjects;

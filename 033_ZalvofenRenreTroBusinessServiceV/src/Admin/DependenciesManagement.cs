@@ -3,7 +3,6 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database;
 using System.Linq;
 using System;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 using System.IO;
 using System.Threading.Tasks;
 using System.ComponentModel;
@@ -216,7 +215,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                 // A failed or cancelled download leaves a partial file, which is deleted so a
                 // later call does not treat it as present.
                 File.Delete(fullPath);
-                LoggingHelper.Error(LoggingArea.AppBase, e.Error.ToString());
+                LoggingHelper.Error(LoggingArea.General, e.Error.ToString());
             }
         }
         internal static bool CopyDependencies(string fileName, string serverName, string featureName,[CallerMemberName] string memberName = "")

@@ -7,8 +7,6 @@ using Zalvofen.RenreTro.BusinessService;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Managers.PluginManager;
-using Zalvofen.RenreTro.BusinessService.Messages;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.V2.Alert;
 using Newtonsoft.Json;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Microsoft.BizTalk.B2B.PartnerManagement;
+using FilterOperator = Microsoft.BizTalk.B2B.PartnerManagement.FilterOperator;
 using Microsoft.BizTalk.Edi.Shared;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using System.Transactions;
@@ -13,7 +14,6 @@ using Microsoft.BizTalk.ExplorerOM;
 using Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Data;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 using System.Reflection;
 using System.ComponentModel;
 

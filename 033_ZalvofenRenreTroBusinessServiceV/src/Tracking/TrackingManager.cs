@@ -11,6 +11,14 @@ using System.Linq;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using PipelineTrackingTypes = Microsoft.BizTalk.ExplorerOM.PipelineTrackingTypes;
+using TrackingTypes = Microsoft.BizTalk.ExplorerOM.TrackingTypes;
+using OrchestrationTrackingTypes = Microsoft.BizTalk.ExplorerOM.OrchestrationTrackingTypes;
+using Schema = Microsoft.BizTalk.ExplorerOM.Schema;
+using SchemaType = Microsoft.BizTalk.ExplorerOM.SchemaType;
+using SendPort = Microsoft.BizTalk.ExplorerOM.SendPort;
+using ReceivePort = Microsoft.BizTalk.ExplorerOM.ReceivePort;
+using Pipeline = Microsoft.BizTalk.ExplorerOM.Pipeline;
 #endregion
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
@@ -34,7 +42,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
         {
             this.bizTalkMgmtConnectionString = ConstructConnectionString(settings.mgmtDbSqlInstanceName, settings.mgmtDbName);
             this.explorerOM = new BtsCatalogExplorer { ConnectionString = this.bizTalkMgmtConnectionString };
-            var ruleengineDbSettings = Utility.CommonQueries.GetRuleEngineDbDetails(settings.mgmtDbSqlInstanceName,
+            var ruleengineDbSettings = GetRuleEngineDbDetails(settings.mgmtDbSqlInstanceName,
                 settings.mgmtDbName);
             if (ruleengineDbSettings != null)
             {
@@ -1108,6 +1116,30 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
         /// <summary>
         /// Uses Windows integrated security with a fixed connect timeout of 7 seconds.
         /// </summary>
+        private static RuleEngineDbDetails GetRuleEngineDbDetails(string mgmtDbSqlInstanceName, string mgmtDbName)
+        {
+            // 032's CommonQueries.GetRuleEngineDbDetails is internal to 032: the same query through the public DatabaseManager.
+            var dbConfigurations = new Zalvofen.RenreTro.BusinessService.Managers.Database.DatabaseManager().ExecuteSQLQuery(mgmtDbSqlInstanceName, mgmtDbName,
+                "SELECT RuleEngineDBServerName,RuleEngineDBName FROM adm_Group WITH (NOLOCK)");
+            var ruleEngineDb = new RuleEngineDbDetails();
+            if (dbConfigurations.Rows.Count > 0)
+            {
+                ruleEngineDb.SqlInstanceName = Convert.ToString(dbConfigurations.Rows[0]["RuleEngineDBServerName"]);
+                ruleEngineDb.DatabaseName = Convert.ToString(dbConfigurations.Rows[0]["RuleEngineDBName"]);
+                if (string.IsNullOrEmpty(ruleEngineDb.SqlInstanceName) || string.IsNullOrEmpty(ruleEngineDb.DatabaseName))
+                {
+                    return null;
+                }
+            }
+            return ruleEngineDb;
+        }
+
+        private class RuleEngineDbDetails
+        {
+            internal string SqlInstanceName;
+            internal string DatabaseName;
+        }
+
         private static string ConstructConnectionString(string dbServer, string db)
         {
             var result = string.Format("Data Source={0};Database={1};Connection Timeout={2};INTEGRATED SECURITY=sspi",

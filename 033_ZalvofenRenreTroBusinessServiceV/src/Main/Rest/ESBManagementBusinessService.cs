@@ -1,7 +1,6 @@
 #region NameSpace
 
 using System;
-using Zalvofen.RenreTro.BusinessService.Group;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.ComponentModel;

@@ -9,14 +9,9 @@ using System.ServiceModel;
 using System.ServiceModel.Web;
 using System.ServiceModel.Activation;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Interface;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Serialization;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.License;
-using Zalvofen.RenreTro.Communicator;
-using Zalvofen.RenreTro.BusinessService.RestHelper.Entity;
-using Zalvofen.RenreTro.BusinessService.FaultContract;
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
 {

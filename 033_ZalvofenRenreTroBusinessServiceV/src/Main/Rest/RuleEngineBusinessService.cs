@@ -11,8 +11,6 @@ using System.Web.Script.Serialization;
 using System.Xml.Linq;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
-using Zalvofen.RenreTro.BusinessService.V2.BRE;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 using Zalvofen.RenreTro.BusinessService.V2.ApiSecurity;
 using Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database;
 using Zalvofen.RenreTro.BusinessService.License;

@@ -1,6 +1,5 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
-using Zalvofen.RenreTro.Troubleshooter.EntityObjects;
 using Zalvofen.RenreTro.Troubleshooter.Helper;
 using System;
 using System.ComponentModel;

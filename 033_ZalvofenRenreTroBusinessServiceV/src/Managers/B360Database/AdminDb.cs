@@ -10,7 +10,6 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.IO;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
 {
@@ -110,7 +109,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             manageDependenciesRecord.lastUpdatedUser = Convert.ToString(rowDependent["LastUpdatedUser"]);
             // A missing update time falls back to the base UTC string from Helper rather than
             // null.
-            manageDependenciesRecord.lastUpdatedDateTime = rowDependent["LastUpdatedDateTime"] != DBNull.Value ? rowDependent["LastUpdatedDateTime"].ConvertToUTCDateTimeString() : Helper.GetBaseUTCDateTimeString();
+            manageDependenciesRecord.lastUpdatedDateTime = rowDependent["LastUpdatedDateTime"] != DBNull.Value ? Convert.ToDateTime(rowDependent["LastUpdatedDateTime"]).ConvertToUTCDateTimeString() : Helper.GetBaseUTCDateTimeString();
             return manageDependenciesRecord;
         }
 
@@ -193,7 +192,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             }
             catch (Exception ex)
             {
-                LoggingHelper.Error(LoggingArea.Resource, ex.ToString());
+                LoggingHelper.Error(LoggingArea.General, ex.ToString());
                 isFileExists = false;
             }
             fileSize = size;

@@ -12,6 +12,7 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.V2.Analytics;
 using Zalvofen.RenreTro.BusinessService.Main;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
 {
@@ -303,16 +304,16 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                                     {
                                         case "Receive Port":
                                             data.applicationStatus = artifactInfo.applicationStatus;
-                                            data.associatedTo = AssociatedTo.ReceivePort;
+                                            data.associatedTo = (int)ServiceInstanceAssociation.ReceivePort;
                                             data.receivePorts = artifactInfo.receivePort;
                                             break;
                                         case "Send Port":
                                             data.applicationStatus = artifactInfo.applicationStatus;
-                                            data.associatedTo = AssociatedTo.SendPort;
+                                            data.associatedTo = (int)ServiceInstanceAssociation.SendPort;
                                             data.sendPorts = artifactInfo.sendPort;
                                             break;
                                         default:
-                                            data.associatedTo = AssociatedTo.None;
+                                            data.associatedTo = (int)ServiceInstanceAssociation.Unknown;
                                             break;
                                     }
 
@@ -331,18 +332,18 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                                             name = data.serviceName
                                         };
                                         data.applicationStatus = artifactInfo.applicationStatus;
-                                        data.associatedTo = AssociatedTo.Orchestration;
+                                        data.associatedTo = (int)ServiceInstanceAssociation.Orchestration;
                                         data.orchestrations = gor.orchestration;
                                     }
                                     else
                                     {
 
-                                        data.associatedTo = AssociatedTo.None;
+                                        data.associatedTo = (int)ServiceInstanceAssociation.Unknown;
                                     }
                                 }
                                 else
                                 {
-                                    data.associatedTo = AssociatedTo.None;
+                                    data.associatedTo = (int)ServiceInstanceAssociation.Unknown;
                                 }
                                 _nodes.Add(data);
                             }
@@ -1260,32 +1261,32 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                 if (dr["IsPaused"] != DBNull.Value)
                 {
                     aservice.isPaused = Convert.ToBoolean(dr["IsPaused"])
-                        ? ChoiceYesNoUnknown.Yes
-                        : ChoiceYesNoUnknown.No;
+                        ? ChoiceYesNoUnknown.YES
+                        : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {
-                    aservice.isPaused = ChoiceYesNoUnknown.Unknown;
+                    aservice.isPaused = ChoiceYesNoUnknown.UNKNOWN;
                 }
                 if (dr["IsRunning"] != DBNull.Value)
                 {
                     aservice.isRunning = Convert.ToBoolean(dr["IsRunning"])
-                        ? ChoiceYesNoUnknown.Yes
-                        : ChoiceYesNoUnknown.No;
+                        ? ChoiceYesNoUnknown.YES
+                        : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {
-                    aservice.isRunning = ChoiceYesNoUnknown.Unknown;
+                    aservice.isRunning = ChoiceYesNoUnknown.UNKNOWN;
                 }
                 if (dr["IsLastExecutionSuccess"] != DBNull.Value)
                 {
                     aservice.isLastExecutionSuccessful = Convert.ToBoolean(dr["IsLastExecutionSuccess"])
-                        ? ChoiceYesNoUnknown.Yes
-                        : ChoiceYesNoUnknown.No;
+                        ? ChoiceYesNoUnknown.YES
+                        : ChoiceYesNoUnknown.NO;
                 }
                 else
                 {
-                    aservice.isLastExecutionSuccessful = ChoiceYesNoUnknown.Unknown;
+                    aservice.isLastExecutionSuccessful = ChoiceYesNoUnknown.UNKNOWN;
                 }
                 if (dr["LastException"] != DBNull.Value)
                 {

@@ -10,7 +10,6 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Text;
 using System.Linq;
 using System.Web.Script.Serialization;
-using Zalvofen.RenreTro.BusinessService.V2.Utility;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
 {

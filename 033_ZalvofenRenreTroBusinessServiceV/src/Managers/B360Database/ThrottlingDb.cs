@@ -171,9 +171,9 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             foreach (DataRow thrRow in dt.Rows)
             {
                 var occuredTime = Convert.ToDateTime(thrRow["TimeStamp"]);
-                // A NULL ThrottlingType column maps to none. Any non-null text that is not an enum
+                // A NULL ThrottlingType column maps to NotPresent. Any non-null text that is not an enum
                 // name or number makes Enum.Parse throw, and that aborts the whole read.
-                ThrottlingType throttlingType = ThrottlingType.none;
+                ThrottlingType throttlingType = ThrottlingType.NotPresent;
                 if (thrRow["ThrottlingType"] != DBNull.Value)
                     throttlingType = (ThrottlingType)Enum.Parse(typeof(ThrottlingType), Convert.ToString(thrRow["ThrottlingType"]));
 

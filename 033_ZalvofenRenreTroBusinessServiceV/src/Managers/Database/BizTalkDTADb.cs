@@ -42,7 +42,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
             PartContentType partContentType = PartContentType.Unknown;
             // Assigned outside the try, so an error here escapes the method instead of being
             // recorded as a parse error.
-            string installDirectory = B360Database.AdminDb.GetBizTalkInstallDirectory();
+            string installDirectory = BusinessService.Managers.Database.B360Database.AdminDb.GetBizTalkInstallDirectory();
             try
             {
                 DatabaseManager oDbManager = new DatabaseManager();
@@ -67,12 +67,12 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
                     if (strContent.StartsWith("<") && strContent.EndsWith(">"))
                     {
                         parsed = true;
-                        partContentType = PartContentType.XML;
+                        partContentType = PartContentType.Xml;
                     }
                     else if (!strContent.Contains("\0\0\0\0"))
                     {
                         parsed = true;
-                        partContentType = PartContentType.Text;
+                        partContentType = PartContentType.FlatFile;
                     }
                     else
                     {

@@ -13,7 +13,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
         {
             BizTalkDTADetail objBizTalkDTADetail = new BizTalkDTADetail();
 
-            Managers.Database.DatabaseManager dbMan = new Managers.Database.DatabaseManager();
+            BusinessService.Managers.Database.DatabaseManager dbMan = new BusinessService.Managers.Database.DatabaseManager();
             System.Data.DataTable dtAdmActivity = dbMan.ExecuteSQLQuery(setting.mgmtDbSqlInstanceName, setting.mgmtDbName, "SELECT * FROM adm_Group WITH (NOLOCK)");
 
             try
