@@ -5,7 +5,6 @@ using System.ServiceModel.Web;
 using Zalvofen.RenreTro.WCFService.Utility;
 using Zalvofen.RenreTro.BusinessService.Main;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Utilities;
 
 namespace Zalvofen.RenreTro.WCFService
 {

@@ -5,7 +5,6 @@ using System.ServiceModel.Web;
 using Zalvofen.RenreTro.WCFService.Utility;
 
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Exceptions;
 using Zalvofen.RenreTro.BusinessService.Main;
 
 namespace Zalvofen.RenreTro.WCFService

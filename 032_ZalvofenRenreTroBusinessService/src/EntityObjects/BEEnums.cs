@@ -22,7 +22,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         Stopped,
         [EnumMember]
         Completed,
-        
+        [EnumMember] Expiry
     }
 
     /// <summary>

@@ -768,7 +768,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "ThrottlingSettings", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/analytics/1.0")]
-    public class ThrottlingSettings : object, System.Runtime.Serialization.IExtensibleDataObject
+    public partial class ThrottlingSettings : object, System.Runtime.Serialization.IExtensibleDataObject
     {
         public System.Runtime.Serialization.ExtensionDataObject ExtensionData { get; set; }
     }

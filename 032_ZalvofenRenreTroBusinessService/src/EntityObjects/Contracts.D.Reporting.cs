@@ -54,6 +54,8 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetRPDashboardsResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/reporting/1.0")]
     public class GetRPDashboardsResponse : BaseResponse
     {
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue = false)]
+        public Reports dashboards { get; set; }
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "CreateRPScheduleResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/reporting/1.0")]

@@ -195,7 +195,10 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         [EnumMember]GetEventLogsDataCount = 13,
         [EnumMember]GetMessageBoxKPI = 14,
         [EnumMember]GetSecureSQLQueryResult = 15,
-        [EnumMember]GetPerformanceData = 16
+        [EnumMember]GetPerformanceData = 16,
+        [EnumMember]SystemOverview = 17,
+        [EnumMember]TopDatabases = 18,
+        [EnumMember]EventLogHits = 19
     }
 
     [GeneratedCode("System.Runtime.Serialization", "4.0.0.0")]

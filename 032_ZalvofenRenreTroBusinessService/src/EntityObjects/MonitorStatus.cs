@@ -25,6 +25,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         NotConfigured,
 
         [EnumMember]
-        MonitorError
+        MonitorError,
+        [EnumMember] Disabled
     }
 }

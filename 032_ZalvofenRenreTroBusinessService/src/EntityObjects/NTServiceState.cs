@@ -25,6 +25,9 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         Resume,
 
         [EnumMember]
-        Restart
+        Restart,
+
+        [EnumMember]
+        NotFound
     }
 }

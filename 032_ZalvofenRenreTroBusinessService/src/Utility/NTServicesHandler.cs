@@ -123,7 +123,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             }
         }
 
-        internal static void RestartNTService(string serviceName)
+        public static void RestartNTService(string serviceName)
         {
             ServiceController sc = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == serviceName);
             if (sc != null)
@@ -165,7 +165,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             }
         }
 
-        internal static NTServiceState GetNTServiceStatus(string serviceName)
+        public static NTServiceState GetNTServiceStatus(string serviceName)
         {
             ServiceController sc = ServiceController.GetServices().FirstOrDefault(s => s.ServiceName == serviceName);
             if (sc != null)

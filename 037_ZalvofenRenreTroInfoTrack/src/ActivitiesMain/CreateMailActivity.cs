@@ -1,6 +1,5 @@
 using System.Timers;
 using Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create;
-using Zalvofen.RenreTro.InfoTrack.Factory;
 using Zalvofen.RenreTro.InfoTrack.Interfaces;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using log4net;

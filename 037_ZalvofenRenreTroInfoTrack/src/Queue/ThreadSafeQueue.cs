@@ -6,7 +6,7 @@ namespace Zalvofen.RenreTro.InfoTrack.Queue
     /// <summary>
     /// The implementaion of Thread safe version of System.Collections.Queue
     /// </summary>
-    internal class ThreadSafeQueue : Queue
+    internal class ThreadSafeQueue : System.Collections.Queue
     {
         /// <summary>
         /// False once Close runs; Dequeue then returns null even if Enqueue adds items afterwards.

@@ -307,8 +307,8 @@ namespace Zalvofen.RenreTro.WCFService.REST
             FilterDescriptor filterDescriptor = new FilterDescriptor
             {
                 member = "Type",
-                memberType = FilterMemberType.ActivityColumn,
-                filterOperator = FilterOperator.Equal,
+                memberType = FilterMemberType.String,
+                filterOperator = FilterOperator.IsEqualTo,
                 value = "Error"
             };
 

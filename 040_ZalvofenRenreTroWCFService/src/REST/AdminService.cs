@@ -8,6 +8,8 @@ using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using System.ServiceModel.Web;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.WCFService.Utility;
+using AdminBusinessService = Zalvofen.RenreTro.BusinessService.Main.AdminBusinessService;
+using IdentityHelper = Zalvofen.RenreTro.WCFService.Utility.IdentityHelper;
 
 namespace Zalvofen.RenreTro.WCFService.REST
 {
@@ -272,7 +274,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             {
                 using (IdentityHelper.GetIdentity().Impersonate())
                 {
-                    return AdminBusinessService.GetRenreTroInfo();
+                    return AdminBusinessService.GetRenreTroInfoResponse();
                 }
             }
             catch (Exception exp)
@@ -1362,23 +1364,19 @@ namespace Zalvofen.RenreTro.WCFService.REST
 
         public PurgePolicies SetPurgingPolicyRequestSample()
         {
-            // One policy per monitoring module. Each pairs a time unit with a length, so LogData
-            // at WeeksOld with 5 means data older than five weeks.
-            PurgePolicy messageBoxPolicy = new PurgePolicy { monitoringModule = MonitoringModule.MessageBoxViewer, timeUnit = TimeUnit.WeeksOld, timeLength = 1 };
-            PurgePolicy backupAndDRPolicy = new PurgePolicy { monitoringModule = MonitoringModule.BackupandDR, timeUnit = TimeUnit.DaysOld, timeLength = 1 };
-            PurgePolicy alarmsPolicy = new PurgePolicy { monitoringModule = MonitoringModule.NotificationCallRecords, timeUnit = TimeUnit.MonthsOld, timeLength = 1 };
-            PurgePolicy logsPolicy = new PurgePolicy { monitoringModule = MonitoringModule.LogData, timeUnit = TimeUnit.WeeksOld, timeLength = 5 };
-            PurgePolicy dataMonitoringPolicy = new PurgePolicy { monitoringModule = MonitoringModule.DataMonitoring, timeUnit = TimeUnit.DaysOld, timeLength = 1 };
-            PurgePolicy rulesEngineUsageStatsPolicy = new PurgePolicy { monitoringModule = MonitoringModule.RulesEngineUsageStats, timeUnit = TimeUnit.MonthsOld, timeLength = 6 };
+            // One policy per monitoring module. Each pairs a time unit with a length, so MonitoringLogState
+            // at Week with 5 means data older than five weeks.
+            PurgePolicy messageBoxPolicy = new PurgePolicy { monitoringModule = MonitoringModule.BizTalkHealthMonitor, timeUnit = TimeUnit.Week, timeLength = 1 };
+            PurgePolicy alarmsPolicy = new PurgePolicy { monitoringModule = MonitoringModule.AlertNotification, timeUnit = TimeUnit.Month, timeLength = 1 };
+            PurgePolicy logsPolicy = new PurgePolicy { monitoringModule = MonitoringModule.MonitoringLogState, timeUnit = TimeUnit.Week, timeLength = 5 };
+            PurgePolicy dataMonitoringPolicy = new PurgePolicy { monitoringModule = MonitoringModule.ProcessMonitoring, timeUnit = TimeUnit.Day, timeLength = 1 };
             // The policies are added in a fixed order, one per module, and no module appears
             // twice.
             PurgePolicies purgePolicies = new PurgePolicies();
             purgePolicies.Add(messageBoxPolicy);
-            purgePolicies.Add(backupAndDRPolicy);
             purgePolicies.Add(alarmsPolicy);
             purgePolicies.Add(logsPolicy);
             purgePolicies.Add(dataMonitoringPolicy);
-            purgePolicies.Add(rulesEngineUsageStatsPolicy);
             return purgePolicies;
         }
 
@@ -1390,7 +1388,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             {
                 context = GetSampleBaseRequestContext(Guid.NewGuid().ToString(), "environment", "mgmtDb", "mgmtSql"),
                 company = "Zalvofen",
-                environmentType = LicenseRequestEnvrionmentType.Test,
+                environmentType = LicenseRequestEnvrionmentType.NonProduction,
             };
             return request;
         }
@@ -1470,7 +1468,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 domain = Environment.MachineName,
                 isRole = false,
                 userName = "sample.user",
-                operation = UserAccessPolicyOperation.AddOrUpdate,
+                operation = UserAccessPolicyOperation.Add,
                 serviceBusIdentity = "sample.user@tenant.example",
                 userAccessPolicy = GetSampleUserAccessPolicy()
             };
@@ -1522,7 +1520,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             {
                 article = kbArticle,
                 operation = KnowledgebaseOperation.Add,
-                sourceType = KnowledgebaseSourceType.Central,
+                sourceType = KnowledgebaseSourceType.EventLog,
                 sourceId = (new Random()).Next(4000).ToString()
             };
             return result;
@@ -1537,7 +1535,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         {
             AddKnowledgebaseArticleRequest request = new AddKnowledgebaseArticleRequest()
             {
-                sourceType = KnowledgebaseSourceType.Central,
+                sourceType = KnowledgebaseSourceType.EventLog,
                 sourceId = (new Random()).Next(4000).ToString(),
                 article = GetSampleKBArticle(),
                 tagValues = (new NameValueList()
@@ -1554,7 +1552,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             EditKnowledgebaseArticleRequest request = new EditKnowledgebaseArticleRequest()
             {
                 article = GetSampleKBArticle(),
-                sourceType = KnowledgebaseSourceType.Central,
+                sourceType = KnowledgebaseSourceType.EventLog,
                 sourceId = (new Random()).Next(4000).ToString(),
                 articleId = Guid.NewGuid().ToString(),
                 tagValues = (new NameValueList()
@@ -1570,7 +1568,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         {
             DeleteKnowledgebaseArticleRequest request = new DeleteKnowledgebaseArticleRequest()
             {
-                sourceType = KnowledgebaseSourceType.Central,
+                sourceType = KnowledgebaseSourceType.EventLog,
                 sourceId = (new Random()).Next(4000).ToString(),
                 articleId = Guid.NewGuid().ToString()
             };
@@ -1583,7 +1581,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             // value.
             DeleteKnowledgebaseArticlesBulkRequest request = new DeleteKnowledgebaseArticlesBulkRequest()
             {
-                sourceType = KnowledgebaseSourceType.Central,
+                sourceType = KnowledgebaseSourceType.EventLog,
                 sourceArticleIds = (new NameValueList()
                 { 
                     new NameValue(){PropKey = (new Random()).Next(4000).ToString(), PropValue = Guid.NewGuid().ToString()},
@@ -1658,10 +1656,10 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 serviceName = "MBVActivity",
                 serviceFriendlyName = "MBV Activity"
             };
-            // The sample uses the Remove operation on a single service.
+            // The sample uses the Stop operation on a single service.
             ManageMonitoringServicesRequest message = new ManageMonitoringServicesRequest()
             {
-                operation = MonitoringServiceOperation.Remove,
+                operation = MonitoringServiceOperation.Stop,
                 services = new MonitoringServices()
                 { 
                     service
@@ -1709,9 +1707,9 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 {
                     // The sample filter matches Type equal to Error and is combined with logical
                     // OR.
-                    FilterDescriptor fd = new FilterDescriptor() { member = "Type", memberType = FilterMemberType.Property, filterOperator = FilterOperator.IsEqualTo, value = "Error" };
+                    FilterDescriptor fd = new FilterDescriptor() { member = "Type", memberType = FilterMemberType.String, filterOperator = FilterOperator.IsEqualTo, value = "Error" };
                     FilterDescriptorCollection fdStateCollection = new FilterDescriptorCollection() { fd };
-                    CompositeFilter composite = new CompositeFilter() { compositeFilterLogicalOperator = CompositeFilterLogicalOperator.LogicalOr, filterDescriptorCollection = fdStateCollection };
+                    CompositeFilter composite = new CompositeFilter() { compositeFilterLogicalOperator = CompositeFilterLogicalOperator.Or, filterDescriptorCollection = fdStateCollection };
                     SaveQueryRequest request = new SaveQueryRequest()
                     {
                         context = GetSampleBaseRequestContext(environmentId, name, mgmtDbName, mgmtDbSqlInstanceName),
@@ -1719,7 +1717,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                         {
                             id = Guid.NewGuid().ToString(),
                             name = "sample query",
-                            queryType = SaveQueryType.InProcessServiceInstance,
+                            queryType = SaveQueryType.MessageBoxServiceInstance,
                             querySubType = "All in-process service instance",
                             maxMatches = 10,
                             showInDashboard = true,
@@ -1742,11 +1740,11 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 // Failures here also return null, not an error response.
                 using (IdentityHelper.GetIdentity().Impersonate())
                 {
-                    FilterDescriptor fd = new FilterDescriptor() { member = "Type", memberType = FilterMemberType.Property, filterOperator = FilterOperator.IsEqualTo, value = "Error" };
+                    FilterDescriptor fd = new FilterDescriptor() { member = "Type", memberType = FilterMemberType.String, filterOperator = FilterOperator.IsEqualTo, value = "Error" };
                     FilterDescriptorCollection fdStateCollection = new FilterDescriptorCollection();
                     fdStateCollection.Add(fd);
                     CompositeFilter composite = new CompositeFilter();
-                    composite.compositeFilterLogicalOperator = CompositeFilterLogicalOperator.LogicalOr;
+                    composite.compositeFilterLogicalOperator = CompositeFilterLogicalOperator.Or;
                     composite.filterDescriptorCollection = fdStateCollection;
                     DeleteSavedQueryRequest request = new DeleteSavedQueryRequest()
                     {
@@ -1769,7 +1767,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
             {
                 isEnabled = true,
                 serviceBusEncryptedKey = "encrypted key generated from portal",
-                operation = ServiceBusRegistrationOperation.EnabledOrModified
+                operation = ServiceBusRegistrationOperation.Update
             };
             return request;
         }
@@ -1798,7 +1796,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     environmentSettings = new BizTalkEnvironmentSetting() { id = environmentId },
                     callerReference = "REST-SAMPLE"
                 },
-                operation = SystemProfileOperation.Modify,
+                operation = SystemProfileOperation.Update,
                 systemProfile = sample
             };
             return request;
@@ -1823,7 +1821,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         {
             // The environment id is expanded into full settings, and those fields are then copied
             // into the sample context.
-            BizTalkEnvironmentSetting environmentSetting = environmentId.EnrichBizTalkEnvironmentSetting();
+            BizTalkEnvironmentSetting environmentSetting = RestHelper.EnrichBizTalkEnvironmentSetting(environmentId);
 
             LicenseRequest licenseRequest = new LicenseRequest()
             {
@@ -1833,8 +1831,8 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 renewedUserEmail = "jane.doe@mail.example",
                 agreeTerms = true,
                 enableAutoRenewal = false,
-                environmentType = LicenseEnvironmentType.UAT,
-                productLicenseType = ProductLicenseType.Professional
+                environmentType = LicenseEnvironmentType.NonProduction,
+                productLicenseType = ProductLicenseType.Commercial
             };
 
             // The sample requests automatic activation, since isManualActivation is false.

@@ -337,7 +337,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                 // to agree, here a string equality test on the Type column.
                                 member = "Type",
                                 memberType = FilterMemberType.String,
-                                filterOperator = FilterOperator.EqualsTo,
+                                filterOperator = FilterOperator.IsEqualTo,
                                 value = "Error"
                             }    
                         }}

@@ -1044,7 +1044,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     new SMTPSetting
                     {
                         adminEmailAddress = "testemail@yourdomain.com",
-                        authentication = SMTPAuthentication.BasicAuthentication,
+                        authentication = SMTPAuthentication.UsernamePassword,
                         isDisabled = false,
                         userName = "your username",
                         password = "your password",
@@ -1074,7 +1074,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     new SMTPSetting
                     {
                         adminEmailAddress = "testemail@yourdomain.com",
-                        authentication = SMTPAuthentication.BasicAuthentication,
+                        authentication = SMTPAuthentication.UsernamePassword,
                         isDisabled = false,
                         userName = "your username",
                         password = "your password",
@@ -1581,7 +1581,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                         monitorGroupType = "Possible Values: BizTalk, Application, BizTalkEnvironment, SqlServerInstance",
                         monitorName = "NTService Plugin name. Possible Values: Application(Orchestrations, SendPorts,ReceiveLocations, Service Instances), BizTalk (EventLogs, System Resources, Disks, NTService), SQLServerInstance(SqlJobs), BizTalkEnvironment(Database Query, WebEndpoints, HostInstances)",
                         serializedMonitorConfig = @"serialized UI in xml format Ex: (&lt;MonitoringNTServices xmlns:i='http://www.w3.org/2001/XMLSchema-instance' xmlns:d1p2='http://www.vendor.example/renretro/schemas/plugin/NTService' xmlns='http://www.vendor.example/renretro/schemas/entity/alert/1.0'&gt;&lt;service&gt;&lt;d1p2:name&gt;AdobeFlashPlayerUpdateSvc&lt;/d1p2:name&gt;&lt;d1p2:displayName&gt;Adobe Flash Player Update Service&lt;/d1p2:displayName&gt;&lt;d1p2:serverName&gt;SAMPLESERVER&lt;/d1p2:serverName&gt;&lt;d1p2:processId&gt;0&lt;/d1p2:processId&gt;&lt;d1p2:state&gt;Stopped&lt;/d1p2:state&gt;&lt;d1p2:startMode&gt;Manual&lt;/d1p2:startMode&gt;&lt;d1p2:logOnAs&gt;LocalSystem&lt;/d1p2:logOnAs&gt;&lt;d1p2:expectedState&gt;Running&lt;/d1p2:expectedState&gt;&lt;/service&gt;&lt;service&gt;&lt;d1p2:name&gt;AeLookupSvc&lt;/d1p2:name&gt;&lt;d1p2:displayName&gt;Application Experience&lt;/d1p2:displayName&gt;&lt;d1p2:serverName&gt;SAMPLESERVER&lt;/d1p2:serverName&gt;&lt;d1p2:processId&gt;0&lt;/d1p2:processId&gt;&lt;d1p2:state&gt;Stopped&lt;/d1p2:state&gt;&lt;d1p2:startMode&gt;Manual&lt;/d1p2:startMode&gt;&lt;d1p2:logOnAs&gt;localSystem&lt;/d1p2:logOnAs&gt;&lt;d1p2:expectedState&gt;Running&lt;/d1p2:expectedState&gt;&lt;/service&gt;&lt;/MonitoringNTServices&gt;)",
-                        operation = ManageOperation.Save
+                        operation = ManageOperation.Update
                     };
                 }
             }

@@ -2,6 +2,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using Zalvofen.RenreTro.WCFService.Utility;
+using IAnalyticsDataService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IAnalyticsDataService;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -170,7 +171,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         /// <summary>
         /// Deletes the flows whose uids are listed in the request.
         /// </summary>
-        public DeleteFlowResponse DeleteFlows(DeleteFlowRequest deleteFlowRequest)
+        public DeleteFlowResponse DeleteFlow(DeleteFlowRequest deleteFlowRequest)
         {
             try
             {
@@ -425,7 +426,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         /// <summary>
         /// Accepts an uploaded file as a stream together with its name and a target section.
         /// </summary>
-        public FileUploadResponse UploadFile(Stream fileStream, string fileName, FileUpload fileUploadSection )
+        public FileUploadResponse UploadFile(Stream fileStream, string fileName, string filePath)
         {
             try
             {
@@ -435,7 +436,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 {
                     // The stream is handed on as it is. This method does not read, close or
                     // dispose it.
-                    return AnalyticsDataBusinessService.UploadFile(fileStream, fileName, fileUploadSection);
+                    return AnalyticsDataBusinessService.UploadFile(fileStream, fileName, (FileUpload)Enum.Parse(typeof(FileUpload), filePath, true));
                 }
             }
             catch(Exception ex)
@@ -915,7 +916,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
         /// <summary>
         /// Lists the report dashboards for an environment.
         /// </summary>
-        public GetRPDashboardResponse GetRPDashboards(string environmentId)
+        public GetRPDashboardsResponse GetRPDashboards(string environmentId)
         {
             try
             {
@@ -923,13 +924,14 @@ namespace Zalvofen.RenreTro.WCFService.REST
                 using (IdentityHelper.GetIdentity().Impersonate())
                 {
                     // The environment id is forwarded unchanged.
-                    return AnalyticsDataBusinessService.GetRPDashboards(environmentId);
+                    var response = AnalyticsDataBusinessService.GetRPDashboards(environmentId);
+                    return new GetRPDashboardsResponse { success = response.success, errors = response.errors, dashboards = response.dashboards };
                 }
             }
             catch (Exception ex)
             {
                 // On failure, the dashboard list is empty.
-                return new GetRPDashboardResponse { success = false, errors = ExceptionHelper.CreateBaseErrors(ex) };
+                return new GetRPDashboardsResponse { success = false, errors = ExceptionHelper.CreateBaseErrors(ex) };
             }
         }
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Text;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
-using Zalvofen.RenreTro.BusinessService.Utilities;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using Zalvofen.RenreTro.WCFService.Utility;
 using Newtonsoft.Json;

@@ -1631,7 +1631,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             new SendPort { name = "Send Port Name2 (only send port name required, other properties are auto generated)" }
                         },
                         applicationName = "Application Name(Ex: BizTalk Application 1)",
-                        operation = SendPortOperation.Disable
+                        operation = SendPortOperation.Stop
                     };
                 }
             }
@@ -1731,7 +1731,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             new SendPortGroup { name = "Send Port Name2 (only send port name required, other properties are auto generated)" }
                         },
                         applicationName = "Application Name(Ex: BizTalk Application 1)",
-                        operation = SendPortGroupOperation.Disable
+                        operation = SendPortGroupOperation.Stop
                     };
                 }
             }
@@ -1772,7 +1772,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                         // combining of filters is shown.
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -1780,7 +1780,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.OrchestrationByQuery
+                            queryType = SearchArtifactQueryType.Orchestration
                         }
                     };
                 }
@@ -1819,7 +1819,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -1827,7 +1827,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.SendPortByQuery
+                            queryType = SearchArtifactQueryType.SendPort
                         }
                     };
                 }
@@ -1866,7 +1866,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -1874,7 +1874,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.SendPortGroupByQuery
+                            queryType = SearchArtifactQueryType.SendPortGroup
                         }
                     };
                 }
@@ -1913,7 +1913,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -1921,7 +1921,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.ReceivePortByQuery
+                            queryType = SearchArtifactQueryType.ReceivePort
                         }
                     };
                 }
@@ -1960,7 +1960,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -1968,7 +1968,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.ReceiveLocationByQuery
+                            queryType = SearchArtifactQueryType.ReceiveLocation
                         }
                     };
                 }
@@ -2007,7 +2007,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -2015,7 +2015,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.PipelineByQuery
+                            queryType = SearchArtifactQueryType.Pipeline
                         }
                     };
                 }
@@ -2054,7 +2054,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -2062,7 +2062,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.SchemaByQuery
+                            queryType = SearchArtifactQueryType.Schema
                         }
                     };
                 }
@@ -2101,7 +2101,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -2109,7 +2109,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.TransformByQuery
+                            queryType = SearchArtifactQueryType.Transform
                         }
                     };
                 }
@@ -2148,7 +2148,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     {
                                         member = "Type",
                                         memberType =
-                                            FilterMemberType.QueryRequestProperty,
+                                            FilterMemberType.String,
                                         filterOperator = FilterOperator.IsGreaterThan,
                                         value = "Error"
                                     }
@@ -2156,7 +2156,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                             },
                             maxMatches = 10,
                             queryString = "search string",
-                            queryType = SearchArtifactQueryType.ApplicationByQuery
+                            queryType = SearchArtifactQueryType.Application
                         }
                     };
                 }

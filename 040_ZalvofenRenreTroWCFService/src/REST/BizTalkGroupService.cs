@@ -1192,7 +1192,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     return new ExecuteBizTalkHostInstanceOperationRequest
                     {
                         context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { id = "c07c65a6-e4f7-4e0a-835d-99dca83d6460" }, callerReference = "REST-SAMPLE" },
-                        operation = BizTalkHostInstanceOperation.Resume,
+                        operation = BizTalkHostInstanceOperation.Start,
                         hostName = "host name"
                     };
                 }
@@ -1214,7 +1214,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     return new ExecuteBizTalkHostInstanceOperationBulkRequest
                     {
                         context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { id = "c07c65a6-e4f7-4e0a-835d-99dca83d6460" }, callerReference = "REST-SAMPLE" },
-                        operation = BizTalkHostInstanceOperation.Resume,
+                        operation = BizTalkHostInstanceOperation.Start,
                         hostInstances = new BizTalkHostInstances { new BizTalkHostInstance { name = "host name 1" }, new BizTalkHostInstance { name = "host name 2" } }
                     };
                 }
@@ -1245,7 +1245,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     // The member name is matched as a standard field. The filter
                                     // selects audit entries whose Type contains the text Error.
                                     member = "Type",
-                                    memberType = FilterMemberType.Standard,
+                                    memberType = FilterMemberType.String,
                                     filterOperator = FilterOperator.Contains,
                                     value = "Error"
                                 }
@@ -1279,7 +1279,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                 new FilterDescriptor
                                 {
                                     member = "Type",
-                                    memberType = FilterMemberType.Standard,
+                                    memberType = FilterMemberType.String,
                                     filterOperator = FilterOperator.Contains,
                                     value = "Error"
                                 }

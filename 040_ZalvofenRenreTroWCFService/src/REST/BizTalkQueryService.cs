@@ -1,9 +1,7 @@
 using Zalvofen.RenreTro.BusinessService;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
-using Zalvofen.RenreTro.BusinessService.Main.Security;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
-using Zalvofen.RenreTro.WCFService.Security;
 using Zalvofen.RenreTro.WCFService.Utility;
 using System;
 using System.ServiceModel;
@@ -702,7 +700,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor = new FilterDescriptor()
                     {
                         member = "Type",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "Error"
                     };
@@ -725,7 +723,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     {
                         maxMatches = 10,
                         compositeFilter = sampleCompositeFilter,
-                        queryType = QueryType.GetServiceInstances
+                        queryType = QueryType.AllInProgressServiceInstances
                     };
 
                     // The outer maxMatches is the value that ExecuteServiceInstanceQuery passes to
@@ -827,7 +825,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor = new FilterDescriptor()
                     {
                         member = "Type",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "Error"
                     };
@@ -847,7 +845,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     {
                         maxMatches = 10,
                         compositeFilter = sampleCompositeFilter,
-                        queryType = QueryType.GetServiceInstances
+                        queryType = QueryType.AllInProgressServiceInstances
                     };
 
                     // No outer maxMatches is set here, so the type's default value is the one
@@ -885,7 +883,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor = new FilterDescriptor()
                     {
                         member = "Type",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "Error"
                     };
@@ -943,7 +941,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor = new FilterDescriptor()
                     {
                         member = "Type",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "Error"
                     };
@@ -953,7 +951,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor1 = new FilterDescriptor()
                     {
                         member = "Schema Name",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "http://HelloWorld.InvoiceSchema#Invoice"
                     };
@@ -963,7 +961,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     FilterDescriptor sampleDescriptor2 = new FilterDescriptor()
                     {
                         member = "InvoiceNumber",
-                        memberType = FilterMemberType.DataColumn,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.Contains,
                         value = "1234"
                     };

@@ -6,6 +6,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using Zalvofen.RenreTro.WCFService.Utility;
+using IEDIManagementService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IEDIManagementService;
 
 namespace Zalvofen.RenreTro.WCFService.REST
 {
@@ -988,7 +989,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     var filterDescription = new FilterDescriptor()
                     {
                         member = "Direction",
-                        memberType = FilterMemberType.Context,
+                        memberType = FilterMemberType.String,
                         filterOperator = FilterOperator.IsEqualTo,
                         value = "0"
                     };

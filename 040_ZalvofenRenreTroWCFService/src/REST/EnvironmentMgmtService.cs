@@ -6,6 +6,7 @@ using Zalvofen.RenreTro.WCFService.Utility;
 using System.ServiceModel.Activation;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
+using EnvironmentMgmtBusinessService = Zalvofen.RenreTro.BusinessService.Main.Rest.EnvironmentMgmtBusinessService;
 
 namespace Zalvofen.RenreTro.WCFService.REST
 {

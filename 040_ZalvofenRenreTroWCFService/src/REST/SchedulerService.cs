@@ -478,8 +478,8 @@ namespace Zalvofen.RenreTro.WCFService.REST
                        new FilterDescriptor
                         {
                             member = "Type",
-                            memberType = FilterMemberType.Data,
-                            filterOperator = FilterOperator.Equal,
+                            memberType = FilterMemberType.String,
+                            filterOperator = FilterOperator.IsEqualTo,
                             value = "Error"
                         },
                     };
@@ -501,7 +501,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                         messageErrorOperator = MinMessagesOperator.GreaterThan,
                         messageWarningCount = 10,
                         messageWarningOperator = MinMessagesOperator.GreaterThan,
-                        queryType = DataMonitorQueryType.InstanceMonitoring,
+                        queryType = DataMonitorQueryType.MessageBoxQuery,
                         querySubType = "All Service Instance",
                         compositeFilter = compositeFilter
                     };

@@ -1,5 +1,4 @@
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.LogService;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
 using Zalvofen.RenreTro.WCFService.Utility;

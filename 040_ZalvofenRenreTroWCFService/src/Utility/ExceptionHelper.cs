@@ -5,12 +5,11 @@ using System.ServiceModel;
 using System.Security.Principal;
 
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.Exceptions;
 using Zalvofen.RenreTro.BusinessService.Utility;
 
 namespace Zalvofen.RenreTro.WCFService.Utility
 {
-    class ExceptionHelper
+    static class ExceptionHelper
     {
         internal static BaseResponse CreateSystemExceptionResponse(Exception ex)
         {
@@ -29,11 +28,11 @@ namespace Zalvofen.RenreTro.WCFService.Utility
             return response;
         }
 
-        internal static BaseErrors CreateBaseErrors(Exception ex)
+        internal static BaseErrors CreateBaseErrors(this Exception ex)
         {
             try
             {
-                LoggingHelper.Error(LoggingArea.ExceptionHelper, ex.ToString());
+                LoggingHelper.Error(LoggingArea.General, ex.ToString());
             }
             catch
             {

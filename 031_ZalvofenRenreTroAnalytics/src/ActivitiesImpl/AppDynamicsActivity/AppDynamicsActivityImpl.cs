@@ -74,9 +74,9 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.AppDynamicsActivity
         /// </summary>
         public void Initialize()
         {
-            _analyticsServices = Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database.EnvironmentDb.GetAnalyticsServices();
+            _analyticsServices = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.EnvironmentDb.GetAnalyticsServices();
             var appDynamicsdata = _analyticsServices.Find(analytics => analytics.serviceName == "AppDynamics");
-            if (appDynamicsdata.isPaused == ChoiceYesNoUnknown.No)
+            if (appDynamicsdata.isPaused == ChoiceYesNoUnknown.NO)
             {
                 serviceStatus = CheckAppDynamicsAgentExistence();
                 if (serviceStatus != NTServiceState.NotFound)

@@ -15,6 +15,9 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService;
 using Zalvofen.RenreTro.BusinessService.License;
 
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+
+using ReceiveLocation = Microsoft.BizTalk.Deployment.Binding.ReceiveLocation;
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.ArtifactTrackerActivity
 {
     /// <summary>

@@ -31,7 +31,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.DynaTrace
                 tenant = dynatraceConfiguration.tenantId;
                 // The stored key is passed through EncryptToClient and then Decrypt, and the
                 // result is placed in the query string of every request.
-                apikey = General.RenreTroAESClient.Decrypt(General.RenreTroCryptoGraphyHandler.EncryptToClient(dynatraceConfiguration.apiKey));
+                apikey = General.RenreTroAESClient.Decrypt(Zalvofen.RenreTro.BusinessService.Utility.RenreTroCryptoGraphyHandler.EncryptToClient(dynatraceConfiguration.apiKey));
             }
         }
 

@@ -13,6 +13,8 @@ using PostSharp.Aspects;
 using Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc;
 using Zalvofen.RenreTro.Analytics.ActivitiesImpl.DynaTrace;
 
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.DynaTraceActivity
 {
     /// <summary>

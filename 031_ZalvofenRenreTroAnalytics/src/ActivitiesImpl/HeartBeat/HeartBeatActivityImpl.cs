@@ -5,7 +5,6 @@ using Zalvofen.RenreTro.Analytics.Database;
 using Zalvofen.RenreTro.Analytics.Utility.Common;
 using Zalvofen.RenreTro.Analytics.Utility.Logging;
 using Zalvofen.RenreTro.Analytics.Utility;
-using Zalvofen.RenreTro.Analytics.Utility.Exceptions;
 
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat
 {
@@ -78,7 +77,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat
 
         private static void UpdateDependency()
         {
-            var dependentFileList = RenreTro.BusinessService.V2.Managers.B360Database.AdminDb.GetDependentFileList(false);
+            var dependentFileList = RenreTro.BusinessService.Managers.Database.B360Database.AdminDb.GetDependentFileList(false);
             var analyticsDependentFiles = dependentFileList?.Where(q => q.section == "Analytics");
             var user = RenreTro.BusinessService.Utility.IdentityHelper.GetExecutingUser();
             var domainName = RenreTro.BusinessService.Utility.IdentityHelper.GetDomainName(user);
@@ -91,11 +90,11 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat
                 // The count is taken before the add so the change afterwards shows whether entries
                 // were added.
                 var destinationDependencyCount = dependentFile.destinationDependencyFileInfoList.Count;
-                RenreTro.BusinessService.V2.Managers.B360Database.AdminDb.AddDestinationDependencyIfNotExists(dependentFile.sourceDependencyFileInfoList, dependentFile.destinationDependencyFileInfoList);
+                RenreTro.BusinessService.Managers.Database.B360Database.AdminDb.AddDestinationDependencyIfNotExists(dependentFile.sourceDependencyFileInfoList, dependentFile.destinationDependencyFileInfoList);
                 // Dependencies are maintained only when the destination list changed.
                 if (dependentFile.destinationDependencyFileInfoList.Count != destinationDependencyCount)
                 {
-                    RenreTro.BusinessService.V2.Managers.B360Database.AdminDb.MaintainDependencies(dependentFile, domainName, userName, false);
+                    RenreTro.BusinessService.Managers.Database.B360Database.AdminDb.MaintainDependencies(dependentFile, domainName, userName, false);
                 }
             }
         }

@@ -9,6 +9,8 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc
     public enum PerfCounterType
     {
         Average=0,
-        Current=1
+        Current=1,
+        AverageTimer32 = Average,
+        Snapshot = Current
     }
 }

@@ -83,7 +83,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc
 
                 List<in_PerfCounterExpanded> dbCounters = AnalyticsDatabase.PerfDataDB.GetPerfCounterExpandedList();
 
-                foreach (var environment in ServiceDatabase.EnvironmentDb.GetMoniteredServers())
+                foreach (var environment in ServiceDatabase.EnvironmentDb.GetConfiguredEnvironments(false).SelectMany(env => ServiceDatabase.EnvironmentDb.GetMoniteredServers(env.id, null)))
                 {
                     int expandCounter = 0;
                     bool isServerTypeConfigured = false;

@@ -1,16 +1,12 @@
 using Zalvofen.RenreTro.Analytics.Interfaces;
-using Zalvofen.RenreTro.Analytics.Utility.Entity;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Globalization;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.V2.Reporting;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
-using Zalvofen.RenreTro.BusinessService.V2.Admin;
-using Zalvofen.RenreTro.BusinessService.V2.ServiceInstances;
 using Zalvofen.RenreTro.Analytics.Utility.Common;
 using Zalvofen.RenreTro.Analytics.Utility.Logging;
 using Newtonsoft.Json;
@@ -25,6 +21,12 @@ using System.Xml.Xsl;
 using System.Text;
 using System.Reflection;
 
+using DatabaseManager = Zalvofen.RenreTro.Analytics.Utility.Database.DatabaseManager;
+using SqlTableNames = Zalvofen.RenreTro.Analytics.Utility.Common.SqlTableNames;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using ReportingDB = Zalvofen.RenreTro.BusinessService.Reporting.ReportingDB;
+using ReportingBusiness = Zalvofen.RenreTro.BusinessService.Reporting.ReportingBusiness;
+using DependenciesManagement = Zalvofen.RenreTro.BusinessService.Admin.DependenciesManagement;
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting
 {
     class ReportingActivityImpl : IActivityImpl
@@ -51,7 +53,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting
         public void Initialize()
         {
             ReportingDB reportingDB = new ReportingDB();
-            var schedules = reportingDB.GetRPSchedules().ToList();
+            var schedules = reportingDB.GetRPSchedules(null).ToList();
             DateTime currentDate = DateTime.Now;
             // Initialize reads the server clock through DateTime.Now, while ExecuteReport reads
             // the regional setting through GetCurrentDateTime.
@@ -428,7 +430,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting
                 {
                     try
                     {
-                        object widgetData = ReportingBusiness.GetWidgetData(schedule.environmentId, dateTime, widget.dataparams.parameter.serviceObject, widget.dataparams.parameter.messageBoxServer, widget.dataparams.parameter.queryId);
+                        object widgetData = ReportingBusiness.GetWidgetData(schedule.environmentId, dateTime, widget.dataparams.parameter.serviceObject, widget.dataparams.parameter.messageBoxServer, widget.dataparams.parameter.queryId, null, null);
                         widget.dataparams.parameter.reportData = JsonConvert.SerializeObject(widgetData);
                         widget.dataparams.parameter.scheduleType = schedule.scheduleType;
                         widget.dataparams.parameter.dateFrom = dateTime.from;

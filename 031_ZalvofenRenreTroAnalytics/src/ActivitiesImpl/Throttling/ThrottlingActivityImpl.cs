@@ -11,6 +11,8 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using System.Configuration;
 using PostSharp.Aspects;
 
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
 {
     /// <summary>
@@ -107,7 +109,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
 
                     // A stopped in-process instance has no live counters, so a single OX2000
                     // warning is stored and both publishing and delivery collection are skipped.
-                    if (hostInstance.hostType == BizTalkHostType.InProcess && hostInstance.status != BizTalkHostInstanceStatus.Running)
+                    if (hostInstance.hostType == BizTalkHostType.InProcess && hostInstance.status != BizTalkHostInstanceStatus.Started)
                     {
                         logMessage = string.Format("Host Instance {0} on Server: {1} is not started. Status:{2}. So performance data won't be available, please start the host instance.", hostInstance.hostName, hostInstance.serverName, hostInstance.status);
                         LogWarning("CollectThrottlingPerfoCounters", logMessage);

@@ -10,6 +10,8 @@ using System.Timers;
 using Zalvofen.RenreTro.Analytics.ActivitiesMain;
 using Zalvofen.RenreTro.Analytics.Interfaces;
 
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.TrackingData
 {
     class TrackingDataActivityImpl : IActivityImpl

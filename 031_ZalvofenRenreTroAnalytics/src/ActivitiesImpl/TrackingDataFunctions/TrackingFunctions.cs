@@ -7,6 +7,9 @@ using Zalvofen.RenreTro.Analytics.Database;
 using System.Data.SqlClient;
 using Zalvofen.RenreTro.Analytics.Utility.Logging;
 
+using B360Database = Zalvofen.RenreTro.Analytics.Utility.Database.B360Database;
+
+using Databases = Zalvofen.RenreTro.Analytics.Utility.Database.Databases;
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.TrackingDataFunctions
 {
     static class TrackingFunctions

@@ -22,7 +22,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
 
     internal class bt_ReceivePort
     {
-        public int Id { get; set; }
+        public int nID { get; set; }
         public string nvcName { get; set; }
         public DateTime? DateModified { get; set; }
         public int nApplicationID { get; set; }
@@ -30,7 +30,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
 
     internal class bt_SendPort
     {
-        public int Id { get; set; }
+        public int nID { get; set; }
         public string nvcName { get; set; }
         public DateTime? DateModified { get; set; }
         public int nApplicationID { get; set; }
@@ -38,7 +38,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
 
     internal class bt_SendPortGroup
     {
-        public int Id { get; set; }
+        public int nID { get; set; }
         public string nvcName { get; set; }
         public int nApplicationID { get; set; }
         public DateTime? DateModified { get; set; }
@@ -50,7 +50,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
     /// </summary>
     internal class bt_Orchestration
     {
-        public int Id { get; set; }
+        public int nID { get; set; }
         public int nAssemblyID { get; set; }
         public string nvcFullName { get; set; }
         public DateTime? dtModified { get; set; }
@@ -58,7 +58,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
 
     internal class bt_Assembly
     {
-        public int Id { get; set; }
+        public int nID { get; set; }
         public string nvcName { get; set; }
         public string nvcVersion { get; set; }
         public string nvcCulture { get; set; }

@@ -7,6 +7,8 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using MailBee.Security;
 using MailBee.SmtpMail;
 
+using B360Database = Zalvofen.RenreTro.Analytics.Utility.Database.B360Database;
+
 namespace Zalvofen.RenreTro.Analytics.Utility.Common
 {
     /// <summary>
@@ -39,9 +41,9 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
             // in SendEmail and ends up as a warning.
             authenticationmodes = new Dictionary<SMTPAuthentication, MailBee.AuthenticationMethods>()
             {
-                { SMTPAuthentication.NA, MailBee.AuthenticationMethods.None },
-                { SMTPAuthentication.BasicAuthentiaction, (MailBee.AuthenticationMethods)8 },
-                { SMTPAuthentication.Ntlm, (MailBee.AuthenticationMethods)128 }
+                { SMTPAuthentication.Anonymous, MailBee.AuthenticationMethods.None },
+                { SMTPAuthentication.UsernamePassword, (MailBee.AuthenticationMethods)8 },
+                { SMTPAuthentication.IntegratedWindowsAuthOverNtlm, (MailBee.AuthenticationMethods)128 }
             };
 
             sslModes = new Dictionary<SMTPSSLMode, SslStartupMode>()

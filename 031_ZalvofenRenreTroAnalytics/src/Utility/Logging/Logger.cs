@@ -7,6 +7,7 @@ using Zalvofen.RenreTro.Analytics.Utility.Common;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using log4net;
 
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
 namespace Zalvofen.RenreTro.Analytics.Utility.Logging
 {
     /// <summary>

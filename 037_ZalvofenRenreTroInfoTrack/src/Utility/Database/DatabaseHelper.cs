@@ -14,7 +14,14 @@ using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.DataStructures;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
 using Newtonsoft.Json;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 using SqlTypes = System.Data.SqlTypes;
+using EventLogData = Zalvofen.RenreTro.InfoTrack.DataStructure.EventLogData;
+using SqlTableNames = Zalvofen.RenreTro.InfoTrack.Utility.Common.SqlTableNames;
+using SqlStoredProcedureNames = Zalvofen.RenreTro.InfoTrack.Utility.Common.SqlStoredProcedureNames;
+using GlobalProperties = Zalvofen.RenreTro.BusinessService.Utility.GlobalProperties;
+using Constants = Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants;
+using ServiceBusRegistration = Zalvofen.RenreTro.InfoTrack.Utility.DataStructures.ServiceBusRegistration;
 
 namespace Zalvofen.RenreTro.InfoTrack.Utility.Database
 {

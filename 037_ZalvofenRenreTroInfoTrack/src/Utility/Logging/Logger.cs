@@ -2,6 +2,8 @@ using System;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using log4net;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
+using Constants = Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +17,7 @@ namespace Zalvofen.RenreTro.InfoTrack.Utility.Logging
     internal static class Logger
     {
         private const int EVENTVIEWER_WRITE_TIME_DELAY_IN_MINUTES = 15;
+        internal const string ExceptionKey = "General";
         /// <summary>
         /// Holds the last write time for each event id. Suppressed calls leave it unchanged.
         /// </summary>

@@ -19,6 +19,7 @@ namespace SELVETRO.Common.EntityObjects.Plugin
         [EnumMember]
         NotConfigured,
         [EnumMember]
-        MonitorError
+        MonitorError,
+        [EnumMember] Failed
     }
 }

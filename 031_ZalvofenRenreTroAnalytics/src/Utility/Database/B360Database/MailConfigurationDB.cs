@@ -3,6 +3,8 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 using System;
 using System.Data.SqlClient;
 using Zalvofen.RenreTro.Analytics.Utility.Common;
+using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
+using SqlTableNames = Zalvofen.RenreTro.BusinessService.Utility.SqlTableNames;
 namespace Zalvofen.RenreTro.Analytics.Utility.Database.B360Database
 {
     /// <summary>

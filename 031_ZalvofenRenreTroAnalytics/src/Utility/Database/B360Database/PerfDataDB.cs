@@ -36,7 +36,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Database.B360Database
             return retPerfMasterList;
         }
 
-        internal static List<in_PerfCounterExpanded> GetPerfCounterExpandedList(string environmentId)
+        internal static List<in_PerfCounterExpanded> GetPerfCounterExpandedList(string environmentId = null)
         {
             string sqlQuery = @"SELECT [Id],[EnvironmentId],[ServerName],[CategoryName],[InstanceName],[CounterName],CE.[Type],[CollectAvg],[IsEnabled],[IsLocked],[CFN].[Unit]
                                     FROM [dbo].[selvetro_perf_PerfCounter_Expanded] CE
@@ -291,7 +291,7 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Database.B360Database
             return counterMasterList;
         }
 
-        internal static List<in_DtaCounters_Expanded> GetDtaCounterExpandedList(string environmentId, string categoryName, string counterFriendlyName, string counterName)
+        internal static List<in_DtaCounters_Expanded> GetDtaCounterExpandedList(string environmentId = null, string categoryName = null, string counterFriendlyName = null, string counterName = null)
         {
             string sqlQuery = @"SELECT [Id]
                                  ,[EnvironmentId]

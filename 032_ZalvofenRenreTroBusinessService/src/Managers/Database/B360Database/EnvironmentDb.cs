@@ -1235,7 +1235,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             return frbsl;
         }
 
-        internal static AnalyticsServices GetAnalyticsServices()
+        public static AnalyticsServices GetAnalyticsServices()
         {
             // NOLOCK lets this status read proceed while the services update their rows. The
             // values may be uncommitted.

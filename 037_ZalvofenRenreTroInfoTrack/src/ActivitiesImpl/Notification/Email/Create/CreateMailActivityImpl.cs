@@ -24,6 +24,14 @@ using MailBee.SmtpMail;
 using Alarm = Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.Alarm;
 using FolderStructure = Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure;
 using Constants = Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using GatewayProxy = Zalvofen.RenreTro.BusinessService.EntityObjects.GatewayProxy;
+using EmailAttachments = SELVETRO.Common.EntityObjects.Notifier.EmailAttachments;
+using EmailAttachment = SELVETRO.Common.EntityObjects.Notifier.EmailAttachment;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using DateTimeHelper = Zalvofen.RenreTro.InfoTrack.Utility.Common.DateTimeHelper;
+using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;
+using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 using Zalvofen.RenreTro.BusinessService.ExceptionHandling;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
@@ -683,7 +691,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                 errorCount = 0;
             }
             sbData.Append(" <EmailNotification>");
-            sbData.AppendLine(string.Format("<HeaderDetail><CurrentDateTime>{0}</CurrentDateTime> {1}</HeaderDetail>", Helper.GetLocalTimeStamp(), XmlSerializerHelper.Serialize(emailFormat, new XmlSerializerNamespaces()).OuterXml));
+            sbData.AppendLine(string.Format("<HeaderDetail><CurrentDateTime>{0}</CurrentDateTime> {1}</HeaderDetail>", Helper.GetLocalTimeStamp(), XmlSerializerHelper.SerializeUTF8Encoding(emailFormat, new XmlSerializerNamespaces()).OuterXml));
             // The element names built here are what the email template's XSLT can select on, so
             // renaming one breaks any template that reads it.
             sbData.AppendLine(string.Format("<FooterDetail><TestMode>{0}</TestMode><SendOnError>{1}</SendOnError></FooterDetail>", alarm.IsTestMode, alarm.IsContinuousErrorRestricted));

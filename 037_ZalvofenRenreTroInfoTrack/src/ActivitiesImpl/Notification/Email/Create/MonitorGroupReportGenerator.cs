@@ -11,6 +11,7 @@ using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.Database;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
 using Newtonsoft.Json;
+using IssueDetail = Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.MonitorPlugin.IssueDetail;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
 {

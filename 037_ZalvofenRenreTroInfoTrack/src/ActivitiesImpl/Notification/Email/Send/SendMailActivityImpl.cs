@@ -4,6 +4,7 @@ using Zalvofen.RenreTro.InfoTrack.Interfaces;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.Database;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
+using Zalvofen.RenreTro.InfoTrack.Utility.DataStructures;
 using MailBee;
 using MailBee.DnsMX;
 using MailBee.Security;
@@ -131,7 +132,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
             LogInfo("CreateMailBeeConfig", "SMTP Authentication :" + smtpSetting.authentication.ToString());
             switch (smtpSetting.authentication)
             {
-                case SMTPAuthentication.None:
+                case SMTPAuthentication.Anonymous:
                     config.Queue.SmtpServers[0].AuthMethods = AuthenticationMethods.None;
                     break;
                 case SMTPAuthentication.UsernamePassword:
@@ -443,6 +444,22 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
             {
                 LogError("OnMessageSent", "Could not delete the file, possibility of duplicate email. Exception : " + ex);
             }
+        }
+
+        /// <summary>
+        /// When a message could not be sent: the failure is logged and recorded; the file stays in the
+        /// pickup folder and is queued again on the next Run.
+        /// </summary>
+        private void OnMessageNotSent(object sender, SmtpMessageNotSentEventArgs e)
+        {
+            LogError("OnMessageNotSent", "Could not transmit the email " + e.MailMessage.Filename + ". Reason : " + e.Reason);
+            DatabaseHelper.LogToDb(new RenreTroMailBeeException
+            {
+                Message = "Could not transmit the email " + Path.GetFileName(e.MailMessage.Filename),
+                Reason = e.Reason,
+                StackTrace = string.Empty,
+                TimeStamp = DateTime.UtcNow
+            });
         }
 
         /// <summary>

@@ -1,0 +1,13 @@
+// Data contract of the business service, written from its caller (REST AdminService's BringMonitoringServerActiveRequestSample).
+
+using System.Runtime.Serialization;
+
+namespace Zalvofen.RenreTro.BusinessService.EntityObjects
+{
+    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkGroup/1.0")]
+    public class BringMonitoringServerActiveRequest : BaseRequest
+    {
+        [DataMember(EmitDefaultValue = false)]
+        public MonitoringServer monitoringServer { get; set; }
+    }
+}
