@@ -14,7 +14,7 @@ namespace RenreTro.Tests
     // The application plug-ins check an application's artifacts in the catalog (the ExplorerOM stand-in) as the monitor
     // calls them. With auto-correct on, the check first reads the attempt count from the product database (SQL Server,
     // absent here); that read throws, so the check stops before it changes the artifact. These tests run the check
-    // without auto-correct and show that with it the artifact is left as it was.
+    // without auto-correct: the mismatch is reported and the artifact is left as it was.
     public class PluginAppTests
     {
         private static BizTalkEnvironmentSetting NewEnvironment()

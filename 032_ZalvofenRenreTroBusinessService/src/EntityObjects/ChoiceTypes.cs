@@ -484,6 +484,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         
         [EnumMemberAttribute()]
         Boolean = 3,
+        [EnumMemberAttribute()] Standard = 4,
     }
     
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]

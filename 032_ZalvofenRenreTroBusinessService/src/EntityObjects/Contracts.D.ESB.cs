@@ -6,32 +6,32 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "DownloadESBMessageResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class DownloadESBMessageResponse : BaseResponse
+    public partial class DownloadESBMessageResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "DownloadESBMessagesInFaultRequest", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class DownloadESBMessagesInFaultRequest : BaseRequest
+    public partial class DownloadESBMessagesInFaultRequest : BaseRequest
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "DownloadESBMessagesInFaultResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class DownloadESBMessagesInFaultResponse : BaseResponse
+    public partial class DownloadESBMessagesInFaultResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "ResubmitSingleMessageRequest", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class ResubmitSingleMessageRequest : BaseRequest
+    public partial class ResubmitSingleMessageRequest : BaseRequest
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "ResubmitSingleMessageResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class ResubmitSingleMessageResponse : BaseResponse
+    public partial class ResubmitSingleMessageResponse : BaseResponse
     {
     }
 
     [System.Runtime.Serialization.DataContractAttribute(Name = "GetESBAuditDataResponse", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/esbManagement/1.0")]
-    public class GetESBAuditDataResponse : BaseResponse
+    public partial class GetESBAuditDataResponse : BaseResponse
     {
     }
 

@@ -367,7 +367,9 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         [EnumMember]
         Something2,
         [EnumMember]
-        Scheduled
+        Scheduled,
+        [EnumMember] ResumableMemory,
+        [EnumMember] ResumableOrchestration
     }
 
     [DataContract(Name = "TrackingManagerAuditArtifactType", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkGroup/1.0")]

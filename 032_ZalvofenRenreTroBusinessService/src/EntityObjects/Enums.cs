@@ -151,7 +151,8 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         [EnumMember]RunningServiceInstances = 1,
         [EnumMember]SuspendedServiceInstances = 2,
         [EnumMember]Messages = 3,
-        [EnumMember]Subscriptions = 4
+        [EnumMember]Subscriptions = 4,
+        [EnumMember]Completed = 5
     }
 
 

@@ -26,6 +26,16 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 
         [EnumMember]
         MonitorError,
-        [EnumMember] Disabled
+        [EnumMember] Disabled,
+        [EnumMember] Ok,
+        [EnumMember] Error,
+        [EnumMember] NoMonitorsConfigured,
+        [EnumMember] PluginUnreacable,
+        [EnumMember] Failed,
+        [EnumMember] Warn,
+        [EnumMember] NoResult,
+        [EnumMember] Success,
+        [EnumMember] NoData,
+        [EnumMember] InternalError
     }
 }

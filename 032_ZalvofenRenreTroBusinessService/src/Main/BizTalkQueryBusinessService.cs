@@ -383,7 +383,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         /// Mails the zip through the configured SMTP server, from its admin address, to the
         /// addresses given (separated by ';' or ',').
         /// </summary>
-        private static void SendZipByEmail(string zipFilePath, string emailAddresses)
+        internal static void SendZipByEmail(string zipFilePath, string emailAddresses)
         {
             var smtpSetting = (SMTPSetting)RenreTroCryptoGraphyHandler.DecryptServerObject(B360Database.AdminDb.GetSMTPSetting());
             if (smtpSetting == null || smtpSetting.isDisabled || string.IsNullOrEmpty(smtpSetting.serverName) || string.IsNullOrEmpty(smtpSetting.adminEmailAddress))

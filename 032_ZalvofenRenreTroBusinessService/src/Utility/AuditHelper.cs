@@ -71,6 +71,16 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 BroadcastTypes.selvetro_broadcast_UserAccessPolicy);
         }
 
+        /// <summary>
+        /// Records that an alarm was deleted or reset by the given user (the monitor service passes its own name).
+        /// </summary>
+        internal void AuditDeleteOrResetAlarm(string user, UserAlarm alarm, RenreTroAuditOperation operation, string comment)
+        {
+            B360Database.GovernanceAuditDb.ManageAuditData(this.setting, this.domainName, user, GovernanceAuditType.Alarm,
+                operation, alarm.name, "Alarm", string.Empty, string.Empty, JsonConvert.SerializeObject(alarm), comment,
+                BroadcastTypes.selvetro_broadcast_Alarm);
+        }
+
         private void Write(GovernanceAuditType auditType, RenreTroAuditOperation operation, string name, string type,
             string artifactType, string artifactName, string configuration, string comment, string broadcastType)
         {

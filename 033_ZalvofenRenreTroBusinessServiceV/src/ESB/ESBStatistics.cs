@@ -11,6 +11,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
     using Zalvofen.RenreTro.BusinessService.EntityObjects;
     using Zalvofen.RenreTro.BusinessService.Utility;
     using Zalvofen.RenreTro.BusinessService.V2.Managers.Database;
+    using Zalvofen.RenreTro.BusinessService.Managers.Database;
     using Zalvofen.RenreTro.BusinessService.Main.Rest;
 
     #endregion

@@ -1,4 +1,3 @@
-using Zalvofen.RenreTro.BusinessService.Common;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.WCFContracts;
@@ -579,7 +578,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     // The member name and value are plain strings matched by the
                                     // business layer, not checked here.
                                     member = "Type",
-                                    filterOperator = FilterOperator.EquelTo,
+                                    filterOperator = FilterOperator.IsEqualTo,
                                     memberType = FilterMemberType.String,
                                     value = "Error"
                                 }
@@ -629,7 +628,7 @@ namespace Zalvofen.RenreTro.WCFService.REST
                                     // The same single Type filter as the faults sample, so both
                                     // samples share one filter layout.
                                     member = "Type",
-                                    filterOperator = FilterOperator.EquelTo,
+                                    filterOperator = FilterOperator.IsEqualTo,
                                     memberType = FilterMemberType.String,
                                     value = "Error"
                                 }

@@ -3,6 +3,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.BusinessService.ApiSecurity;
 using Zalvofen.RenreTro.BusinessService.ESB;
+using Zalvofen.RenreTro.BusinessService.V2.ESB;
 
 namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 {

@@ -16,6 +16,9 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.InfoTrack.Utility.DataStructures;
 using System.Linq;
 using static Zalvofen.RenreTro.InfoTrack.Utility.Common.PrerequisiteChecks;
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using Constants = Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants;
+using EventLogData = Zalvofen.RenreTro.InfoTrack.DataStructure.EventLogData;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.EventLogSvc
 {
@@ -264,8 +267,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.EventLogSvc
             List<string> eventLogSources = new List<string>();
             // Only BizTalk or SQL sources apply, chosen by server type. Any other type gets no
             // source filter.
-            eventLogSources = serverType == AdvancedEventViewerMonitoringServerType.BizTalkServer.ToString() ? bizTalkSources : eventLogSources;
-            eventLogSources = serverType == AdvancedEventViewerMonitoringServerType.SQLServer.ToString() ? sqlSources : eventLogSources;
+            eventLogSources = serverType == AdvancedEventViewerMonitoringServerType.BizTalk.ToString() ? bizTalkSources : eventLogSources;
+            eventLogSources = serverType == AdvancedEventViewerMonitoringServerType.SQL.ToString() ? sqlSources : eventLogSources;
 
             if (eventLevels != null && eventLevels.Any())
             {

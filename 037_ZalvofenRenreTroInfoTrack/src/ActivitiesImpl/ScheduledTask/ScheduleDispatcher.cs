@@ -2,13 +2,14 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Scheduler;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
-using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects.BizTalk;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using static Zalvofen.RenreTro.BusinessService.Utility.Helper;
+
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
 {

@@ -1,16 +1,16 @@
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.Providers.DataImport;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.Database;
-using Zalvofen.RenreTro.InfoTrack.Utility.Email;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
 using Newtonsoft.Json;
 using PostSharp.Aspects.Dependencies;
 using System.Collections.Generic;
 using Zalvofen.RenreTro.InfoTrack.Interfaces;
 using System.Threading.Tasks;
+
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
 {

@@ -11,6 +11,8 @@ using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
 using Zalvofen.RenreTro.WCFService.REST;
 using Microsoft.ServiceBus;
 using PostSharp.Aspects;
+using IAnalyticsDataService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IAnalyticsDataService;
+using IEDIManagementService = Zalvofen.RenreTro.BusinessService.V2.WCFContracts.IEDIManagementService;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
 {

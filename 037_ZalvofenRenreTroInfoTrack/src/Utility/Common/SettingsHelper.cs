@@ -23,5 +23,10 @@ namespace Zalvofen.RenreTro.InfoTrack.Utility.Common
         {
             get { return DatabaseHelper.GetGatewaySetting(); }
         }
+
+        internal static EventLogMonitoringFilter EventLogMonitoringFilter(string environmentId)
+        {
+            return DatabaseHelper.GetEventLogMonitoringFilter(environmentId);
+        }
     }
 }

@@ -20,6 +20,10 @@ namespace SELVETRO.Common.EntityObjects.Plugin
         NotConfigured,
         [EnumMember]
         MonitorError,
-        [EnumMember] Failed
+        [EnumMember] Failed,
+        [EnumMember] Ok,
+        [EnumMember] Error,
+        [EnumMember] NoMonitorsConfigured,
+        [EnumMember] PluginUnreacable
     }
 }

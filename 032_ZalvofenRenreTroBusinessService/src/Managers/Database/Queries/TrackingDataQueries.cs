@@ -51,6 +51,18 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
             trackingDbName = trackingDb.DatabaseName;
         }
 
+        /// <summary>
+        /// How many times a service instance has been retried: tracking records one service-fact row for each run of the
+        /// instance, so every row after the first is a resumed run.
+        /// </summary>
+        public int GetServiceInstanceRetryCount(string serviceInstanceId)
+        {
+            SqlCommand command = new SqlCommand("SELECT COUNT(*) FROM [dbo].[dtav_ServiceFacts] WITH (NOLOCK) WHERE [ServiceInstance/InstanceID] = @serviceInstanceId");
+            command.Parameters.Add("@serviceInstanceId", SqlDbType.UniqueIdentifier).Value = new Guid(serviceInstanceId);
+            int runs = Convert.ToInt32(new DatabaseManager().ExecuteScalar(trackingDbSQLInstanceName, trackingDbName, command));
+            return Math.Max(runs - 1, 0);
+        }
+
         private DataTable Query(SqlCommand command)
         {
             return new DatabaseManager().ExecuteSQLQuery(trackingDbSQLInstanceName, trackingDbName, command) ?? new DataTable();

@@ -11,25 +11,30 @@ using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.Queries;
 using Zalvofen.RenreTro.BusinessService.Query;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
-using Zalvofen.RenreTro.BusinessService.Scheduler.ScheduleDetails;
 using Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common;
 using Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create;
 using Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send;
 using Zalvofen.RenreTro.InfoTrack.Utility.Common;
 using Zalvofen.RenreTro.InfoTrack.Utility.Database;
 using Zalvofen.RenreTro.InfoTrack.Utility.Logging;
-using Zalvofen.RenreTro.BusinessService.EntityObjects.Queries;
 using System.Reflection;
 using Zalvofen.RenreTro.BusinessService.Utility;
-using Zalvofen.RenreTro.InfoTrack.Alert;
 using SELVETRO.Common.Azure.Models;
 using SELVETRO.Plugin.Common;
 using Zalvofen.RenreTro.BusinessService.EDIMgmt;
 using SELVETRO.Common.Azure.Insights;
 using SELVETRO.Common.Azure;
 using Zalvofen.RenreTro.BusinessService.Main;
+using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
+using EmailAttachments = SELVETRO.Common.EntityObjects.Notifier.EmailAttachments;
+using EmailAttachment = SELVETRO.Common.EntityObjects.Notifier.EmailAttachment;
+using AttachmentImportance = SELVETRO.Common.EntityObjects.Notifier.AttachmentImportance;
+using Constants = Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants;
+using GlobalProperties = Zalvofen.RenreTro.BusinessService.Utility.GlobalProperties;
 using Newtonsoft.Json;
 using Helper = Zalvofen.RenreTro.BusinessService.Utility.Helper;
+
+using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitoring
 {
@@ -131,10 +136,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                         var queryType = (EDIQueryType)Enum.Parse(typeof(EDIQueryType), dataMonitorQuery.querySubType);
                         switch (queryType)
                         {
-                            case EDIQueryType.InterchangeStatus:
-                            case EDIQueryType.TransactionSetStatus:
-                            case EDIQueryType.AggregateByDirection:
-                            case EDIQueryType.AggregateByType:
+                            case EDIQueryType.InterchangeAckStatus:
+                            case EDIQueryType.TransactionSetDetails:
+                            case EDIQueryType.InterchangeAggregateReport:
+                            case EDIQueryType.TransactionSetAggregateReport:
                                 {
                                     fromTime = Helper.GetDateTimeByRegionalSetting(dataMonitorQuery.fromDate, regional);
                                     toTime = Helper.GetDateTimeByRegionalSetting(dataMonitorQuery.toDate, regional);
@@ -158,20 +163,20 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     {
                         case MinMessagesOperator.LessThan:
                             monitorStatus = instanceCount < dataMonitorQuery.messageErrorCount
-                                ? DataMonitoringStatus.Error
-                                : DataMonitoringStatus.Healthy;
+                                ? DataMonitoringStatus.Failure
+                                : DataMonitoringStatus.Success;
                             break;
 
-                        case MinMessagesOperator.Equals:
+                        case MinMessagesOperator.Equal:
                             monitorStatus = instanceCount == dataMonitorQuery.messageErrorCount
-                                ? DataMonitoringStatus.Error
-                                : DataMonitoringStatus.Healthy;
+                                ? DataMonitoringStatus.Failure
+                                : DataMonitoringStatus.Success;
                             break;
 
                         case MinMessagesOperator.GreaterThan:
                             monitorStatus = instanceCount > dataMonitorQuery.messageErrorCount
-                                ? DataMonitoringStatus.Error
-                                : DataMonitoringStatus.Healthy;
+                                ? DataMonitoringStatus.Failure
+                                : DataMonitoringStatus.Success;
                             break;
                     }
 
@@ -183,26 +188,26 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     // Error is never downgraded. When the warning operator matches none of the
                     // cases, the status can stay Unknown.
                     if (monitorStatus == DataMonitoringStatus.Unknown ||
-                        monitorStatus == DataMonitoringStatus.Healthy)
+                        monitorStatus == DataMonitoringStatus.Success)
                     {
                         switch (dataMonitorQuery.messageWarningOperator)
                         {
                             case MinMessagesOperator.LessThan:
                                 monitorStatus = instanceCount < dataMonitorQuery.messageWarningCount
                                 ? DataMonitoringStatus.Warning
-                                : DataMonitoringStatus.Healthy;
+                                : DataMonitoringStatus.Success;
                                 break;
 
-                            case MinMessagesOperator.Equals:
+                            case MinMessagesOperator.Equal:
                                 monitorStatus = instanceCount == dataMonitorQuery.messageWarningCount
                                 ? DataMonitoringStatus.Warning
-                                : DataMonitoringStatus.Healthy;
+                                : DataMonitoringStatus.Success;
                                 break;
 
                             case MinMessagesOperator.GreaterThan:
                                 monitorStatus = instanceCount > dataMonitorQuery.messageWarningCount
                                 ? DataMonitoringStatus.Warning
-                                : DataMonitoringStatus.Healthy;
+                                : DataMonitoringStatus.Success;
                                 break;
                         }
                     }
@@ -218,7 +223,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
                         switch (dataMonitorQuery.queryType)
                         {
-                            case DataMonitorQueryType.MsgBoxQuery:
+                            case DataMonitorQueryType.MessageBoxQuery:
                                 if (queryResult is ServiceInstances)
                                 {
                                     // Grouping uses either the description or the code, according
@@ -320,7 +325,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                                 }
                                 break;
 
-                            case DataMonitorQueryType.EventLog:
+                            case DataMonitorQueryType.EventLogQuery:
                                 if (queryResult != null && queryResult is EventLogDataCollection)
                                 {
                                     var events = (EventLogDataCollection)queryResult;
@@ -391,7 +396,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             string.Format("{0}:{1}. Task:{2}. Do we need to send payload (or) context in message? {3} ",
                             className, "GetMonitoringStatus", dataMonitorTaskData.name, "true"));
 
-                        if (dataMonitorQuery.queryType == DataMonitorQueryType.MsgBoxQuery)
+                        if (dataMonitorQuery.queryType == DataMonitorQueryType.MessageBoxQuery)
                         {
                             // Any configured value above 10 is replaced by the hard-coded
                             // constant, and because MAX_ATTACHMENTS is static the replaced value
@@ -579,7 +584,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
                             switch (dataMonitorQuery.queryType)
                             {
-                                case DataMonitorQueryType.MsgBoxQuery:
+                                case DataMonitorQueryType.MessageBoxQuery:
                                     //Message Box Queries execute Specified Action (in ActionCommand)
                                     Logger.Info(InfotrackServiceType.DataMonitoring,
                                            string.Format("{0}:{1}. Task:{2}. Starting Async Action tasks for Message Box Query",
@@ -672,7 +677,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
             {
                 foreach (var attachment in emailAttachmentNames)
                 {
-                    DatabaseHelper.InsertAttachmentsToClear(attachment.name, executionId, attachment.importance);
+                    DatabaseHelper.InsertAttachmentsToClear(attachment.name, executionId, (BusinessService.EntityObjects.AttachmentImportance)attachment.importance);
                 }
             }
 
@@ -753,7 +758,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             switch (dataMonitorQuery.queryType)
             {
-                case DataMonitorQueryType.MsgBoxQuery:
+                case DataMonitorQueryType.MessageBoxQuery:
                     var queryRequest = new QueryRequest()
                     {
                         queryType = (QueryType)Enum.Parse(typeof(QueryType), dataMonitorQuery.querySubType),
@@ -769,8 +774,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             queryResult = messageInstances;
                             return messageInstances == null ? 0 : messageInstances.Count;
                         case QueryType.Completed:
-                        case QueryType.Suspended:
-                        case QueryType.Active:
+                        case QueryType.SuspendedServiceInstances:
+                        case QueryType.RunningServiceInstances:
                             ServiceInstances serviceInstances = new ServiceInstancesQueries(setting).GetAllServiceInstances(queryRequest, int.MaxValue);
                             queryResult = serviceInstances;
                             return serviceInstances == null ? 0 : serviceInstances.Count;
@@ -778,7 +783,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             throw new Exception("Unknown query type for Message Box Queries");
                     }
 
-                case DataMonitorQueryType.TrackingQuery:
+                case DataMonitorQueryType.TrackingDataQuery:
                     var trackingQueryRequest = new TrackingQueryRequest()
                     {
                         queryType = (TrackingQueryType)Enum.Parse(typeof(TrackingQueryType), dataMonitorQuery.querySubType),
@@ -803,7 +808,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     {
                         throw new Exception("Unknown Tracking Query Type");
                     }
-                case DataMonitorQueryType.BAMActivityQuery:
+                case DataMonitorQueryType.BAMQuery:
                     var bamWhereClause = CompositeFilter.GetWhereClauseString(compositeFilter);
                     var bamDao = new BAMPrimaryImportDb(setting);
                     // The DAO object itself becomes the query result. Code that type-checks the
@@ -829,7 +834,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     var ediDao = new EDIQueryExecution(setting);
                     switch (ediQueryType)
                     {
-                        case EDIQueryType.InterchangeStatus:
+                        case EDIQueryType.InterchangeAckStatus:
                             EDIInterchangeStatusList interchangeStatusTypes = ediDao.GetInterchangeStatusRecords(compositeFilter, int.MaxValue);
                             queryResult = interchangeStatusTypes;
                             return interchangeStatusTypes == null ? 0 : interchangeStatusTypes.Count;
@@ -837,19 +842,19 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             EDIBatchStatusList ediBatchStatusList = ediDao.GetBatchStatusRecords(compositeFilter, int.MaxValue);
                             queryResult = ediBatchStatusList;
                             return ediBatchStatusList == null ? 0 : ediBatchStatusList.Count;
-                        case EDIQueryType.AS2Status:
+                        case EDIQueryType.AS2MDNStatus:
                             EDIAS2StatusList ediAS2StatusList = ediDao.GetAS2StatusRecords(compositeFilter, int.MaxValue);
                             queryResult = ediAS2StatusList;
                             return ediAS2StatusList == null ? 0 : ediAS2StatusList.Count;
-                        case EDIQueryType.TransactionSetStatus:
+                        case EDIQueryType.TransactionSetDetails:
                             EDITransactionSetDetailList transactionSetDetailList = ediDao.GetTransactionSetStatusRecords(compositeFilter, int.MaxValue);
                             queryResult = transactionSetDetailList;
                             return transactionSetDetailList == null ? 0 : transactionSetDetailList.Count;
-                        case EDIQueryType.AggregateByDirection:
+                        case EDIQueryType.InterchangeAggregateReport:
                             EDIInterchangeAggregateDetailList ediInterchangeAggregateDetailList = ediDao.GetInterchangeAggregateDetails(compositeFilter, int.MaxValue);
                             queryResult = ediInterchangeAggregateDetailList;
                             return ediInterchangeAggregateDetailList == null ? 0 : ediInterchangeAggregateDetailList.Count;
-                        case EDIQueryType.AggregateByType:
+                        case EDIQueryType.TransactionSetAggregateReport:
                             EDITransactionSetAggregateDetailList transactionSetAggregateDetailList = ediDao.GetTransactionSetAggregateDetails(compositeFilter, int.MaxValue);
                             queryResult = transactionSetAggregateDetailList;
                             return transactionSetAggregateDetailList == null ? 0 : transactionSetAggregateDetailList.Count;
@@ -861,7 +866,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             throw new Exception("Unknown EDI Query Type");
                     }
 
-                case DataMonitorQueryType.Azure:
+                case DataMonitorQueryType.LogicAppsQuery:
                     // For these two types querySubType carries JSON settings rather than an enum
                     // name. Malformed JSON throws and the task ends as Exception.
                     var objLogicApp = JsonConvert.DeserializeObject<LogicAppsMonitoringSetting>(dataMonitorQuery.querySubType);
@@ -909,7 +914,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     // becomes 2 and 3.5 becomes 4 before the threshold check.
                     return (int)Math.Round(countForStatus);
 
-                case DataMonitorQueryType.EventLog:
+                case DataMonitorQueryType.EventLogQuery:
                     var isAEVEnabled = B360Database.AdminDb.IsAdvancedEventViewerEnabled(setting);
                     if (!isAEVEnabled)
                     {
@@ -935,15 +940,15 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                         var advancedFilter = new AdvancedFilter();
                         advancedFilter.filterMetric = timeStamp;
                         advancedFilter.filterType = AdvancedFilterType.DateTime;
-                        advancedFilter.filterOperator = AdvancedFilterOperator.GreaterThanOrEquals;
+                        advancedFilter.filterOperator = AdvancedFilterOperator.IsGreaterThanOrEqualTo;
                         advancedFilter.filterValue = Helper.ConvertToUTCDateTimeString(fromDate);
-                        advancedFilter.filterOperation = AdvancedFilterOperation.And;
+                        advancedFilter.filterOperation = AdvancedFilterOperation.AND;
                         advancedFilter.additionalFilterConditions = new AdvancedFilters();
 
                         var advancedSubConditionAddCriteria = new AdvancedFilter();
                         advancedSubConditionAddCriteria.filterMetric = timeStamp;
                         advancedSubConditionAddCriteria.filterType = AdvancedFilterType.DateTime;
-                        advancedSubConditionAddCriteria.filterOperator = AdvancedFilterOperator.LessThanOrEquals;
+                        advancedSubConditionAddCriteria.filterOperator = AdvancedFilterOperator.IsLessThanOrEqualTo;
                         advancedSubConditionAddCriteria.filterValue = Helper.ConvertToUTCDateTimeString(toDate);
                         advancedFilter.additionalFilterConditions.Add(advancedSubConditionAddCriteria);
 
@@ -953,8 +958,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     // Attach Advanced filters
                     eventWhereClause += GetEventLogAdvancedFilterConditions(dataMonitorQuery.advancedFilters, eventLogSourceFilter.logicalOperation);
 
-                    var eventDao = B360Database.AEVDb;
-                    EventLogDataCollection eventLogs = eventDao.GetEventLogs(eventWhereClause, setting.id);
+                    EventLogDataCollection eventLogs = B360Database.AEVDb.GetEventLogs(eventWhereClause, setting.id);
                     queryResult = eventLogs;
                     return eventLogs == null ? 0 : eventLogs.Count;
 
@@ -976,7 +980,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
         /// </summary>
         private static MonitorStatus GetOverallStatus(DataMonitorResult[] results)
         {
-            if (results.Any(x => x.monitorStatus == DataMonitoringStatus.Error))
+            if (results.Any(x => x.monitorStatus == DataMonitoringStatus.Failure))
             {
                 return MonitorStatus.Critical;
             }
@@ -991,7 +995,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 return MonitorStatus.Error;
             }
 
-            if (results.All(x => x.monitorStatus == DataMonitoringStatus.Healthy))
+            if (results.All(x => x.monitorStatus == DataMonitoringStatus.Success))
             {
                 return MonitorStatus.Healthy;
             }
@@ -1027,13 +1031,13 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             // Tracking queries whose column starts with "Start" are limited on two columns: Start
             // Time at or after the from time, and End Time at or before the to time.
-            if (dataMonitorQuery == DataMonitorQueryType.TrackingQuery && dateRangeColumnName.StartsWith("Start"))
+            if (dataMonitorQuery == DataMonitorQueryType.TrackingDataQuery && dateRangeColumnName.StartsWith("Start"))
             {
                 var filterDescriptorStart = new FilterDescriptor
                 {
                     member = "Start Time",
                     memberType = FilterMemberType.Standard,
-                    filterOperator = FilterOperator.GreaterThanOrEquals,
+                    filterOperator = FilterOperator.IsGreaterThanOrEqualTo,
                     value = startDate
                 };
                 compositeFilter.filterDescriptorCollection.Add(filterDescriptorStart);
@@ -1042,7 +1046,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 {
                     member = "End Time",
                     memberType = FilterMemberType.Standard,
-                    filterOperator = FilterOperator.LessThanOrEquals,
+                    filterOperator = FilterOperator.IsLessThanOrEqualTo,
                     value = endDate
                 };
                 compositeFilter.filterDescriptorCollection.Add(filterDescriptorEnd);
@@ -1053,7 +1057,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 {
                     member = dateRangeColumnName,
                     memberType = FilterMemberType.Standard,
-                    filterOperator = FilterOperator.GreaterThanOrEquals,
+                    filterOperator = FilterOperator.IsGreaterThanOrEqualTo,
                     value = startDate
                 };
                 compositeFilter.filterDescriptorCollection.Add(filterDescriptorStart);
@@ -1062,7 +1066,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 {
                     member = dateRangeColumnName,
                     memberType = FilterMemberType.Standard,
-                    filterOperator = FilterOperator.LessThanOrEquals,
+                    filterOperator = FilterOperator.IsLessThanOrEqualTo,
                     value = endDate
                 };
                 compositeFilter.filterDescriptorCollection.Add(filterDescriptorEnd);
@@ -1096,7 +1100,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
             {
                 member = dateRangeColumnName,
                 memberType = FilterMemberType.Standard,
-                filterOperator = FilterOperator.LessThanOrEquals,
+                filterOperator = FilterOperator.IsLessThanOrEqualTo,
                 value = greaterThanTime
             };
             compositeFilter.filterDescriptorCollection.Add(filterDescriptorStart);
@@ -1148,12 +1152,12 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     var customCss = string.Empty;
                     // These checks run in order and the later ones win. An Error, or any
                     // exception, gets the error box unless the status is Healthy or Warning.
-                    if (item.monitorStatus == DataMonitoringStatus.Error || !string.IsNullOrEmpty(item.exception))
+                    if (item.monitorStatus == DataMonitoringStatus.Failure || !string.IsNullOrEmpty(item.exception))
                     {
                         customCss = errorBox;
                     }
 
-                    if (item.monitorStatus == DataMonitoringStatus.Healthy)
+                    if (item.monitorStatus == DataMonitoringStatus.Success)
                     {
                         customCss = goodBox;
                     }
@@ -1165,7 +1169,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
                     var isActionTaken = "N/A";
 
-                    if (queryType == DataMonitorQueryType.MsgBoxQuery)
+                    if (queryType == DataMonitorQueryType.MessageBoxQuery)
                     {
                         isActionTaken = item.isTaskActionTaken ? "Yes" : "No";
                     }
@@ -1210,7 +1214,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 {
                     var isActionTaken = "N/A";
 
-                    if (queryType == DataMonitorQueryType.MsgBoxQuery)
+                    if (queryType == DataMonitorQueryType.MessageBoxQuery)
                     {
                         isActionTaken = item.isTaskActionTaken.ToString();
                     }
@@ -1293,7 +1297,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 case MinMessagesOperator.LessThan:
                     return "<";
 
-                case MinMessagesOperator.Equals:
+                case MinMessagesOperator.Equal:
                     return "=";
 
                 case MinMessagesOperator.GreaterThan:
@@ -1313,13 +1317,13 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
         {
             switch (queryType)
             {
-                case DataMonitorQueryType.MsgBoxQuery:
+                case DataMonitorQueryType.MessageBoxQuery:
                     return "#F2F5A9";
 
-                case DataMonitorQueryType.TrackingQuery:
+                case DataMonitorQueryType.TrackingDataQuery:
                     return "#81DAF5";
 
-                case DataMonitorQueryType.BAMActivityQuery:
+                case DataMonitorQueryType.BAMQuery:
                     return "#81F7D8";
 
                 case DataMonitorQueryType.ESBQuery:
@@ -1328,10 +1332,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 case DataMonitorQueryType.EDIQuery:
                     return "#F5A9BC";
 
-                case DataMonitorQueryType.Azure:
+                case DataMonitorQueryType.LogicAppsQuery:
                     return "#55B5B1";
 
-                case DataMonitorQueryType.EventLog:
+                case DataMonitorQueryType.EventLogQuery:
                     return "#47341D";
 
                 default:
@@ -1353,7 +1357,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             switch (dataMonitorQuery.queryType)
             {
-                case DataMonitorQueryType.MsgBoxQuery:
+                case DataMonitorQueryType.MessageBoxQuery:
                     //Message Box Queries are instances, so they need action
                     ExecuteMessageBoxQueriesAction(environment, dataMonitorTaskName, activityId, dataMonitorTaskId, dataMonitorQuery, queryResult);
                     break;
@@ -1431,18 +1435,18 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     try
                     {
                         bizTalkQueryBusinessService.ExecuteServiceInstanceOperation(singleServiceInstance, ServiceInstanceOperation.Suspend, "");
-                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Successful;
+                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Success;
                         Logger.Info(InfotrackServiceType.DataMonitoring,
                          string.Format("{0}:{1}. Task:{2}. Successfully Suspended : {3}",
                          className, "ExecuteMessageBoxQueriesAction", dataMonitorTaskName, serviceInstance.ServiceInstanceID));
                     }
                     catch (Exception excep)
                     {
-                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Error;
+                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Failure;
                         dataMonitorActionResult.exception = excep.ToString();
                     }
 
-                    B360Database.SchedulerDb.InsertDataMonitoringResultAction(dataMonitorActionResult);
+                    B360Database.SchedulerDb.InsertDataMonitoringResultAction(dataMonitorActionResult, null);
                     // This counter goes up after every attempt, failed or not, so it counts
                     // attempts rather than successful suspends.
                     successSuspenedCount++;
@@ -1455,7 +1459,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             if (dataMonitorQuery.actionCommand.ToLower() == "resume")
             {
-                var filteredResumableServiceInstances = serviceInstances.Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.Suspended).ToList();
+                var filteredResumableServiceInstances = serviceInstances.Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.SuspendedResumable).ToList();
 
                 if (filteredResumableServiceInstances.Count > 0)
                 {
@@ -1497,7 +1501,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             if (siRetryCount > dataMonitorQuery.restrictNumberOfRetries)
                             {
                                 string message = string.Format("Maximum retries reached. Configured Value :{0}. Current Retry Count :{1}", dataMonitorQuery.restrictNumberOfRetries, siRetryCount);
-                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Error;
+                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Failure;
                                 dataMonitorActionResult.exception = message;
                                 Logger.Warn(InfotrackServiceType.DataMonitoring,
                                     string.Format("{0}:{1}. Task:{2}. Action:Resume. Warning: {3}",
@@ -1511,7 +1515,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                         }
 
                         bizTalkQueryBusinessService.ExecuteServiceInstanceOperation(singleServiceInstance, ServiceInstanceOperation.Resume, "");
-                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Successful;
+                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Success;
                         Logger.Info(InfotrackServiceType.DataMonitoring,
                             string.Format("{0}:{1}. Task:{2}. Successfully Resumed : {3}",
                             className, "ExecuteMessageBoxQueriesAction", dataMonitorTaskName, serviceInstance.ServiceInstanceID));
@@ -1519,14 +1523,14 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     }
                     catch (Exception excep)
                     {
-                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Error;
+                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Failure;
                         dataMonitorActionResult.exception = excep.ToString();
                         Logger.Warn(InfotrackServiceType.DataMonitoring,
                             string.Format("{0}:{1}. Task:{2}. Action:Resume. Exception:{3}",
                             className, "ExecuteMessageBoxQueriesAction", dataMonitorTaskName, excep.Message));
                     }
 
-                    B360Database.SchedulerDb.InsertDataMonitoringResultAction(dataMonitorActionResult);
+                    B360Database.SchedulerDb.InsertDataMonitoringResultAction(dataMonitorActionResult, null);
                     // As with suspend, this counts attempts, not successful resumes.
                     successResumeCount++;
                 }
@@ -1541,8 +1545,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                 // The terminate filter is wider than the one in IsActionRequiredForMBQ, which
                 // needs at least one suspended instance. Once any suspended instance is present,
                 // active and dehydrated ones are terminated as well.
-                var filteredTerminateServiceInstances = serviceInstances.Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.Suspended ||
-                                                                    c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.SuspendedNotResumable ||
+                var filteredTerminateServiceInstances = serviceInstances.Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.SuspendedResumable ||
+                                                                    c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.SuspendedNonResumable ||
                                                                     c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.Active ||
                                                                     c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.ResumableMemory ||
                                                                     c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.ResumableOrchestration ||
@@ -1604,7 +1608,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                     }
                     catch (Exception exemental)
                     {
-                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Error;
+                        dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Failure;
                         dataMonitorActionResult.exception = "Archive before terminate is set but experienced issues during archive." + exemental;
                         Logger.Warn(InfotrackServiceType.DataMonitoring,
                             string.Format("{0}:{1}. Task:{2}. Action:TERMINATE. Exception:{3}",
@@ -1627,7 +1631,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             try
                             {
                                 bizTalkQueryBusinessService.ExecuteServiceInstanceOperation(singleServiceInstance, ServiceInstanceOperation.Terminate, "");
-                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Successful;
+                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Success;
                                 Logger.Info(InfotrackServiceType.DataMonitoring,
                                     string.Format("{0}:{1}. Task:{2}. Successfully Terminated : {3}",
                                     className, "ExecuteMessageBoxQueriesAction", dataMonitorTaskName, serviceInstance.ServiceInstanceID));
@@ -1635,7 +1639,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             }
                             catch (Exception excep)
                             {
-                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Error;
+                                dataMonitorActionResult.actionOutcome = DataMonitorActionOutcome.Failure;
                                 dataMonitorActionResult.exception = excep.ToString();
                                 Logger.Warn(InfotrackServiceType.DataMonitoring,
                                     string.Format("{0}:{1}. Task:{2}. Action:TERMINATE. Exception:{3}",
@@ -1675,11 +1679,11 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
         {
             // Always skips the status test. Otherwise the status must exactly match the configured
             // state, so Unknown, Healthy and Exception never trigger an action.
-            if (dataMonitorQuery.actionWhen != DataMonitorActionWhen.Always)
+            if (dataMonitorQuery.actionWhen != DataMonitorActionWhen.EveryTime)
             {
                 //Action is required only when the task status matches the configured alerting state
-                var isAlertingStateMatched = dataMonitorQuery.actionWhen == DataMonitorActionWhen.AlertingStateActive && dataMonitorStatus == DataMonitoringStatus.Error;
-                var isWarningStateMatched = dataMonitorQuery.actionWhen == DataMonitorActionWhen.WarningStateActive && dataMonitorStatus == DataMonitoringStatus.Warning;
+                var isAlertingStateMatched = dataMonitorQuery.actionWhen == DataMonitorActionWhen.OnErrorCondition && dataMonitorStatus == DataMonitoringStatus.Failure;
+                var isWarningStateMatched = dataMonitorQuery.actionWhen == DataMonitorActionWhen.OnWarningCondition && dataMonitorStatus == DataMonitoringStatus.Warning;
 
                 if (!isAlertingStateMatched && !isWarningStateMatched)
                 {
@@ -1688,7 +1692,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
             }
 
             //Do following checks only if query type is Message Box Queries (No need to check for ESB or TrackingData queries)
-            if (dataMonitorQuery.queryType == DataMonitorQueryType.MsgBoxQuery)
+            if (dataMonitorQuery.queryType == DataMonitorQueryType.MessageBoxQuery)
             {
                 //If no actions found on result, no point in doing this.
                 return IsActionRequiredForMBQ(queryResult, dataMonitorQuery.actionCommand);
@@ -1717,7 +1721,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             if (actionCommand.ToLower() == "resume")
             {
-                if (serviceInstances.ToList().Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.Suspended).ToList().Any())
+                if (serviceInstances.ToList().Where(c => c.ServiceInstanceStatus == ServiceInstanceStatusDisplayEnum.SuspendedResumable).ToList().Any())
                 {
                     return true;
                 }
@@ -1734,8 +1738,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
             if (actionCommand.ToLower() == "terminate")
             {
                 if (serviceInstances.ToList().Where(c => new[] {
-                                                                        ServiceInstanceStatusDisplayEnum.Suspended,
-                                                                        ServiceInstanceStatusDisplayEnum.SuspendedNotResumable }.Contains(c.ServiceInstanceStatus)).ToList().Any())
+                                                                        ServiceInstanceStatusDisplayEnum.SuspendedResumable,
+                                                                        ServiceInstanceStatusDisplayEnum.SuspendedNonResumable }.Contains(c.ServiceInstanceStatus)).ToList().Any())
                 {
                     return true;
                 }
@@ -2047,7 +2051,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
             //Non numeric values are compared as quoted strings
             var numericValue = double.TryParse(metricValue, NumberStyles.Float, CultureInfo.InvariantCulture, out _) ? metricValue : "'" + metricValue + "'";
 
-            if ((filterOperator == AdvancedFilterOperator.Between) || (filterOperator == AdvancedFilterOperator.NotBetween))
+            if ((filterOperator == AdvancedFilterOperator.IsBetween) || (filterOperator == AdvancedFilterOperator.IsNotBetween))
             {
                 // Ranges are written as "low-high" integers. Example: "5-10" gives BETWEEN 5 AND
                 // 10. Text that does not parse becomes 0, and a value without "-" gives BETWEEN 0
@@ -2065,47 +2069,47 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
 
             switch (filterOperator)
             {
-                case AdvancedFilterOperator.EqualTo:
+                case AdvancedFilterOperator.IsEqualTo:
                     queryCondition = " = '" + metricValue + "'";
                     break;
 
-                case AdvancedFilterOperator.NotEqualTo:
+                case AdvancedFilterOperator.IsNotEqualTo:
                     queryCondition = " <> '" + metricValue + "'";
                     break;
 
-                case AdvancedFilterOperator.GreaterThan:
+                case AdvancedFilterOperator.IsGreaterThan:
                     if (filterType == AdvancedFilterType.DateTime)
                         queryCondition = " > '" + metricValue + "'";
                     else
                         queryCondition = " > " + numericValue;
                     break;
 
-                case AdvancedFilterOperator.GreaterThanOrEquals:
+                case AdvancedFilterOperator.IsGreaterThanOrEqualTo:
                     if (filterType == AdvancedFilterType.DateTime)
                         queryCondition = " >= '" + metricValue + "'";
                     else
                         queryCondition = " >= " + numericValue;
                     break;
 
-                case AdvancedFilterOperator.LessThan:
+                case AdvancedFilterOperator.IsLessThan:
                     if (filterType == AdvancedFilterType.DateTime)
                         queryCondition = " < '" + metricValue + "'";
                     else
                         queryCondition = " < " + numericValue;
                     break;
 
-                case AdvancedFilterOperator.LessThanOrEquals:
+                case AdvancedFilterOperator.IsLessThanOrEqualTo:
                     if (filterType == AdvancedFilterType.DateTime)
                         queryCondition = " <= '" + metricValue + "'";
                     else
                         queryCondition = " <= " + numericValue;
                     break;
 
-                case AdvancedFilterOperator.Between:
+                case AdvancedFilterOperator.IsBetween:
                     queryCondition = " BETWEEN " + firstRangeValue.ToString() + " AND " + secondRangeValue.ToString();
                     break;
 
-                case AdvancedFilterOperator.NotBetween:
+                case AdvancedFilterOperator.IsNotBetween:
                     queryCondition = " NOT BETWEEN " + firstRangeValue.ToString() + " AND " + secondRangeValue.ToString();
                     break;
 

@@ -168,18 +168,18 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.ProcessMonito
                                 // The comparison is strict, so LessThan 5 fails at exactly 5. For
                                 // example, expected 5 with actual 5 is Ok only under EqualTo.
                                 monitoringStatus = instanceCount < monitoringPort.minMessage
-                                    ? ProcessMonitoringStatus.Ok
-                                    : ProcessMonitoringStatus.NotOk;
+                                    ? ProcessMonitoringStatus.Success
+                                    : ProcessMonitoringStatus.Failure;
                                 break;
-                            case MinMessagesOperator.EqualTo:
+                            case MinMessagesOperator.Equal:
                                 monitoringStatus = instanceCount == monitoringPort.minMessage
-                                    ? ProcessMonitoringStatus.Ok
-                                    : ProcessMonitoringStatus.NotOk;
+                                    ? ProcessMonitoringStatus.Success
+                                    : ProcessMonitoringStatus.Failure;
                                 break;
                             case MinMessagesOperator.GreaterThan:
                                 monitoringStatus = instanceCount > monitoringPort.minMessage
-                                    ? ProcessMonitoringStatus.Ok
-                                    : ProcessMonitoringStatus.NotOk;
+                                    ? ProcessMonitoringStatus.Success
+                                    : ProcessMonitoringStatus.Failure;
                                 break;
                         }
 
@@ -252,7 +252,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.ProcessMonito
             // and then port by port.
             foreach (var processMonitorResult in results)
             {
-                finalReportXml += Utility.XmlSerializerHelper.Serialize(processMonitorResult, nameof(ProcessMonitorResult)).OuterXml;
+                finalReportXml += SELVETRO.Plugin.Common.XmlSerializerHelper.Serialize(processMonitorResult, nameof(ProcessMonitorResult)).OuterXml;
             }
 
             // The report's xmlData holds the serialized results joined one after another in
@@ -303,12 +303,12 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.ProcessMonito
                     // Exception and Unknown rows get an empty first cell. The cell itself is still
                     // written so that rows stay aligned with the header.
                     var boxHtml = string.Empty;
-                    if (result.monitorStatus == ProcessMonitoringStatus.NotOk)
+                    if (result.monitorStatus == ProcessMonitoringStatus.Failure)
                     {
                         boxHtml = errorBoxHtml;
                     }
 
-                    if (result.monitorStatus == ProcessMonitoringStatus.Ok)
+                    if (result.monitorStatus == ProcessMonitoringStatus.Success)
                     {
                         boxHtml = OKBoxHtml;
                     }
@@ -476,7 +476,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.ProcessMonito
         /// </summary>
         private static MonitorStatus GetOverallStatus(ProcessMonitorResult[] results)
         {
-            if (results.Any(x => x.monitorStatus == ProcessMonitoringStatus.NotOk))
+            if (results.Any(x => x.monitorStatus == ProcessMonitoringStatus.Failure))
             {
                 return MonitorStatus.Critical;
             }
@@ -493,7 +493,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.ProcessMonito
 
             // All() is true on an empty array. If no port queries were produced, the overall
             // status is therefore Healthy.
-            if (results.All(x => x.monitorStatus == ProcessMonitoringStatus.Ok))
+            if (results.All(x => x.monitorStatus == ProcessMonitoringStatus.Success))
             {
                 return MonitorStatus.Healthy;
             }

@@ -28,6 +28,7 @@ using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObject
 using GatewayProxy = Zalvofen.RenreTro.BusinessService.EntityObjects.GatewayProxy;
 using EmailAttachments = SELVETRO.Common.EntityObjects.Notifier.EmailAttachments;
 using EmailAttachment = SELVETRO.Common.EntityObjects.Notifier.EmailAttachment;
+using PrerequisiteChecks = Zalvofen.RenreTro.InfoTrack.Utility.Common.PrerequisiteChecks;
 using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using DateTimeHelper = Zalvofen.RenreTro.InfoTrack.Utility.Common.DateTimeHelper;
 using RenreTroAuditOperation = Zalvofen.RenreTro.BusinessService.Utility.RenreTroAuditOperation;

@@ -256,8 +256,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                 {
                                     name = serviceBus.name,
                                     id = serviceBus.id.ToString(),
-                                    monitorStatus = serviceBus.monitorStatus,
-                                    overallSubscriptionsMonitorStatus = serviceBus.overallSubscriptionsMonitorStatus,
+                                    monitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), serviceBus.monitorStatus.ToString()),
+                                    overallSubscriptionsMonitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), serviceBus.overallSubscriptionsMonitorStatus.ToString()),
                                     issues = new BusinessService.EntityObjects.Issues(),
                                     childNodeMonitoringDetails = new BusinessService.EntityObjects.ChildNodeMonitoringDetails(),
                                 };
@@ -271,7 +271,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                         var subscriptionDetail = new BusinessService.EntityObjects.ChildNodeMonitoringDetail();
                                         subscriptionDetail.issues = new BusinessService.EntityObjects.Issues();
                                         subscriptionDetail.name = subscription.entityFullName;
-                                        subscriptionDetail.monitorStatus = subscription.monitorStatus;
+                                        subscriptionDetail.monitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), subscription.monitorStatus.ToString());
                                         // Subscriptions with status NoMonitorsConfigured are still
                                         // listed, but no issues are attached to them.
                                         if (subscriptionDetail.monitorStatus != BusinessService.EntityObjects.MonitorStatus.NoMonitorsConfigured)

@@ -1,0 +1,55 @@
+// Written from its callers (EventLogActivityImpl) in place of the missing generated WMI class for Win32_NTLogEvent.
+using System;
+using System.Collections;
+using System.Management;
+
+namespace Zalvofen.RenreTro.InfoTrack.WMI.Management
+{
+    /// <summary>
+    /// Early-bound wrapper of a Win32_NTLogEvent instance; only the properties the event log job reads.
+    /// </summary>
+    public class NTLogEvent
+    {
+        private readonly ManagementBaseObject curObj;
+
+        public NTLogEvent(ManagementBaseObject theObject)
+        {
+            curObj = theObject;
+        }
+
+        public string CategoryString => (string)curObj["CategoryString"];
+        public ushort EventCode => Convert.ToUInt16(curObj["EventCode"]);
+        public byte EventType => Convert.ToByte(curObj["EventType"]);
+        public string Message => (string)curObj["Message"];
+        public uint RecordNumber => Convert.ToUInt32(curObj["RecordNumber"]);
+        public string SourceName => (string)curObj["SourceName"];
+        public DateTime TimeWritten => ManagementDateTimeConverter.ToDateTime((string)curObj["TimeWritten"]);
+        public string User => (string)curObj["User"];
+
+        public static NTLogEventCollection GetInstances(ManagementScope mgmtScope, string condition)
+        {
+            using (var searcher = new ManagementObjectSearcher(mgmtScope, new SelectQuery("Win32_NTLogEvent", condition)))
+            {
+                return new NTLogEventCollection(searcher.Get());
+            }
+        }
+
+        public class NTLogEventCollection : IEnumerable
+        {
+            private readonly ManagementObjectCollection privColObj;
+
+            public NTLogEventCollection(ManagementObjectCollection objCollection)
+            {
+                privColObj = objCollection;
+            }
+
+            public int Count => privColObj.Count;
+
+            public IEnumerator GetEnumerator()
+            {
+                foreach (ManagementBaseObject obj in privColObj)
+                    yield return new NTLogEvent(obj);
+            }
+        }
+    }
+}
