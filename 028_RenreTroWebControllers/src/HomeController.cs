@@ -1,14 +1,11 @@
 using System.Configuration;
 using System.Web.Helpers;
 using System.Web.Http.Controllers;
-using Zalvofen.RenreTro.BusinessService.Services;
+using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using System.Web.Mvc;
 using RenreTro.Web.DataAccess;
-using RenreTro.Web.Hubs;
 using RenreTro.Web.Utility;
-using RenreTro.Web.ViewModels;
 using System.Web;
-using RenreTro.Web.Infrastructure;
 
 namespace RenreTro.Web.Controllers
 {
