@@ -18,6 +18,9 @@ namespace RenreTro.Web.Host
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
             string appDir = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+            // Mono compiles the views into a temp folder named after the app folder, and empties it at start; the
+            // port in its name keeps two hosts of one folder (a test's and a user's) from wiping each other's views.
+            Environment.SetEnvironmentVariable("__MONO_DOMAIN_ID_SUFFIX", "-" + port);
             var host = (AspNetHost)ApplicationHost.CreateApplicationHost(typeof(AspNetHost), "/", appDir);
             host.Listen("http://127.0.0.1:" + port + "/");
         }
@@ -30,6 +33,7 @@ namespace RenreTro.Web.Host
 
         public void Listen(string prefix)
         {
+            HttpApplication.RegisterModule(typeof(BasicSignIn));
             var listener = new HttpListener();
             listener.Prefixes.Add(prefix);
             listener.Start();

@@ -1,45 +1,121 @@
 using System;
+using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
+using System.Text;
 using System.Threading;
 using Xunit;
 
 namespace RenreTro.Tests
 {
-    // The REST back end as deployed: the host program serves the web app folder's Services.REST/*.svc (040's services on 032).
-    public class WebHostTests
+    // The web app folder as deployed: the host program serves the MVC pages (028/041), Services.REST/*.svc and
+    // Services/*.svc (040's services on 032).
+    public class WebHostTests : IClassFixture<WebHostTests.Host>
     {
+        public class Host : IDisposable
+        {
+            public const string Url = "http://127.0.0.1:8391";
+            private readonly Process process;
+
+            public Host()
+            {
+                string webApp = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb"));
+                process = Process.Start(new ProcessStartInfo("mono", "bin/RenreTro.Web.Host.exe 8391 " + webApp)
+                {
+                    WorkingDirectory = webApp, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                });
+                for (int attempt = 0; attempt < 60 && Request("/Troubleshooter", null, null) == null; attempt++)
+                    Thread.Sleep(500);
+            }
+
+            public void Dispose() => process.Kill();
+        }
+
+        // The status and body of a GET (or a POST of body); null while the host is not listening.
+        private static Tuple<int, string> Request(string path, string user, string body, string soapAction = null)
+        {
+            var request = (HttpWebRequest)WebRequest.Create(Host.Url + path);
+            if (user != null)
+                request.Headers["Authorization"] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(user + ":"));
+            try
+            {
+                if (body != null)
+                {
+                    request.Method = "POST";
+                    request.ContentType = "text/xml; charset=utf-8";
+                    request.Headers["SOAPAction"] = soapAction;
+                    byte[] bytes = Encoding.UTF8.GetBytes(body);
+                    using (Stream stream = request.GetRequestStream())
+                        stream.Write(bytes, 0, bytes.Length);
+                }
+                using (var response = (HttpWebResponse)request.GetResponse())
+                    return Tuple.Create((int)response.StatusCode, new StreamReader(response.GetResponseStream()).ReadToEnd());
+            }
+            catch (WebException e) when (e.Response != null)
+            {
+                return Tuple.Create((int)((HttpWebResponse)e.Response).StatusCode, new StreamReader(e.Response.GetResponseStream()).ReadToEnd());
+            }
+            catch (WebException)
+            {
+                return null;
+            }
+        }
+
         [Fact]
         public void RestServiceAnswersThroughTheHost()
         {
-            string webApp = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb"));
-            var host = Process.Start(new ProcessStartInfo("mono", "bin/RenreTro.Web.Host.exe 8391 " + webApp)
-            {
-                WorkingDirectory = webApp, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
-            });
-            try
-            {
-                string body = null;
-                for (int attempt = 0; attempt < 60 && body == null; attempt++)
-                {
-                    try
-                    {
-                        body = new WebClient().DownloadString("http://127.0.0.1:8391/Services.REST/AlertService.svc/UpdateSMTPSettingRequestSample");
-                    }
-                    catch (WebException)
-                    {
-                        Thread.Sleep(500);
-                    }
-                }
+            var answer = Request("/Services.REST/AlertService.svc/UpdateSMTPSettingRequestSample", null, null);
 
-                Assert.NotNull(body);
-                Assert.Contains("\"adminEmailAddress\"", body);
-            }
-            finally
+            Assert.Equal(200, answer.Item1);
+            Assert.Contains("\"adminEmailAddress\"", answer.Item2);
+        }
+
+        // The pages read the live feed flag and the server download location from the product database (the SQL
+        // Server stand-in); the latest version is the version file found there.
+        [Fact]
+        public void PagesOpenForASignedInUserWithTheVersionReadThroughTheBusinessLayer()
+        {
+            string downloads = Path.Combine(Path.GetTempPath(), "renretro-downloads");
+            Directory.CreateDirectory(downloads);
+            File.WriteAllText(Path.Combine(downloads, "RenreTro.LatestVersion.txt"), "7.3.1\n");
+            using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True"))
             {
-                host.Kill();
+                connection.Open();
+                foreach (var setting in new[] { Tuple.Create("IS_LIVE_FEED_ENABLED", "true"), Tuple.Create("SERVER_DOWNLOAD_PATH", new Uri(downloads).AbsoluteUri) })
+                {
+                    var command = new SqlCommand("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey = @key; " +
+                        "INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@key, @value)", connection);
+                    command.Parameters.AddWithValue("@key", setting.Item1);
+                    command.Parameters.AddWithValue("@value", setting.Item2);
+                    command.ExecuteNonQuery();
+                }
             }
+
+            Assert.Equal(401, Request("/Home/Index", null, null).Item1);
+            var home = Request("/Home/Index?siteId=env-7", "alice", null);
+            Assert.Equal(200, home.Item1);
+            Assert.Contains("<td>env-7</td>", home.Item2);
+            Assert.Contains("<td>True</td>", home.Item2);
+            Assert.Contains("<td>7.3.1</td>", home.Item2);
+            var settings = Request("/Settings", "alice", null);
+            Assert.Equal(200, settings.Item1);
+            Assert.Contains("<td>7.3.1</td>", settings.Item2);
+            Assert.Contains("RenreTro.Setup.7.3.1.Enterprise.msi", settings.Item2);
+        }
+
+        // A SOAP service answers an envelope with the operation's response; without the product database that
+        // response carries the service's own error.
+        [Fact]
+        public void SoapServiceAnswersAnEnvelope()
+        {
+            const string ns = "http://www.vendor.example/renretro/services/1.0";
+            var answer = Request("/Services/AdminService.svc", null,
+                "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><GetAllConfiguredEnvironments xmlns=\"" + ns + "\"/></s:Body></s:Envelope>",
+                "\"" + ns + "/AdminService/GetAllConfiguredEnvironments\"");
+
+            Assert.Equal(200, answer.Item1);
+            Assert.Contains("<GetAllConfiguredEnvironmentsResponse xmlns=\"" + ns + "\"><GetAllConfiguredEnvironmentsResult", answer.Item2);
         }
     }
 }

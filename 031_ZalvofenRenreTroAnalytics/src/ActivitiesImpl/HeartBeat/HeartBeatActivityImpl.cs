@@ -23,7 +23,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat
 
             using (var context = new AnalyticsDatabaseDataContext(Constants.RENRETROCONNECTIONSTRING))
             {
-                System.String test1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                System.String test1 = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                 // CodeBase is a file URI, so LocalPath turns it into a path; combining with "..\\"
                 // and resolving gives the parent of the assembly's folder, e.g. C:\App\bin becomes
                 // C:\App\.
@@ -43,7 +43,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat
                 LogInfo("Execute", "Refreshing HA Logic");
                 using (var context = new AnalyticsDatabaseDataContext(Constants.RENRETROCONNECTIONSTRING))
                 {
-                    System.String test1 = System.IO.Path.GetDirectoryName(System.Reflection.Assembly.GetExecutingAssembly().CodeBase);
+                    System.String test1 = System.IO.Path.GetDirectoryName(new Uri(System.Reflection.Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                     System.String test2 = System.IO.Path.GetFullPath(System.IO.Path.Combine(new Uri(test1).LocalPath, "..\\"));
 
                     context.sp_selvetro_analytics_ha_VerifyPromote(Environment.MachineName, test2.ToString());

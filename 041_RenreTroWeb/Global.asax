@@ -1,0 +1,1 @@
+<%@ Application Codebehind="Global.asax.cs" Inherits="RenreTro.Web.MvcApplication" Language="C#" %>
