@@ -18,6 +18,9 @@ namespace RenreTro.Web.Host
         {
             int port = args.Length > 0 ? int.Parse(args[0]) : 8080;
             string appDir = Path.GetFullPath(args.Length > 1 ? args[1] : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, ".."));
+            // As under IIS, the application's base directory ends with a separator: the back end appends its folders
+            // to it (AlertServiceManagement's "Download\NotificationChannels\Dll\").
+            appDir = appDir.TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
             // Mono compiles the views into a temp folder named after the app folder, and empties it at start; the
             // port in its name keeps two hosts of one folder (a test's and a user's) from wiping each other's views.
             Environment.SetEnvironmentVariable("__MONO_DOMAIN_ID_SUFFIX", "-" + port);

@@ -2011,8 +2011,11 @@ CREATE PROCEDURE [dbo].[sp_selvetro_td_Throttling_Insert]
 AS
 BEGIN
     SET NOCOUNT ON;
+    -- 031 passes its own type names (Publish, Deliver); the readers (032/033 ThrottlingDb, 020) ask for 032's
+    -- ThrottlingType names (Publishing, Delivery), which the column holds.
+    SET @throttlingType = CASE RTRIM(@throttlingType) WHEN N'Publish' THEN N'Publishing' WHEN N'Deliver' THEN N'Delivery' ELSE RTRIM(@throttlingType) END;
     INSERT INTO [dbo].[selvetro_td_Throttling] ([Id], [EnvironmentId], [ServerName], [Hostname], [State], [ThrottlingType], [Duration], [Timestamp])
-    VALUES (@Id, @environmentId, @serverName, @hostName, @state, RTRIM(@throttlingType), @duration, @timeStamp);
+    VALUES (@Id, @environmentId, @serverName, @hostName, @state, @throttlingType, @duration, @timeStamp);
 END
 GO
 
@@ -2023,6 +2026,8 @@ CREATE PROCEDURE [dbo].[sp_selvetro_td_ThrottlingDataCollectionError_Insert]
 AS
 BEGIN
     SET NOCOUNT ON;
+    -- As sp_selvetro_td_Throttling_Insert; no type (the warnings pass '') is NULL, which ThrottlingDb reads as NotPresent.
+    SET @throttlingType = CASE RTRIM(@throttlingType) WHEN N'Publish' THEN N'Publishing' WHEN N'Deliver' THEN N'Delivery' WHEN N'' THEN NULL ELSE @throttlingType END;
     INSERT INTO [dbo].[selvetro_td_ThrottlingDataCollectionError]
         ([ThrottlingId], [EnvironmentId], [ServerName], [Hostname], [ErrorText], [ErrorCode], [ThrottlingType], [Category], [Counter], [Timestamp])
     VALUES (@throttlingId, @environmentId, @serverName, @hostName, @errorText, RTRIM(@errorCode), @throttlingType, @categoryName, @counterName, @timeStamp);

@@ -15,6 +15,7 @@ namespace RenreTro.Tests
     // The monitor engine's BHM, SendExternal and SystemAlert jobs, each run as the service runs it: its activity
     // (BaseActivity) checks the database, the HA node and the pause flag, then the job works on the product database
     // (the SQL Server stand-in must be up, with the product schema).
+    [Collection("GATEWAY_SETTING")]
     public class MonitorJobTests
     {
         private static readonly Assembly Engine = Assembly.Load("Zalvofen.RenreTro.InfoTrack");

@@ -22,8 +22,8 @@ using SqlProtocolType = SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjec
 
 namespace RenreTro.Tests
 {
-    // The server plug-ins' checks read their server and job lists from SQL Server (management DB, product DB, msdb),
-    // which is absent here; these tests run the parts that need none: saving configs, and a database that cannot be reached.
+    // The server plug-ins' config saves, and a database that cannot be reached (HostDatabaseTests covers their checks on
+    // the SQL Server stand-in).
     public class PluginServerTests
     {
         private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting

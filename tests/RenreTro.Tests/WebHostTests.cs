@@ -2,9 +2,11 @@ using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json.Linq;
 using Xunit;
 
 namespace RenreTro.Tests
@@ -23,7 +25,8 @@ namespace RenreTro.Tests
                 string webApp = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb"));
                 process = Process.Start(new ProcessStartInfo("mono", "bin/RenreTro.Web.Host.exe 8391 " + webApp)
                 {
-                    WorkingDirectory = webApp, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true
+                    WorkingDirectory = webApp, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
+                    EnvironmentVariables = { ["MONO_IOMAP"] = "all" } // the back end's paths are written with backslashes
                 });
                 for (int attempt = 0; attempt < 60 && Request("/Troubleshooter", null, null) == null; attempt++)
                     Thread.Sleep(500);
@@ -116,6 +119,26 @@ namespace RenreTro.Tests
 
             Assert.Equal(200, answer.Item1);
             Assert.Contains("<GetAllConfiguredEnvironmentsResponse xmlns=\"" + ns + "\"><GetAllConfiguredEnvironmentsResult", answer.Item2);
+        }
+
+        // With no channel stored, the back end registers the default channels of the web app's Notifier folder (where
+        // 004's build puts the ServiceNow channel), with the schemas the channel gives, and lists them.
+        [Fact]
+        public void NotificationChannelsListTheServiceNowChannelRegisteredWithItsSchemas()
+        {
+            using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True"))
+            {
+                connection.Open();
+                new SqlCommand("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel", connection).ExecuteNonQuery();
+            }
+
+            var answer = Request("/Services.REST/AlertService.svc/GetNotificationChannels", null, null);
+
+            Assert.Equal(200, answer.Item1);
+            JToken channel = JObject.Parse(answer.Item2)["notificationChannels"].Single(c => (string)c["dllName"] == "SELVETRO.Notifier.ServiceNowNotification.dll");
+            Assert.Equal("Service Now", (string)channel["channelName"]);
+            Assert.Contains("\"ServiceNowUrl\"", (string)channel["serializedGlobalPropertySchema"]);
+            Assert.Contains("\"Impact\"", (string)channel["serializedAlarmPropertiesSchema"]);
         }
     }
 }

@@ -251,7 +251,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public static AlertServiceResponse ManageAdminNotificationChannels(AdminNotificationChannels adminNotificationChannels)
         {
             ApiSecurityHelper.ValidateApiOperationAuthorization(null, AlertServiceOperation.ManageAdminNotificationChannels);
-            B360Database.AdminDb.UpdateAdminNotificationChannels(XmlSerializerHelper.Serialize(adminNotificationChannels).OuterXml);
+            B360Database.AdminDb.UpdateAdminNotificationChannels(JsonConvert.SerializeObject(adminNotificationChannels));
             return new AlertServiceResponse { success = true };
         }
 

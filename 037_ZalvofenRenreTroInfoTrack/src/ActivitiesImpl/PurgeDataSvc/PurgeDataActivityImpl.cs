@@ -161,17 +161,11 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PurgeDataSvc
         /// <exception cref="System.ArgumentOutOfRangeException">policy</exception>
         private static void AsyncExecute(PurgePolicyEnum policy)
         {
-            // The trailing semicolon is ensured first so the appended keyword starts a new
-            // key=value pair. For example, "Data Source=x" becomes "Data Source=x;Asynchronous
-            // Processing = True;".
+            // Since .NET Framework 4.5 BeginExecuteNonQuery needs no "Asynchronous Processing" keyword
+            // (it is ignored there, and Mono's SqlClient refuses it), so none is appended.
             var connectionString = Constants.DB_CONNECTION_STRING.TrimEnd();
             if (!connectionString.EndsWith(";"))
                 connectionString += ";";
-
-
-            // In .NET Framework SqlClient, BeginExecuteNonQuery throws unless the connection
-            // string enables Asynchronous Processing.
-            connectionString += @"Asynchronous Processing = True;";
 
             string storedProcedureName;
 

@@ -57,11 +57,11 @@ namespace SqlServer.Lite
                 f = new Frame { T = t, Db = CtxDb };
                 if (parameters != null)
                     foreach (var p in parameters)
-                        f.Vars[p.Name.StartsWith("@") ? p.Name : "@" + p.Name] = new Var { Type = p, Value = Types.ToStorage(p.Value) };
+                        f.Vars["@" + p.Name.Trim().TrimStart('@')] = new Var { Type = p, Value = Types.ToStorage(p.Value) };
                 RunList(stmts, f);
                 if (parameters != null)
                     foreach (var p in parameters.Where(p => p.IsOutput))
-                        r.OutputParameters.Add(OutParam(p, f.Vars[p.Name.StartsWith("@") ? p.Name : "@" + p.Name].Value));
+                        r.OutputParameters.Add(OutParam(p, f.Vars["@" + p.Name.Trim().TrimStart('@')].Value));
             }
             catch (SqlError e) { Fail(e); }
             catch (Cancelled) { }
@@ -76,7 +76,7 @@ namespace SqlServer.Lite
             try
             {
                 var parts = Catalog.NameParts(name);
-                var args = (parameters ?? new List<Parameter>()).Select(p => new ArgValue { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name, Value = Types.ToStorage(p.Value), Type = p, Output = p.IsOutput }).ToList();
+                var args = (parameters ?? new List<Parameter>()).Select(p => new ArgValue { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.Trim(), Value = Types.ToStorage(p.Value), Type = p, Output = p.IsOutput }).ToList();
                 r.ReturnStatus = Call(parts, args, CtxDb);
                 if (parameters != null)
                     for (int k = 0; k < parameters.Count; k++)

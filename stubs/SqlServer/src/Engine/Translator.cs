@@ -413,9 +413,10 @@ namespace SqlServer.Lite
                 else if (P.Kind == K.Str || IsAlias(P)) alias = T[I++].S;
             }
             r.Types.Add(e.T);
-            r.Assign.Add(alias ?? (e.Col ? e.Name : ""));
+            // A column in parentheses, (col), keeps the column's name, as in SQL Server.
+            r.Assign.Add(alias ?? e.Name ?? "");
             if (alias != null) return e.S + " AS " + Q(alias);
-            return e.Col ? e.S : e.S + " AS ``";
+            return e.Col ? e.S : e.S + " AS " + Q(e.Name ?? "");
         }
 
         // ---------------------------------------------------------------- FROM
@@ -790,7 +791,7 @@ namespace SqlServer.Lite
                         var x = Expr();
                         if (P.IsOp(",")) throw Syntax();
                         NeedOp(")");
-                        var px = new X("(" + x.S + ")", x.T) { Lit = x.Lit, Num = x.Num, Null = x.Null };
+                        var px = new X("(" + x.S + ")", x.T) { Lit = x.Lit, Num = x.Num, Null = x.Null, Name = x.Col ? x.Name : null };
                         if (P.IsOp(".") && At(1).IsName && At(2).IsOp("(")) return XmlMethod(px);
                         return px;
                     }

@@ -172,6 +172,7 @@ namespace SqlServer.Lite
         public static DateTime ParseDate(string s, int style)
         {
             s = s.Trim();
+            if (s.Length == 0) return new DateTime(1900, 1, 1);   // SQL Server reads an empty string as 1900-01-01
             DateTime d;
             string[] f = style == 103 || style == 3 ? new[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yyyy HH:mm:ss", "dd/MM/yyyy HH:mm:ss.FFF" }
                 : style == 101 || style == 1 ? new[] { "MM/dd/yyyy", "M/d/yyyy", "MM/dd/yyyy HH:mm:ss" } : style == 112 ? new[] { "yyyyMMdd" } : DateFormats;

@@ -1,0 +1,104 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using Xunit;
+using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using Zalvofen.RenreTro.BusinessService.Main;
+using Zalvofen.RenreTro.BusinessService.Utility;
+
+namespace RenreTro.Tests
+{
+    // Admin and environments, audit and users on the product database (the SQL Server stand-in), through 032's
+    // AdminBusinessService as 040's REST and SOAP AdminService call it. The business layer takes the process user as
+    // the executing user and reads its rights from the admin-user table; environment-less operations need a super user.
+    public class ProductDatabaseAdminTests
+    {
+        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
+
+        // An instance name of the stand-in that no other test gives, so the management database it names is configured
+        // by this test's environment alone.
+        private const string Instance = "tcp:127.0.0.1,1433";
+
+        [Fact]
+        public void EnvironmentAddedAsAdminServiceCallsItIsListedBack()
+        {
+            SignInAsSuperUser();
+            foreach (var stale in AdminBusinessService.GetAllConfiguredEnvironments().biztalkEnvironments.Where(e => e.mgmtDbSqlInstanceName == Instance))
+                AdminBusinessService.DeleteEnvironment(Request(stale));
+            string name = "Adm" + Guid.NewGuid().ToString("N").Substring(0, 12);
+
+            Assert.True(AdminBusinessService.AddEnvironment(Request(new BizTalkEnvironmentSetting { name = name, mgmtDbSqlInstanceName = Instance, mgmtDbName = "BizTalkMgmtDb", colorCode = "#2a7ab0" })).success);
+
+            var listed = AdminBusinessService.GetAllConfiguredEnvironments().biztalkEnvironments.Single(e => e.name == name);
+            Assert.Equal(Instance, listed.mgmtDbSqlInstanceName);
+            Assert.Equal("BizTalkMgmtDb", listed.mgmtDbName);
+            Assert.Equal("#2a7ab0", listed.colorCode);
+            Assert.NotEqual(Guid.Empty, Guid.Parse(listed.id));
+            // A management database is configured once.
+            Assert.ThrowsAny<Exception>(() => AdminBusinessService.AddEnvironment(Request(new BizTalkEnvironmentSetting { name = name + "b", mgmtDbSqlInstanceName = Instance, mgmtDbName = "BizTalkMgmtDb" })));
+
+            Assert.True(AdminBusinessService.DeleteEnvironment(Request(listed)).success);
+            Assert.DoesNotContain(AdminBusinessService.GetAllConfiguredEnvironments().biztalkEnvironments, e => e.id == listed.id);
+        }
+
+        // A normal user's access policy in one environment, added as the REST service adds it (with the executing
+        // user), is listed with its rights, its applications and the profile made for the user.
+        [Fact]
+        public void UserAccessPolicyAddedIsListedWithItsRights()
+        {
+            SignInAsSuperUser();
+            string environmentId = Guid.NewGuid().ToString(), user = "user" + Guid.NewGuid().ToString("N");
+            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
+                environmentId, "Usr" + environmentId.Substring(0, 8));
+            var request = new MaintainUserAccessPolicyRequest
+            {
+                context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { id = environmentId } },
+                domain = "TESTDOMAIN",
+                userName = user,
+                operation = UserAccessPolicyOperation.Add,
+                userAccessPolicy = new UserAccessPolicy { canAccessMBV = true, canAccessThrottlingAnalyser = true, applicationList = new uapApplicationList { "Orders" } }
+            };
+
+            Assert.True(AdminBusinessService.MaintainUserAccessPolicy(request, "TESTDOMAIN\\admin").success);
+
+            var listed = AdminBusinessService.GetUserList(environmentId).users.Single();
+            Assert.Equal("TESTDOMAIN", listed.domainName);
+            Assert.Equal(user, listed.userName);
+            Assert.Equal("TESTDOMAIN\\admin", listed.createdBy);
+            Assert.False(listed.isRole);
+            Assert.True(listed.userAccessPolicy.canAccessMBV && listed.userAccessPolicy.canAccessThrottlingAnalyser);
+            Assert.False(listed.userAccessPolicy.canAccessAEV);
+            Assert.Equal(new[] { "Orders" }, listed.userAccessPolicy.applicationList);
+            Assert.Equal(user, listed.profile.userName);
+            // One policy per user and environment.
+            Assert.ThrowsAny<Exception>(() => AdminBusinessService.MaintainUserAccessPolicy(request, "TESTDOMAIN\\admin"));
+        }
+
+        private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)
+        {
+            return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };
+        }
+
+        // The executing user as the business layer reads it (here the process user) becomes a super user once; the
+        // row stays, since other tests may run as it meanwhile.
+        private static void SignInAsSuperUser()
+        {
+            string user = IdentityHelper.GetExecutingUser();
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
+                "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
+                IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+        }
+
+        private static void Sql(string query, params object[] values)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(query, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}

@@ -1,0 +1,122 @@
+using System;
+using System.Data.SqlClient;
+using System.Linq;
+using Xunit;
+using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using Zalvofen.RenreTro.BusinessService.Main.Rest;
+using Zalvofen.RenreTro.BusinessService.Utility;
+using MonitoringDb = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb;
+
+namespace RenreTro.Tests
+{
+    // Alerts and alarms, notifications, monitoring on the product database (the SQL Server stand-in), through 032's
+    // AlertBusinessService as 040's REST AlertService calls it. Alarm and monitor operations are behind the licence
+    // check (the licensing stand-in validates no key), so those tests start at the store that the business service
+    // calls after the check.
+    public class ProductDatabaseAlertTests
+    {
+        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
+
+        [Fact]
+        public void AlarmCreatedIsReadBackWithItsSchedule()
+        {
+            var environment = AddEnvironment();
+            var alarm = new UserAlarm
+            {
+                alarmId = Guid.NewGuid().ToString(),
+                name = "Orders down",
+                description = "Orders' hosts",
+                commaSeparatedEmails = "ops@example.com",
+                daysOfWeek = new DaysOfWeek { Mon = true, Fri = true },
+                timeOfDays = new TimeOfDays { Nine = true },
+                isAlertASAP = true,
+                alertASAPWaitDurationInMinutes = 5,
+                continuousErrorMaxCount = 3,
+                alertResetDurationInMinutes = 60
+            };
+
+            MonitoringDb.CreateUserAlarm(environment, "TESTDOMAIN", "tester", alarm);
+
+            Assert.True(MonitoringDb.IsAlarmExists("Orders down", environment.id));
+            var read = MonitoringDb.GetUserAlarm(environment, alarm.alarmId);
+            Assert.Equal("Orders down", read.name);
+            Assert.Equal("Orders' hosts", read.description);
+            Assert.Equal("ops@example.com", read.commaSeparatedEmails);
+            Assert.Equal("TESTDOMAIN\\tester", read.createdBy);
+            Assert.True(read.daysOfWeek.Mon && read.daysOfWeek.Fri && !read.daysOfWeek.Tue);
+            Assert.True(read.timeOfDays.Nine && !read.timeOfDays.Ten);
+            Assert.True(read.isAlertASAP);
+            Assert.Equal(new[] { 5, 3, 60 }, new[] { read.alertASAPWaitDurationInMinutes, read.continuousErrorMaxCount, read.alertResetDurationInMinutes });
+            Assert.False(read.isAlertHasMappings);
+            Assert.Equal(alarm.alarmId, Assert.Single(MonitoringDb.GetUserAlarms(environment)).alarmId);
+        }
+
+        // The channels that every alarm's alert also goes to (the monitor engine adds them to each alarm's queue).
+        [Fact]
+        public void AdminNotificationChannelsSavedAreReadBack()
+        {
+            string user = IdentityHelper.GetExecutingUser();
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
+                "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
+                IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+            string channelId = Guid.NewGuid().ToString();
+            var channels = new AdminNotificationChannels { new AdminNotificationChannel { notificationChannelId = channelId, logoUrl = "assets/images/notification-channels/slack.svg", serializedChannelProperties = "[{\"Name\":\"Channel\",\"Value\":\"#ops\"}]" } };
+
+            try
+            {
+                Assert.True(AlertBusinessService.ManageAdminNotificationChannels(channels).success);
+
+                var read = Assert.Single(AlertBusinessService.GetAdminNotificationChannels().adminNotificationChannels);
+                Assert.Equal(channelId, read.notificationChannelId);
+                Assert.Equal("assets/images/notification-channels/slack.svg", read.logoUrl);
+                Assert.Equal("[{\"Name\":\"Channel\",\"Value\":\"#ops\"}]", read.serializedChannelProperties);
+            }
+            finally
+            {
+                // The channel exists nowhere else: the monitor engine is left with no admin channel to queue.
+                AlertBusinessService.ManageAdminNotificationChannels(new AdminNotificationChannels());
+            }
+        }
+
+        // A plug-in's monitor configuration mapped to an alarm (REST ManageAlertMonitorConfig) is listed in the
+        // alarm's mappings, and saving it again replaces it.
+        [Fact]
+        public void MonitorConfigMappedToAnAlarmIsListedAndReplaced()
+        {
+            var environment = AddEnvironment();
+            string alarmId = Guid.NewGuid().ToString();
+            bool isNewMap;
+
+            Assert.True(MonitoringDb.ManageAlertMonitorConfig("TESTDOMAIN", "tester", environment, alarmId, "BizTalk", "BTS01", "HostInstances", "{\"first\":1}", out isNewMap));
+            Assert.True(isNewMap);
+            Assert.True(MonitoringDb.ManageAlertMonitorConfig("TESTDOMAIN", "tester", environment, alarmId.ToUpperInvariant(), "BizTalk", "BTS01", "HostInstances", "{\"second\":2}", out isNewMap));
+            Assert.False(isNewMap);
+
+            var mapping = Assert.Single(MonitoringDb.GetUserAlarmMappings(environment, alarmId).biztalkServer);
+            Assert.Equal("BTS01", mapping.groupName);
+            Assert.Equal("HostInstances", mapping.pluginName);
+            Assert.Equal("{\"second\":2}", mapping.serializedMonitorConfig);
+        }
+
+        // A new active environment, read back as the REST layer completes an environment id.
+        private static BizTalkEnvironmentSetting AddEnvironment()
+        {
+            string id = Guid.NewGuid().ToString();
+            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
+                id, "Alr" + id.Substring(0, 8));
+            return RestHelper.EnrichBizTalkEnvironmentSetting(id);
+        }
+
+        private static void Sql(string query, params object[] values)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(query, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                command.ExecuteNonQuery();
+            }
+        }
+    }
+}

@@ -1,0 +1,152 @@
+using System;
+using System.Data.SqlClient;
+using System.Reflection;
+using System.Threading;
+using Xunit;
+using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
+
+namespace RenreTro.Tests
+{
+    // Scheduled tasks, process monitors and purge on the product database (the SQL Server stand-in), through 032's
+    // scheduler and admin data layer as SchedulerService/AdminService reach it, and the monitor engine's (037)
+    // ScheduledTask and Purge jobs run by their activities as the service runs them.
+    public class ProductDatabaseSchedulerTests
+    {
+        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
+        private static readonly Assembly Business = typeof(SchedulerDb).Assembly;
+
+        // ManageProcessMonitorSchedule (Add) behind its licence check stores the schedule, its task and ports; they
+        // are read back as GetProcessMonitorSchedule(List) reads them. The ScheduledTask job gives the new schedule
+        // its first run, and once a run is due it queues it for the process monitor and moves the schedule on.
+        [Fact]
+        public void ProcessMonitorScheduleIsStoredReadBackAndDispatchedByTheScheduledTaskJob()
+        {
+            Guid environment = AddEnvironment(), alarm = Guid.NewGuid();
+            string name = "PM" + environment.ToString("N").Substring(0, 8), env = environment.ToString();
+            Sql("INSERT INTO selvetro_alert_Alarm ([Id],[EnvironmentId],[Name]) VALUES (@p0,@p1,@p2)", alarm, environment, name);
+            var schedule = new Schedule
+            {
+                scheduleName = name, scheduleType = "D", setDailyInterval = 1, summary = "Every hour",
+                setSubday = new SubDayFrequency { isRecurring = true, occursEvery = new TimeFrequency { unit = TimeFrequencyUnit.HH, interval = 1 } },
+                setDuration = new ActivePeriod { startDate = "20200101", endDate = "20991231", isAllDay = true }
+            };
+            var task = new ProcessMonitorTask
+            {
+                name = name, messageCount = 5, messageOperator = MinMessagesOperator.GreaterThan,
+                monitoringPorts = new ProcessMonitorPorts { new ProcessMonitorPort { portName = "OrdersIn", portUrl = "FILE://in/*.xml", portType = ProcessMonitorPortType.ReceivePort } }
+            };
+
+            var scheduleData = (ScheduleData)Call("Scheduler.SchedulerMapper", "MapSchedule", schedule, env);
+            var taskData = (ProcessMonitorTaskData)Call("Scheduler.SchedulerMapper", "MapProcesssMonitorTask", task, name, env);
+            Assert.False(SchedulerDb.IsProcessMonitorScheduleExists(taskData.alarmId, taskData.name, scheduleData.id));
+            int id = (int)Call("Managers.Database.B360Database.SchedulerDb", "InsertData", @"DOMAIN\alice", scheduleData, taskData);
+            Assert.True(SchedulerDb.IsProcessMonitorScheduleExists(taskData.alarmId, taskData.name, 0));
+
+            var stored = (Schedule)Call("Scheduler.SchedulerMapper", "MapScheduleData", Call("Managers.Database.B360Database.SchedulerDb", "GetScheduleData", id));
+            Assert.Equal(new object[] { "D", 1, TimeFrequencyUnit.HH, 1, "20991231", true },
+                new object[] { stored.scheduleType, stored.setDailyInterval, stored.setSubday.occursEvery.unit, stored.setSubday.occursEvery.interval, stored.setDuration.endDate, stored.setDuration.isAllDay });
+            var storedTask = (ProcessMonitorTaskData)Call("Managers.Database.B360Database.SchedulerDb", "GetProcessMonitorTask", id);
+            Assert.Equal(alarm.ToString(), storedTask.alarmId);
+            Assert.Equal(MinMessagesOperator.GreaterThan, storedTask.messageOperator);
+            Assert.Equal("FILE://in/*.xml", Assert.Single(storedTask.monitoringPorts).portUrl);
+            var listed = Assert.Single((ScheduleBasicInfoList)Call("Managers.Database.B360Database.SchedulerDb", "GetScheduleBasicInfoList", environment));
+            Assert.Equal(new[] { name, name, "" }, new[] { listed.scheduleName, listed.alarmName, listed.nextRunDateTime });
+
+            int yesterday = int.Parse(DateTime.UtcNow.AddDays(-1).ToString("yyyyMMdd")), later = int.Parse(DateTime.UtcNow.AddDays(2).ToString("yyyyMMdd"));
+            RunActivity("ScheduledTaskActivity");
+            Assert.InRange((int)Sql("SELECT NextRunDate FROM selvetro_st_Schedules WHERE Id=@p0", id), yesterday, later);
+            Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_st_ScheduleActivity WHERE ScheduleId=@p0", id));
+
+            SchedulerDb.UpdateScheduleNextRunDate(new ScheduleData { id = id, nextRunDate = 20240101, nextRunTime = 0 });
+            RunActivity("ScheduledTaskActivity");
+            var queued = Assert.Single(SchedulerDb.GetAllProcessMonitoringActivityData(env, alarm.ToString()));
+            Assert.Equal(new[] { id, 20240101, 0 }, new[] { queued.Item3.scheduleId, queued.Item3.nextRunDate, queued.Item3.nextRunTime });
+            Assert.Equal("OrdersIn", Assert.Single(queued.Item2.monitoringPorts).portName);
+            Assert.InRange((int)Sql("SELECT NextRunDate FROM selvetro_st_Schedules WHERE Id=@p0", id), yesterday, later);
+        }
+
+        // The purge job runs each module's procedure as PurgeDataActivityImpl does (a bare name, asynchronously);
+        // with the policies SetPurgingPolicy stores, rows older than the policy go and newer rows stay.
+        [Fact]
+        public void PurgeJobRemovesRowsOlderThanTheirPolicyAndKeepsNewerOnes()
+        {
+            Call("Managers.Database.B360Database.AdminDb", "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.ProcessMonitoring, timeLength = 30, timeUnit = TimeUnit.Day });
+            Call("Managers.Database.B360Database.AdminDb", "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.Throttling, timeLength = 1, timeUnit = TimeUnit.Month });
+            Assert.Contains((PurgePolicies)Call("Managers.Database.B360Database.AdminDb", "GetPurgePolicies"),
+                policy => policy.monitoringModule == MonitoringModule.Throttling && policy.timeLength == 1 && policy.timeUnit == TimeUnit.Month);
+            int activity = -new Random().Next(1, int.MaxValue);
+            Guid environment = Guid.NewGuid();
+            string tag = environment.ToString("N").Substring(0, 8);
+            foreach (int days in new[] { 40, 1 })
+            {
+                Sql("INSERT INTO selvetro_st_ProcessMonitorResults ([ActivityId],[FromDate],[ToDate],[ExpectedCount],[ActualCount],[MessageOperator],[PortName],[PortUrl],[PortType],[MonitorResult],[MonitorStatus],[DateCreated]) " +
+                    "VALUES (@p0,@p1,@p1,1,1,0,'In','FILE://in',0,'',0,@p1)", activity, DateTime.UtcNow.AddDays(-days));
+                Sql("INSERT INTO selvetro_td_Throttling ([Id],[EnvironmentId],[ServerName],[Hostname],[State],[ThrottlingType],[Duration],[Timestamp]) VALUES (@p0,@p1,'srv','Host',0,'Publishing',0,@p2)",
+                    days + tag, environment, DateTime.UtcNow.AddDays(-days - 5));
+            }
+
+            RunActivity("PurgeActivity");
+
+            for (int wait = 0; wait < 60 && (int)Sql("SELECT COUNT(*) FROM selvetro_td_Throttling WHERE EnvironmentId=@p0", environment) + (int)Sql("SELECT COUNT(*) FROM selvetro_st_ProcessMonitorResults WHERE ActivityId=@p0", activity) > 2; wait++)
+                Thread.Sleep(500);
+            Assert.Equal(1, (int)Sql("SELECT COUNT(*) FROM selvetro_st_ProcessMonitorResults WHERE ActivityId=@p0 AND DateCreated > @p1", activity, DateTime.UtcNow.AddDays(-2)));
+            Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_st_ProcessMonitorResults WHERE ActivityId=@p0 AND DateCreated < @p1", activity, DateTime.UtcNow.AddDays(-30)));
+            Assert.Equal("1" + tag, Sql("SELECT Id FROM selvetro_td_Throttling WHERE EnvironmentId=@p0", environment));
+        }
+
+        // A data-layer member of 032 (internal ones too), called as its business service calls it.
+        private static object Call(string type, string method, params object[] args)
+        {
+            try
+            {
+                return Business.GetType("Zalvofen.RenreTro.BusinessService." + type, true)
+                    .GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Array.ConvertAll(args, a => a.GetType()), null)
+                    .Invoke(null, args);
+            }
+            catch (TargetInvocationException e)
+            {
+                throw e.InnerException;
+            }
+        }
+
+        // Starts the job's activity far from its first tick, runs one tick as the timer would, and stops it.
+        private static void RunActivity(string activity)
+        {
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_MonitoringServerHA WHERE RegisteredServer=@p0) INSERT INTO selvetro_admin_MonitoringServerHA ([Id],[RegisteredServer],[CurrentlyActive]) VALUES (NEWID(),@p0,1);" +
+                "UPDATE selvetro_admin_MonitoringServerHA SET CurrentlyActive=1, LastLiveTiming=GETUTCDATE() WHERE RegisteredServer=@p0", Environment.MachineName);
+            Type type = Assembly.Load("Zalvofen.RenreTro.InfoTrack").GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesMain." + activity);
+            object job = Activator.CreateInstance(type, true);
+            type.GetMethod("StartActivity").Invoke(job, new object[] { int.MaxValue, 60000 });
+            try
+            {
+                type.GetMethod("TimerElapsed").Invoke(job, new object[] { null, null });
+            }
+            finally
+            {
+                type.GetMethod("StopActivity").Invoke(job, null);
+            }
+        }
+
+        private static Guid AddEnvironment()
+        {
+            Guid environment = Guid.NewGuid();
+            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
+                environment, "Env" + environment.ToString("N").Substring(0, 8));
+            return environment;
+        }
+
+        private static object Sql(string query, params object[] values)
+        {
+            using (var connection = new SqlConnection(ConnectionString))
+            using (var command = new SqlCommand(query, connection))
+            {
+                for (int i = 0; i < values.Length; i++)
+                    command.Parameters.AddWithValue("@p" + i, values[i]);
+                connection.Open();
+                return command.ExecuteScalar();
+            }
+        }
+    }
+}
