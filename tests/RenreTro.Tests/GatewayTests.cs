@@ -28,6 +28,7 @@ namespace RenreTro.Tests
 
             public Gateway()
             {
+                ProductDatabaseAdminTests.SignInAsSuperUser();
                 var free = new TcpListener(IPAddress.Loopback, 0);
                 free.Start();
                 int port = ((IPEndPoint)free.LocalEndpoint).Port;

@@ -81,7 +81,7 @@ namespace RenreTro.Tests
 
         // The executing user as the business layer reads it (here the process user) becomes a super user once; the
         // row stays, since other tests may run as it meanwhile.
-        private static void SignInAsSuperUser()
+        internal static void SignInAsSuperUser()
         {
             string user = IdentityHelper.GetExecutingUser();
             Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +

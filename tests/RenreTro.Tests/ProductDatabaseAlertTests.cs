@@ -55,10 +55,7 @@ namespace RenreTro.Tests
         [Fact]
         public void AdminNotificationChannelsSavedAreReadBack()
         {
-            string user = IdentityHelper.GetExecutingUser();
-            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
-                "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
-                IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+            ProductDatabaseAdminTests.SignInAsSuperUser();
             string channelId = Guid.NewGuid().ToString();
             var channels = new AdminNotificationChannels { new AdminNotificationChannel { notificationChannelId = channelId, logoUrl = "assets/images/notification-channels/slack.svg", serializedChannelProperties = "[{\"Name\":\"Channel\",\"Value\":\"#ops\"}]" } };
 

@@ -126,6 +126,7 @@ namespace RenreTro.Tests
         [Fact]
         public void NotificationChannelsListTheServiceNowChannelRegisteredWithItsSchemas()
         {
+            ProductDatabaseAdminTests.SignInAsSuperUser();
             using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True"))
             {
                 connection.Open();
