@@ -79,14 +79,17 @@ namespace RenreTro.Tests
             return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };
         }
 
+        private static readonly object SuperUser = new object();
+
         // The executing user as the business layer reads it (here the process user) becomes a super user once; the
-        // row stays, since other tests may run as it meanwhile.
+        // row stays, since other tests may run as it meanwhile (test classes run in parallel, hence the lock).
         internal static void SignInAsSuperUser()
         {
             string user = IdentityHelper.GetExecutingUser();
-            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
-                "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
-                IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+            lock (SuperUser)
+                Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
+                    "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
+                    IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
         }
 
         private static void Sql(string query, params object[] values)
