@@ -48,7 +48,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                            where d.featureName == featureName
                                            select d;
 
-                string baseLocation = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+                string baseLocation = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                 baseLocation = Path.GetFullPath(Path.Combine(new Uri(baseLocation).LocalPath, @"..\"));
 
                 if (GetDependentFileList != null)
@@ -206,7 +206,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
             int destinationIndex = dependency.destinationDependencyFileInfoList.FindIndex(fi => fi.fileName == fileName && fi.serverName == serverName);
             var dependencyDestinationFile = dependency.destinationDependencyFileInfoList[destinationIndex];
 
-            string sourcefullPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string sourcefullPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             string destinationPath = Path.GetFullPath(Path.Combine(new Uri(sourcefullPath).LocalPath, @"..\"));
             string sourcePath = Path.Combine(destinationPath, @"Dependencies\" + dependency.section);
 

@@ -31,7 +31,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             //The destinationDependencyFileInfoList will contain files copied to that particular server. But after removing one server from analytics, don't want to show that information.
             destinationDependencyFileInfoList.RemoveAll(q => !analyticalServers.Any(server => server.Item1 == q.serverName));
 
-            string dependencyPath = Path.GetDirectoryName(Assembly.GetExecutingAssembly().CodeBase);
+            string dependencyPath = Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
             dependencyPath = Path.GetFullPath(Path.Combine(new Uri(dependencyPath).LocalPath, "..\\"));
 
             foreach (var sourceFileInfo in sourceDependencyFileInfoList)
