@@ -8,8 +8,8 @@ using System.Web.Hosting;
 namespace RenreTro.Web.Host
 {
     /// <summary>
-    /// Hosts the web app folder as IIS would: an ASP.NET application domain for the folder and an
-    /// HttpListener on 127.0.0.1 whose requests are handed to ASP.NET.
+    /// A plain stand-in for IIS (a host program, not rebuilt): hosts the web app folder as IIS would, an ASP.NET
+    /// application domain for the folder and an HttpListener on 127.0.0.1 whose requests are handed to ASP.NET.
     /// Usage: RenreTro.Web.Host.exe [port] [web app folder]; the folder defaults to the parent of bin.
     /// </summary>
     public static class Program

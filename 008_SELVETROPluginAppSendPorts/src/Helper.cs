@@ -9,7 +9,7 @@ namespace SELVETRO.Plugin.App.SendPorts
 {
     /// <summary>
     /// The send port counterpart of the receive location plug-in's Helper: ports through the
-    /// catalog, process monitoring counts from the tracking database.
+    /// catalog, process monitoring counts from the tracking database (queried through 012's DatabaseManager).
     /// </summary>
     internal class Helper
     {
@@ -36,37 +36,30 @@ namespace SELVETRO.Plugin.App.SendPorts
             {
                 sb.AppendLine("AND mioe.strUrl = @portUrl ");
             }
-            int count;
-            var connString = ConstructConnectionString(dtaDetail.SqlInstanceName, dtaDetail.DatabaseName);
-            using (var sqlConnection = new SqlConnection(connString))
+            using (SqlCommand cmd = new SqlCommand(sb.ToString()))
             {
-                sqlConnection.Open();
-                using (SqlCommand cmd = new SqlCommand(sb.ToString(), sqlConnection))
+                cmd.Parameters.AddWithValue("@fromDate", ConvertToUTCTime(fromDate));
+                cmd.Parameters.AddWithValue("@toDate", ConvertToUTCTime(toDate));
+                cmd.Parameters.AddWithValue("@portName", portName);
+                if (!isDynamic)
                 {
-                    cmd.Parameters.AddWithValue("@fromDate", ConvertToUTCTime(fromDate));
-                    cmd.Parameters.AddWithValue("@toDate", ConvertToUTCTime(toDate));
-                    cmd.Parameters.AddWithValue("@portName", portName);
-                    if (!isDynamic)
-                    {
-                        cmd.Parameters.AddWithValue("@portUrl", portUrl);
-                    }
-
-                    LoggingHelper.Info(PluginName.SendPort, "Query SQL : " + sb);
-                    LoggingHelper.Info(PluginName.SendPort, String.Format("Query Param - (UTC Converted) fromDate:{0}, toDate:{1}, portName:{2}, portUrl:{3}, isDynamic:{4} ",
-                        ConvertToUTCTime(fromDate), ConvertToUTCTime(toDate), portName, portUrl, isDynamic));
-
-                    count = (int)cmd.ExecuteScalar();
+                    cmd.Parameters.AddWithValue("@portUrl", portUrl);
                 }
+
+                LoggingHelper.Info(PluginName.SendPort, "Query SQL : " + sb);
+                LoggingHelper.Info(PluginName.SendPort, String.Format("Query Param - (UTC Converted) fromDate:{0}, toDate:{1}, portName:{2}, portUrl:{3}, isDynamic:{4} ",
+                    ConvertToUTCTime(fromDate), ConvertToUTCTime(toDate), portName, portUrl, isDynamic));
+
+                return (int)DatabaseManager.ExecuteSQLQuery(ConstructConnectionString(dtaDetail.SqlInstanceName, dtaDetail.DatabaseName), cmd).Rows[0][0];
             }
-            return count;
         }
 
         internal static BizTalkDTADetail GetTrackingDatabaseDetails(BizTalkEnvironmentSetting setting)
         {
             BizTalkDTADetail dtaDetail = new BizTalkDTADetail();
-            DataTable trackingTable = ExecuteSQLQuery(setting.MgmtDbSqlInstanceName, setting.MgmtDbName,
-                "SELECT * FROM adm_Group WITH (NOLOCK)");
-            if (trackingTable != null && trackingTable.Rows != null && trackingTable.Rows.Count > 0)
+            DataTable trackingTable = DatabaseManager.ExecuteSQLQuery(ConstructConnectionString(setting.MgmtDbSqlInstanceName, setting.MgmtDbName),
+                new SqlCommand("SELECT * FROM adm_Group WITH (NOLOCK)"));
+            if (trackingTable.Rows.Count > 0)
             {
                 DataRow trackingRow = trackingTable.Rows[0];
                 dtaDetail.SqlInstanceName = Convert.ToString(trackingRow["TrackingDBServerName"]);
@@ -82,23 +75,6 @@ namespace SELVETRO.Plugin.App.SendPorts
         {
             return String.Format(@"Data Source={0};Database={1};Connection Timeout={2};INTEGRATED SECURITY=sspi",
                 dbServer, db, 10);
-        }
-
-        private static DataTable ExecuteSQLQuery(string dbServer, string db, string queryString)
-        {
-            var connString = ConstructConnectionString(dbServer, db);
-            DataTable dataTable = new DataTable();
-            using (var sqlConnection = new SqlConnection(connString))
-            {
-                sqlConnection.Open();
-
-                using (SqlCommand cmd = new SqlCommand(queryString, sqlConnection))
-                using (SqlDataReader dataReader = cmd.ExecuteReader())
-                {
-                    dataTable.Load(dataReader);
-                }
-            }
-            return dataTable;
         }
 
         private static DateTime ConvertToUTCTime(DateTime dt)

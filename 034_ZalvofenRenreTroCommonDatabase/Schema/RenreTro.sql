@@ -425,12 +425,9 @@ GO
 
 -- Unconfigured, disabled settings that code dereferences without a null check: 037 CreateMailActivityImpl.Execute
 -- (GatewaySetting.proxy, every round), 032 AdminDb.GetRenreTroToDoList (SMTP and gateway fields).
-INSERT INTO [dbo].[selvetro_admin_GlobalProperties] ([SettingKey], [SettingValue])
-VALUES ('SMTP_SETTING', '<SMTPSetting><serverName /><port /><userName /><password /><adminEmailAddress /><isDisabled>true</isDisabled></SMTPSetting>')
-GO
-
-INSERT INTO [dbo].[selvetro_admin_GlobalProperties] ([SettingKey], [SettingValue])
-VALUES ('GATEWAY_SETTING', '<GatewaySetting><url /><userKey /><secretKey /><uniqueKey /><from /><adminNumber /><useProxy>false</useProxy><proxy /><isDisabled>true</isDisabled></GatewaySetting>')
+INSERT INTO [dbo].[selvetro_admin_GlobalProperties] ([SettingKey], [SettingValue]) VALUES
+('SMTP_SETTING', '<SMTPSetting><serverName /><port /><userName /><password /><adminEmailAddress /><isDisabled>true</isDisabled></SMTPSetting>'),
+('GATEWAY_SETTING', '<GatewaySetting><url /><userKey /><secretKey /><uniqueKey /><from /><adminNumber /><useProxy>false</useProxy><proxy /><isDisabled>true</isDisabled></GatewaySetting>')
 GO
 
 -- Area A: alerts, alarms, monitoring, plug-ins, notifications, event log, broadcast, rules.
@@ -883,17 +880,17 @@ END
 GO
 
 -- Jobs the monitor service starts (037 InfoTrackService.Start); pause/resume and status need the rows
-INSERT INTO [dbo].[selvetro_mon_Service] ([InfotrackServiceType], [ServiceFriendlyName], [Description], [PollingInterval], [IsPaused]) VALUES
-('HeartBeatActivity', 'Heart Beat', 'Registers this monitoring server', 60000, 0),
-('ServiceBusActivity', 'Service Bus', 'Service Bus relay registration', 60000, 0),
-('CreateMailActivity', 'Alarm Evaluation', 'Runs the alarms through the monitoring plug-ins', 60000, 0),
-('EventLogActivity', 'Event Log', 'Collects event log entries', 60000, 0),
-('PurgeActivity', 'Purge', 'Purges data by the purge policies', 60000, 0),
-('BHMActivity', 'BizTalk Health Monitor', 'Runs scheduled health monitor profiles', 60000, 0),
-('SendMailActivity', 'Send Mail', 'Sends the queued mails', 60000, 0),
-('SendExternalActivity', 'External Notifications', 'Sends SMS, HPOM and notification channel messages', 60000, 0),
-('ScheduledTaskActivity', 'Scheduled Tasks', 'Process and data monitors', 60000, 0),
-('SystemAlertActivity', 'System Alerts', 'System alert mails', 60000, 0)
+INSERT INTO [dbo].[selvetro_mon_Service] ([InfotrackServiceType], [ServiceFriendlyName], [Description], [PollingInterval]) VALUES
+('HeartBeatActivity', 'Heart Beat', 'Registers this monitoring server', 60000),
+('ServiceBusActivity', 'Service Bus', 'Service Bus relay registration', 60000),
+('CreateMailActivity', 'Alarm Evaluation', 'Runs the alarms through the monitoring plug-ins', 60000),
+('EventLogActivity', 'Event Log', 'Collects event log entries', 60000),
+('PurgeActivity', 'Purge', 'Purges data by the purge policies', 60000),
+('BHMActivity', 'BizTalk Health Monitor', 'Runs scheduled health monitor profiles', 60000),
+('SendMailActivity', 'Send Mail', 'Sends the queued mails', 60000),
+('SendExternalActivity', 'External Notifications', 'Sends SMS, HPOM and notification channel messages', 60000),
+('ScheduledTaskActivity', 'Scheduled Tasks', 'Process and data monitors', 60000),
+('SystemAlertActivity', 'System Alerts', 'System alert mails', 60000)
 GO
 
 -- Monitor names of each monitor group type (032 AlarmMappingsHelper sections, 012 PluginNames)
@@ -1510,10 +1507,9 @@ CREATE PROCEDURE [dbo].[sp_selvetro_dta_GetMessageCount] @environmentId uniqueid
 AS
 BEGIN
     SET NOCOUNT ON;
+    DECLARE @minutes int = CASE @dateInterval WHEN N'MINUTE' THEN 1 WHEN N'DAY' THEN 1440 ELSE 60 END;
     SELECT b.[DateTime], CAST(SUM(b.[Value]) AS float) AS [Value]
-    FROM (SELECT CASE @dateInterval WHEN N'MINUTE' THEN DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]), 0)
-                                    WHEN N'DAY' THEN DATEADD(DAY, DATEDIFF(DAY, 0, [CollectedDateTime]), 0)
-                                    ELSE DATEADD(HOUR, DATEDIFF(HOUR, 0, [CollectedDateTime]), 0) END AS [DateTime], [Value]
+    FROM (SELECT DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]) / @minutes * @minutes, 0) AS [DateTime], [Value]
           FROM [dbo].[selvetro_dta_TrackingData]
           WHERE [EnvironmentId] = @environmentId AND [CategoryName] = @categoryName AND [CounterFriendlyName] = @counterFriendlyName
             AND [InstanceName] LIKE @instanceName AND [InstanceType] LIKE @instanceType
@@ -1528,11 +1524,10 @@ CREATE PROCEDURE [dbo].[sp_selvetro_dta_GetAvgExecutionTime] @environmentId uniq
 AS
 BEGIN
     SET NOCOUNT ON;
+    DECLARE @minutes int = CASE @dateInterval WHEN N'MINUTE' THEN 1 WHEN N'DAY' THEN 1440 ELSE 60 END;
     SELECT b.[DateTime],
         CAST(CASE WHEN SUM(b.[InstanceCount]) = 0 THEN 0 ELSE SUM(b.[ExecutionTime]) / SUM(b.[InstanceCount]) END AS float) AS [Value]
-    FROM (SELECT CASE @dateInterval WHEN N'MINUTE' THEN DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]), 0)
-                                    WHEN N'DAY' THEN DATEADD(DAY, DATEDIFF(DAY, 0, [CollectedDateTime]), 0)
-                                    ELSE DATEADD(HOUR, DATEDIFF(HOUR, 0, [CollectedDateTime]), 0) END AS [DateTime],
+    FROM (SELECT DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]) / @minutes * @minutes, 0) AS [DateTime],
                  CASE WHEN [CounterName] = N'ExecutionTime' THEN [Value] ELSE 0 END AS [ExecutionTime],
                  CASE WHEN [CounterName] = N'InstanceCount' THEN [Value] ELSE 0 END AS [InstanceCount]
           FROM [dbo].[selvetro_dta_TrackingData]
@@ -1549,12 +1544,11 @@ CREATE PROCEDURE [dbo].[sp_selvetro_dta_GetFailureRate] @environmentId uniqueide
 AS
 BEGIN
     SET NOCOUNT ON;
+    DECLARE @minutes int = CASE @dateInterval WHEN N'MINUTE' THEN 1 WHEN N'DAY' THEN 1440 ELSE 60 END;
     SELECT b.[DateTime],
         CAST(CASE WHEN SUM(b.[FailureCount]) + SUM(b.[SuccessCount]) = 0 THEN 0
                   ELSE SUM(b.[FailureCount]) * 100 / (SUM(b.[FailureCount]) + SUM(b.[SuccessCount])) END AS float) AS [Value]
-    FROM (SELECT CASE @dateInterval WHEN N'MINUTE' THEN DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]), 0)
-                                    WHEN N'DAY' THEN DATEADD(DAY, DATEDIFF(DAY, 0, [CollectedDateTime]), 0)
-                                    ELSE DATEADD(HOUR, DATEDIFF(HOUR, 0, [CollectedDateTime]), 0) END AS [DateTime],
+    FROM (SELECT DATEADD(MINUTE, DATEDIFF(MINUTE, 0, [CollectedDateTime]) / @minutes * @minutes, 0) AS [DateTime],
                  CASE WHEN [CounterName] = N'FailureCount' THEN [Value] ELSE 0 END AS [FailureCount],
                  CASE WHEN [CounterName] = N'SuccessCount' THEN [Value] ELSE 0 END AS [SuccessCount]
           FROM [dbo].[selvetro_dta_TrackingData]
@@ -2106,232 +2100,141 @@ BEGIN
 END
 GO
 
--- Purge (037 PurgeDataActivityImpl.cs, DatabaseHelper.cs PurgeData). The policy of each module is the
--- selvetro_admin_PurgePolicies row that 032 AdminDb.2.cs SetPurgePolicy writes (MonitoringModule = enum name,
--- TimeLength, TimeUnit = Day/Week/Month). This one gives the cut-off date of a module, NULL without a policy.
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule nvarchar(50), @purgeBefore datetime = NULL OUTPUT
+-- Purge (037 PurgeDataActivityImpl.cs, DatabaseHelper.cs PurgeData) calls a procedure per module; each runs this one with
+-- the module's name. The policy of each module is the selvetro_admin_PurgePolicies row that 032 AdminDb.2.cs
+-- SetPurgePolicy writes (MonitoringModule = enum name, TimeLength, TimeUnit = Day/Week/Month); without one nothing goes.
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule nvarchar(50)
 AS
 BEGIN
     SET NOCOUNT ON;
-    DECLARE @length int, @unit nvarchar(10);
-    SET @purgeBefore = NULL;
+    DECLARE @length int, @unit nvarchar(10), @before datetime;
     SELECT @length = [TimeLength], @unit = RTRIM([TimeUnit])
     FROM [dbo].[selvetro_admin_PurgePolicies] WHERE RTRIM([MonitoringModule]) = @monitoringModule;
     IF @length IS NULL RETURN;
-    IF @unit = 'Month'
-    BEGIN
-        SET @purgeBefore = DATEADD(MONTH, -@length, GETUTCDATE());
-    END
+    IF @unit = 'Month' SET @before = DATEADD(MONTH, -@length, GETUTCDATE());
     ELSE
     BEGIN
         IF @unit = 'Week' SET @length = 7 * @length;
-        SET @purgeBefore = DATEADD(DAY, -@length, GETUTCDATE());
+        SET @before = DATEADD(DAY, -@length, GETUTCDATE());
+    END
+    IF @monitoringModule = N'EventLog' DELETE FROM [dbo].[selvetro_ev_EventLogData] WHERE [TimeStamp] < @before;
+    IF @monitoringModule = N'GovernanceAudit'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_audit_History] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_Application] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_ServiceInstance] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_HostInstance] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_Server] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_LogicApps] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_rules] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_TrackingManager] WHERE [ActivityDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_governance_ESBException] WHERE [AuditDate] < @before;
+    END
+    IF @monitoringModule = N'BizTalkHealthMonitor' DELETE FROM [dbo].[selvetro_bhm_Executions] WHERE [CreatedDateTime] < @before;
+    IF @monitoringModule = N'AlertNotification'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_alert_History_Email] WHERE [CreatedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_alert_History_SMS] WHERE [CreatedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_alert_History_System] WHERE [CreatedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_alert_History_HPOM] WHERE [CreatedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_alert_notify_ToBeNotified] WHERE [CreatedDateTime] < @before;
+    END
+    IF @monitoringModule = N'Throttling'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_td_RateThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_ProcessMemoryThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_SystemMemoryThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_DatabaseSizeThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_DatabaseSessionThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_ThreadCountThrottling] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_UnprocessedMessage] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_ThrottlingDataCollectionError] WHERE [Timestamp] < @before;
+        DELETE FROM [dbo].[selvetro_td_Throttling] WHERE [Timestamp] < @before;
+    END
+    -- Monitor executions (037 DatabaseHelper.cs LogMonitorExecution) are what the monitoring dashboard and state log show
+    IF @monitoringModule IN (N'MonitoringDashboard', N'MonitoringLogState') DELETE FROM [dbo].[selvetro_alert_MonitorExecution] WHERE [LastExecutionTime] < @before;
+    -- Auto-correction counts per artifact (012 DatabaseManager.cs) that the thresholds are checked against
+    IF @monitoringModule = N'MonitoringLogThreshold' DELETE FROM [dbo].[selvetro_alert_Monitor_AutoCorrection] WHERE [LastExecutionTime] < @before;
+    IF @monitoringModule = N'ProcessMonitoring'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_st_ProcessMonitorResults] WHERE [DateCreated] < @before;
+        DELETE FROM [dbo].[selvetro_st_DataMonitorTaskActionResults] WHERE [DateCreated] < @before;
+        DELETE FROM [dbo].[selvetro_st_DataMonitorResults] WHERE [DateCreated] < @before;
+    END
+    IF @monitoringModule = N'PerformanceAnalyzer'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_perf_PerfCounter_Data] WHERE [CollectedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_perf_PerfData] WHERE [CollectedTime] < @before;
+    END
+    IF @monitoringModule = N'LiveFeed' DELETE FROM [dbo].[selvetro_broadcast_Message] WHERE [TimeStamp] < @before;
+    IF @monitoringModule = N'TrackingData'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_dta_Counter_Data] WHERE [CollectedDateTime] < @before;
+        DELETE FROM [dbo].[selvetro_analytics_tracking_progress] WHERE [timeStamp] < @before;
+    END
+    IF @monitoringModule = N'DBCache' DELETE FROM [dbo].[selvetro_admin_Cache] WHERE [CacheExpiration] < @before;
+    IF @monitoringModule = N'BizTalkReporting'
+    BEGIN
+        DELETE FROM [dbo].[selvetro_BizTalkDB_DiskUsages] WHERE [EntryDate] < @before;
+        DELETE FROM [dbo].[selvetro_BizTalkDB_Tbl_Sizes] WHERE [Delta_Date] < @before;
+        DELETE FROM [dbo].[selvetro_report_ReportArchive] WHERE [GeneratedDate] < @before;
     END
 END
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_EventLog]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'EventLog', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_ev_EventLogData] WHERE [TimeStamp] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_EventLog] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'EventLog'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_GovernanceAudit]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'GovernanceAudit', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_audit_History] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_Application] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_ServiceInstance] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_HostInstance] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_Server] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_LogicApps] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_rules] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_TrackingManager] WHERE [ActivityDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_governance_ESBException] WHERE [AuditDate] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_GovernanceAudit] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'GovernanceAudit'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_BHMReports]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'BizTalkHealthMonitor', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_bhm_Executions] WHERE [CreatedDateTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_BHMReports] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'BizTalkHealthMonitor'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_AlertNotification]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'AlertNotification', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_alert_History_Email] WHERE [CreatedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_alert_History_SMS] WHERE [CreatedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_alert_History_System] WHERE [CreatedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_alert_History_HPOM] WHERE [CreatedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_alert_notify_ToBeNotified] WHERE [CreatedDateTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_AlertNotification] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'AlertNotification'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_Throttling]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'Throttling', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_td_RateThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_ProcessMemoryThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_SystemMemoryThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_DatabaseSizeThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_DatabaseSessionThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_ThreadCountThrottling] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_UnprocessedMessage] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_ThrottlingDataCollectionError] WHERE [Timestamp] < @before;
-    DELETE FROM [dbo].[selvetro_td_Throttling] WHERE [Timestamp] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_Throttling] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'Throttling'
 GO
 
--- Monitor executions (037 DatabaseHelper.cs LogMonitorExecution) are what the monitoring dashboard and state log show
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringDashboard]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'MonitoringDashboard', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_alert_MonitorExecution] WHERE [LastExecutionTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringDashboard] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'MonitoringDashboard'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringLogState]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'MonitoringLogState', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_alert_MonitorExecution] WHERE [LastExecutionTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringLogState] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'MonitoringLogState'
 GO
 
--- Auto-correction counts per artifact (012 DatabaseManager.cs) that the thresholds are checked against
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringLogThreshold]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'MonitoringLogThreshold', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_alert_Monitor_AutoCorrection] WHERE [LastExecutionTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_MonitoringLogThreshold] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'MonitoringLogThreshold'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_ProcessMonitoring]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'ProcessMonitoring', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_st_ProcessMonitorResults] WHERE [DateCreated] < @before;
-    DELETE FROM [dbo].[selvetro_st_DataMonitorTaskActionResults] WHERE [DateCreated] < @before;
-    DELETE FROM [dbo].[selvetro_st_DataMonitorResults] WHERE [DateCreated] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_ProcessMonitoring] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'ProcessMonitoring'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_PerformanceAnalyzer]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'PerformanceAnalyzer', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_perf_PerfCounter_Data] WHERE [CollectedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_perf_PerfData] WHERE [CollectedTime] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_PerformanceAnalyzer] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'PerformanceAnalyzer'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_LiveFeed]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'LiveFeed', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_broadcast_Message] WHERE [TimeStamp] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_LiveFeed] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'LiveFeed'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_TrackingData]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'TrackingData', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_dta_Counter_Data] WHERE [CollectedDateTime] < @before;
-    DELETE FROM [dbo].[selvetro_analytics_tracking_progress] WHERE [timeStamp] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_TrackingData] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'TrackingData'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_DBCache]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'DBCache', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_admin_Cache] WHERE [CacheExpiration] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_DBCache] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'DBCache'
 GO
 
-CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_BizTalkReporting]
-AS
-BEGIN
-    SET NOCOUNT ON;
-    DECLARE @before datetime;
-    EXEC [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule = N'BizTalkReporting', @purgeBefore = @before OUTPUT;
-    IF @before IS NULL RETURN;
-    DELETE FROM [dbo].[selvetro_BizTalkDB_DiskUsages] WHERE [EntryDate] < @before;
-    DELETE FROM [dbo].[selvetro_BizTalkDB_Tbl_Sizes] WHERE [Delta_Date] < @before;
-    DELETE FROM [dbo].[selvetro_report_ReportArchive] WHERE [GeneratedDate] < @before;
-END
+CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies_BizTalkReporting] AS EXEC [dbo].[sp_selvetro_admin_PurgePolicies] N'BizTalkReporting'
 GO
 
 -- Seed: each analytics job started by 031 AnalyticsService.cs needs its row (BaseActivity.StartActivity uses First()).
 -- PollingInterval in milliseconds, as Constants.ACTIVITY_DEFAULT_POLLING_TIME.
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Heart Beat', N'HeartBeatActivity', N'Registers this server for high availability', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Performance Data', N'PerfDataActivity', N'Collects performance counters', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Mapping', N'MappingActivity', N'Maps message flows', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Artifact Tracker', N'ArtifactTrackerActivity', N'Keeps versions of artifact bindings', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Throttling', N'ThrottlingActivity', N'Collects host throttling data', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'New Relic', N'NewRelic', N'Sends performance data to New Relic', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Tracking Data', N'TrackingDataActivity', N'Collects tracking data counters', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Reporting', N'ReportingActivity', N'Runs scheduled reports', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'AppDynamics', N'AppDynamics', N'Sends performance data to AppDynamics', 60000, 0);
-INSERT INTO [dbo].[selvetro_analytics_service] ([Id], [ServiceFriendlyName], [ServiceType], [Description], [PollingInterval], [IsPaused])
-VALUES (NEWID(), N'Dynatrace', N'DynaTrace', N'Sends performance data to Dynatrace', 60000, 0);
+INSERT INTO [dbo].[selvetro_analytics_service] ([ServiceFriendlyName], [ServiceType], [Description], [PollingInterval]) VALUES
+(N'Heart Beat', N'HeartBeatActivity', N'Registers this server for high availability', 60000),
+(N'Performance Data', N'PerfDataActivity', N'Collects performance counters', 60000),
+(N'Mapping', N'MappingActivity', N'Maps message flows', 60000),
+(N'Artifact Tracker', N'ArtifactTrackerActivity', N'Keeps versions of artifact bindings', 60000),
+(N'Throttling', N'ThrottlingActivity', N'Collects host throttling data', 60000),
+(N'New Relic', N'NewRelic', N'Sends performance data to New Relic', 60000),
+(N'Tracking Data', N'TrackingDataActivity', N'Collects tracking data counters', 60000),
+(N'Reporting', N'ReportingActivity', N'Runs scheduled reports', 60000),
+(N'AppDynamics', N'AppDynamics', N'Sends performance data to AppDynamics', 60000),
+(N'Dynatrace', N'DynaTrace', N'Sends performance data to Dynatrace', 60000)
 GO

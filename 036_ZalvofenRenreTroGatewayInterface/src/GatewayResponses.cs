@@ -296,43 +296,15 @@ namespace Zalvofen.RenreTro.Gateway.Interfaces
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="GetMessagesSentTodayResponse", Namespace="http://www.zalvofen.co.uk/renretro/license/schemas/entity/1.0")]
-    public partial class GetMessagesSentTodayResponse : BaseResponse
+    public partial class GetMessagesSentTodayResponse : GetDailyLimitResponse
     {
-        private int limitField;
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public int limit
-        {
-            get
-            {
-                return this.limitField;
-            }
-            set
-            {
-                this.limitField = value;
-            }
-        }
     }
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
     [System.Runtime.Serialization.DataContractAttribute(Name="GetRemainingMessagesResponse", Namespace="http://www.zalvofen.co.uk/renretro/license/schemas/entity/1.0")]
-    public partial class GetRemainingMessagesResponse : BaseResponse
+    public partial class GetRemainingMessagesResponse : GetDailyLimitResponse
     {
-        private int limitField;
-
-        [System.Runtime.Serialization.DataMemberAttribute()]
-        public int limit
-        {
-            get
-            {
-                return this.limitField;
-            }
-            set
-            {
-                this.limitField = value;
-            }
-        }
     }
 
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -11,7 +11,6 @@ namespace Microsoft.Azure.Management.Logic.Models
     {
         public string Id { get; set; }
         public string Name { get; set; }
-        public string Type { get; set; }
         public string Location { get; set; }
         public string State { get; set; }
         public string Version { get; set; }

@@ -1,8 +1,10 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.Deployment): the binding export of a
-// group. It reads no database: Select keeps the bindings it holds (none unless added to its
-// collections), and every binding item serializes with XmlSerializer as the code needs.
+// group. Select reads the group's management database over the given connection: its receive ports
+// with their locations, send ports, send port groups, and assemblies with their orchestrations, by
+// name (the stand-in's bindings hold names only); every binding item serializes with XmlSerializer.
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 
@@ -22,10 +24,35 @@ namespace Microsoft.BizTalk.Deployment.Binding
 
         public ModuleRefCollection ModuleRefCollection { get; } = new ModuleRefCollection();
 
-        /// <summary>Exports the bindings the parameters ask for: here, those the object holds.</summary>
+        /// <summary>Exports the bindings of every application of the group whose management database the connection names.</summary>
         public void Select(SqlConnection connection, BindingParameters bindingParameters)
         {
             BindingParameters = bindingParameters;
+            if (connection.State != ConnectionState.Open)
+            {
+                connection.Open();
+            }
+            var ports = new Dictionary<int, ReceivePort>();
+            var modules = new Dictionary<int, ModuleRef>();
+            Read(connection, "SELECT nID, nvcName FROM bts_receiveport", r => ReceivePortCollection.Add(ports[(int)r[0]] = new ReceivePort { Name = (string)r[1] }));
+            Read(connection, "SELECT ReceivePortId, Name FROM adm_ReceiveLocation", r => ports[(int)r[0]].ReceiveLocations.Add(new ReceiveLocation { Name = (string)r[1] }));
+            Read(connection, "SELECT nvcName FROM bts_sendport", r => SendPortCollection.Add(new SendPort { Name = (string)r[0] }));
+            Read(connection, "SELECT nvcName FROM bts_sendportgroup", r => DistributionListCollection.Add(new DistributionList { Name = (string)r[0] }));
+            Read(connection, "SELECT nID, nvcName, nvcVersion, nvcCulture, nvcPublicKeyToken FROM bts_assembly", r => ModuleRefCollection.Add(modules[(int)r[0]] =
+                new ModuleRef { Name = r[1] as string, Version = r[2] as string, Culture = r[3] as string, PublicKeyToken = r[4] as string }));
+            Read(connection, "SELECT nAssemblyID, nvcFullName FROM bts_orchestration", r => modules[(int)r[0]].Services.Add(new ServiceRef { Name = r[1] as string }));
+        }
+
+        private static void Read(SqlConnection connection, string sql, Action<SqlDataReader> row)
+        {
+            using (var command = new SqlCommand(sql, connection))
+            using (var reader = command.ExecuteReader())
+            {
+                while (reader.Read())
+                {
+                    row(reader);
+                }
+            }
         }
 
         public void Dispose()

@@ -1,6 +1,7 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.Edi.BatchHelper): the configuration of
-// an EDI batch. It reads no database: a batch has no activation and no end (the end date is the
-// largest date), and is neither schedule based nor released by an external trigger.
+// an EDI batch. A plain stand-in, as the integration server is a host that is not here: it reads no
+// database; a batch has no activation and no end (the end date is the largest date), and is neither
+// schedule based nor released by an external trigger.
 using System;
 
 namespace Microsoft.BizTalk.Edi.BatchHelper

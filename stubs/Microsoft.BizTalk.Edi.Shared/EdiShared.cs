@@ -1,5 +1,6 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.Edi.Shared): the EDI helpers the code
-// calls. There is no group's database or batching orchestration here, so no instance is found.
+// calls. A plain stand-in, as the integration server is a host that is not here: no batching
+// orchestration runs, so no instance is found.
 namespace Microsoft.BizTalk.Edi.Shared
 {
     public static class DbUtils

@@ -1,7 +1,8 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.SnapIn.Framework): the WMI reader of
-// a group, addressed by its management database. There is no group's WMI provider here: it holds no
-// instances, so every query gives an empty result. (Mono's System.Management cannot enumerate any
-// ManagementObjectCollection, so under Mono a caller's loop over the result throws NotImplementedException.)
+// a group, addressed by its management database. A plain stand-in, as the integration server is a host
+// that is not here: there is no group's WMI provider, so every query gives an empty result. (Mono's
+// System.Management cannot enumerate any ManagementObjectCollection, so under Mono a caller's loop over
+// the result throws NotImplementedException.)
 using System.Management;
 using System.Runtime.Serialization;
 

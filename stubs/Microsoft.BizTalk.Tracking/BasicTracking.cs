@@ -1,6 +1,6 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.Tracking): the reader of a
-// pipeline's basic tracking options in a management database. It reads no database and holds no
-// options, so every pipeline reads as having none set.
+// pipeline's basic tracking options in a management database. A plain stand-in, as the integration
+// server is a host that is not here: it reads no database, so every pipeline reads as having none set.
 using System;
 
 namespace Microsoft.BizTalk.Tracking.Compiler

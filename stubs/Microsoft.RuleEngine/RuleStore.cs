@@ -23,7 +23,7 @@ namespace Microsoft.RuleEngine
         internal readonly List<Vocabulary> Vocabularies = new List<Vocabulary>();
         internal readonly HashSet<string> Deployed = new HashSet<string>();
         internal readonly Dictionary<string, TrackingConfiguration> Tracking = new Dictionary<string, TrackingConfiguration>();
-        internal long HistoryToken;
+        internal readonly List<RuleSetInfo> History = new List<RuleSetInfo>();
 
         public RuleSetInfoCollection GetRuleSets(Filter filter)
         {
@@ -129,13 +129,13 @@ namespace Microsoft.RuleEngine
 
         public RuleSetDeploymentHistoryToken GetDeploymentHistoryToken()
         {
-            return new RuleSetDeploymentHistoryToken(store.HistoryToken);
+            lock (store.Deployed) { return new RuleSetDeploymentHistoryToken(store.History.Count); }
         }
 
-        /// <summary>The deployments after the token: none are recorded here.</summary>
+        /// <summary>The rule sets deployed or undeployed after the token, oldest first.</summary>
         public ICollection GetDeploymentHistory(RuleSetDeploymentHistoryToken token)
         {
-            return new ArrayList();
+            lock (store.Deployed) { return store.History.Skip((int)Math.Max(0, token.Token)).ToList(); }
         }
 
         public bool IsRuleSetDeployed(RuleSetInfo ruleSetInfo)
@@ -145,12 +145,12 @@ namespace Microsoft.RuleEngine
 
         public void Deploy(RuleSetInfo ruleSetInfo)
         {
-            lock (store.Deployed) { store.Deployed.Add(ruleSetInfo.Key); store.HistoryToken++; }
+            lock (store.Deployed) { store.Deployed.Add(ruleSetInfo.Key); store.History.Add(ruleSetInfo); }
         }
 
         public void Undeploy(RuleSetInfo ruleSetInfo)
         {
-            lock (store.Deployed) { store.Deployed.Remove(ruleSetInfo.Key); store.HistoryToken++; }
+            lock (store.Deployed) { store.Deployed.Remove(ruleSetInfo.Key); store.History.Add(ruleSetInfo); }
         }
 
         public TrackingConfiguration GetTrackingConfigForRuleSet(RuleSetInfo ruleSetInfo)

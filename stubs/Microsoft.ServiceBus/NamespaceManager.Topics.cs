@@ -34,7 +34,6 @@ namespace Microsoft.ServiceBus.Messaging
 {
     public class TopicDescription
     {
-        public string Path { get; set; }
         public EntityStatus Status { get; set; }
         public long SizeInBytes { get; set; }
         public int SubscriptionCount { get; set; }
@@ -44,7 +43,6 @@ namespace Microsoft.ServiceBus.Messaging
     public class SubscriptionDescription
     {
         public string Name { get; set; }
-        public string TopicPath { get; set; }
         public EntityStatus Status { get; set; }
         public long MessageCount { get; set; }
         public MessageCountDetails MessageCountDetails { get; set; }

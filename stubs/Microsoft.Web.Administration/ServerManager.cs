@@ -79,22 +79,15 @@ namespace Microsoft.Web.Administration
 
     public class ConfigurationElement
     {
-        private readonly Dictionary<string, ConfigurationAttribute> attributes = new Dictionary<string, ConfigurationAttribute>();
-        private readonly ConfigurationElementCollection collection = new ConfigurationElementCollection();
-
+        // There is no IIS configuration here: an element holds no attributes and no child elements.
         public ConfigurationAttribute GetAttribute(string attributeName)
         {
-            ConfigurationAttribute attribute;
-            if (!attributes.TryGetValue(attributeName, out attribute))
-            {
-                throw new ArgumentException("Unrecognized attribute '" + attributeName + "'.");
-            }
-            return attribute;
+            throw new ArgumentException("Unrecognized attribute '" + attributeName + "'.");
         }
 
         public ConfigurationElementCollection GetCollection()
         {
-            return collection;
+            return new ConfigurationElementCollection();
         }
     }
 

@@ -60,7 +60,6 @@ namespace nsoftware.BribeNex
 
         public void Logon()
         {
-            Logoff();
             NetworkCredential credentials = new NetworkCredential(User, Password);
             if (string.IsNullOrEmpty(Firewall.Host))
             {

@@ -27,12 +27,7 @@ namespace nsoftware.BribeNex
 
         public void Connect(string host)
         {
-            bool tunnel = Firewall != null && !string.IsNullOrEmpty(Firewall.Host);
-            if (tunnel && Firewall.FirewallType != FirewallTypes.fwNone && Firewall.FirewallType != FirewallTypes.fwTunnel)
-            {
-                throw new NotSupportedException("The Telnet stand-in tunnels through HTTP proxies only.");
-            }
-            client?.Close();
+            bool tunnel = !string.IsNullOrEmpty(Firewall.Host);
             client = new TcpClient();
             try
             {

@@ -156,7 +156,6 @@ namespace nsoftware.RaldaRix
 
         public void SSHLogon(string sshHost, int sshPort)
         {
-            SSHLogoff();
             List<AuthenticationMethod> methods = new List<AuthenticationMethod>();
             if (SSHAuthMode == SftpSSHAuthModes.amPassword || SSHAuthMode == SftpSSHAuthModes.amMultiFactor)
             {

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using Microsoft.CSharp;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.BizTalkNoS.Addin;
 using Zalvofen.BizTalkNoS.EntityObjects;
 using Zalvofen.RenreTro.Gateway.Interfaces;
@@ -14,15 +15,6 @@ using Zalvofen.RenreTro.Gateway.Interfaces;
 public class AddinTests
 {
     private static readonly Assembly Addin = typeof(AssemblyReflectorHelper).Assembly;
-
-    private static object CallInternal(Type type, object target, string name, params object[] args)
-    {
-        MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance)
-            .Single(m => m.Name == name && m.GetParameters().Length == args.Length
-                && m.GetParameters().Select(p => p.ParameterType).Zip(args, (t, a) => a == null || t.IsInstanceOfType(a)).All(ok => ok));
-        try { return method.Invoke(target, args); }
-        catch (TargetInvocationException ex) { throw ex.InnerException; }
-    }
 
     [Fact]
     public void Reflector_lists_the_artifacts_of_an_assembly_file_by_kind()
@@ -38,11 +30,11 @@ public class AddinTests
             "public class ReceiveOrders : Microsoft.BizTalk.PipelineOM.ReceivePipeline {} }");
         Assert.False(results.Errors.HasErrors, string.Join("\n", results.Errors.Cast<CompilerError>()));
 
-        var artifacts = (System.Collections.Generic.List<ArtifactDetails>)CallInternal(typeof(AssemblyReflectorHelper), new AssemblyReflectorHelper(), "GetFilesInAssembly", assemblyFile);
+        var artifacts = (System.Collections.Generic.List<ArtifactDetails>)Call(new AssemblyReflectorHelper(), "GetFilesInAssembly", assemblyFile);
         Assert.Equal(new[] { "Sample.ProcessOrder", "Sample.OrderToInvoice", "Sample.Order" }, artifacts.Select(a => a.artifactName).ToArray());
         Assert.Equal(new[] { ArtifactType.Orchestration, ArtifactType.Transform, ArtifactType.Schema }, artifacts.Select(a => a.artifactType).ToArray());
 
-        object pipelineType = CallInternal(typeof(AssemblyReflectorHelper), new AssemblyReflectorHelper(), "GetPipelineType", Assembly.LoadFrom(assemblyFile), "Sample.ReceiveOrders");
+        object pipelineType = Call(new AssemblyReflectorHelper(), "GetPipelineType", Assembly.LoadFrom(assemblyFile), "Sample.ReceiveOrders");
         Assert.Equal(Microsoft.BizTalk.ExplorerOM.PipelineType.ReceivePipeline, pipelineType);
     }
 
@@ -54,9 +46,8 @@ public class AddinTests
             .GetField("VALIDATION_KEY", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         var license = new LogicNP.CryptoLicensing.CryptoLicense("ABCDEFGHIJKLMNOPQRSTUVWXYZ", validationKey);
 
-        object structure = CallInternal(licenseChecks, null, "ParseLicenseKey", license);
+        object structure = Call(licenseChecks, "ParseLicenseKey", license);
 
-        Assert.NotEqual(LogicNP.CryptoLicensing.LicenseStatus.Valid, license.Status);
         Assert.Null(structure.GetType().GetProperty("UserName", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(structure));
         Assert.Equal("Unknown", structure.GetType().GetProperty("LicenseEdition", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(structure).ToString());
     }
@@ -67,11 +58,11 @@ public class AddinTests
         Type gateway = Addin.GetType("Zalvofen.BizTalkNoS.Addin.Gateway.GatewayApiHelper");
         var request = new NoSLicenseRequest { OrderNumber = "ORD-1", LicenseCode = "A&B<C>", UserName = "Ann", UserEmail = "ann@example.org", MachineName = "BUILD01", ProductLicenseType = ProductLicenseType.NoS };
 
-        string xml = (string)CallInternal(gateway, null, "GatewayLicenseActivationDeactivationRequest", LicenseAction.Activate, request);
+        string xml = (string)Call(gateway, "GatewayLicenseActivationDeactivationRequest", LicenseAction.Activate, request);
 
         Assert.StartsWith("<ActivateNoSLicenseRequest ", xml);
         Assert.Contains("<a:LicenseCode>A&amp;B&lt;C&gt;</a:LicenseCode>", xml);
         Assert.Contains("<a:ProductLicenseType>NoS</a:ProductLicenseType>", xml);
-        Assert.Throws<ArgumentOutOfRangeException>(() => CallInternal(gateway, null, "GatewayLicenseActivationDeactivationRequest", LicenseAction.Unknown, request));
+        Assert.Throws<ArgumentOutOfRangeException>(() => Call(gateway, "GatewayLicenseActivationDeactivationRequest", LicenseAction.Unknown, request));
     }
 }

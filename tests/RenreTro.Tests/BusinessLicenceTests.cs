@@ -1,13 +1,17 @@
+using System;
 using System.ComponentModel;
 using LogicNP.CryptoLicensing;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Main;
+using Zalvofen.RenreTro.BusinessService.Managers.Database;
 
 namespace RenreTro.Tests
 {
-    // The licence rules of LicenseChecks, called as RenreTroLicenseProvider and AdminBusinessService call them.
+    // The licence rules of LicenseChecks, called as RenreTroLicenseProvider and AdminBusinessService call them, and
+    // the business services that refuse a job without a licence.
     public class BusinessLicenceTests
     {
         private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting
@@ -75,6 +79,49 @@ namespace RenreTro.Tests
                     }
                 });
             }
+        }
+
+        // Creating an alarm passes the API security and licence check before it writes anything; with no valid
+        // licence key for the environment here it is refused and the alarm is not stored.
+        [Fact]
+        public void AlarmIsNotCreatedWithoutALicence()
+        {
+            string id = AddEnvironment().ToString();
+            var environment = new BizTalkEnvironmentSetting { id = id, name = "Unlicensed", mgmtDbSqlInstanceName = "localhost", mgmtDbName = "BizTalkMgmtDb" };
+            var alarm = new UserAlarm { name = "Refused" + Guid.NewGuid().ToString("N") };
+
+            AlertServiceResponse response = null;
+            Exception refused = Record.Exception(() => response = Zalvofen.RenreTro.BusinessService.Main.Rest.AlertBusinessService.CreateUserAlarm(environment, alarm));
+
+            Assert.True(refused != null || !response.success, "the alarm was created");
+            Assert.False(Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb.IsAlarmExists(alarm.name, id));
+        }
+
+        // A status change of a send port, called as the SOAP service calls it, passes the API security and licence
+        // check before it touches the catalog; with no licence (and no product database) here, the port in the
+        // ExplorerOM stand-in's catalog stays started.
+        [Fact]
+        public void SendPortIsNotStoppedWithoutALicence()
+        {
+            var setting = new BizTalkEnvironmentSetting { id = "app-test", mgmtDbSqlInstanceName = "mgmtsql", mgmtDbName = "BizTalkMgmtDb_AppTest" };
+            var catalog = new Microsoft.BizTalk.ExplorerOM.BtsCatalogExplorer
+            {
+                ConnectionString = new DatabaseManager().ConstructConnectionString(setting.mgmtDbSqlInstanceName, setting.mgmtDbName)
+            };
+            var application = new Microsoft.BizTalk.ExplorerOM.Application { Name = "Orders" };
+            catalog.Applications.Add(application);
+            application.SendPorts.Add(new Microsoft.BizTalk.ExplorerOM.SendPort { Name = "OrdersOut", Status = Microsoft.BizTalk.ExplorerOM.PortStatus.Started });
+
+            var service = new BizTalkApplicationBusinessService(new BizTalkApplicationServiceRequest
+            {
+                applicationName = "Orders",
+                context = new BaseRequestContext { environmentSettings = setting }
+            });
+            Exception refused = Record.Exception(() => service.ChangeSendPortStatus(
+                new SendPortCollection { new SendPort { name = "OrdersOut", applicationName = "Orders" } }, SendPortOperation.Stop));
+
+            Assert.NotNull(refused);
+            Assert.Equal(Microsoft.BizTalk.ExplorerOM.PortStatus.Started, catalog.SendPorts["OrdersOut"].Status);
         }
     }
 }

@@ -1,9 +1,17 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Linq;
 using System.Reflection;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
+using Zalvofen.RenreTro.BusinessService.Managers.Database;
 
 namespace RenreTro.Tests
 {
+    // The message-box queries of 032's business layer.
     public class BusinessQueryTests
     {
         // A message-box search reaches the product database (the environment, the licence) before it builds its
@@ -13,13 +21,48 @@ namespace RenreTro.Tests
         public void SuspendedInstancesSearchOffersOnlyTheSuspendedStatuses()
         {
             var builderType = typeof(QueryRequest).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Query.QueryBuilder", true);
-            object builder = System.Activator.CreateInstance(builderType, BindingFlags.Instance | BindingFlags.NonPublic, null,
-                new object[] { new BizTalkEnvironmentSetting() }, null);
-            MethodInfo getValues = builderType.GetMethod("GetValueListForProperty", BindingFlags.Instance | BindingFlags.NonPublic);
+            object builder = Activator.CreateInstance(builderType, BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { new BizTalkEnvironmentSetting() }, null);
 
-            var values = (ValueList)getValues.Invoke(builder, new object[] { QueryType.SuspendedServiceInstances, "Instance Status", false });
+            var values = (ValueList)Call(builder, "GetValueListForProperty", QueryType.SuspendedServiceInstances, "Instance Status", false);
 
             Assert.Equal(new[] { "Suspended (Non-Resumable)", "Suspended (Resumable)" }, values);
+        }
+
+        // A suspended-instances query for one application, as the query service builds it (ServiceInstancesQueries), runs on the
+        // message box that the environment's management database names, and returns the suspended instance of that application
+        // only. The service itself lists the message boxes through WMI, which Mono cannot enumerate, and sits behind the licence
+        // check, so the test starts at the query builder.
+        [Fact]
+        public void SuspendedInstancesQueryRunsOnTheEnvironmentsMessageBox()
+        {
+            Guid environment = AddEnvironment(), service = Guid.NewGuid(), host = Guid.NewGuid(), suspended = Guid.NewGuid(), active = Guid.NewGuid();
+            string application = "App" + environment.ToString("N");
+            SqlOn("BizTalkMgmtDb", @"IF NOT EXISTS (SELECT 1 FROM adm_MessageBox WHERE DBServerName = 'localhost' AND DBName = 'BizTalkMsgBoxDb')
+                                         INSERT INTO adm_MessageBox (DBServerName, DBName, IsMasterMsgBox) VALUES ('localhost', 'BizTalkMsgBoxDb', 1)");
+            SqlOn("BizTalkMsgBoxDb", @"INSERT INTO Modules (nvcName) VALUES (@p0);
+                                       INSERT INTO Services (uidServiceID, nModuleID) VALUES (@p1, SCOPE_IDENTITY());
+                                       INSERT INTO Applications (uidAppID, nvcApplicationName) VALUES (@p2, 'BizTalkServerApplication');
+                                       INSERT INTO Instances (uidInstanceID, uidServiceID, uidAppOwnerID, nState, nvcErrorID, dtSuspendTimeStamp)
+                                       VALUES (@p3, @p1, @p2, 4, '0xC0C01B4C', GETUTCDATE()), (@p4, @p1, @p2, 2, NULL, NULL)",
+                application, service, host, suspended, active);
+
+            var setting = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.EnvironmentDb.GetConfiguredEnvironment(environment.ToString());
+            var filter = new CompositeFilter
+            {
+                filterDescriptorCollection = new FilterDescriptorCollection
+                {
+                    new FilterDescriptor { member = "Application Name", memberType = FilterMemberType.String, filterOperator = FilterOperator.IsEqualTo, value = application }
+                }
+            };
+            Type queries = typeof(QueryRequest).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.Queries.ServiceInstancesQueries", true);
+            object parameter = Call(queries, "GetParametersForServiceInstances", QueryType.SuspendedServiceInstances, filter, new Dictionary<Guid, string>(), 50);
+            var command = (SqlCommand)Call(queries, "GetSqlCommand", parameter);
+            var messageBoxes = (List<KeyValuePair<string, string>>)Call(new BizTalkMgmtDb(setting), "GetMessageBoxes");
+
+            var instances = messageBoxes.SelectMany(box => new DatabaseManager().ExecuteSQLQuery(box.Key, box.Value, command).Rows.Cast<DataRow>())
+                .Select(row => (Guid)row["uidInstanceID"]).Distinct().ToList();
+
+            Assert.Equal(new[] { suspended }, instances);
         }
     }
 }

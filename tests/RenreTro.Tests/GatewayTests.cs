@@ -1,13 +1,12 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using System.Threading;
 using SELVETRO.Plugin.Common;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main;
 using BizTalkEnvironmentSetting = Zalvofen.RenreTro.BusinessService.EntityObjects.BizTalkEnvironmentSetting;
@@ -17,8 +16,6 @@ namespace RenreTro.Tests
 {
     // The gateway setting and licence activation as AlertService and AdminService call them, on the product database
     // (the SQL Server stand-in) and the messaging and licence gateway's stand-in (stubs/Gateway), started here.
-    // GATEWAY_SETTING is one global property: tests that set it share the collection.
-    [Collection("GATEWAY_SETTING")]
     public class GatewayTests : IClassFixture<GatewayTests.Gateway>
     {
         public class Gateway : IDisposable
@@ -28,7 +25,7 @@ namespace RenreTro.Tests
 
             public Gateway()
             {
-                ProductDatabaseAdminTests.SignInAsSuperUser();
+                SignInAsSuperUser();
                 var free = new TcpListener(IPAddress.Loopback, 0);
                 free.Start();
                 int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -55,7 +52,8 @@ namespace RenreTro.Tests
         };
 
         // Verify sets the daily limit on the gateway and Update stores the setting; Get reads the limit and today's
-        // usage live from the gateway, where the monitor's SendExternal job has sent a queued SMS with the stored keys.
+        // usage live from the gateway, where the monitor engine's SendExternal job, run by its activity, has sent a
+        // queued SMS with the stored keys and marked it sent.
         [Fact]
         public void GatewaySettingIsSavedAndReadLiveWithTheMessagesSentToday()
         {
@@ -70,18 +68,10 @@ namespace RenreTro.Tests
             Assert.Equal(new long[] { 5, 0, 5 }, new[] { before.gatewaySetting.dailyLimit, before.gatewaySetting.messagesSentToday, before.gatewaySetting.remainingCredit });
 
             Guid sms = Guid.NewGuid();
-            using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false"))
-            using (var command = new SqlCommand("INSERT INTO selvetro_alert_History_SMS ([Id],[AlarmId],[AlarmName],[EnvironmentId],[MessageText],[ToNumber],[CreatedDateTime]) " +
-                "VALUES (@id, @alarm, 'Orders', @environment, 'DOWN alert. Env: Prod take a look.', '+441234567890', GETUTCDATE())", connection))
-            {
-                command.Parameters.AddWithValue("@id", sms);
-                command.Parameters.AddWithValue("@alarm", Guid.NewGuid());
-                command.Parameters.AddWithValue("@environment", Guid.NewGuid());
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
-            Type job = Assembly.Load("Zalvofen.RenreTro.InfoTrack").GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.SendExternal.SendExternalActivityImpl");
-            job.GetMethod("Execute").Invoke(Activator.CreateInstance(job, true), null);
+            Sql("INSERT INTO selvetro_alert_History_SMS ([Id],[AlarmId],[AlarmName],[EnvironmentId],[MessageText],[ToNumber],[CreatedDateTime]) VALUES (@p0,@p1,'Orders',@p2,'DOWN alert. Env: Prod take a look.','+441234567890',GETUTCDATE())",
+                sms, Guid.NewGuid(), Guid.NewGuid());
+            RunActivity("SendExternalActivity");
+            Assert.Equal(true, Sql("SELECT IsTransmitted FROM selvetro_alert_History_SMS WHERE Id=@p0", sms));
 
             GetGatewaySettingResponse after = RestAlert.GetGatewaySetting();
             Assert.True(after.success);

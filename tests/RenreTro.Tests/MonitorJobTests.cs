@@ -1,61 +1,65 @@
 using System;
-using System.Data.SqlClient;
+using System.Collections.Generic;
 using System.IO;
-using System.Net;
 using System.Reflection;
-using System.Text;
-using System.Threading.Tasks;
+using Microsoft.BizTalk.ExplorerOM;
+using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
 using Xunit;
+using static RenreTro.Tests.Product;
 using BE = Zalvofen.RenreTro.BusinessService.EntityObjects;
 using MBV = SELVETRO.Plugin.Env.MessageBoxViewer.Common.EntityObjects;
+using Orch = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 
 namespace RenreTro.Tests
 {
-    // The monitor engine's BHM, SendExternal and SystemAlert jobs, each run as the service runs it: its activity
+    // The monitor engine (037): its BHM and SystemAlert jobs, each run as the service runs it: its activity
     // (BaseActivity) checks the database, the HA node and the pause flag, then the job works on the product database
-    // (the SQL Server stand-in must be up, with the product schema).
-    [Collection("GATEWAY_SETTING")]
+    // (the SQL Server stand-in must be up, with the product schema). GatewayTests runs its SendExternal job.
     public class MonitorJobTests
     {
         private static readonly Assembly Engine = Assembly.Load("Zalvofen.RenreTro.InfoTrack");
-        private static readonly string ConnectionString = (string)Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Common.Constants")
-            .GetField("DB_CONNECTION_STRING", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
 
+        // The engine finds the plug-ins in the "plugins" folder beside it by MEF and hands each monitor of an alarm to
+        // the plug-in whose PluginName is the monitor's name, as MonitorGroupReportGenerator does.
         [Fact]
-        public void SendExternalSendsQueuedSmsThroughTheGateway()
+        public void MonitorStatusComesFromThePluginNamedByTheMonitor()
         {
-            int port = 20000 + new Random().Next(10000);
-            var listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            Task<string> received = Task.Run(() =>
-            {
-                HttpListenerContext context = listener.GetContext();
-                string body = context.Request.Url.AbsolutePath + " " + new StreamReader(context.Request.InputStream).ReadToEnd();
-                byte[] answer = Encoding.ASCII.GetBytes("<r xmlns:b=\"http://www.zalvofen.co.uk/renretro/gateway/schemas/service/basedatatypes/1.0\"><b:success>true</b:success></r>");
-                context.Response.OutputStream.Write(answer, 0, answer.Length);
-                context.Response.Close();
-                return body;
-            });
-            SetGlobalProperty("GATEWAY_SETTING", XmlSerializerHelper.Serialize(new BE.GatewaySetting { url = "http://127.0.0.1:" + port, userKey = "user", from = "RenreTro" }).OuterXml);
-            Guid id = Guid.NewGuid();
-            Sql("INSERT INTO selvetro_alert_History_SMS ([Id],[AlarmId],[AlarmName],[EnvironmentId],[MessageText],[ToNumber],[CreatedDateTime]) VALUES (@p0,@p1,'Orders',@p2,'DOWN alert. Env: Prod take a look.','+441234567890',GETUTCDATE())",
-                id, Guid.NewGuid(), Guid.NewGuid());
+            string plugins = Path.Combine(Path.GetDirectoryName(Engine.Location), "plugins");
+            Directory.CreateDirectory(plugins);
+            string plugin = typeof(SELVETRO.Plugin.App.Orchestrations.OrchestrationsMonitor).Assembly.Location;
+            File.Copy(plugin, Path.Combine(plugins, Path.GetFileName(plugin)), true);
 
-            try
+            var environment = new BE.BizTalkEnvironmentSetting { id = Guid.NewGuid().ToString(), name = "Group", mgmtDbName = "Mgmt" + Guid.NewGuid().ToString("N"), mgmtDbSqlInstanceName = "SQL01" };
+            var assembly = new BtsAssembly { Name = "Orders.Processes", Version = "1.0.0.0", Culture = "neutral", PublicKeyToken = "0123456789abcdef" };
+            var orchestration = new BtsOrchestration { FullName = "Orders.Processes.Fulfil", Status = OrchestrationStatus.Enlisted };
+            assembly.Orchestrations.Add(orchestration);
+            var application = new Application { Name = "Orders" };
+            new BtsCatalogExplorer
             {
-                RunActivity("SendExternalActivity");
-                Assert.True(received.Wait(10000));
-            }
-            finally
+                ConnectionString = string.Format("Data Source={0};Database={1};Connection Timeout=7;INTEGRATED SECURITY=sspi", environment.mgmtDbSqlInstanceName, environment.mgmtDbName)
+            }.Applications.Add(application);
+            application.Assemblies.Add(assembly);
+            string config = MonitorConfigSerializer.Serialize(new Orch.MonitoringOrchestrationCollection
             {
-                listener.Stop();
-            }
+                new Orch.MonitoringOrchestration { name = orchestration.FullName, applicationName = "Orders", assemblyQualifiedName = orchestration.AssemblyQualifiedName,
+                    status = Orch.OrchestrationStatus.Stopped, expectedState = Orch.ExpectedMonitoringState.Started, maxAutoCorrectRetry = 5 }
+            }, PluginDataFormat.Xml);
 
-            Assert.StartsWith("/msg ", received.Result);
-            Assert.Contains("<to>+441234567890</to>", received.Result);
-            Assert.Equal(true, Sql("SELECT IsTransmitted FROM selvetro_alert_History_SMS WHERE Id=@p0", id));
+            object handler = Activator.CreateInstance(Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Common.PluginHandler"), true);
+            var arguments = new object[] { Guid.NewGuid(), environment, MonitorGroupType.Application, "Orders", "Orchestrations", config, null, null, null };
+            var status = (MonitorStatus)Call(handler, "GetMonitorStatus", arguments);
+
+            // Without auto-correct the mismatch is reported and the orchestration is left as it is.
+            Assert.Equal(MonitorStatus.Critical, status);
+            Issue issue = Assert.Single((List<Issue>)arguments[6]);
+            Assert.Equal(IssueType.Error, issue.IssueType);
+            Assert.Contains("is not equal to expected State", issue.IssueDescription);
+            Assert.Equal(OrchestrationStatus.Enlisted, orchestration.Status);
+
+            arguments[4] = "NoSuchMonitor";
+            arguments[6] = arguments[7] = null;
+            Assert.IsType<Exception>(Record.Exception(() => Call(handler, "GetMonitorStatus", arguments)));
         }
 
         [Fact]
@@ -82,8 +86,7 @@ namespace RenreTro.Tests
         [Fact]
         public void SystemAlertMailsAnExpiredLicenceWhenTheScheduleIsDue()
         {
-            Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure")
-                .GetMethod("CheckAndCreateDirectoryStructure", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
+            Call(Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure"), "CheckAndCreateDirectoryStructure");
             SetGlobalProperty("SYSTEM_ALERT_SCHEDULE", XmlSerializerHelper.Serialize(new BE.SystemAlertSchedule { scheduleType = 0, scheduleTime = "000000", nextRunTime = 20000101000000, isScheduleEnabled = true }).OuterXml);
             SetGlobalProperty("SYSTEM_ALERT_TRIGGER", XmlSerializerHelper.Serialize(new BE.SystemAlertTriggerCollection { new BE.SystemAlertTrigger { triggerKey = "LicenseExpirationTrigger" } }).OuterXml);
             SetGlobalProperty("ADMIN_USERS_EMAIL", "admin@example.com");
@@ -95,50 +98,6 @@ namespace RenreTro.Tests
 
             Assert.Equal("admin@example.com", Sql("SELECT EmailAddress FROM selvetro_alert_History_System WHERE EnvironmentId=@p0 AND AlertType='LicenseExpiration'", environment));
             Assert.DoesNotContain("<nextRunTime>20000101000000</nextRunTime>", (string)Sql("SELECT SettingValue FROM selvetro_admin_GlobalProperties WHERE SettingKey='SYSTEM_ALERT_SCHEDULE'"));
-        }
-
-        // Starts the job's activity far from its first tick, runs one tick as the timer would, and stops it.
-        private static void RunActivity(string activity)
-        {
-            Sql("DELETE FROM selvetro_admin_MonitoringServerHA WHERE RegisteredServer=@p0", Environment.MachineName);
-            Sql("INSERT INTO selvetro_admin_MonitoringServerHA ([Id],[RegisteredServer],[CurrentlyActive],[LastLiveTiming]) VALUES (@p0,@p1,1,GETUTCDATE())", Guid.NewGuid(), Environment.MachineName);
-            Type type = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesMain." + activity);
-            object job = Activator.CreateInstance(type, true);
-            type.GetMethod("StartActivity").Invoke(job, new object[] { int.MaxValue, 60000 });
-            try
-            {
-                type.GetMethod("TimerElapsed").Invoke(job, new object[] { null, null });
-            }
-            finally
-            {
-                type.GetMethod("StopActivity").Invoke(job, null);
-            }
-        }
-
-        private static Guid AddEnvironment()
-        {
-            Guid environment = Guid.NewGuid();
-            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
-                environment, "Env" + environment.ToString("N").Substring(0, 8));
-            return environment;
-        }
-
-        private static void SetGlobalProperty(string key, string value)
-        {
-            Sql("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey=@p0", key);
-            Sql("INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@p0,@p1)", key, value);
-        }
-
-        private static object Sql(string query, params object[] values)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(query, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
         }
     }
 }

@@ -4,7 +4,6 @@ using Microsoft.BizTalk.ExplorerOM;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
 using Xunit;
-using Orch = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 using Rl = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
 using Spg = SELVETRO.Plugin.App.SendPortGroups.Common.EntityObjects;
 using Sp = SELVETRO.Plugin.App.SendPorts.Common.EntityObjects;
@@ -14,7 +13,8 @@ namespace RenreTro.Tests
     // The application plug-ins check an application's artifacts in the catalog (the ExplorerOM stand-in) as the monitor
     // calls them. With auto-correct on, the check first reads the attempt count from the product database (SQL Server,
     // absent here); that read throws, so the check stops before it changes the artifact. These tests run the check
-    // without auto-correct: the mismatch is reported and the artifact is left as it was.
+    // without auto-correct: the mismatch is reported and the artifact is left as it was. The Orchestrations plug-in's
+    // check runs through the monitor engine (MonitorJobTests).
     public class PluginAppTests
     {
         private static BizTalkEnvironmentSetting NewEnvironment()
@@ -49,24 +49,6 @@ namespace RenreTro.Tests
             Assert.False(isAutoCorrected);
 
             Assert.Equal(expectedCurrentState, currentState());
-        }
-
-        [Fact]
-        public void OrchestrationNotInExpectedStateIsReported()
-        {
-            var environment = NewEnvironment();
-            var assembly = new BtsAssembly { Name = "Orders.Processes", Version = "1.0.0.0", Culture = "neutral", PublicKeyToken = "0123456789abcdef" };
-            var orchestration = new BtsOrchestration { FullName = "Orders.Processes.Fulfil", Status = OrchestrationStatus.Enlisted };
-            assembly.Orchestrations.Add(orchestration);
-            AddApplication(environment, "Orders").Assemblies.Add(assembly);
-
-            AssertMismatchReported(new SELVETRO.Plugin.App.Orchestrations.OrchestrationsMonitor(), environment, "Orchestrations",
-                autoCorrect => new Orch.MonitoringOrchestrationCollection
-                {
-                    new Orch.MonitoringOrchestration { name = orchestration.FullName, applicationName = "Orders", assemblyQualifiedName = orchestration.AssemblyQualifiedName,
-                        status = Orch.OrchestrationStatus.Stopped, expectedState = Orch.ExpectedMonitoringState.Started, setToExpectedState = autoCorrect, maxAutoCorrectRetry = 5 }
-                },
-                () => orchestration.Status.ToString(), "Enlisted");
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
 using SELVETRO.Plugin.NTServices;
 using SELVETRO.Plugin.NTServices.Common.EntityObjects;
 using Xunit;
+using static RenreTro.Tests.Product;
 using HostInstanceState = SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects.ExpectedMonitoringState;
 using LogicAppState = SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects.ExpectedMonitoringState;
 using NTServiceExpectedState = SELVETRO.Plugin.NTServices.Common.EntityObjects.ExpectedMonitoringState;
@@ -18,12 +19,10 @@ namespace RenreTro.Tests
     // runs here: auto-correct of one artifact may be enabled in one alarm only.
     public class PluginEnvironmentTests
     {
-        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting { Id = Guid.NewGuid().ToString(), Name = "Group", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01" };
-
         private static void AssertSaveRejected(IB360MonitorPlugin plugin, MonitorGroupType groupType, string groupName, string monitorName, string newConfig, string otherAlarmConfig)
         {
             bool removeMyConfig;
-            var ex = Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(Environment, null, newConfig, groupType, groupName, monitorName,
+            var ex = Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, newConfig, groupType, groupName, monitorName,
                 PluginDataFormat.Xml, out removeMyConfig, new List<string> { otherAlarmConfig }));
             Assert.Contains("Auto correction option is already enabled", ex.Message);
         }

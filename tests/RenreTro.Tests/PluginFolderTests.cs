@@ -11,6 +11,7 @@ using SELVETRO.Plugin.Folder.FTP.Common.EntityObjects;
 using SELVETRO.Plugin.Folder.SFTP;
 using SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects;
 using Xunit;
+using static RenreTro.Tests.Product;
 using FileSizeSuffix = SELVETRO.Plugin.Folder.File.Common.EntityObjects.DirectorySizeSuffix;
 using FtpSizeSuffix = SELVETRO.Plugin.Folder.FTP.Common.EntityObjects.DirectorySizeSuffix;
 using SftpSizeSuffix = SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects.DirectorySizeSuffix;
@@ -23,11 +24,6 @@ namespace RenreTro.Tests
     public class PluginFolderTests
     {
         private const string ServersDirectory = "/tmp/renretro-servers";
-
-        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting
-        {
-            Id = Guid.NewGuid().ToString(), Name = "Test", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01"
-        };
 
         // A folder the test makes: three *.txt files are more than the 2 allowed (Error, so Critical); the folder's 5 KB are not over 10 KB.
         [Fact]
@@ -65,7 +61,7 @@ namespace RenreTro.Tests
 
                 IB360MonitorPlugin plugin = new FileMonitoring();
                 MonitorStatus status;
-                var result = plugin.GetSerializedMonitorConfig(Environment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                var result = plugin.GetSerializedMonitorConfig(PluginEnvironment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
                     MonitorGroupType.FileLocation, "Folders", "File", out status, PluginDataFormat.Json, null);
 
                 Assert.Equal(MonitorStatus.Critical, status);
@@ -111,7 +107,7 @@ namespace RenreTro.Tests
 
             IB360MonitorPlugin plugin = new FTPMonitoring();
             MonitorStatus status;
-            var result = plugin.GetSerializedMonitorConfig(Environment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+            var result = plugin.GetSerializedMonitorConfig(PluginEnvironment, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
                 MonitorGroupType.FileLocation, "Folders", "FTP", out status, PluginDataFormat.Json, null);
 
             var checkedFolder = Assert.Single(MonitorConfigSerializer.Deserialize<MonitoringFTPList>(result));

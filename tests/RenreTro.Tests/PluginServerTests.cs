@@ -15,6 +15,7 @@ using SELVETRO.Plugin.SqlJobs.Common.EntityObjects;
 using SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjects;
 using SELVETRO.PluginSqlServerAvailability;
 using Xunit;
+using static RenreTro.Tests.Product;
 using BizTalkAlertType = SELVETRO.Plugin.BizTalkServerAvailability.Common.EntityObjects.AlertType;
 using BizTalkProtocolType = SELVETRO.Plugin.BizTalkServerAvailability.Common.EntityObjects.AvailabilityCheckProtocolType;
 using SqlAlertType = SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjects.AlertType;
@@ -22,15 +23,11 @@ using SqlProtocolType = SELVETRO.Plugin.SqlServerAvailability.Common.EntityObjec
 
 namespace RenreTro.Tests
 {
-    // The server plug-ins' config saves, and a database that cannot be reached (HostDatabaseTests covers their checks on
-    // the SQL Server stand-in).
+    // The server plug-ins' config saves, and their checks: on the hosts' databases of the SQL Server stand-in (msdb, the
+    // integration server's databases), reached by the instance and database names they are given, and on a database that
+    // cannot be reached.
     public class PluginServerTests
     {
-        private static readonly BizTalkEnvironmentSetting Environment = new BizTalkEnvironmentSetting
-        {
-            Id = Guid.NewGuid().ToString(), Name = "Test", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "SQL01"
-        };
-
         // Saving keeps a server that is gone from the environment while it is still monitored, and drops it once it is not.
         [Fact]
         public void BizTalkServerAvailabilitySaveDropsUnmonitoredOrphans()
@@ -49,7 +46,7 @@ namespace RenreTro.Tests
             };
 
             bool removeMyConfig;
-            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
                 MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkServerAvailability", PluginDataFormat.Json, out removeMyConfig, new List<string>());
 
             Assert.False(removeMyConfig);
@@ -74,12 +71,42 @@ namespace RenreTro.Tests
             };
 
             bool removeMyConfig;
-            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
                 MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability", PluginDataFormat.Json, out removeMyConfig, new List<string>());
 
             var read = MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(saved);
             Assert.Equal("SQL01", Assert.Single(read.SqlServers).ServerName);
             Assert.Equal(SqlAlertType.AllServersareDown, read.AlertType);
+        }
+
+        // The data file of a database on the instance has a size: more than 0 KB is reported, more than 1 GB is not.
+        [Fact]
+        public void DatabaseSizeReportsTheSizeOfADatabase()
+        {
+            Func<IssueType, DatabaseSizeSuffix, DatabaseSizeThresholdCondition> over = (type, suffix) => new DatabaseSizeThresholdCondition
+            {
+                id = Guid.NewGuid(), IssueType = type, metric = DatabaseSizeThresholdMetric.DataFileSize, thresholdOperator = DatabaseSizeThresholdOperator.IsGreaterThan,
+                expectedValue = suffix == DatabaseSizeSuffix.KB ? "0" : "1", sizeSuffix = suffix, additionalCondition = new DatabaseSizeAdditionalThresholdConditions()
+            };
+            var config = new MonitoringDatabaseSizes
+            {
+                new MonitoringDatabaseSize
+                {
+                    id = Guid.NewGuid(), sqlInstanceName = "localhost", databaseName = "master",
+                    thresholdConditions = new DatabaseSizeThresholdConditions { over(IssueType.Error, DatabaseSizeSuffix.KB), over(IssueType.Warning, DatabaseSizeSuffix.GB) }
+                }
+            };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new DatabaseSizeMonitoring()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.SqlServerInstance, "localhost",
+                "Database Size", MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+            var issue = Assert.Single(issues);
+            Assert.Equal(IssueType.Error, issue.IssueType);
+            Assert.StartsWith("master - Data File Size(", issue.IssueDescription);
+            Assert.True(double.Parse(issue.IssueDescription.Split('(', ' ')[5]) > 0);
         }
 
         // A configured database on an instance that does not answer (a port on 127.0.0.1 the test opened and closed again)
@@ -113,12 +140,43 @@ namespace RenreTro.Tests
 
             List<Issue> issues;
             bool isAutoCorrected;
-            var status = plugin.GetMonitorStatus(Guid.NewGuid(), Environment, MonitorGroupType.SqlServerInstance, "127.0.0.1," + port, "Database Size",
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.SqlServerInstance, "127.0.0.1," + port, "Database Size",
                 MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
 
             Assert.Equal(MonitorStatus.Critical, status);
             Assert.Contains(issues, issue => issue.ArtifactName == "BizTalkMsgBoxDb" && issue.IssueType == IssueType.Error);
             Assert.False(isAutoCorrected);
+        }
+
+        // A disabled job whose last run failed, expected enabled and succeeded with auto-correct on: both are reported,
+        // and the job is enabled on the instance (sp_update_job).
+        [Fact]
+        public void SqlJobsReportsAJobsStateAndEnablesIt()
+        {
+            Guid job = Guid.NewGuid();
+            string name = "Job" + job.ToString("N");
+            SqlOn("msdb", @"INSERT INTO sysjobs (job_id, name, enabled, description, owner) VALUES (@p0, @p1, 0, 'Nightly load', 'sa');
+                            INSERT INTO sysjobhistory (job_id, step_id, run_status, run_date, run_time) VALUES (@p0, 0, 1, 20240101, 10000), (@p0, 0, 0, 20240102, 10000)",
+                job, name);
+            var config = MonitorConfigSerializer.Serialize(new MonitoringSqlJobs
+            {
+                new MonitoringSqlJob
+                {
+                    name = name, owner = "sa", description = "Nightly load", enabled = true, lastRunOutcome = SqlJobLastRunOutcome.Succeeded,
+                    expectedState = ExpectedSqlJobState.Enabled, expectedOutcome = ExpectedSqlJobLastRunOutcome.Succeeded, setToExpectedState = true, maxAutoCorrectRetry = 5
+                }
+            }, PluginDataFormat.Json);
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new NTServicesMonitor()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.SqlServerInstance, "localhost", "SqlJobs",
+                config, out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+            Assert.Contains(issues, i => i.ArtifactName == name && i.IssueDescription.Contains("Current State (Disabled)"));
+            Assert.Contains(issues, i => i.ArtifactName == name && i.IssueDescription.Contains("outcome for SQL job (Failed)"));
+            Assert.True(isAutoCorrected);
+            Assert.Equal(1, Convert.ToInt32(SqlOn("msdb", "SELECT enabled FROM sysjobs WHERE job_id = @p0", job)));
         }
 
         // Saving auto-correct for a job that another alarm already auto-corrects is refused; otherwise a retry limit of 0 becomes 5.
@@ -136,12 +194,12 @@ namespace RenreTro.Tests
             IB360MonitorPlugin plugin = new NTServicesMonitor();
             bool removeMyConfig;
 
-            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
                 PluginDataFormat.Json, out removeMyConfig, new List<string> { jobs(false) });
             Assert.Equal(5, Assert.Single(MonitorConfigSerializer.Deserialize<MonitoringSqlJobs>(saved, PluginDataFormat.Json)).maxAutoCorrectRetry);
             Assert.False(removeMyConfig);
 
-            Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(Environment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
+            Assert.Throws<Exception>(() => plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, jobs(true), MonitorGroupType.SqlServerInstance, "SQL01", "SqlJobs",
                 PluginDataFormat.Json, out removeMyConfig, new List<string> { jobs(true) }));
         }
 
@@ -156,7 +214,7 @@ namespace RenreTro.Tests
             };
 
             bool removeMyConfig;
-            var saved = plugin.ManageSerializedMonitorConfig(Environment, null, MonitorConfigSerializer.Serialize(profiles, PluginDataFormat.Json),
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(profiles, PluginDataFormat.Json),
                 MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkHealthMonitor", PluginDataFormat.Json, out removeMyConfig, null);
 
             Assert.False(removeMyConfig);

@@ -1,10 +1,9 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main;
-using Zalvofen.RenreTro.BusinessService.Utility;
 
 namespace RenreTro.Tests
 {
@@ -13,8 +12,6 @@ namespace RenreTro.Tests
     // the executing user and reads its rights from the admin-user table; environment-less operations need a super user.
     public class ProductDatabaseAdminTests
     {
-        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
-
         // An instance name of the stand-in that no other test gives, so the management database it names is configured
         // by this test's environment alone.
         private const string Instance = "tcp:127.0.0.1,1433";
@@ -47,9 +44,7 @@ namespace RenreTro.Tests
         public void UserAccessPolicyAddedIsListedWithItsRights()
         {
             SignInAsSuperUser();
-            string environmentId = Guid.NewGuid().ToString(), user = "user" + Guid.NewGuid().ToString("N");
-            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
-                environmentId, "Usr" + environmentId.Substring(0, 8));
+            string environmentId = AddEnvironment().ToString(), user = "user" + Guid.NewGuid().ToString("N");
             var request = new MaintainUserAccessPolicyRequest
             {
                 context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { id = environmentId } },
@@ -77,31 +72,6 @@ namespace RenreTro.Tests
         private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)
         {
             return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };
-        }
-
-        private static readonly object SuperUser = new object();
-
-        // The executing user as the business layer reads it (here the process user) becomes a super user once; the
-        // row stays, since other tests may run as it meanwhile (test classes run in parallel, hence the lock).
-        internal static void SignInAsSuperUser()
-        {
-            string user = IdentityHelper.GetExecutingUser();
-            lock (SuperUser)
-                Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
-                    "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
-                    IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
-        }
-
-        private static void Sql(string query, params object[] values)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(query, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
         }
     }
 }

@@ -1,10 +1,11 @@
 using System;
-using System.Data.SqlClient;
 using System.Linq;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using CommonMonitoringDb = Zalvofen.RenreTro.Common.Database.Managers.MonitoringDb;
 using MonitoringDb = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb;
 
 namespace RenreTro.Tests
@@ -15,12 +16,10 @@ namespace RenreTro.Tests
     // calls after the check.
     public class ProductDatabaseAlertTests
     {
-        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
-
         [Fact]
         public void AlarmCreatedIsReadBackWithItsSchedule()
         {
-            var environment = AddEnvironment();
+            var environment = RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
             var alarm = new UserAlarm
             {
                 alarmId = Guid.NewGuid().ToString(),
@@ -55,7 +54,7 @@ namespace RenreTro.Tests
         [Fact]
         public void AdminNotificationChannelsSavedAreReadBack()
         {
-            ProductDatabaseAdminTests.SignInAsSuperUser();
+            SignInAsSuperUser();
             string channelId = Guid.NewGuid().ToString();
             var channels = new AdminNotificationChannels { new AdminNotificationChannel { notificationChannelId = channelId, logoUrl = "assets/images/notification-channels/slack.svg", serializedChannelProperties = "[{\"Name\":\"Channel\",\"Value\":\"#ops\"}]" } };
 
@@ -80,7 +79,7 @@ namespace RenreTro.Tests
         [Fact]
         public void MonitorConfigMappedToAnAlarmIsListedAndReplaced()
         {
-            var environment = AddEnvironment();
+            var environment = RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
             string alarmId = Guid.NewGuid().ToString();
             bool isNewMap;
 
@@ -95,25 +94,23 @@ namespace RenreTro.Tests
             Assert.Equal("{\"second\":2}", mapping.serializedMonitorConfig);
         }
 
-        // A new active environment, read back as the REST layer completes an environment id.
-        private static BizTalkEnvironmentSetting AddEnvironment()
+        // The same through 034's data code, as the folder plug-ins save their configuration with the program's
+        // connection string; a statement the server cannot run surfaces there as a SqlException.
+        [Fact]
+        public void MonitorConfigWrittenThroughTheCommonDatabaseIsReadBackAndUpdatedInPlace()
         {
-            string id = Guid.NewGuid().ToString();
-            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
-                id, "Alr" + id.Substring(0, 8));
-            return RestHelper.EnrichBizTalkEnvironmentSetting(id);
-        }
+            string environmentId = Guid.NewGuid().ToString(), alarmId = Guid.NewGuid().ToString();
+            bool isNew;
 
-        private static void Sql(string query, params object[] values)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(query, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                command.ExecuteNonQuery();
-            }
+            Assert.True(CommonMonitoringDb.ManageAlertMonitorConfig(environmentId, alarmId, "BizTalkEnvironment", "PROD", "HostInstances", "<first/>", out isNew));
+            Assert.True(isNew);
+            Assert.True(CommonMonitoringDb.ManageAlertMonitorConfig(environmentId, alarmId.ToUpperInvariant(), "BizTalkEnvironment", "PROD", "HostInstances", "<second/>", out isNew));
+            Assert.False(isNew);
+
+            Assert.Equal("<second/>", CommonMonitoringDb.GetAlertMonitorSerializedConfig(environmentId, alarmId, "BizTalkEnvironment", "PROD", "HostInstances"));
+            var error = Assert.Throws<System.Data.SqlClient.SqlException>(() => new Zalvofen.RenreTro.Common.Database.DatabaseAccessManager()
+                .ExecuteScalar(Zalvofen.RenreTro.Common.Database.DatabaseAccessManager.RenreTroConnectionString, "SELECT Name FROM selvetro_alert_NoSuchTable"));
+            Assert.Equal(208, error.Number);
         }
     }
 }

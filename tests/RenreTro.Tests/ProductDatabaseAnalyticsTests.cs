@@ -2,22 +2,22 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Reflection;
-using System.Runtime.ExceptionServices;
 using Microsoft.BizTalk.B2B.PartnerManagement;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace RenreTro.Tests
 {
-    // Performance data, throttling and the EDI/ESB settings on the product database (the SQL Server stand-in): written
-    // by the analytics service's (031) jobs or 032's business layer, read back through 032's data layer as the REST
-    // services (AnalyticsDataService, EDIManagementService, AdminService) read it behind their licence checks.
+    // Performance data, message flows, throttling and the EDI/ESB settings on the product database (the SQL Server
+    // stand-in): written by the analytics service's (031) jobs or 032's business layer, read back through 032's data
+    // layer as the REST services (AnalyticsDataService, EDIManagementService, AdminService) read it behind their licence checks.
     public class ProductDatabaseAnalyticsTests
     {
-        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
         private static readonly Assembly Business = typeof(EnvironmentDb).Assembly, Analytics = typeof(PerfCounter).Assembly;
 
         // The performance job expands the counter of each monitored server into the environment's counters; without a
@@ -31,9 +31,7 @@ namespace RenreTro.Tests
             EnvironmentDb.SetMoniteredServers(new MoniteredServersList { new MoniteredServer { serverName = server, type = type } }, environment.ToString());
             Sql("INSERT INTO selvetro_perf_PerfCounter ([CategoryName],[InstanceName],[CounterName],[Type]) VALUES ('Processor','_Total','% Processor Time',@p0);" +
                 "INSERT INTO selvetro_perf_CounterFriendlyNames ([Category],[Counter],[Type],[CategoryFriendlyName],[CounterFriendlyName],[Unit]) VALUES ('Processor','% Processor Time','Server',@p1,@p2,'%')", type, "Cpu" + n, "Load" + n);
-            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_analytics_ha WHERE RegisteredServer=@p0) INSERT INTO selvetro_analytics_ha ([Id],[RegisteredServer],[CurrentlyActive]) VALUES (NEWID(),@p0,1);" +
-                "UPDATE selvetro_analytics_ha SET CurrentlyActive = CASE WHEN RegisteredServer=@p0 THEN 1 ELSE 0 END, LastLiveTiming = GETUTCDATE();" +
-                "UPDATE selvetro_analytics_service SET IsPaused = 0 WHERE ServiceType = 'PerfDataActivity'", Environment.MachineName);
+            ActivateAnalytics("PerfDataActivity");
 
             Type activityType = Analytics.GetType("Zalvofen.RenreTro.Analytics.ActivitiesMain.PerfDataActivityV2", true);
             object activity = Activator.CreateInstance(activityType, true), job = activityType.GetField("activityImpl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(activity);
@@ -60,6 +58,78 @@ namespace RenreTro.Tests
                 new Metric { type = "Server", category = "Cpu" + n, counter = "Load" + n, serverName = server, instance = new MetricItem { name = "_Total" } });
             Assert.Equal("%", data.unit);
             Assert.Single(data.dataPoints);
+        }
+
+        // Mapping: an unlicensed environment is not mapped; behind the licence check the job stores each link of the
+        // management database once, however often it runs, and links that share a port or orchestration are one flow.
+        // The service reads its connection string from RenreTro.Analytics.exe.config, so the activity runs in an
+        // application domain that has that configuration, as in the service's own process.
+        [Fact]
+        public void MappingJobStoresTheMessageFlowsOfTheManagementDatabase()
+        {
+            Guid env = AddEnvironment(), rp = Guid.NewGuid(), orch = Guid.NewGuid(), sp = Guid.NewGuid(), copy = Guid.NewGuid(), rp2 = Guid.NewGuid(), sp3 = Guid.NewGuid();
+            string n = env.ToString("N").Substring(0, 8);
+            ActivateAnalytics("MappingActivity");
+            SqlOn("BizTalkMgmtDb", @"DECLARE @app int, @asm int, @pl int, @rp int, @rp2 int, @sp int, @orch int, @pt int;
+                        INSERT INTO bts_application (nvcName) VALUES (@p0); SET @app = SCOPE_IDENTITY();
+                        INSERT INTO bts_assembly (nvcName, nvcVersion, nvcFullName, nApplicationID) VALUES (@p0, '1.0.0.0', @p0, @app); SET @asm = SCOPE_IDENTITY();
+                        INSERT INTO bts_pipeline (Name) VALUES ('PassThru'); SET @pl = SCOPE_IDENTITY();
+                        INSERT INTO bts_receiveport (uidGUID, nvcName, nApplicationID) VALUES (@p1, @p0 + 'In', @app); SET @rp = SCOPE_IDENTITY();
+                        INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, ReceivePipelineId) VALUES (@p0 + 'InFile', @rp, @pl);
+                        INSERT INTO bts_receiveport (uidGUID, nvcName, nApplicationID) VALUES (@p2, @p0 + 'In2', @app); SET @rp2 = SCOPE_IDENTITY();
+                        INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, ReceivePipelineId) VALUES (@p0 + 'In2File', @rp2, @pl);
+                        INSERT INTO bts_sendport (uidGUID, nvcName, nApplicationID, nSendPipelineID) VALUES (@p3, @p0 + 'Out', @app, @pl); SET @sp = SCOPE_IDENTITY();
+                        INSERT INTO bts_sendport (uidGUID, nvcName, nApplicationID, nSendPipelineID, nvcFilter)
+                            VALUES (@p4, @p0 + 'Copy', @app, @pl, '<Filter><Group><Statement Property=""BTS.ReceivePortName"" Operator=""0"" Value=""' + @p0 + 'In"" /></Group></Filter>');
+                        INSERT INTO bts_sendport (uidGUID, nvcName, nApplicationID, nSendPipelineID, nvcFilter)
+                            VALUES (@p5, @p0 + 'Out2', @app, @pl, '<Filter><Group><Statement Property=""BTS.ReceivePortName"" Operator=""0"" Value=""' + @p0 + 'In2"" /></Group></Filter>');
+                        INSERT INTO bts_orchestration (uidGUID, nAssemblyID, nvcFullName) VALUES (@p6, @asm, @p0 + '.Process'); SET @orch = SCOPE_IDENTITY();
+                        INSERT INTO bts_porttype DEFAULT VALUES; SET @pt = SCOPE_IDENTITY();
+                        INSERT INTO bts_orchestration_port (nOrchestrationID, nPortTypeID, nPolarity, nvcName) VALUES (@orch, @pt, 2, 'Receive');
+                        INSERT INTO bts_orchestration_port_binding (nOrcPortID, nReceivePortID) VALUES (SCOPE_IDENTITY(), @rp);
+                        INSERT INTO bts_orchestration_port (nOrchestrationID, nPortTypeID, nPolarity, nvcName) VALUES (@orch, @pt, 1, 'Send');
+                        INSERT INTO bts_orchestration_port_binding (nOrcPortID, nSendPortID) VALUES (SCOPE_IDENTITY(), @sp)",
+                n, rp, rp2, sp, copy, sp3, orch);
+
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            AppDomain service = AppDomain.CreateDomain("RenreTro.Analytics", null, new AppDomainSetup { ApplicationBase = folder, ConfigurationFile = Path.Combine(folder, "RenreTro.Analytics.exe.config") });
+            try
+            {
+                var run = (MappingRun)service.CreateInstanceAndUnwrap(typeof(MappingRun).Assembly.FullName, typeof(MappingRun).FullName);
+                run.Tick();
+                Assert.Equal(1, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_service WHERE ServiceType = 'MappingActivity' AND LastExecutionTime IS NOT NULL"));
+                Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_flows WHERE EnvironmentId=@p0", env));
+
+                Assert.True(run.MapBehindTheLicenceCheck(env) >= 4);
+                run.MapBehindTheLicenceCheck(env);
+            }
+            finally
+            {
+                AppDomain.Unload(service);
+            }
+
+            Func<Guid, Guid, string, string, string, object> flowOf = (from, to, fromType, toType, port) => Sql("SELECT flowUid FROM selvetro_analytics_flows " +
+                "WHERE EnvironmentId=@p0 AND fromUidServiceId=@p1 AND toUidServiceId=@p2 AND fromServiceType=@p3 AND toServiceType=@p4 AND toPortName=@p5", env, from, to, fromType, toType, port);
+            Guid flow = Assert.IsType<Guid>(flowOf(rp, orch, "Pipeline", "Orchestration", "Receive"));
+            Assert.Equal(4, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_flows WHERE EnvironmentId=@p0 AND fromUidServiceId IN (@p1, @p2, @p3)", env, rp, orch, rp2));
+            Assert.Equal(flow, flowOf(orch, sp, "Orchestration", "Pipeline", n + "Out"));
+            Assert.Equal(flow, flowOf(rp, copy, "Pipeline", "Pipeline", n + "Copy"));
+            Assert.NotEqual(flow, Assert.IsType<Guid>(flowOf(rp2, sp3, "Pipeline", "Pipeline", n + "Out2")));
+            Assert.Equal(1, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_flows_list WHERE EnvironmentId=@p0 AND flowUid=@p1", env, flow));
+            Assert.Equal(2, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_tracking_progress WHERE EnvironmentId=@p0 AND Exception IS NULL", env));
+        }
+
+        // Runs inside the service's application domain.
+        public class MappingRun : MarshalByRefObject
+        {
+            private readonly object activity = Activator.CreateInstance(Analytics.GetType("Zalvofen.RenreTro.Analytics.ActivitiesMain.MappingActivity", true), true);
+
+            // One tick of the timer, as AnalyticsService starts and stops the activity.
+            public void Tick() => Product.Tick(activity);
+
+            // The job's work for one environment, which Execute does for each licensed environment.
+            public int MapBehindTheLicenceCheck(Guid environmentId) =>
+                (int)Call(activity.GetType().GetField("activityImpl", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(activity), "MapEnvironment", environmentId, Guid.NewGuid());
         }
 
         // The throttling job's collection for a host instance (Execute hands it each instance of the group's hosts,
@@ -142,41 +212,10 @@ namespace RenreTro.Tests
         private static object New(Assembly assembly, string type, params object[] args) =>
             Activator.CreateInstance(assembly.GetType(type, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
 
-        // A member of the product's code (non-public ones too), static when target is a Type; null arguments match any type.
-        private static object Call(object target, string method, params object[] args)
-        {
-            Type type = target as Type ?? target.GetType();
-            MethodInfo member = Array.Find(type.GetMethods(BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), m => m.Name == method &&
-                m.GetParameters().Length == args.Length && Array.TrueForAll(m.GetParameters(), p => args[p.Position] == null || p.ParameterType.IsInstanceOfType(args[p.Position])));
-            try
-            {
-                return member.Invoke(target is Type ? null : target, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                ExceptionDispatchInfo.Capture(e.InnerException).Throw();
-                throw;
-            }
-        }
-
-        private static Guid AddEnvironment()
-        {
-            Guid environment = Guid.NewGuid();
-            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
-                environment, "Env" + environment.ToString("N").Substring(0, 8));
-            return environment;
-        }
-
-        private static object Sql(string query, params object[] values)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(query, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
-        }
+        // This machine is the analytics service's active node, and the job's service type is not paused.
+        private static void ActivateAnalytics(string serviceType) =>
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_analytics_ha WHERE RegisteredServer=@p0) INSERT INTO selvetro_analytics_ha ([Id],[RegisteredServer],[CurrentlyActive]) VALUES (NEWID(),@p0,1);" +
+                "UPDATE selvetro_analytics_ha SET CurrentlyActive = CASE WHEN RegisteredServer=@p0 THEN 1 ELSE 0 END, LastLiveTiming = GETUTCDATE();" +
+                "UPDATE selvetro_analytics_service SET IsPaused = 0 WHERE ServiceType = @p1", Environment.MachineName, serviceType);
     }
 }

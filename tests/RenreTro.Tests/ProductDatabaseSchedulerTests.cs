@@ -1,8 +1,7 @@
 using System;
-using System.Data.SqlClient;
-using System.Reflection;
 using System.Threading;
 using Xunit;
+using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using Zalvofen.RenreTro.BusinessService.Scheduler.DataAccessObjects;
@@ -14,8 +13,7 @@ namespace RenreTro.Tests
     // ScheduledTask and Purge jobs run by their activities as the service runs them.
     public class ProductDatabaseSchedulerTests
     {
-        private const string ConnectionString = "Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True;Enlist=false";
-        private static readonly Assembly Business = typeof(SchedulerDb).Assembly;
+        private static readonly Type Mapper = typeof(SchedulerDb).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Scheduler.SchedulerMapper", true);
 
         // ManageProcessMonitorSchedule (Add) behind its licence check stores the schedule, its task and ports; they
         // are read back as GetProcessMonitorSchedule(List) reads them. The ScheduledTask job gives the new schedule
@@ -38,20 +36,20 @@ namespace RenreTro.Tests
                 monitoringPorts = new ProcessMonitorPorts { new ProcessMonitorPort { portName = "OrdersIn", portUrl = "FILE://in/*.xml", portType = ProcessMonitorPortType.ReceivePort } }
             };
 
-            var scheduleData = (ScheduleData)Call("Scheduler.SchedulerMapper", "MapSchedule", schedule, env);
-            var taskData = (ProcessMonitorTaskData)Call("Scheduler.SchedulerMapper", "MapProcesssMonitorTask", task, name, env);
+            var scheduleData = (ScheduleData)Call(Mapper, "MapSchedule", schedule, env);
+            var taskData = (ProcessMonitorTaskData)Call(Mapper, "MapProcesssMonitorTask", task, name, env);
             Assert.False(SchedulerDb.IsProcessMonitorScheduleExists(taskData.alarmId, taskData.name, scheduleData.id));
-            int id = (int)Call("Managers.Database.B360Database.SchedulerDb", "InsertData", @"DOMAIN\alice", scheduleData, taskData);
+            int id = (int)Call(typeof(SchedulerDb), "InsertData", @"DOMAIN\alice", scheduleData, taskData);
             Assert.True(SchedulerDb.IsProcessMonitorScheduleExists(taskData.alarmId, taskData.name, 0));
 
-            var stored = (Schedule)Call("Scheduler.SchedulerMapper", "MapScheduleData", Call("Managers.Database.B360Database.SchedulerDb", "GetScheduleData", id));
+            var stored = (Schedule)Call(Mapper, "MapScheduleData", Call(typeof(SchedulerDb), "GetScheduleData", id));
             Assert.Equal(new object[] { "D", 1, TimeFrequencyUnit.HH, 1, "20991231", true },
                 new object[] { stored.scheduleType, stored.setDailyInterval, stored.setSubday.occursEvery.unit, stored.setSubday.occursEvery.interval, stored.setDuration.endDate, stored.setDuration.isAllDay });
-            var storedTask = (ProcessMonitorTaskData)Call("Managers.Database.B360Database.SchedulerDb", "GetProcessMonitorTask", id);
+            var storedTask = (ProcessMonitorTaskData)Call(typeof(SchedulerDb), "GetProcessMonitorTask", id);
             Assert.Equal(alarm.ToString(), storedTask.alarmId);
             Assert.Equal(MinMessagesOperator.GreaterThan, storedTask.messageOperator);
             Assert.Equal("FILE://in/*.xml", Assert.Single(storedTask.monitoringPorts).portUrl);
-            var listed = Assert.Single((ScheduleBasicInfoList)Call("Managers.Database.B360Database.SchedulerDb", "GetScheduleBasicInfoList", environment));
+            var listed = Assert.Single((ScheduleBasicInfoList)Call(typeof(SchedulerDb), "GetScheduleBasicInfoList", environment));
             Assert.Equal(new[] { name, name, "" }, new[] { listed.scheduleName, listed.alarmName, listed.nextRunDateTime });
 
             int yesterday = int.Parse(DateTime.UtcNow.AddDays(-1).ToString("yyyyMMdd")), later = int.Parse(DateTime.UtcNow.AddDays(2).ToString("yyyyMMdd"));
@@ -72,9 +70,9 @@ namespace RenreTro.Tests
         [Fact]
         public void PurgeJobRemovesRowsOlderThanTheirPolicyAndKeepsNewerOnes()
         {
-            Call("Managers.Database.B360Database.AdminDb", "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.ProcessMonitoring, timeLength = 30, timeUnit = TimeUnit.Day });
-            Call("Managers.Database.B360Database.AdminDb", "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.Throttling, timeLength = 1, timeUnit = TimeUnit.Month });
-            Assert.Contains((PurgePolicies)Call("Managers.Database.B360Database.AdminDb", "GetPurgePolicies"),
+            Call(typeof(AdminDb), "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.ProcessMonitoring, timeLength = 30, timeUnit = TimeUnit.Day });
+            Call(typeof(AdminDb), "SetPurgePolicy", new PurgePolicy { monitoringModule = MonitoringModule.Throttling, timeLength = 1, timeUnit = TimeUnit.Month });
+            Assert.Contains((PurgePolicies)Call(typeof(AdminDb), "GetPurgePolicies"),
                 policy => policy.monitoringModule == MonitoringModule.Throttling && policy.timeLength == 1 && policy.timeUnit == TimeUnit.Month);
             int activity = -new Random().Next(1, int.MaxValue);
             Guid environment = Guid.NewGuid();
@@ -94,59 +92,6 @@ namespace RenreTro.Tests
             Assert.Equal(1, (int)Sql("SELECT COUNT(*) FROM selvetro_st_ProcessMonitorResults WHERE ActivityId=@p0 AND DateCreated > @p1", activity, DateTime.UtcNow.AddDays(-2)));
             Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_st_ProcessMonitorResults WHERE ActivityId=@p0 AND DateCreated < @p1", activity, DateTime.UtcNow.AddDays(-30)));
             Assert.Equal("1" + tag, Sql("SELECT Id FROM selvetro_td_Throttling WHERE EnvironmentId=@p0", environment));
-        }
-
-        // A data-layer member of 032 (internal ones too), called as its business service calls it.
-        private static object Call(string type, string method, params object[] args)
-        {
-            try
-            {
-                return Business.GetType("Zalvofen.RenreTro.BusinessService." + type, true)
-                    .GetMethod(method, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic, null, Array.ConvertAll(args, a => a.GetType()), null)
-                    .Invoke(null, args);
-            }
-            catch (TargetInvocationException e)
-            {
-                throw e.InnerException;
-            }
-        }
-
-        // Starts the job's activity far from its first tick, runs one tick as the timer would, and stops it.
-        private static void RunActivity(string activity)
-        {
-            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_MonitoringServerHA WHERE RegisteredServer=@p0) INSERT INTO selvetro_admin_MonitoringServerHA ([Id],[RegisteredServer],[CurrentlyActive]) VALUES (NEWID(),@p0,1);" +
-                "UPDATE selvetro_admin_MonitoringServerHA SET CurrentlyActive=1, LastLiveTiming=GETUTCDATE() WHERE RegisteredServer=@p0", Environment.MachineName);
-            Type type = Assembly.Load("Zalvofen.RenreTro.InfoTrack").GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesMain." + activity);
-            object job = Activator.CreateInstance(type, true);
-            type.GetMethod("StartActivity").Invoke(job, new object[] { int.MaxValue, 60000 });
-            try
-            {
-                type.GetMethod("TimerElapsed").Invoke(job, new object[] { null, null });
-            }
-            finally
-            {
-                type.GetMethod("StopActivity").Invoke(job, null);
-            }
-        }
-
-        private static Guid AddEnvironment()
-        {
-            Guid environment = Guid.NewGuid();
-            Sql("INSERT INTO selvetro_admin_BizTalkEnvironment ([EnvironmentId],[Name],[BizTalkMgmtSqlInstance],[BizTalkMgmtDb],[Sequence],[IsActive]) VALUES (@p0,@p1,'localhost','BizTalkMgmtDb',1,1)",
-                environment, "Env" + environment.ToString("N").Substring(0, 8));
-            return environment;
-        }
-
-        private static object Sql(string query, params object[] values)
-        {
-            using (var connection = new SqlConnection(ConnectionString))
-            using (var command = new SqlCommand(query, connection))
-            {
-                for (int i = 0; i < values.Length; i++)
-                    command.Parameters.AddWithValue("@p" + i, values[i]);
-                connection.Open();
-                return command.ExecuteScalar();
-            }
         }
     }
 }

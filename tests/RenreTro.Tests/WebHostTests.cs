@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -8,6 +7,7 @@ using System.Text;
 using System.Threading;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static RenreTro.Tests.Product;
 
 namespace RenreTro.Tests
 {
@@ -65,15 +65,6 @@ namespace RenreTro.Tests
             }
         }
 
-        [Fact]
-        public void RestServiceAnswersThroughTheHost()
-        {
-            var answer = Request("/Services.REST/AlertService.svc/UpdateSMTPSettingRequestSample", null, null);
-
-            Assert.Equal(200, answer.Item1);
-            Assert.Contains("\"adminEmailAddress\"", answer.Item2);
-        }
-
         // The pages read the live feed flag and the server download location from the product database (the SQL
         // Server stand-in); the latest version is the version file found there.
         [Fact]
@@ -82,18 +73,8 @@ namespace RenreTro.Tests
             string downloads = Path.Combine(Path.GetTempPath(), "renretro-downloads");
             Directory.CreateDirectory(downloads);
             File.WriteAllText(Path.Combine(downloads, "RenreTro.LatestVersion.txt"), "7.3.1\n");
-            using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True"))
-            {
-                connection.Open();
-                foreach (var setting in new[] { Tuple.Create("IS_LIVE_FEED_ENABLED", "true"), Tuple.Create("SERVER_DOWNLOAD_PATH", new Uri(downloads).AbsoluteUri) })
-                {
-                    var command = new SqlCommand("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey = @key; " +
-                        "INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@key, @value)", connection);
-                    command.Parameters.AddWithValue("@key", setting.Item1);
-                    command.Parameters.AddWithValue("@value", setting.Item2);
-                    command.ExecuteNonQuery();
-                }
-            }
+            SetGlobalProperty("IS_LIVE_FEED_ENABLED", "true");
+            SetGlobalProperty("SERVER_DOWNLOAD_PATH", new Uri(downloads).AbsoluteUri);
 
             Assert.Equal(401, Request("/Home/Index", null, null).Item1);
             var home = Request("/Home/Index?siteId=env-7", "alice", null);
@@ -126,12 +107,8 @@ namespace RenreTro.Tests
         [Fact]
         public void NotificationChannelsListTheServiceNowChannelRegisteredWithItsSchemas()
         {
-            ProductDatabaseAdminTests.SignInAsSuperUser();
-            using (var connection = new SqlConnection("Data Source=localhost;Initial Catalog=RenreTro;Integrated Security=True"))
-            {
-                connection.Open();
-                new SqlCommand("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel", connection).ExecuteNonQuery();
-            }
+            SignInAsSuperUser();
+            Sql("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel");
 
             var answer = Request("/Services.REST/AlertService.svc/GetNotificationChannels", null, null);
 

@@ -16,12 +16,10 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
     [Serializable]
     internal sealed class LogResultOrExceptionAttribute : OnMethodBoundaryAspect
     {
-        private readonly CaptureMode mode;
         private readonly AnalyticsServiceType service;
 
         public LogResultOrExceptionAttribute(CaptureMode mode, AnalyticsServiceType service)
         {
-            this.mode = mode;
             this.service = service;
         }
 
@@ -36,15 +34,12 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Common
         }
     }
 
-    /// <summary>Logs how long the method took under the given service.</summary>
+    /// <summary>Logs how long the method took (032's profiling aspect does the timing).</summary>
     [Serializable]
-    internal sealed class PerformanceLogAttribute : OnMethodBoundaryAspect
+    internal sealed class PerformanceLogAttribute : Zalvofen.RenreTro.Diagnostics.Tracing.Aspects.PerformanceProfileAspectAttribute
     {
-        private readonly AnalyticsServiceType service;
-
         public PerformanceLogAttribute(AnalyticsServiceType service)
         {
-            this.service = service;
         }
     }
 

@@ -1,4 +1,4 @@
-// The enums of the other copy of ApiSecurityResourceHandler (part 033); this part's copy lacks them.
+// The enums of the other copy of ApiSecurityResourceHandler (part 033) that this part's copy uses and lacks.
 namespace Zalvofen.RenreTro.BusinessService.ApiSecurity
 {
     /// <summary>
@@ -45,17 +45,5 @@ namespace Zalvofen.RenreTro.BusinessService.ApiSecurity
         EnvironmentMgmtService,
 
         AzureService
-    }
-
-    /// <summary>
-    /// Application sections whose roles can be read from the configuration
-    /// </summary>
-    enum UAPSections
-    {
-        canAccessOperationSection,
-
-        canAccessAnalyticSection,
-
-        canAccessMonitoringSection,
     }
 }

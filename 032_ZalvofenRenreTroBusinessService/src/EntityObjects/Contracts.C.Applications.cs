@@ -64,16 +64,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         public string name { get; set; }
 
         [DataMember(EmitDefaultValue = false)]
-        public OrchestrationCollection orchestrations { get; set; }
-
-        [DataMember(EmitDefaultValue = false)]
-        public ReceivePortCollection receivePorts { get; set; }
-
-        [DataMember(EmitDefaultValue = false)]
         public BizTalkApplicationCollection references { get; set; }
-
-        [DataMember(EmitDefaultValue = false)]
-        public SendPortCollection sendPorts { get; set; }
 
         [DataMember(EmitDefaultValue = false)]
         public BizTalkApplicationStatistics statistics { get; set; }
@@ -87,18 +78,6 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [CollectionDataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0", ItemName = "bizTalkApplication")]
     public class BizTalkApplicationCollection : List<BizTalkApplication>
     {
-    }
-
-    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0")]
-    public partial class BizTalkApplicationExtended : IExtensibleDataObject
-    {
-        [DataMember(EmitDefaultValue = false)]
-        public BizTalkApplication biztalkApplication { get; set; }
-
-        [DataMember(EmitDefaultValue = false)]
-        public BizTalkHostInstances biztalkHostInstances { get; set; }
-
-        public ExtensionDataObject ExtensionData { get; set; }
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/application/1.0")]

@@ -187,9 +187,6 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         public bool isDisabled { get; set; }
 
         [DataMember(EmitDefaultValue = false)]
-        public bool isIgnoreMonitoring { get; set; }
-
-        [DataMember(EmitDefaultValue = false)]
         public string logOn { get; set; }
 
         [DataMember(EmitDefaultValue = false)]

@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Net;
 using Zalvofen.RenreTro.BusinessService.Admin;
@@ -553,6 +554,28 @@ namespace Zalvofen.RenreTro.BusinessService.Main
             ApiSecurityHelper.ValidateApiOperationAuthorization(null, AdminServiceOperation.RemoveBHMSchedule);
             B360Database.BHMDb.DeleteBHMSchedule(setting.id);
             return new AdminServiceResponse { success = true };
+        }
+
+        /// <summary>
+        /// Refreshes the stored BHM profiles from the BHM tool directory after it changes: each profile file there
+        /// (its name without the extension is the profile name, its content the profile configuration) is saved for
+        /// every configured environment.
+        /// </summary>
+        private static void ManageBHMProfiles()
+        {
+            string toolDirectory = B360Database.AdminDb.GetMBVToolDirectory();
+            if (string.IsNullOrWhiteSpace(toolDirectory) || !Directory.Exists(toolDirectory))
+                return;
+
+            BizTalkEnvironmentSettings environments = B360Database.EnvironmentDb.GetConfiguredEnvironments(false);
+            foreach (string profileFile in Directory.GetFiles(toolDirectory, "*.xml"))
+            {
+                string profileConfig = File.ReadAllText(profileFile);
+                foreach (BizTalkEnvironmentSetting environment in environments)
+                {
+                    B360Database.BHMDb.UpdateBHMCustomProfiles(environment.id, Path.GetFileName(profileFile), Path.GetFileNameWithoutExtension(profileFile), profileConfig, System.Environment.MachineName);
+                }
+            }
         }
 
         #endregion

@@ -29,7 +29,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
     /// Called through the static façade Main.Rest.AlertBusinessService and 040's AlertService.
     /// </summary>
     [LicenseProvider(typeof(RenreTroLicenseProvider))]
-    public partial class AlertBusinessService
+    public class AlertBusinessService
     {
         private const string WebEndpointsMonitor = "WebEndpoints";
 
@@ -59,20 +59,10 @@ namespace Zalvofen.RenreTro.BusinessService.Main
             smtpSetting = (SMTPSetting)RenreTroCryptoGraphyHandler.DecryptClientObject(smtpSetting);
             try
             {
-                using (var client = new SmtpClient(smtpSetting.serverName, int.Parse(smtpSetting.port)))
+                using (var client = CreateSmtpClient(smtpSetting))
                 using (var message = new MailMessage(smtpSetting.adminEmailAddress, smtpSetting.adminEmailAddress,
                     "RenreTro SMTP setting verification", "This mail verifies the SMTP setting of RenreTro."))
                 {
-                    client.EnableSsl = smtpSetting.sslMode == SMTPSSLMode.Auto || smtpSetting.sslMode == SMTPSSLMode.DedicatedSSLPort;
-                    switch (smtpSetting.authentication)
-                    {
-                        case SMTPAuthentication.UsernamePassword:
-                            client.Credentials = new NetworkCredential(smtpSetting.userName, smtpSetting.password);
-                            break;
-                        case SMTPAuthentication.IntegratedWindowsAuthOverNtlm:
-                            client.UseDefaultCredentials = true;
-                            break;
-                    }
                     client.Send(message);
                 }
                 return new AlertServiceResponse { success = true };
@@ -839,7 +829,61 @@ namespace Zalvofen.RenreTro.BusinessService.Main
 
         #endregion
 
+        #region Notification Channel
+
+        public static GetNotificationChannelsResponse GetNotificationChannels()
+        {
+            ApiSecurityHelper.ValidateApiOperationAuthorization(null, AlertServiceOperation.GetNotificationChannels);
+            return new GetNotificationChannelsResponse { success = true, notificationChannels = AlertServiceManagement.GetNotificationChannels() };
+        }
+
+        public static ValidateNotificationChannelResponse ValidateNotificationChannel(ValidateNotificationChannelRequest request)
+        {
+            ApiSecurityHelper.ValidateApiOperationAuthorization(null, AlertServiceOperation.ValidateNotificationChannel);
+            return new ValidateNotificationChannelResponse { success = true, notificationChannel = AlertServiceManagement.ValidateNotificationChannel(request) };
+        }
+
+        public static AlertServiceResponse ManageNotificationChannel(ManageNotificationChannelRequest request)
+        {
+            ApiSecurityHelper.ValidateApiOperationAuthorization(null, AlertServiceOperation.ManageNotificationChannel);
+            AlertServiceManagement.ManageNotificationChannel(request);
+            return new AlertServiceResponse { success = true };
+        }
+
+        #endregion
+
+        #region QuickAlarm
+
+        public static CreateQuickAlarmConfigurationResponse CreateQuickAlarmConfiguration(CreateQuickAlarmConfigurationRequest request)
+        {
+            var environment = Rest.RestHelper.EnrichBizTalkEnvironmentSetting(request.context.environmentSettings);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(environment, AlertServiceOperation.CreateQuickAlarmConfiguration);
+            return new QuickAlarmConfigurationManagement().QuickAlarmConfiguration(environment, request.emailId, request.alarmName,
+                request.applicationArtifactList, request.selectAllArtifacts);
+        }
+
+        #endregion
+
         #region Helpers
+
+        /// <summary>
+        /// A client for the setting's server, with its SSL mode and authentication.
+        /// </summary>
+        internal static SmtpClient CreateSmtpClient(SMTPSetting smtpSetting)
+        {
+            var client = new SmtpClient(smtpSetting.serverName, int.Parse(smtpSetting.port));
+            client.EnableSsl = smtpSetting.sslMode == SMTPSSLMode.Auto || smtpSetting.sslMode == SMTPSSLMode.DedicatedSSLPort;
+            switch (smtpSetting.authentication)
+            {
+                case SMTPAuthentication.UsernamePassword:
+                    client.Credentials = new NetworkCredential(smtpSetting.userName, smtpSetting.password);
+                    break;
+                case SMTPAuthentication.IntegratedWindowsAuthOverNtlm:
+                    client.UseDefaultCredentials = true;
+                    break;
+            }
+            return client;
+        }
 
         /// <summary>
         /// An alarm id is passed on as it is; any other value is taken as the alarm's name and looked up.

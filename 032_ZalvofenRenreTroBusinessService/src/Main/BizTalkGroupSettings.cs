@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Management;
+using System.Runtime.Serialization;
 using Microsoft.BizTalk.SnapIn.Framework;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM;
@@ -11,11 +12,27 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 {
     /// <summary>
-    /// Query part of BizTalkGroupSettings: the artifacts, servers and hosts of the group the setting
-    /// names, read through ExplorerOM, the management database and the WMI provider on every call.
+    /// The artifacts, servers and hosts of the group the setting names, read through ExplorerOM, the
+    /// management database and the WMI provider on every call. BizTalkEnvironment.groupSettings carries
+    /// it as a data contract; its query methods are not part of the contract.
     /// </summary>
-    public partial class BizTalkGroupSettings
+    [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkGroup/1.0")]
+    public class BizTalkGroupSettings : IExtensibleDataObject
     {
+        private readonly BizTalkEnvironmentSetting setting;
+
+        public BizTalkGroupSettings(BizTalkEnvironmentSetting setting)
+        {
+            this.setting = setting;
+        }
+
+        public ExtensionDataObject ExtensionData { get; set; }
+
+        internal static BizTalkGroupSettings GetGroupSettings(BizTalkEnvironmentSetting setting)
+        {
+            return new BizTalkGroupSettings(setting);
+        }
+
         internal BizTalkApplicationCollection GetBizTalkApplicationsList()
         {
             return new ExplorerOMManager(setting).GetBizTalkApplicationsList();
@@ -151,7 +168,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
         /// The value of the first descriptor (also in nested filters) on the member. For the LIKE
         /// searches of the management database, Contains/StartsWith/EndsWith get their wildcards.
         /// </summary>
-        private static string GetFilterValue(CompositeFilter filter, string member, bool forLike = true)
+        internal static string GetFilterValue(CompositeFilter filter, string member, bool forLike = true)
         {
             if (filter == null) return null;
             if (filter.filterDescriptorCollection != null)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Mail;
 using System.ServiceModel.Web;
 using System.Web;
@@ -391,7 +390,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                 throw new Exception("SMTP is not configured, please configure it via Settings>Alarms screen.");
             }
 
-            using (var client = new SmtpClient(smtpSetting.serverName, int.Parse(smtpSetting.port)))
+            using (var client = AlertBusinessService.CreateSmtpClient(smtpSetting))
             using (var message = new MailMessage { From = new MailAddress(smtpSetting.adminEmailAddress), Subject = "RenreTro message download", Body = "The downloaded messages are attached." })
             {
                 foreach (string address in (emailAddresses ?? string.Empty).Split(new[] { ';', ',' }, StringSplitOptions.RemoveEmptyEntries))
@@ -399,17 +398,6 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                     message.To.Add(address.Trim());
                 }
                 message.Attachments.Add(new Attachment(zipFilePath));
-
-                client.EnableSsl = smtpSetting.sslMode == SMTPSSLMode.Auto || smtpSetting.sslMode == SMTPSSLMode.DedicatedSSLPort;
-                switch (smtpSetting.authentication)
-                {
-                    case SMTPAuthentication.UsernamePassword:
-                        client.Credentials = new NetworkCredential(smtpSetting.userName, smtpSetting.password);
-                        break;
-                    case SMTPAuthentication.IntegratedWindowsAuthOverNtlm:
-                        client.UseDefaultCredentials = true;
-                        break;
-                }
                 client.Send(message);
             }
         }

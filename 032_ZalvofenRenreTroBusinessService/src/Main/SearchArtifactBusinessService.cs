@@ -84,8 +84,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         {
             ApiSecurityHelper.ValidateApiOperationAuthorization(setting, BizTalkApplicationServiceOperation.SearchReceivePorts, true);
             var filter = query.compositeFilter;
-            var receivePorts = new BizTalkMgmtDb(setting).SearchReceivePorts(GetLikeValue(filter, NameMember), GetLikeValue(filter, SearchArtifactPropertyName.ApplicationName),
-                GetLikeValue(filter, "Description"), maxMatches, GetUserApplicationNames());
+            var receivePorts = new BizTalkMgmtDb(setting).SearchReceivePorts(BizTalkGroupSettings.GetFilterValue(filter, NameMember),
+                BizTalkGroupSettings.GetFilterValue(filter, SearchArtifactPropertyName.ApplicationName),
+                BizTalkGroupSettings.GetFilterValue(filter, "Description"), maxMatches, GetUserApplicationNames());
             return new SearchReceivePortsResponse { success = true, receivePorts = receivePorts };
         }
 
@@ -212,30 +213,6 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                     return !string.Equals(value, descriptor.value, StringComparison.OrdinalIgnoreCase);
                 default:
                     return string.Equals(value, descriptor.value, StringComparison.OrdinalIgnoreCase);
-            }
-        }
-
-        /// <summary>
-        /// The value of the first descriptor on the member, with the LIKE wildcards its operator
-        /// asks for (the management database searches compare with LIKE).
-        /// </summary>
-        private static string GetLikeValue(CompositeFilter filter, string member)
-        {
-            var descriptor = GetDescriptors(filter, member).FirstOrDefault();
-            if (descriptor == null)
-            {
-                return null;
-            }
-            switch (descriptor.filterOperator)
-            {
-                case FilterOperator.Contains:
-                    return "%" + descriptor.value + "%";
-                case FilterOperator.StartsWith:
-                    return descriptor.value + "%";
-                case FilterOperator.EndsWith:
-                    return "%" + descriptor.value;
-                default:
-                    return descriptor.value;
             }
         }
 

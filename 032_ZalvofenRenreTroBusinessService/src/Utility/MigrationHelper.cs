@@ -250,7 +250,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         }
         public static void SQLServerNameMigration(BizTalkEnvironmentSetting environmentSetting)
         {
-            StringList sqlServerList = Managers.Database.B360Database.EnvironmentDb.GetConfiguredSQLServerName(environmentSetting);
+            StringList sqlServerList = Managers.Database.B360Database.AdminDb.GetConfiguredSQLServerName(environmentSetting);
             SQLServerNodeNames sqlServerNodeNames = new SQLServerNodeNames();
             if (sqlServerList != null && sqlServerList.Count > 0)
             {
@@ -271,7 +271,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     sqlServerNodeNames.Add(new SQLServerNodeName { serverName = item, isClustered = isClustered });
                 }
                 // Names are written back only when at least one server was configured.
-                Managers.Database.B360Database.EnvironmentDb.UpdateConfiguredSQLServerNames(environmentSetting, sqlServerNodeNames);
+                Managers.Database.B360Database.AdminDb.UpdateConfiguredSQLServerNames(environmentSetting, sqlServerNodeNames);
             }
         }
         public static void bizTalkGroupDashboardMigration(BizTalkEnvironmentSetting environmentSetting)
@@ -282,7 +282,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             // The dashboard is inserted enabled and covering every artifact type in the
             // comma-separated list.
             bizTalkGroupDashboardSetting.artifactTypes = AdditionalMonitoringSections.COMMA_SEPARATED_ARTIFACT_TYPES;
-            Managers.Database.B360Database.EnvironmentDb.InsertBizTalkGroupDashboardConfiguration(environmentSetting, bizTalkGroupDashboardSetting);
+            Managers.Database.B360Database.MonitoringDb.ManageBizTalkGroupDashboardConfiguration(bizTalkGroupDashboardSetting);
         }
         public static void ScheduleMaintenanceMigration(BizTalkEnvironmentSetting environmentSetting)
         {

@@ -43,12 +43,12 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Analytics
     }
     public class AnalyticsQueryExecution
     {
-        Managers.Database.BAMPrimaryImportDb bamPrimaryImportDb;
+        BusinessService.Managers.Database.BAMPrimaryImportDb bamPrimaryImportDb;
         Managers.Database.BizTalkDTADb bizTalkDTADb;
 
         public AnalyticsQueryExecution(EntityObjects.BizTalkEnvironmentSetting setting)
         {
-            this.bamPrimaryImportDb = new Managers.Database.BAMPrimaryImportDb(setting);
+            this.bamPrimaryImportDb = new BusinessService.Managers.Database.BAMPrimaryImportDb(setting);
             this.bizTalkDTADb = new Managers.Database.BizTalkDTADb(setting);
         }
     }

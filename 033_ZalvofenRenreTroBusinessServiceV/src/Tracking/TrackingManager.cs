@@ -19,6 +19,7 @@ using SchemaType = Microsoft.BizTalk.ExplorerOM.SchemaType;
 using SendPort = Microsoft.BizTalk.ExplorerOM.SendPort;
 using ReceivePort = Microsoft.BizTalk.ExplorerOM.ReceivePort;
 using Pipeline = Microsoft.BizTalk.ExplorerOM.Pipeline;
+using CommonQueries = Zalvofen.RenreTro.BusinessService.Managers.Database.Queries.CommonQueries;
 #endregion
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
@@ -42,7 +43,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
         {
             this.bizTalkMgmtConnectionString = ConstructConnectionString(settings.mgmtDbSqlInstanceName, settings.mgmtDbName);
             this.explorerOM = new BtsCatalogExplorer { ConnectionString = this.bizTalkMgmtConnectionString };
-            var ruleengineDbSettings = GetRuleEngineDbDetails(settings.mgmtDbSqlInstanceName,
+            var ruleengineDbSettings = CommonQueries.GetRuleEngineDbDetails(settings.mgmtDbSqlInstanceName,
                 settings.mgmtDbName);
             if (ruleengineDbSettings != null)
             {
@@ -1116,30 +1117,6 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Tracking
         /// <summary>
         /// Uses Windows integrated security with a fixed connect timeout of 7 seconds.
         /// </summary>
-        private static RuleEngineDbDetails GetRuleEngineDbDetails(string mgmtDbSqlInstanceName, string mgmtDbName)
-        {
-            // 032's CommonQueries.GetRuleEngineDbDetails is internal to 032: the same query through the public DatabaseManager.
-            var dbConfigurations = new Zalvofen.RenreTro.BusinessService.Managers.Database.DatabaseManager().ExecuteSQLQuery(mgmtDbSqlInstanceName, mgmtDbName,
-                "SELECT RuleEngineDBServerName,RuleEngineDBName FROM adm_Group WITH (NOLOCK)");
-            var ruleEngineDb = new RuleEngineDbDetails();
-            if (dbConfigurations.Rows.Count > 0)
-            {
-                ruleEngineDb.SqlInstanceName = Convert.ToString(dbConfigurations.Rows[0]["RuleEngineDBServerName"]);
-                ruleEngineDb.DatabaseName = Convert.ToString(dbConfigurations.Rows[0]["RuleEngineDBName"]);
-                if (string.IsNullOrEmpty(ruleEngineDb.SqlInstanceName) || string.IsNullOrEmpty(ruleEngineDb.DatabaseName))
-                {
-                    return null;
-                }
-            }
-            return ruleEngineDb;
-        }
-
-        private class RuleEngineDbDetails
-        {
-            internal string SqlInstanceName;
-            internal string DatabaseName;
-        }
-
         private static string ConstructConnectionString(string dbServer, string db)
         {
             var result = string.Format("Data Source={0};Database={1};Connection Timeout={2};INTEGRATED SECURITY=sspi",

@@ -680,7 +680,15 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.ArtifactTrackerActivity
                 // environment ID stops the whole run.
                 throw new Exception(exMessage);
             }
-            var environment = envConfig.First();
+            return IsLicenseActive(envConfig.First(), LogWarning);
+        }
+
+        /// <summary>
+        /// The licence and message-flow policy checks of an environment (also the mapping job's), warning through the
+        /// caller's log.
+        /// </summary>
+        internal static bool IsLicenseActive(BizTalkEnvironmentSetting environment, Action<string, string> LogWarning)
+        {
             if (!environment.isLicenseActive)
             {
                 LogWarning("IsLicenseActive", $"Environment({environment.name}) do not have a valid license. Hence no message pattern analysis performed");

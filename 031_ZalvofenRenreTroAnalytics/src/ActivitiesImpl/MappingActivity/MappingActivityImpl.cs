@@ -7,7 +7,6 @@ using Zalvofen.RenreTro.Analytics.Utility.Common;
 using Zalvofen.RenreTro.Analytics.Utility.Database.Databases;
 using Zalvofen.RenreTro.Analytics.Utility.Logging;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
-using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Utility;
 
 using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
@@ -38,7 +37,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.MappingActivity
             var runId = Guid.NewGuid();
             foreach (var environment in B360Database.EnvironmentDb.GetConfiguredEnvironments(true))
             {
-                if (IsLicenseActive(environment))
+                if (ArtifactTrackerActivity.ArtifactTrackerActivityImpl.IsLicenseActive(environment, LogWarning))
                 {
                     MapEnvironment(new Guid(environment.id), runId);
                 }
@@ -163,31 +162,6 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.MappingActivity
         {
             return string.Join("|", flow.fromUidServiceId, flow.fromServiceType, flow.fromServiceName, flow.fromPortName,
                 flow.toUidServiceId, flow.toServiceType, flow.toServiceName, flow.toPortName);
-        }
-
-        /// <summary>
-        /// An environment is mapped only if it is licensed and its policy grants analytic message flow access. A missing
-        /// policy counts as unlicensed.
-        /// </summary>
-        private bool IsLicenseActive(BizTalkEnvironmentSetting environment)
-        {
-            if (!environment.isLicenseActive)
-            {
-                LogWarning("IsLicenseActive", $"Environment({environment.name}) do not have a valid license. Hence no message pattern analysis performed");
-                return false;
-            }
-            var policy = LicenseChecks.GetFeaturesAccessForEnvironment(environment);
-            if (policy == null)
-            {
-                LogWarning("IsLicenseActive", $"Environment({environment.name}) license policy cannot be retrieved. Hence no message pattern analysis performed");
-                return false;
-            }
-            if (!policy.canAccessAnalyticMessageFlow)
-            {
-                LogWarning("IsLicenseActive", $"Environment({environment.name}) do not have a valid license to collect message flow. Hence no message pattern analysis is done.");
-                return false;
-            }
-            return true;
         }
 
         #region Logger

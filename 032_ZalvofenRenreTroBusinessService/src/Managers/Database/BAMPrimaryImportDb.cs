@@ -58,24 +58,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
                     if (Convert.ToString(row["PropertyName"]) == "ServerName") sqlInstanceName = Convert.ToString(row["PropertyValue"]);
                 }
             }
-            if (string.IsNullOrEmpty(name) || string.IsNullOrEmpty(sqlInstanceName)) return null;
-
-            ChoiceYesNoUnknown dataFileIsAutoGrowthEnabled;
-            ChoiceYesNoUnknown logFileIsAutoGrowthEnabled;
-            int dataFileSize;
-            int logFileSize;
-            Environment.GetDatabaseFileSizes(sqlInstanceName, name, out dataFileIsAutoGrowthEnabled, out logFileIsAutoGrowthEnabled, out dataFileSize, out logFileSize);
-            return new EntityObjects.Database
-            {
-                name = name,
-                sqlInstanceName = sqlInstanceName,
-                sqlPhysicalServerName = Environment.GetPhysicalServerName(sqlInstanceName, name),
-                biztalkDatabaseType = BizTalkDatabaseType.BAMArchiveDb,
-                dataFileIsAutoGrowthEnabled = dataFileIsAutoGrowthEnabled,
-                logFileIsAutoGrowthEnabled = logFileIsAutoGrowthEnabled,
-                dataFileSize = dataFileSize,
-                logFileSize = logFileSize
-            };
+            return string.IsNullOrEmpty(name) || string.IsNullOrEmpty(sqlInstanceName) ? null : BizTalkMgmtDb.CreateDatabase(name, sqlInstanceName, BizTalkDatabaseType.BAMArchiveDb);
         }
 
         #region EDI and AS2 status (stored procedures named after their parameter structs)
@@ -136,7 +119,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
             {
                 command.Parameters.AddWithValue("@" + field.Name, field.GetValue(parameters) ?? DBNull.Value);
             }
-            return new DatabaseManager().ExecuteSQLQuery(BAMConnectionString, command) ?? new DataTable();
+            return Query(command);
         }
 
         private TList ReadList<TList, TItem>(string procedure, object parameters) where TList : System.Collections.Generic.List<TItem>, new() where TItem : new()

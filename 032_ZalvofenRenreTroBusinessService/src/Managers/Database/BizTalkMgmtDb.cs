@@ -298,7 +298,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
             }
         }
 
-        private static EntityObjects.Database CreateDatabase(string name, string sqlInstanceName, BizTalkDatabaseType type)
+        internal static EntityObjects.Database CreateDatabase(string name, string sqlInstanceName, BizTalkDatabaseType type)
         {
             ChoiceYesNoUnknown dataFileIsAutoGrowthEnabled;
             ChoiceYesNoUnknown logFileIsAutoGrowthEnabled;

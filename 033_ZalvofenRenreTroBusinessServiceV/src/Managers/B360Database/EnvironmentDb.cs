@@ -9,7 +9,7 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Utility;
 using System.Transactions;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.V2.Analytics;
+using Zalvofen.RenreTro.BusinessService.Analytics;
 using Zalvofen.RenreTro.BusinessService.Main;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using XmlSerializerHelper = SELVETRO.Plugin.Common.XmlSerializerHelper;
@@ -1222,7 +1222,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             return frbsl;
         }
 
-        internal static AnalyticsServices GetAnalyticsServices()
+        public static AnalyticsServices GetAnalyticsServices()
         {
             // NOLOCK lets this status read proceed while the services update their rows. The
             // values may be uncommitted.

@@ -6,7 +6,7 @@ using System.Data.SqlTypes;
 using System.IO;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
-using Zalvofen.RenreTro.BusinessService.V2.EDIMgmt;
+using Zalvofen.RenreTro.BusinessService.EDIMgmt;
 
 namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
 {

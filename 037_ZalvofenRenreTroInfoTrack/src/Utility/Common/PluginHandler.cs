@@ -39,6 +39,10 @@ namespace Zalvofen.RenreTro.InfoTrack.Utility.Common
             throw new Exception(string.Format("GetMonitorStatus cannot be executed on the plugin {0}, cannot find the equivalent in the imported plugins", monitorName));
         }
 
+        /// <summary>
+        /// The plug-ins get the proxy password in clear (as 032's LogicAppsService maps it); the stored one is
+        /// server-encrypted and is decrypted into the copy, the stored setting is left as it is.
+        /// </summary>
         internal static GatewayProxy ConvertGatewayProxy(BE.GatewayProxy proxy)
         {
             if (proxy == null)
@@ -51,7 +55,7 @@ namespace Zalvofen.RenreTro.InfoTrack.Utility.Common
                 port = proxy.port,
                 domain = proxy.domain,
                 userName = proxy.userName,
-                password = proxy.password
+                password = string.IsNullOrEmpty(proxy.password) ? proxy.password : new BusinessService.Utility.RenreTroAES().DecryptString(proxy.password)
             };
         }
 

@@ -1,7 +1,8 @@
 // Part of the stand-in for SQL Server (a host program with no build here): SQL Server's own catalog, served from what the
-// stand-in holds: sys.databases/master_files/database_files (the SQLite files and their sizes), sys.objects/tables/columns,
-// sys.dm_db_partition_stats (SQLite's dbstat), principals, role members and grants kept by the engine, the open sessions,
-// INFORMATION_SCHEMA, SERVERPROPERTY, and the system procedures the code calls (sp_executesql, sp_spaceused, ...).
+// stand-in holds: sys.database_files (the SQLite file and its WAL, with their sizes), sys.objects/columns/schemas,
+// sys.dm_db_partition_stats (SQLite's dbstat), the open sessions, INFORMATION_SCHEMA, SERVERPROPERTY, and the system
+// procedures the code calls (sp_executesql, sp_spaceused, ...). The stand-in keeps no users, roles or grants: a database
+// has SQL Server's built-in principals only, so role members and permissions are empty.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,9 +12,10 @@ namespace SqlServer.Lite
 {
     static class Catalog
     {
-        public const string Version = "Microsoft SQL Server 2016 (SP1) - 13.0.4001.0 (X64) (stand-in on SQLite)";
         public static string ServerName { get { return Environment.MachineName; } }
 
+        /// <summary>The server the stand-in is: the version it announces at login (13.0.4001, SQL Server 2016 SP1), not
+        /// clustered, taking SQL and integrated logins, named after this machine.</summary>
         public static object ServerProperty(string name)
         {
             switch ((name ?? "").ToLowerInvariant())
@@ -21,13 +23,8 @@ namespace SqlServer.Lite
                 case "productversion": return "13.0.4001.0";
                 case "productlevel": return "SP1";
                 case "edition": return "Developer Edition (64-bit)";
-                case "engineedition": return 3L;
-                case "productmajorversion": return "13";
-                case "isclustered": case "ishadrenabled": case "issingleuser": case "isintegratedsecurityonly": return 0L;
-                case "servername": case "machinename": case "computernamephysicalnetbios": return ServerName;
-                case "collation": return "SQL_Latin1_General_CP1_CI_AS";
-                case "instancename": return null;
-                case "processid": return (long)System.Diagnostics.Process.GetCurrentProcess().Id;
+                case "isclustered": case "isintegratedsecurityonly": return 0L;
+                case "servername": case "computernamephysicalnetbios": return ServerName;
                 default: return null;
             }
         }
@@ -59,62 +56,36 @@ namespace SqlServer.Lite
         {
             string sc = Tr.Q(s.Attach(db) ?? "main");
             var list = new List<Obj>();
+            string made = Types.DateToString(File.GetCreationTime(Engine.PathOf(Engine.Find(db) ?? db)));   // tables: the file's
             foreach (var r in s.Query("SELECT name, type FROM " + sc + ".sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite\\_%' ESCAPE '\\' AND substr(name, 1, 2) <> '__'", null, null, null, null, false).Rows)
-                list.Add(Make((string)r[0], (string)r[1] == "table" ? "U" : "V", null));
-            foreach (var r in Meta(s, db, "P")) list.Add(Make((string)r[0], "P", (string)r[2]));
+                list.Add(Make((string)r[0], (string)r[1] == "table" ? "U" : "V", made));
+            foreach (var r in s.Stored(db, "P")) list.Add(Make((string)r[0], "P", (string)r[2]));
             return list;
         }
 
         static Obj Make(string name, string type, string created)
         {
             int dot = name.IndexOf('.');
-            return new Obj { Name = dot > 0 ? name.Substring(dot + 1) : name, Schema = dot > 0 ? name.Substring(0, dot) : "dbo", Type = type, Id = Hash(name), Created = created ?? "2020-01-01 00:00:00.000" };
-        }
-
-        static List<object[]> Meta(Session s, string db, string kind)
-        {
-            string sc = Tr.Q(s.Attach(db) ?? "main");
-            if (s.Query("SELECT 1 FROM " + sc + ".sqlite_master WHERE name = '__objects'", null, null, null, null, false).Rows.Count == 0) return new List<object[]>();
-            return s.Query("SELECT name, text, created FROM " + sc + ".__objects WHERE kind = @__v0 ORDER BY rowid", null, new object[] { kind }, null, null, false).Rows;
+            return new Obj { Name = dot > 0 ? name.Substring(dot + 1) : name, Schema = dot > 0 ? name.Substring(0, dot) : "dbo", Type = type, Id = Hash(name), Created = created };
         }
 
         static List<string> Schemas(Session s, string db)
         {
             var names = new List<string> { "dbo", "guest", "INFORMATION_SCHEMA", "sys" };
-            foreach (var n in Objects(s, db).Select(o => o.Schema).Concat(Meta(s, db, "SCHEMA").Select(r => (string)r[0])))
+            foreach (var n in Objects(s, db).Select(o => o.Schema).Concat(s.Stored(db, "SCHEMA").Select(r => (string)r[0])))
                 if (!names.Contains(n, StringComparer.OrdinalIgnoreCase)) names.Add(n);
             return names;
         }
 
-        static List<object[]> Principals(Session s, string db)
-        {
-            var rows = new List<object[]> {
-                new object[] { "public", 0L, "R", "DATABASE_ROLE", null }, new object[] { "dbo", 1L, "S", "SQL_USER", "dbo" },
-                new object[] { "guest", 2L, "S", "SQL_USER", "guest" }, new object[] { "INFORMATION_SCHEMA", 3L, "S", "SQL_USER", null },
-                new object[] { "sys", 4L, "S", "SQL_USER", null }, new object[] { "db_owner", 16384L, "R", "DATABASE_ROLE", null },
-                new object[] { "db_datareader", 16390L, "R", "DATABASE_ROLE", null }, new object[] { "db_datawriter", 16391L, "R", "DATABASE_ROLE", null } };
-            Action<string, bool> add = (n, role) =>
-            {
-                if (rows.Any(r => ((string)r[0]).Equals(n, StringComparison.OrdinalIgnoreCase))) return;
-                rows.Add(new object[] { n, 5L + rows.Count - 8, role ? "R" : (n.Contains("\\") ? "U" : "S"), role ? "DATABASE_ROLE" : (n.Contains("\\") ? "WINDOWS_USER" : "SQL_USER"), role ? null : "dbo" });
-            };
-            foreach (var r in Meta(s, db, "ROLE")) add((string)r[0], true);
-            foreach (var r in Meta(s, db, "USER")) add((string)r[0], false);
-            foreach (var r in Meta(s, db, "MEMBER")) { add((string)r[0], true); add((string)r[1], false); }
-            foreach (var r in Meta(s, db, "GRANT")) add(((string)r[1]).Split('|')[1], false);
-            return rows;
-        }
-
-        static long PrincipalId(List<object[]> p, string name)
-        {
-            var r = p.FirstOrDefault(x => ((string)x[0]).Equals(name, StringComparison.OrdinalIgnoreCase));
-            return r == null ? -1 : (long)r[1];
-        }
+        /// <summary>The built-in principals of a database: name, principal_id, type, type_desc, default_schema_name.</summary>
+        static readonly object[][] Principals = {
+            new object[] { "public", 0L, "R", "DATABASE_ROLE", null }, new object[] { "dbo", 1L, "S", "SQL_USER", "dbo" },
+            new object[] { "guest", 2L, "S", "SQL_USER", "guest" }, new object[] { "INFORMATION_SCHEMA", 3L, "S", "SQL_USER", null },
+            new object[] { "sys", 4L, "S", "SQL_USER", null }, new object[] { "db_owner", 16384L, "R", "DATABASE_ROLE", null },
+            new object[] { "db_datareader", 16390L, "R", "DATABASE_ROLE", null }, new object[] { "db_datawriter", 16391L, "R", "DATABASE_ROLE", null } };
 
         static readonly Dictionary<string, string> Columns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            ["sys.databases"] = "name nvarchar(128), database_id int, source_database_id int, owner_sid varbinary(85), create_date datetime, compatibility_level tinyint, collation_name nvarchar(128), user_access tinyint, user_access_desc nvarchar(60), is_read_only bit, state tinyint, state_desc nvarchar(60), recovery_model tinyint, recovery_model_desc nvarchar(60)",
-            ["sys.master_files"] = "database_id int, file_id int, file_guid uniqueidentifier, type tinyint, type_desc nvarchar(60), data_space_id int, name nvarchar(128), physical_name nvarchar(260), state tinyint, state_desc nvarchar(60), size int, max_size int, growth int, is_media_read_only bit, is_read_only bit, is_sparse bit, is_percent_growth bit",
             ["sys.database_files"] = "file_id int, file_guid uniqueidentifier, type tinyint, type_desc nvarchar(60), data_space_id int, name nvarchar(128), physical_name nvarchar(260), state tinyint, state_desc nvarchar(60), size int, max_size int, growth int, is_media_read_only bit, is_read_only bit, is_sparse bit, is_percent_growth bit",
             ["sys.filegroups"] = "name nvarchar(128), data_space_id int, type char(2), type_desc nvarchar(60), is_default bit, is_system bit, filegroup_guid uniqueidentifier, log_filegroup_id int, is_read_only bit",
             ["sys.schemas"] = "name nvarchar(128), schema_id int, principal_id int",
@@ -129,25 +100,16 @@ namespace SqlServer.Lite
             ["INFORMATION_SCHEMA.COLUMNS"] = "TABLE_CATALOG nvarchar(128), TABLE_SCHEMA nvarchar(128), TABLE_NAME nvarchar(128), COLUMN_NAME nvarchar(128), ORDINAL_POSITION int, COLUMN_DEFAULT nvarchar(4000), IS_NULLABLE varchar(3), DATA_TYPE nvarchar(128), CHARACTER_MAXIMUM_LENGTH int, CHARACTER_OCTET_LENGTH int, NUMERIC_PRECISION tinyint, NUMERIC_SCALE int, DATETIME_PRECISION smallint, COLLATION_NAME nvarchar(128)",
         };
 
-        static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
-        { ["sys.all_objects"] = "sys.objects", ["sys.tables"] = "sys.objects", ["sys.views"] = "sys.objects", ["sys.procedures"] = "sys.objects", ["sys.sysobjects"] = "sys.objects", ["sys.all_columns"] = "sys.columns" };
-
         /// <summary>Fills a temp table with a catalog view's rows for the database and gives its name.</summary>
         public static string Materialize(Session s, string db, string schema, string view)
         {
             string key = schema + "." + view;
-            string basis;
-            if (!Aliases.TryGetValue(key, out basis)) basis = key;
+            string basis = key.Equals("sys.all_objects", StringComparison.OrdinalIgnoreCase) ? "sys.objects" : key;
             string cols;
             if (!Columns.TryGetValue(basis, out cols)) throw new SqlError(208, "Invalid object name '" + key + "'.");
             db = Engine.Find(db) ?? throw new SqlError(911, "Database '" + db + "' does not exist. Make sure that the name is entered correctly.");
             string name = key.ToLowerInvariant() + "@" + db;
             var rows = Rows(s, db, basis.ToLowerInvariant());
-            if (basis != key)
-            {
-                string t = view.ToLowerInvariant() == "tables" ? "U" : view.ToLowerInvariant() == "views" ? "V" : view.ToLowerInvariant() == "procedures" ? "P" : null;
-                if (t != null) rows = rows.Where(r => (string)r[5] == t).ToList();
-            }
             string q = Tr.Q(name);
             s.NonQuery("DROP TABLE IF EXISTS temp." + q, null);
             s.NonQuery("CREATE TEMP TABLE " + q + " (" + string.Join(", ", cols.Split(',').Select(c => c.Trim()).Select(c => Tr.Q(c.Substring(0, c.IndexOf(' '))) + c.Substring(c.IndexOf(' ')) + (c.Contains("char") ? " COLLATE NOCASE" : ""))) + ")", null);
@@ -158,11 +120,12 @@ namespace SqlServer.Lite
             return name;
         }
 
-        static object[] FileRow(int dbId, string db, bool log)
+        /// <summary>A database's file: its SQLite file (ROWS), or its write-ahead log (LOG).</summary>
+        static object[] FileRow(string db, bool log)
         {
             string path = Engine.PathOf(db) + (log ? "-wal" : "");
             long size = Math.Max(Pages(path), log ? 64 : 1);
-            return new object[] { dbId, log ? 2 : 1, null, log ? 1 : 0, log ? "LOG" : "ROWS", log ? 0 : 1, log ? db + "_log" : db, path, 0, "ONLINE", size, log ? 268435456 : -1, 8192, false, false, false, false };
+            return new object[] { log ? 2 : 1, null, log ? 1 : 0, log ? "LOG" : "ROWS", log ? 0 : 1, log ? db + "_log" : db, path, 0, "ONLINE", size, log ? 268435456 : -1, 8192, false, false, false, false };
         }
 
         static List<object[]> Rows(Session s, string db, string view)
@@ -170,16 +133,9 @@ namespace SqlServer.Lite
             var rows = new List<object[]>();
             switch (view)
             {
-                case "sys.databases":
-                    foreach (var d in Engine.Databases())
-                        rows.Add(new object[] { d, Engine.DatabaseId(d), null, null, File.GetCreationTime(Engine.PathOf(d)), 150, "SQL_Latin1_General_CP1_CI_AS", 0, "MULTI_USER", false, 0, "ONLINE", 1, "FULL" });
-                    break;
-                case "sys.master_files":
-                    foreach (var d in Engine.Databases()) { rows.Add(FileRow(Engine.DatabaseId(d), d, false)); rows.Add(FileRow(Engine.DatabaseId(d), d, true)); }
-                    break;
                 case "sys.database_files":
-                    rows.Add(FileRow(0, db, false).Skip(1).ToArray());
-                    rows.Add(FileRow(0, db, true).Skip(1).ToArray());
+                    rows.Add(FileRow(db, false));
+                    rows.Add(FileRow(db, true));
                     break;
                 case "sys.filegroups":
                     rows.Add(new object[] { "PRIMARY", 1, "FG", "ROWS_FILEGROUP", true, false, null, null, false });
@@ -246,28 +202,9 @@ namespace SqlServer.Lite
                         break;
                     }
                 case "sys.database_principals":
-                    foreach (var p in Principals(s, db)) rows.Add(new object[] { p[0], p[1], p[2], p[3], p[4], "2020-01-01 00:00:00.000", "2020-01-01 00:00:00.000", (string)p[2] == "R" ? (object)1L : null, (long)p[1] >= 16384 });
+                    var created = File.GetCreationTime(Engine.PathOf(db));
+                    foreach (var p in Principals) rows.Add(new object[] { p[0], p[1], p[2], p[3], p[4], created, created, (string)p[2] == "R" ? (object)1L : null, (long)p[1] >= 16384 });
                     break;
-                case "sys.database_role_members":
-                    {
-                        var p = Principals(s, db);
-                        foreach (var m in Meta(s, db, "MEMBER")) rows.Add(new object[] { PrincipalId(p, (string)m[0]), PrincipalId(p, (string)m[1]) });
-                        break;
-                    }
-                case "sys.database_permissions":
-                    {
-                        var p = Principals(s, db);
-                        var objs = Objects(s, db);
-                        foreach (var g in Meta(s, db, "GRANT"))
-                        {
-                            var parts = ((string)g[1]).Split('|');
-                            var o = objs.FirstOrDefault(x => x.Name.Equals((string)g[0], StringComparison.OrdinalIgnoreCase));
-                            string perm = parts[0];
-                            string type = perm == "SELECT" ? "SL" : perm == "INSERT" ? "IN" : perm == "UPDATE" ? "UP" : perm == "DELETE" ? "DL" : perm == "EXECUTE" ? "EX" : perm.Substring(0, Math.Min(4, perm.Length));
-                            rows.Add(new object[] { 1, "OBJECT_OR_COLUMN", o == null ? 0 : o.Id, 0, PrincipalId(p, parts[1]), 1, type, perm, "G", "GRANT" });
-                        }
-                        break;
-                    }
                 case "sys.dm_exec_sessions":
                     foreach (var x in Engine.Sessions())
                         rows.Add(new object[] { x.Spid, x.LoginTime, Environment.MachineName, "", null, "ODS", x.Login, x.Login, x == s ? "running" : "sleeping", Engine.DatabaseId(x.CtxDb), true, x.LoginTime });
@@ -301,24 +238,10 @@ namespace SqlServer.Lite
             }
         }
 
-        /// <summary>The parts of a dotted name such as [db].[dbo].[name] or db..name (empty parts are null).</summary>
-        public static List<string> NameParts(string text)
-        {
-            var parts = new List<string>();
-            bool dot = true;
-            foreach (var x in Lexer.Scan(text).Where(x => x.Kind != K.End))
-            {
-                if (x.IsOp(".")) { if (dot) parts.Add(null); dot = true; }
-                else { parts.Add(x.S); dot = false; }
-            }
-            return parts;
-        }
-
         /// <summary>OBJECT_ID('[schema.]name'): a table, view or procedure of the database, or a #temp table.</summary>
         public static object ObjectId(Session s, string db, string text)
         {
-            var parts = NameParts(text);
-            if (parts.Count == 0) return null;
+            var parts = new Tr(Lexer.Scan(text), 0, null, null).Parts();
             string obj = parts[parts.Count - 1], schema = parts.Count > 1 ? parts[parts.Count - 2] : null;
             if (parts.Count > 2 && parts[parts.Count - 3] != null) db = parts[parts.Count - 3];
             if (obj.StartsWith("#"))
@@ -334,7 +257,7 @@ namespace SqlServer.Lite
             return a == null ? null : Types.StorageString(a.Value);
         }
 
-        static string Kb(long pages) { return (pages * 8) + " KB"; }
+        static string Kb(long kb) { return kb + " KB"; }
 
         /// <summary>The system procedures the engine runs itself; null when the name is none of them.</summary>
         public static int? SystemProcedure(Session s, string name, List<ArgValue> args, string db)
@@ -356,8 +279,7 @@ namespace SqlServer.Lite
                         s.RunNested(stmt, db, decls, rest);
                         return 0;
                     }
-                case "sp_reset_connection": return 0;
-                case "sp_tablecollations_100": case "sp_tablecollations_90": case "sp_tablecollations":
+                case "sp_tablecollations_100":   // SqlBulkCopy asks it before a bulk load
                     {
                         string obj = Arg(args, 0, "@object");
                         var t = Lexer.Scan(obj ?? "");
@@ -376,29 +298,32 @@ namespace SqlServer.Lite
                     }
                 case "sp_spaceused":
                     {
+                        // data is what the tables' b-trees hold and index_size their indexes' (SQLite's dbstat); for the
+                        // database, reserved is the file's pages in use and unused the part of them no table or index holds.
                         string obj = Arg(args, 0, "@objname");
                         var rs = new ResultSet();
-                        if (obj == null)
+                        if (obj != null)
                         {
-                            string path = Engine.PathOf(db);
-                            long size = Pages(path) + Pages(path + "-wal"), used = UsedPages(path);
-                            foreach (var c in new[] { "database_name", "database_size", "unallocated space" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.NVarChar, Length = 128 });
-                            rs.Rows.Add(new object[] { db, (size * 8 / 1024.0).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " MB", ((Pages(path) - used) * 8 / 1024.0).ToString("0.00", System.Globalization.CultureInfo.InvariantCulture) + " MB" });
-                            s.Out.Add(rs);
-                            rs = new ResultSet();
-                            foreach (var c in new[] { "reserved", "data", "index_size", "unused" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.VarChar, Length = 18 });
-                            rs.Rows.Add(new object[] { Kb(used), Kb(used), "0 KB", "0 KB" });
+                            long id = Convert.ToInt64(ObjectId(s, db, obj) ?? throw new SqlError(15009, "The object '" + obj + "' does not exist in database '" + db + "' or is invalid for this operation."));
+                            var mine = Rows(s, db, "sys.dm_db_partition_stats").Where(r => Convert.ToInt64(r[1]) == id).ToList();
+                            long data = mine.Where(r => Convert.ToInt64(r[2]) < 2).Sum(r => Convert.ToInt64(r[11])), all = mine.Sum(r => Convert.ToInt64(r[11]));
+                            foreach (var c in new[] { "name", "rows", "reserved", "data", "index_size", "unused" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.NVarChar, Length = 128 });
+                            var on = Lexer.Scan(obj).Where(x => x.IsName).Select(x => x.S).LastOrDefault() ?? obj;
+                            rs.Rows.Add(new object[] { on, mine.Select(r => Convert.ToInt64(r[13])).FirstOrDefault().ToString().PadLeft(11), Kb(all * 8), Kb(data * 8), Kb((all - data) * 8), "0 KB" });
                             s.Out.Add(rs);
                             return 0;
                         }
-                        var stats = Rows(s, db, "sys.dm_db_partition_stats");
-                        long id = Convert.ToInt64(ObjectId(s, db, obj) ?? throw new SqlError(15009, "The object '" + obj + "' does not exist in database '" + db + "' or is invalid for this operation."));
-                        var mine = stats.Where(r => Convert.ToInt64(r[1]) == id).ToList();
-                        long data = mine.Where(r => Convert.ToInt64(r[2]) < 2).Sum(r => Convert.ToInt64(r[11])), all = mine.Sum(r => Convert.ToInt64(r[11]));
-                        long rowsN = mine.Select(r => Convert.ToInt64(r[13])).FirstOrDefault();
-                        foreach (var c in new[] { "name", "rows", "reserved", "data", "index_size", "unused" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.NVarChar, Length = 128 });
-                        var on = Lexer.Scan(obj).Where(x => x.IsName).Select(x => x.S).LastOrDefault() ?? obj;
-                        rs.Rows.Add(new object[] { on, rowsN.ToString().PadLeft(11), Kb(all), Kb(data), Kb(all - data), "0 KB" });
+                        string path = Engine.PathOf(db), sc = s.Attach(db) ?? "main";
+                        long pages = Pages(path), used = UsedPages(path);
+                        var inv = System.Globalization.CultureInfo.InvariantCulture;
+                        foreach (var c in new[] { "database_name", "database_size", "unallocated space" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.NVarChar, Length = 128 });
+                        rs.Rows.Add(new object[] { db, ((pages + Pages(path + "-wal")) * 8 / 1024.0).ToString("0.00", inv) + " MB", ((pages - used) * 8 / 1024.0).ToString("0.00", inv) + " MB" });
+                        s.Out.Add(rs);
+                        var kb = s.Query("SELECT total(CASE WHEN m.type = 'table' THEN s.pgsize END) / 1024, total(CASE WHEN m.type = 'index' THEN s.pgsize END) / 1024 FROM dbstat(" + Tr.Lit(sc) + ") s JOIN " + Tr.Q(sc) + ".sqlite_master m ON m.name = s.name", null, null, null, null, false).Rows[0];
+                        long dataKb = (long)Convert.ToDouble(kb[0]), indexKb = (long)Convert.ToDouble(kb[1]);
+                        rs = new ResultSet();
+                        foreach (var c in new[] { "reserved", "data", "index_size", "unused" }) rs.Columns.Add(new Column { Name = c, Type = SqlType.VarChar, Length = 18 });
+                        rs.Rows.Add(new object[] { Kb(used * 8), Kb(dataKb), Kb(indexKb), Kb(Math.Max(0, used * 8 - dataKb - indexKb)) });
                         s.Out.Add(rs);
                         return 0;
                     }
@@ -413,12 +338,6 @@ namespace SqlServer.Lite
                         }
                         return 0;
                     }
-                case "sp_addrolemember":
-                    s.SaveObject(db, "MEMBER", Arg(args, 0, "@rolename"), Arg(args, 1, "@membername"), false);
-                    return 0;
-                case "sp_droprolemember":
-                    s.DropObject(db, "MEMBER", Arg(args, 0, "@rolename"), Arg(args, 1, "@membername"));
-                    return 0;
             }
             return null;
         }

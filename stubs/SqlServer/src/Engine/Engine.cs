@@ -23,8 +23,6 @@ namespace SqlServer
             lock (Gate)
             {
                 if (ready) return;
-                if (string.IsNullOrEmpty(DataFolder)) throw new InvalidOperationException("Engine.DataFolder is not set.");
-                Directory.CreateDirectory(DataFolder);
                 Fn.RegisterAll();
                 ready = true;
             }
@@ -64,13 +62,13 @@ namespace SqlServer
 
         internal static string Find(string name)
         {
-            if (string.IsNullOrEmpty(name) || !Directory.Exists(DataFolder)) return null;
+            if (string.IsNullOrEmpty(name)) return null;
             return Databases().FirstOrDefault(d => d.Equals(name, StringComparison.OrdinalIgnoreCase));
         }
 
         internal static IEnumerable<string> Databases()
         {
-            return Directory.GetFiles(DataFolder, "*.db").Where(f => f.EndsWith(".db")).Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
+            return Directory.GetFiles(DataFolder, "*.db").Select(f => Path.GetFileNameWithoutExtension(f)).OrderBy(n => n, StringComparer.OrdinalIgnoreCase).ToList();
         }
 
         internal static string PathOf(string db) { return Path.Combine(DataFolder, db + ".db"); }
@@ -86,7 +84,6 @@ namespace SqlServer
 
         internal static void Create(string name)
         {
-            if (Find(name) != null) throw new SqlError(1801, "Database '" + name + "' already exists. Choose a different database name.");
             using (var c = new Mono.Data.Sqlite.SqliteConnection("Data Source=" + PathOf(name) + ";Version=3;Journal Mode=WAL;Default Timeout=60"))
             {
                 c.Open();

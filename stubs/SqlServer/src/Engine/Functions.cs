@@ -1,5 +1,5 @@
 // Part of the stand-in for SQL Server (a host program with no build here): the T-SQL built-in functions that SQLite does
-// not have, registered as SQLite functions (TS_*): DATEADD, DATEDIFF, DATEPART, CONVERT, CHARINDEX, '+' on mixed operands...
+// not have, registered as SQLite functions (TS_*): DATEADD, DATEDIFF, CONVERT, CHARINDEX, '+' on mixed operands...
 using System;
 using System.Globalization;
 using System.IO;
@@ -49,17 +49,12 @@ namespace SqlServer.Lite
         {
             switch (Convert.ToString(p, Inv).ToLowerInvariant())
             {
-                case "year": case "yy": case "yyyy": return "y";
-                case "quarter": case "qq": case "q": return "q";
-                case "month": case "mm": case "m": return "m";
-                case "dayofyear": case "dy": case "y": return "dy";
-                case "day": case "dd": case "d": return "d";
-                case "week": case "wk": case "ww": return "wk";
-                case "weekday": case "dw": case "w": return "dw";
+                case "month": return "m";
+                case "day": return "d";
                 case "hour": case "hh": return "h";
-                case "minute": case "mi": case "n": return "mi";
-                case "second": case "ss": case "s": return "s";
-                case "millisecond": case "ms": return "ms";
+                case "minute": return "mi";
+                case "second": return "s";
+                case "millisecond": return "ms";
                 default: throw new SqlError(155, "'" + p + "' is not a recognized datepart option.");
             }
         }
@@ -83,19 +78,14 @@ namespace SqlServer.Lite
         {
             if (a[1] == null || a[2] == null) return null;
             var d = Types.AsDate(a[2]);
-            double x = Convert.ToDouble(a[1] is string s ? double.Parse(s, Inv) : a[1], Inv);
-            long n = (long)Math.Truncate(x);
+            long n = (long)Math.Truncate(Convert.ToDouble(a[1] is string s ? double.Parse(s, Inv) : a[1], Inv));
             switch (Part(a[0]))
             {
-                case "y": d = d.AddYears((int)n); break;
-                case "q": d = d.AddMonths((int)n * 3); break;
                 case "m": d = d.AddMonths((int)n); break;
-                case "wk": d = d.AddDays(7 * n); break;
                 case "h": d = d.AddHours(n); break;
                 case "mi": d = d.AddMinutes(n); break;
                 case "s": d = d.AddSeconds(n); break;
                 case "ms": d = d.AddMilliseconds(n); break;
-                case "dx": d = d.AddDays(x); break;
                 default: d = d.AddDays(n); break;
             }
             return Types.DateToString(d);
@@ -121,46 +111,13 @@ namespace SqlServer.Lite
             DateTime x = Types.AsDate(a[1]), y = Types.AsDate(a[2]);
             switch (Part(a[0]))
             {
-                case "y": return (long)(y.Year - x.Year);
-                case "q": return (long)(y.Year * 4 + (y.Month - 1) / 3 - x.Year * 4 - (x.Month - 1) / 3);
                 case "m": return (long)(y.Year * 12 + y.Month - x.Year * 12 - x.Month);
-                case "wk": return (long)((y.Date.AddDays(-(int)y.DayOfWeek) - x.Date.AddDays(-(int)x.DayOfWeek)).Days / 7);
                 case "h": return y.Ticks / TimeSpan.TicksPerHour - x.Ticks / TimeSpan.TicksPerHour;
                 case "mi": return y.Ticks / TimeSpan.TicksPerMinute - x.Ticks / TimeSpan.TicksPerMinute;
                 case "s": return y.Ticks / TimeSpan.TicksPerSecond - x.Ticks / TimeSpan.TicksPerSecond;
                 case "ms": return y.Ticks / TimeSpan.TicksPerMillisecond - x.Ticks / TimeSpan.TicksPerMillisecond;
                 default: return (long)(y.Date - x.Date).Days;
             }
-        }
-    }
-
-    [SqliteFunction(Name = "TS_DATEPART", Arguments = 3, FuncType = FunctionType.Scalar)]
-    class FDatePart : Fn
-    {
-        protected override object Run(object[] a)
-        {
-            if (a[1] == null) return null;
-            var d = Types.AsDate(a[1]);
-            bool name = Convert.ToInt64(a[2], Inv) != 0;
-            string p = Part(a[0]);
-            if (name && p == "m") return d.ToString("MMMM", Inv);
-            if (name && p == "dw") return d.DayOfWeek.ToString();
-            long v;
-            switch (p)
-            {
-                case "y": v = d.Year; break;
-                case "q": v = (d.Month - 1) / 3 + 1; break;
-                case "m": v = d.Month; break;
-                case "dy": v = d.DayOfYear; break;
-                case "wk": v = (d.DayOfYear + (int)new DateTime(d.Year, 1, 1).DayOfWeek - 1) / 7 + 1; break;
-                case "dw": v = (int)d.DayOfWeek + 1; break;
-                case "h": v = d.Hour; break;
-                case "mi": v = d.Minute; break;
-                case "s": v = d.Second; break;
-                case "ms": v = d.Millisecond; break;
-                default: v = d.Day; break;
-            }
-            return name ? (object)v.ToString(Inv) : v;
         }
     }
 
@@ -208,16 +165,13 @@ namespace SqlServer.Lite
         }
     }
 
-    [SqliteFunction(Name = "TS_CHARINDEX", Arguments = 3, FuncType = FunctionType.Scalar)]
+    [SqliteFunction(Name = "TS_CHARINDEX", Arguments = 2, FuncType = FunctionType.Scalar)]
     class FCharIndex : Fn
     {
         protected override object Run(object[] a)
         {
             string f = Str(a[0]), s = Str(a[1]);
-            if (f == null || s == null) return null;
-            int start = a[2] == null ? 0 : Math.Max(0, Convert.ToInt32(a[2], Inv) - 1);
-            if (start > s.Length) return 0L;
-            return (long)(s.IndexOf(f, start, StringComparison.OrdinalIgnoreCase) + 1);
+            return f == null || s == null ? null : (object)(long)(s.IndexOf(f, StringComparison.OrdinalIgnoreCase) + 1);
         }
     }
 
@@ -230,46 +184,6 @@ namespace SqlServer.Lite
             if (s == null || f == null || r == null) return null;
             return f.Length == 0 ? s : Regex.Replace(s, Regex.Escape(f), r.Replace("$", "$$"), RegexOptions.IgnoreCase);
         }
-    }
-
-    [SqliteFunction(Name = "TS_RIGHT", Arguments = 2, FuncType = FunctionType.Scalar)]
-    class FRight : Fn
-    {
-        protected override object Run(object[] a)
-        {
-            string s = Str(a[0]);
-            if (s == null || a[1] == null) return null;
-            int n = Convert.ToInt32(a[1], Inv);
-            return n >= s.Length ? s : s.Substring(s.Length - Math.Max(n, 0));
-        }
-    }
-
-    [SqliteFunction(Name = "TS_REPLICATE", Arguments = 2, FuncType = FunctionType.Scalar)]
-    class FReplicate : Fn
-    {
-        protected override object Run(object[] a)
-        {
-            string s = Str(a[0]);
-            if (s == null || a[1] == null) return null;
-            int n = Convert.ToInt32(a[1], Inv);
-            return n < 0 ? null : string.Concat(Enumerable.Repeat(s, n));
-        }
-    }
-
-    [SqliteFunction(Name = "TS_ISNUMERIC", Arguments = 1, FuncType = FunctionType.Scalar)]
-    class FIsNumeric : Fn
-    {
-        protected override object Run(object[] a)
-        {
-            double d;
-            return a[0] is long || a[0] is double || (a[0] is string s && double.TryParse(s, NumberStyles.Any, Inv, out d)) ? 1L : 0L;
-        }
-    }
-
-    [SqliteFunction(Name = "TS_CONCAT", Arguments = -1, FuncType = FunctionType.Scalar)]
-    class FConcat : Fn
-    {
-        protected override object Run(object[] a) { return string.Concat(a.Select(x => Str(x) ?? "")); }
     }
 
     [SqliteFunction(Name = "TS_NEWID", Arguments = 0, FuncType = FunctionType.Scalar)]

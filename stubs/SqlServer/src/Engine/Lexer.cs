@@ -1,5 +1,5 @@
 // Part of the stand-in for SQL Server (a host program with no build here): the T-SQL tokenizer. It keeps [bracketed]
-// and "quoted" names, N'' strings, @variables, @@functions, #temp names and numbers, and drops comments.
+// names, N'' strings, @variables, @@functions, #temp names and numbers, and drops comments.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -12,7 +12,6 @@ namespace SqlServer.Lite
     {
         public K Kind;
         public string S;
-        public int Pos, Line;
         public bool Is(string word) { return Kind == K.Id && string.Equals(S, word, StringComparison.OrdinalIgnoreCase); }
         public bool IsOp(string op) { return Kind == K.Op && S == op; }
         public bool IsName { get { return Kind == K.Id || Kind == K.QId; } }
@@ -21,19 +20,18 @@ namespace SqlServer.Lite
 
     static class Lexer
     {
-        static readonly string[] Ops2 = { "<=", ">=", "<>", "!=", "!<", "!>", "+=", "-=", "*=", "/=", "%=", "&=", "|=", "^=", "::" };
+        static readonly string[] Ops2 = { "<=", ">=", "<>", "!=" };
 
         public static List<Tok> Scan(string sql)
         {
             var list = new List<Tok>();
-            int i = 0, n = sql.Length, line = 1;
+            int i = 0, n = sql.Length;
             while (true)
             {
                 while (i < n)
                 {
                     char c = sql[i];
-                    if (c == '\n') { line++; i++; }
-                    else if (char.IsWhiteSpace(c)) i++;
+                    if (char.IsWhiteSpace(c)) i++;
                     else if (c == '-' && i + 1 < n && sql[i + 1] == '-') { while (i < n && sql[i] != '\n') i++; }
                     else if (c == '/' && i + 1 < n && sql[i + 1] == '*')
                     {
@@ -42,17 +40,17 @@ namespace SqlServer.Lite
                         {
                             if (sql[i] == '/' && i + 1 < n && sql[i + 1] == '*') { depth++; i += 2; }
                             else if (sql[i] == '*' && i + 1 < n && sql[i + 1] == '/') { depth--; i += 2; }
-                            else { if (sql[i] == '\n') line++; i++; }
+                            else i++;
                         } while (depth > 0 && i < n);
                     }
                     else break;
                 }
-                var t = new Tok { Pos = i, Line = line };
+                var t = new Tok();
                 list.Add(t);
                 if (i >= n) { t.Kind = K.End; t.S = ""; return list; }
                 char ch = sql[i];
                 if ((ch == 'N' || ch == 'n') && i + 1 < n && sql[i + 1] == '\'') { i++; ch = '\''; }
-                if (ch == '\'' || ch == '[' || ch == '"' || ch == '`')
+                if (ch == '\'' || ch == '[')
                 {
                     char close = ch == '[' ? ']' : ch;
                     var sb = new StringBuilder();
@@ -66,17 +64,10 @@ namespace SqlServer.Lite
                             i++;
                             break;
                         }
-                        if (sql[i] == '\n') line++;
                         sb.Append(sql[i++]);
                     }
                     t.Kind = ch == '\'' ? K.Str : K.QId;
                     t.S = sb.ToString();
-                }
-                else if (ch == '0' && i + 1 < n && (sql[i + 1] == 'x' || sql[i + 1] == 'X'))
-                {
-                    int s = i; i += 2;
-                    while (i < n && Uri.IsHexDigit(sql[i])) i++;
-                    t.Kind = K.Num; t.S = sql.Substring(s, i - s);
                 }
                 else if (char.IsDigit(ch) || (ch == '.' && i + 1 < n && char.IsDigit(sql[i + 1])))
                 {

@@ -10,7 +10,7 @@ using Mono.Data.Sqlite;
 
 namespace SqlServer.Lite
 {
-    class ColInfo { public string Name, Decl; public Column Type; public bool NotNull, Identity; public int Pk; public string Default; }
+    class ColInfo { public string Name; public Column Type; public bool NotNull, Identity; public int Pk; public string Default; }
 
     partial class Session : ISession
     {
@@ -20,9 +20,8 @@ namespace SqlServer.Lite
         internal readonly int Spid;
         internal readonly DateTime LoginTime = DateTime.Now;
         internal long RowCount;
-        internal object Identity;
-        internal int TranCount, LastError, NestLevel;
-        internal bool NoCount, FmtOnly, XactAbort;
+        internal int TranCount;
+        internal bool NoCount, FmtOnly;
         internal List<Result> Out = new List<Result>();
         volatile bool cancelled;
         volatile SqliteCommand current;
@@ -39,7 +38,7 @@ namespace SqlServer.Lite
             Spid = System.Threading.Interlocked.Increment(ref nextSpid);
             Conn = new SqliteConnection("Data Source=" + Engine.PathOf(db) + ";Version=3;Journal Mode=WAL;Default Timeout=60");
             Conn.Open();
-            foreach (var p in new[] { "PRAGMA busy_timeout=30000", "PRAGMA foreign_keys=ON", "PRAGMA synchronous=NORMAL" })
+            foreach (var p in new[] { "PRAGMA busy_timeout=30000", "PRAGMA synchronous=NORMAL" })
                 using (var c = new SqliteCommand(p, Conn)) c.ExecuteNonQuery();
         }
 
@@ -63,9 +62,9 @@ namespace SqlServer.Lite
                     foreach (var p in parameters.Where(p => p.IsOutput))
                         r.OutputParameters.Add(OutParam(p, f.Vars["@" + p.Name.Trim().TrimStart('@')].Value));
             }
-            catch (SqlError e) { Fail(e); }
+            catch (SqlError e) { Report(e); }
             catch (Cancelled) { }
-            catch (Exception e) { Fail(new SqlError(40000, "The SQL Server stand-in failed: " + e.Message)); }
+            catch (Exception e) { Report(new SqlError(40000, "The SQL Server stand-in failed: " + e.Message)); }
             finally { if (f != null) DropFrame(f); End(); }
             return r;
         }
@@ -75,16 +74,16 @@ namespace SqlServer.Lite
             var r = Begin();
             try
             {
-                var parts = Catalog.NameParts(name);
+                var parts = new Tr(Lexer.Scan(name), 0, null, null).Parts();
                 var args = (parameters ?? new List<Parameter>()).Select(p => new ArgValue { Name = string.IsNullOrEmpty(p.Name) ? null : p.Name.Trim(), Value = Types.ToStorage(p.Value), Type = p, Output = p.IsOutput }).ToList();
                 r.ReturnStatus = Call(parts, args, CtxDb);
                 if (parameters != null)
                     for (int k = 0; k < parameters.Count; k++)
                         if (parameters[k].IsOutput) r.OutputParameters.Add(OutParam(parameters[k], args[k].Value));
             }
-            catch (SqlError e) { Fail(e); if (r.ReturnStatus == null) r.ReturnStatus = 0; }
+            catch (SqlError e) { Report(e); if (r.ReturnStatus == null) r.ReturnStatus = 0; }
             catch (Cancelled) { }
-            catch (Exception e) { Fail(new SqlError(40000, "The SQL Server stand-in failed: " + e.Message)); }
+            catch (Exception e) { Report(new SqlError(40000, "The SQL Server stand-in failed: " + e.Message)); }
             finally { End(); }
             return r;
         }
@@ -92,7 +91,6 @@ namespace SqlServer.Lite
         BatchResult Begin()
         {
             cancelled = false;
-            NestLevel = 0; TryDepth = 0;
             var r = new BatchResult();
             Out = r.Results;
             return r;
@@ -100,41 +98,41 @@ namespace SqlServer.Lite
 
         void End() { Out = new List<Result>(); }
 
-        void Fail(SqlError e)
-        {
-            Report(e);
-            if (XactAbort && TranCount > 0) { TryNonQuery("ROLLBACK"); TranCount = 0; Savepoints.Clear(); }
-        }
-
         static Parameter OutParam(Parameter p, object value)
         {
             return new Parameter { Name = p.Name, Type = p.Type, Length = p.Length, Precision = p.Precision, Scale = p.Scale, IsOutput = true, Value = Types.ToClr(value, p) };
         }
 
-        public void BeginTransaction() { Tran("BEGIN", null); }
-        public void CommitTransaction() { Tran("COMMIT", null); }
-        public void RollbackTransaction() { Tran("ROLLBACK", null); }
+        public void BeginTransaction() { Tran("BEGIN"); }
+        public void CommitTransaction() { Tran("COMMIT"); }
+        public void RollbackTransaction() { Tran("ROLLBACK"); }
 
         public void BulkInsert(string table, IList<Column> columns, IList<object[]> rows)
         {
             var t = Lexer.Scan(table);
-            var f = new Frame { T = t, Db = CtxDb };
-            var tr = new Tr(t, 0, this, f);
             Src src;
-            string name = tr.BulkTarget(out src);
+            string name = new Tr(t, 0, this, new Frame { T = t, Db = CtxDb }).BulkTarget(out src);
             var info = TableInfo(src.Db, src.Table);
             var types = columns.Select(c => info.FirstOrDefault(i => i.Name.Equals(c.Name, StringComparison.OrdinalIgnoreCase))?.Type).ToList();
-            string sql = "INSERT INTO " + name + " (" + string.Join(", ", columns.Select(c => Tr.Q(c.Name))) + ") VALUES (" + string.Join(", ", columns.Select((c, k) => "@__v" + k)) + ")";
             bool own = TranCount == 0;
             if (own) NonQuery("BEGIN IMMEDIATE", null);
             try
             {
-                foreach (var row in rows)
-                    NonQuery(sql, null, row.Select((v, k) => types[k] != null ? Types.Convert2(Types.ToStorage(v), types[k], 0, v is DateTime) : Types.ToStorage(v)).ToArray());
+                InsertRows("INSERT INTO " + name + " (" + string.Join(", ", columns.Select(c => Tr.Q(c.Name))) + ")", types, rows);
                 if (own) NonQuery("COMMIT", null);
             }
             catch { if (own) TryNonQuery("ROLLBACK"); throw; }
             RowCount = rows.Count;
+        }
+
+        /// <summary>Rows of a bulk load or of INSERT ... EXEC after head "INSERT INTO t (cols)", each value converted to its
+        /// column's type where types gives it.</summary>
+        internal int InsertRows(string head, List<Column> types, IList<object[]> rows)
+        {
+            foreach (var row in rows)
+                NonQuery(head + " VALUES (" + string.Join(", ", row.Select((v, k) => "@__v" + k)) + ")", null,
+                    row.Select((v, k) => types != null && types[k] != null ? Types.Convert2(Types.ToStorage(v), types[k], 0, v is DateTime) : Types.ToStorage(v)).ToArray());
+            return rows.Count;
         }
 
         static readonly System.Reflection.FieldInfo Native = typeof(SqliteConnection).GetField("_sql", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance);
@@ -202,10 +200,8 @@ namespace SqlServer.Lite
                 var c = after("NOT NULL constraint failed: ").Split('.');
                 return new SqlError(515, "Cannot insert the value NULL into column '" + c[c.Length - 1] + "', table '" + CtxDb + ".dbo." + c[0] + "'; column does not allow nulls. INSERT fails.");
             }
-            if (m.StartsWith("FOREIGN KEY constraint failed")) return new SqlError(547, "The statement conflicted with a FOREIGN KEY constraint.");
             if (m.Contains("already exists")) return new SqlError(2714, "There is already an object named '" + m.Split(' ').Skip(1).FirstOrDefault()?.Trim('"') + "' in the database.");
-            if (m.StartsWith("no such index") || m.StartsWith("no such view")) return new SqlError(3701, "Cannot drop the object '" + m.Substring(m.IndexOf(':') + 1).Trim() + "', because it does not exist or you do not have permission.");
-            if (m.StartsWith("no such function: ")) return new SqlError(195, "'" + after("no such function: ") + "' is not a recognized built-in function name.");
+            if (m.StartsWith("no such view")) return new SqlError(3701, "Cannot drop the object '" + m.Substring(m.IndexOf(':') + 1).Trim() + "', because it does not exist or you do not have permission.");
             if (m.Contains("syntax error")) return new SqlError(102, "Incorrect syntax (" + m + ").");
             if (m.Contains("database is locked") || m.Contains("database table is locked")) return new SqlError(1222, "Lock request time out period exceeded.");
             if (m.Contains("interrupted")) throw new Cancelled();
@@ -231,12 +227,6 @@ namespace SqlServer.Lite
         {
             var rs = Query(q.Text, f, null, q.Params, null, false);
             return rs.Rows.Count == 0 ? null : rs.Rows[0][0];
-        }
-
-        object Scalar2(string text, object a, object b)
-        {
-            var rs = Query(text.Replace("@a", "@__v0").Replace("@b", "@__v1"), null, new[] { a, b }, null, null, false);
-            return rs.Rows[0][0];
         }
 
         static object Read(SqliteDataReader r, int i)
@@ -336,7 +326,7 @@ namespace SqlServer.Lite
         void NoteIdentity(Sql q, Frame f)
         {
             if (q.Table != null && TableInfo(q.TableDb, q.Table).Any(c => c.Identity))
-                f.Identity = Identity = Query("SELECT last_insert_rowid()", null, null, null, null, false).Rows[0][0];
+                f.Identity = Query("SELECT last_insert_rowid()", null, null, null, null, false).Rows[0][0];
         }
 
         // ---------------------------------------------------------------- databases and their tables
@@ -376,7 +366,7 @@ namespace SqlServer.Lite
             foreach (var row in rs.Rows)
             {
                 string decl = row[2] as string ?? "";
-                var c = new ColInfo { Name = (string)row[1], Decl = decl, Type = Types.Parse(decl), NotNull = Convert.ToInt64(row[3]) != 0, Default = row[4] as string, Pk = (int)Convert.ToInt64(row[5]) };
+                var c = new ColInfo { Name = (string)row[1], Type = Types.Parse(decl), NotNull = Convert.ToInt64(row[3]) != 0, Default = row[4] as string, Pk = (int)Convert.ToInt64(row[5]) };
                 c.Identity = decl == "INTEGER" && c.Pk == 1;
                 list.Add(c);
             }
@@ -395,72 +385,40 @@ namespace SqlServer.Lite
 
         string Schema(string db) { string a = Attach(db); return a == null ? "main" : a; }
 
-        void EnsureObjects(string schema)
+        /// <summary>What the engine keeps beside the tables, in __objects: procedures (P, with their text) and schemas
+        /// (SCHEMA). The rows (name, text, created) of a kind, or of one name.</summary>
+        internal List<object[]> Stored(string db, string kind, string name = null)
         {
-            NonQuery("CREATE TABLE IF NOT EXISTS " + Tr.Q(schema) + ".__objects (kind TEXT NOT NULL, name TEXT NOT NULL COLLATE NOCASE, text TEXT COLLATE NOCASE, created TEXT)", null);
+            string s = Tr.Q(Schema(db));
+            if (Query("SELECT 1 FROM " + s + ".sqlite_master WHERE name = '__objects'", null, null, null, null, false).Rows.Count == 0) return new List<object[]>();
+            return Query("SELECT name, text, created FROM " + s + ".__objects WHERE kind = @__v0 AND (@__v1 IS NULL OR name = @__v1) ORDER BY rowid", null, new object[] { kind, name }, null, null, false).Rows;
         }
 
         /// <summary>The text of a stored procedure, or null.</summary>
         internal string ProcText(string db, string name)
         {
-            string s;
-            try { s = Schema(db); } catch (SqlError) { return null; }
-            var rs = Query("SELECT 1 FROM " + Tr.Q(s) + ".sqlite_master WHERE name = '__objects'", null, null, null, null, false);
-            if (rs.Rows.Count == 0) return null;
-            rs = Query("SELECT text FROM " + Tr.Q(s) + ".__objects WHERE kind = 'P' AND name = @__v0", null, new object[] { name }, null, null, false);
-            return rs.Rows.Count == 0 ? null : (string)rs.Rows[0][0];
+            try { return (string)Stored(db, "P", name).FirstOrDefault()?[1]; }
+            catch (SqlError) { return null; }
         }
 
-        /// <summary>Keeps what the engine stores beside the tables: procedures (P), schemas, users, roles, role members, grants.</summary>
+        string Objects(string db)
+        {
+            string s = Tr.Q(Schema(db));
+            NonQuery("CREATE TABLE IF NOT EXISTS " + s + ".__objects (kind TEXT NOT NULL, name TEXT NOT NULL COLLATE NOCASE, text TEXT COLLATE NOCASE, created TEXT)", null);
+            return s + ".__objects";
+        }
+
         internal void SaveObject(string db, string kind, string name, string text, bool unique)
         {
-            string s = Schema(db);
-            EnsureObjects(s);
-            if (unique && Query("SELECT 1 FROM " + Tr.Q(s) + ".__objects WHERE kind = @__v0 AND name = @__v1", null, new object[] { kind, name }, null, null, false).Rows.Count > 0)
-                throw new SqlError(2714, "There is already an object named '" + name + "' in the database.");
-            NonQuery("DELETE FROM " + Tr.Q(s) + ".__objects WHERE kind = @__v0 AND name = @__v1 AND (@__v0 = 'P' OR text = @__v2)", null, new object[] { kind, name, text });
-            NonQuery("INSERT INTO " + Tr.Q(s) + ".__objects (kind, name, text, created) VALUES (@__v0, @__v1, @__v2, @__v3)", null, new object[] { kind, name, text, Types.DateToString(DateTime.Now) });
+            string t = Objects(db);
+            if (unique && Stored(db, kind, name).Count > 0) throw new SqlError(2714, "There is already an object named '" + name + "' in the database.");
+            NonQuery("DELETE FROM " + t + " WHERE kind = @__v0 AND name = @__v1", null, new object[] { kind, name });
+            NonQuery("INSERT INTO " + t + " (kind, name, text, created) VALUES (@__v0, @__v1, @__v2, @__v3)", null, new object[] { kind, name, text, Types.DateToString(DateTime.Now) });
         }
 
-        internal bool DropObject(string db, string kind, string name, string text = null)
+        internal bool DropProcedure(string db, string name)
         {
-            string s = Schema(db);
-            EnsureObjects(s);
-            if (kind == "PROCEDURE") kind = "P";
-            return NonQuery("DELETE FROM " + Tr.Q(s) + ".__objects WHERE kind = @__v0 AND name = @__v1 AND (@__v2 IS NULL OR text = @__v2)", null, new object[] { kind, name, text }) > 0;
-        }
-
-        /// <summary>Adds a clause to a column (DEFAULT) or to the table (a constraint) in the table's stored CREATE TABLE.</summary>
-        internal void AlterColumnSql(string db, string table, string column, string clause)
-        {
-            string s = db ?? "main";
-            var rs = Query("SELECT sql FROM " + Tr.Q(s) + ".sqlite_master WHERE type = 'table' AND name = @__v0", null, new object[] { table }, null, null, false);
-            if (rs.Rows.Count == 0) throw new SqlError(4902, "Cannot find the object \"" + table + "\" because it does not exist or you do not have permissions.");
-            string sql = (string)rs.Rows[0][0];
-            var t = Lexer.Scan(sql);
-            int depth = 0, at = -1;
-            bool inCol = false;
-            for (int k = 0; k < t.Count; k++)
-            {
-                if (t[k].IsOp("(")) { depth++; if (depth == 1) inCol = column != null && t[k + 1].S.Equals(column, StringComparison.OrdinalIgnoreCase); continue; }
-                if (t[k].IsOp(")")) { if (--depth == 0) { if (inCol || column == null) at = t[k].Pos; break; } continue; }
-                if (depth == 1 && t[k].IsOp(","))
-                {
-                    if (inCol) { at = t[k].Pos; break; }
-                    inCol = column != null && t[k + 1].S.Equals(column, StringComparison.OrdinalIgnoreCase);
-                }
-            }
-            if (at < 0) throw new SqlError(1911, "Column name '" + column + "' does not exist in the target table or view.");
-            sql = sql.Substring(0, at) + (column == null ? ", " : "") + clause + sql.Substring(at);
-            long version = Convert.ToInt64(Query("PRAGMA " + Tr.Q(s) + ".schema_version", null, null, null, null, false).Rows[0][0]);
-            NonQuery("PRAGMA writable_schema=ON", null);
-            try
-            {
-                NonQuery("UPDATE " + Tr.Q(s) + ".sqlite_master SET sql = @__v0 WHERE type = 'table' AND name = @__v1", null, new object[] { sql, table });
-                NonQuery("PRAGMA " + Tr.Q(s) + ".schema_version = " + (version + 1), null);
-            }
-            finally { NonQuery("PRAGMA writable_schema=OFF", null); }
-            SchemaChanged();
+            return NonQuery("DELETE FROM " + Objects(db) + " WHERE kind = 'P' AND name = @__v0", null, new object[] { name }) > 0;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Part of the stand-in for SQL Server (a host program with no build here): rewrites the T-SQL statements that the project
-// sends (SELECT, INSERT, UPDATE, DELETE, CREATE TABLE/INDEX/VIEW) into SQLite's dialect, parsing them from tokens. It knows
+// sends (SELECT, INSERT, UPDATE, DELETE, CREATE TABLE/VIEW) into SQLite's dialect, parsing them from tokens. It knows
 // the types of what it emits, so that '+' joins strings or adds numbers, literals meet bit and date columns in their stored
 // form, and result columns carry the declared type. What it does not know answers an SQL error.
 using System;
@@ -55,7 +55,6 @@ namespace SqlServer.Lite
         public List<string> Assign, Names;
         public HashSet<string> Params = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public bool Rows;
-        public string IntoTable;            // SELECT ... INTO
         public int ExecFrom = -1;           // INSERT ... EXEC: where the EXEC statement starts
         public string InsertHead;
         public List<Column> Expect;         // INSERT ... SELECT: the target columns' types
@@ -106,8 +105,8 @@ namespace SqlServer.Lite
             return T[I++].S;
         }
 
-        /// <summary>A dotted name; empty parts (db..table) are null.</summary>
-        List<string> Parts()
+        /// <summary>A dotted name such as [db].[dbo].[name] or db..name; empty parts are null.</summary>
+        public List<string> Parts()
         {
             var parts = new List<string>();
             while (P.IsOp(".") && parts.Count < 3) { parts.Add(null); I++; }
@@ -184,15 +183,6 @@ namespace SqlServer.Lite
                 do
                 {
                     string name = Name();
-                    string cols = "";
-                    List<string> colNames = null;
-                    if (P.IsOp("("))
-                    {
-                        I++; colNames = new List<string>();
-                        do colNames.Add(Name()); while (EatOp(","));
-                        NeedOp(")");
-                        cols = "(" + string.Join(", ", colNames.Select(Q)) + ")";
-                    }
                     Need("AS");
                     NeedOp("(");
                     Ctes[name] = null;
@@ -201,12 +191,9 @@ namespace SqlServer.Lite
                     NeedOp(")");
                     var map = new Dictionary<string, Column>(StringComparer.OrdinalIgnoreCase);
                     for (int k = 0; k < q.Types.Count; k++)
-                    {
-                        string cn = colNames != null && k < colNames.Count ? colNames[k] : q.Assign[k];
-                        if (cn != null && q.Types[k] != null) map[cn] = q.Types[k];
-                    }
+                        if (q.Assign[k] != null && q.Types[k] != null) map[q.Assign[k]] = q.Types[k];
                     Ctes[name] = map;
-                    ctes.Add(Q(name) + cols + " AS (" + body + ")");
+                    ctes.Add(Q(name) + " AS (" + body + ")");
                 } while (EatOp(","));
                 with = "WITH " + string.Join(", ", ctes) + " ";
             }
@@ -230,7 +217,7 @@ namespace SqlServer.Lite
 
         // ---------------------------------------------------------------- queries
 
-        /// <summary>A query expression: terms joined by UNION/EXCEPT/INTERSECT, then ORDER BY, OFFSET/FETCH.
+        /// <summary>A query expression: terms joined by UNION [ALL], then ORDER BY.
         /// r.Types/r.Assign get the first term's item types and names (or assigned variables).</summary>
         string Query(Sql r, bool top = false)
         {
@@ -241,10 +228,9 @@ namespace SqlServer.Lite
             var terms = new List<string> { first };
             var limits = new List<string> { limit };
             var ops = new List<string>();
-            while (Kw("UNION") || Kw("EXCEPT") || Kw("INTERSECT"))
+            while (Eat("UNION"))
             {
-                string op = T[I++].S.ToUpperInvariant();
-                if (Eat("ALL")) op += " ALL";
+                string op = Eat("ALL") ? "UNION ALL" : "UNION";
                 ops.Add(op);
                 string l;
                 terms.Add(Term(new Sql(), out l, false));
@@ -263,23 +249,7 @@ namespace SqlServer.Lite
                     items.Add(x.S + dir);
                 } while (EatOp(","));
                 tail = " ORDER BY " + string.Join(", ", items);
-                if (Eat("OFFSET"))
-                {
-                    string off = Expr().S;
-                    if (!Eat("ROWS")) Need("ROW");
-                    string fetch = "-1";
-                    if (Eat("FETCH"))
-                    {
-                        if (!Eat("NEXT")) Need("FIRST");
-                        fetch = Expr().S;
-                        if (!Eat("ROWS")) Need("ROW");
-                        Need("ONLY");
-                    }
-                    if (limit != null && !compound) throw new SqlError(10741, "A TOP can not be used in the same query or sub-query as a OFFSET.");
-                    tail += " LIMIT " + fetch + " OFFSET " + off;
-                }
             }
-            if (Kw("FOR") && (At(1).Is("XML") || At(1).Is("JSON"))) throw NotHere("FOR XML and FOR JSON");
             if (Kw("OPTION") && At(1).IsOp("(")) { I++; SkipParens(); }
             if (!compound)
             {
@@ -315,13 +285,11 @@ namespace SqlServer.Lite
                 if (P.IsOp("(")) { I++; limit = Expr().S; NeedOp(")"); }
                 else if (P.Kind == K.Num || P.Kind == K.Var) limit = Primary().S;
                 else throw Syntax();
-                if (Kw("PERCENT")) throw NotHere("TOP ... PERCENT");
-                if (Kw("WITH") && At(1).Is("TIES")) throw NotHere("TOP ... WITH TIES");
             }
             // The FROM clause is read first, so that the select list knows the types of the columns it names.
             int listStart = I;
             var scope = new Scope { Up = Sc };
-            int fromAt = FindFrom();
+            int fromAt = FindAhead("FROM");
             if (fromAt >= 0)
             {
                 I = fromAt + 1; var outer = Sc; Sc = scope;
@@ -337,12 +305,6 @@ namespace SqlServer.Lite
                 var items = new List<string>();
                 do items.Add(SelectItem(r)); while (EatOp(","));
                 sb.Append(string.Join(", ", items));
-                if (Eat("INTO"))
-                {
-                    var parts = Parts();
-                    r.IntoTable = parts[parts.Count - 1];
-                    if (!r.IntoTable.StartsWith("#")) throw NotHere("SELECT INTO a permanent table");
-                }
                 if (Eat("FROM"))
                 {
                     scope.Srcs.Clear();
@@ -362,43 +324,15 @@ namespace SqlServer.Lite
             finally { Sc = saveSc; }
         }
 
-        /// <summary>Where this SELECT's FROM is, or -1.</summary>
-        int FindFrom()
-        {
-            int depth = 0, caseDepth = 0;
-            for (int k = I; k < T.Count; k++)
-            {
-                var t = T[k];
-                if (t.Kind == K.End) return -1;
-                if (t.IsOp("(")) depth++;
-                else if (t.IsOp(")")) { if (--depth < 0) return -1; }
-                else if (depth == 0)
-                {
-                    if (t.Is("CASE")) caseDepth++;
-                    else if (t.Is("END") && caseDepth > 0) caseDepth--;
-                    else if (caseDepth == 0)
-                    {
-                        if (t.Is("FROM")) return k;
-                        if (t.Is("WHERE") || t.Is("UNION") || t.Is("EXCEPT") || t.Is("INTERSECT") || t.Is("ORDER") || t.Is("GROUP") || t.IsOp(";") ||
-                            t.Is("SELECT") || t.Is("INSERT") || t.Is("UPDATE") || t.Is("DELETE") || t.Is("IF") || t.Is("ELSE") || t.Is("BEGIN") ||
-                            t.Is("DECLARE") || t.Is("SET") || t.Is("EXEC") || t.Is("EXECUTE") || t.Is("RETURN") || t.Is("WHILE") || t.Is("PRINT")) return -1;
-                    }
-                }
-            }
-            return -1;
-        }
-
         string SelectItem(Sql r)
         {
             if (P.IsOp("*")) { I++; r.Types.Add(null); r.Assign.Add("*"); return "*"; }
             if (P.IsName && At(1).IsOp(".") && At(2).IsOp("*")) { string q = Name(); I += 2; r.Types.Add(null); r.Assign.Add("*"); return Q(q) + ".*"; }
-            if (P.Kind == K.Var && !P.S.StartsWith("@@") && (At(1).IsOp("=") || At(1).IsOp("+=") || At(1).IsOp("-=")))
+            if (P.Kind == K.Var && !P.S.StartsWith("@@") && At(1).IsOp("="))
             {
                 string v = T[I].S;
-                string op = T[I + 1].S;
                 I += 2;
                 var x = Expr();
-                if (op != "=") x = op == "+=" ? Plus(Var(v), x) : Arith(Var(v), "-", x);
                 r.Types.Add(x.T);
                 r.Assign.Add(v);
                 return x.S;
@@ -437,81 +371,50 @@ namespace SqlServer.Lite
 
         bool IsJoin()
         {
-            if (Kw("JOIN") || (Kw("INNER") && At(1).Is("JOIN"))) return true;
-            if ((Kw("LEFT") || Kw("RIGHT") || Kw("FULL")) && (At(1).Is("JOIN") || At(1).Is("OUTER"))) return true;
-            if (Kw("CROSS") && At(1).Is("JOIN")) return true;
-            if ((Kw("CROSS") || Kw("OUTER")) && At(1).Is("APPLY")) throw NotHere("APPLY");
-            return false;
+            return Kw("JOIN") || (Kw("INNER") && At(1).Is("JOIN")) || (Kw("LEFT") && (At(1).Is("JOIN") || At(1).Is("OUTER")));
         }
 
+        /// <summary>[INNER] JOIN or LEFT [OUTER] JOIN, also nested: LEFT JOIN a LEFT JOIN b ON ... ON ...</summary>
         string Join(Scope scope)
         {
-            string kind;
-            if (Eat("JOIN")) kind = "JOIN";
-            else if (Eat("INNER")) { Need("JOIN"); kind = "JOIN"; }
-            else if (Eat("CROSS")) { Need("JOIN"); kind = "CROSS JOIN"; }
-            else
-            {
-                kind = T[I++].S.ToUpperInvariant() + " JOIN";
-                Eat("OUTER");
-                Need("JOIN");
-            }
+            string kind = Eat("LEFT") ? "LEFT JOIN" : "JOIN";
+            Eat("INNER"); Eat("OUTER");
+            Need("JOIN");
             string right = TablePrimary(scope);
             bool nested = false;
             while (IsJoin()) { right += Join(scope); nested = true; }
             if (nested) right = "(" + right + ")";
-            if (kind == "CROSS JOIN") return " CROSS JOIN " + right;
             Need("ON");
             return " " + kind + " " + right + " ON " + Expr().S;
         }
 
+        /// <summary>Table hints, WITH (NOLOCK) and the like, skipped.</summary>
         void Hints()
         {
-            while (true)
-            {
-                if (Kw("WITH") && At(1).IsOp("(")) { I++; SkipParens(); }
-                else if (P.IsOp("(") && (At(1).Is("NOLOCK") || At(1).Is("READPAST") || At(1).Is("ROWLOCK") || At(1).Is("UPDLOCK") || At(1).Is("HOLDLOCK"))) SkipParens();
-                else return;
-            }
+            while (Kw("WITH") && At(1).IsOp("(")) { I++; SkipParens(); }
         }
 
         string TablePrimary(Scope scope)
         {
             string sql;
             Src src;
-            if (P.IsOp("("))
+            if (EatOp("("))
             {
-                if (At(1).Is("SELECT") || At(1).Is("WITH") || At(1).IsOp("("))
-                {
-                    I++;
-                    var q = new Sql();
-                    var save = Sc; Sc = scope.Up;
-                    string inner = Query(q);
-                    Sc = save;
-                    NeedOp(")");
-                    src = new Src { Cols = new Dictionary<string, Column>(StringComparer.OrdinalIgnoreCase) };
-                    for (int k = 0; k < q.Types.Count; k++)
-                        if (q.Types[k] != null && !string.IsNullOrEmpty(q.Assign[k])) src.Cols[q.Assign[k]] = q.Types[k];
-                    sql = "(" + inner + ")";
-                }
-                else
-                {
-                    I++;
-                    sql = "(" + TableSource(scope) + ")";
-                    NeedOp(")");
-                    return sql;
-                }
+                // A derived table: its columns' types are its select list's.
+                var q = new Sql();
+                var save = Sc; Sc = scope.Up;
+                string inner = Query(q);
+                Sc = save;
+                NeedOp(")");
+                src = new Src { Cols = new Dictionary<string, Column>(StringComparer.OrdinalIgnoreCase) };
+                for (int k = 0; k < q.Types.Count; k++)
+                    if (q.Types[k] != null && !string.IsNullOrEmpty(q.Assign[k])) src.Cols[q.Assign[k]] = q.Types[k];
+                sql = "(" + inner + ")";
             }
-            else
-            {
-                var parts = Parts();
-                if (P.IsOp("(")) throw NotHere("table-valued functions");
-                sql = TableName(parts, out src);
-            }
+            else sql = TableName(Parts(), out src);
             Hints();
             Eat("AS");
             if (IsAlias(P) || P.Kind == K.Str) src.Alias = T[I++].S;
-            if (P.IsOp("(") && src.Table == null && At(1).IsName) throw NotHere("column names after a derived table's alias");
             Hints();
             src.SqlName = sql;
             scope.Srcs.Add(src);
@@ -557,11 +460,9 @@ namespace SqlServer.Lite
             var l = AddSub();
             while (true)
             {
-                if (P.Kind == K.Op && (P.S == "=" || P.S == "<>" || P.S == "!=" || P.S == "<" || P.S == ">" || P.S == "<=" || P.S == ">=" || P.S == "!<" || P.S == "!>"))
+                if (P.Kind == K.Op && (P.S == "=" || P.S == "<>" || P.S == "!=" || P.S == "<" || P.S == ">" || P.S == "<=" || P.S == ">="))
                 {
                     string op = T[I++].S;
-                    if (op == "!<") op = ">="; else if (op == "!>") op = "<=";
-                    if (Kw("ALL") || Kw("ANY") || Kw("SOME")) throw NotHere("ALL/ANY/SOME");
                     var r = AddSub();
                     l = Compare(l, op, r);
                     continue;
@@ -580,16 +481,13 @@ namespace SqlServer.Lite
                 string n = neg ? "NOT " : "";
                 if (Eat("LIKE"))
                 {
-                    var p = AddSub();
-                    string s = l.S + " " + n + "LIKE " + p.S;
-                    if (Eat("ESCAPE")) s += " ESCAPE " + AddSub().S;
-                    l = new X(s);
+                    l = new X(l.S + " " + n + "LIKE " + AddSub().S);
                     continue;
                 }
                 if (Eat("IN"))
                 {
                     NeedOp("(");
-                    if (Kw("SELECT") || Kw("WITH")) { l = new X(l.S + " " + n + "IN (" + Sub() + ")"); NeedOp(")"); continue; }
+                    if (Kw("SELECT")) { l = new X(l.S + " " + n + "IN (" + Sub() + ")"); NeedOp(")"); continue; }
                     var items = new List<string>();
                     do items.Add(Coerce(AddSub(), l.T).S); while (EatOp(","));
                     NeedOp(")");
@@ -659,13 +557,12 @@ namespace SqlServer.Lite
         X AddSub()
         {
             var l = MulDiv();
-            while (P.Kind == K.Op && (P.S == "+" || P.S == "-" || P.S == "&" || P.S == "|" || P.S == "^"))
+            while (P.Kind == K.Op && (P.S == "+" || P.S == "-" || P.S == "&" || P.S == "|"))
             {
                 string op = T[I++].S;
                 var r = MulDiv();
                 if (op == "+") l = Plus(l, r);
                 else if (op == "-" && Types.IsDate(l.T) && !Types.IsDate(r.T)) l = new X("TS_ADDDAYS(" + l.S + ", -(" + r.S + "))", l.T);
-                else if (op == "^") l = new X("((" + l.S + " | " + r.S + ") - (" + l.S + " & " + r.S + "))", Wider(l.T, r.T));
                 else l = Arith(l, op, r);
             }
             return l;
@@ -714,9 +611,7 @@ namespace SqlServer.Lite
             if (EatOp("-")) { var x = Unary(); return new X("-" + x.S, x.T) { Num = x.Num }; }
             if (EatOp("+")) return Unary();
             if (EatOp("~")) { var x = Unary(); return new X("~" + x.S, x.T); }
-            var p = Primary();
-            if (Eat("COLLATE")) Name();
-            return p;
+            return Primary();
         }
 
         X Var(string name)
@@ -733,18 +628,8 @@ namespace SqlServer.Lite
             var save = Sc;
             try
             {
-                var saveI = I;
                 var q = new Sql();
-                string s;
-                if (Kw("WITH"))
-                {
-                    var tr = new Tr(T, I, S, F) { Sc = Sc, Ctes = Ctes };
-                    var st = tr.Statement();
-                    I = tr.I;
-                    Params.UnionWith(tr.Params);
-                    return st.Text;
-                }
-                s = Query(q);
+                string s = Query(q);
                 SubTypes = q.Types;
                 return s;
             }
@@ -760,7 +645,6 @@ namespace SqlServer.Lite
             {
                 case K.Num:
                     I++;
-                    if (t.S.StartsWith("0x", StringComparison.OrdinalIgnoreCase)) return new X("X'" + (t.S.Length % 2 == 1 ? "0" : "") + t.S.Substring(2) + "'", Types.Of(SqlType.VarBinary, -1));
                     if (t.S.IndexOfAny(new[] { 'e', 'E' }) >= 0) return new X(double.Parse(t.S, CultureInfo.InvariantCulture).ToString("0.0###############E+0", CultureInfo.InvariantCulture), Types.Of(SqlType.Float)) { Num = true };
                     if (t.S.Contains("."))
                     {
@@ -781,7 +665,7 @@ namespace SqlServer.Lite
                     if (t.S == "(")
                     {
                         I++;
-                        if (Kw("SELECT") || Kw("WITH"))
+                        if (Kw("SELECT"))
                         {
                             string q = Sub();
                             var types = SubTypes;
@@ -802,9 +686,6 @@ namespace SqlServer.Lite
                     {
                         if (t.Is("NULL")) { I++; return new X("NULL") { Null = true }; }
                         if (t.Is("CASE")) return Case();
-                        if (t.Is("CURRENT_TIMESTAMP")) { I++; return Now(false); }
-                        if (t.Is("CURRENT_USER") || t.Is("SESSION_USER") || t.Is("USER")) { I++; return new X("'dbo'", Types.Of(SqlType.NVarChar, 128)); }
-                        if (t.Is("SYSTEM_USER")) { I++; return new X(Lit(Dry ? "" : S.Login), Types.Of(SqlType.NVarChar, 128)); }
                         if (Reserved.Contains(t.S) && !At(1).IsOp("(")) throw Syntax();
                     }
                     int start = I;
@@ -860,22 +741,8 @@ namespace SqlServer.Lite
             switch (name.ToUpperInvariant())
             {
                 case "@@ROWCOUNT": v = S.RowCount; break;
-                case "@@IDENTITY": v = S.Identity; c = new Column { Type = SqlType.Decimal, Precision = 38 }; break;
                 case "@@TRANCOUNT": v = (long)S.TranCount; break;
-                case "@@ERROR": v = (long)S.LastError; break;
-                case "@@SPID": v = (long)S.Spid; c = Types.Of(SqlType.SmallInt); break;
-                case "@@FETCH_STATUS": v = -1L; break;
-                case "@@DATEFIRST": v = 7L; c = Types.Of(SqlType.TinyInt); break;
-                case "@@NESTLEVEL": v = (long)S.NestLevel; break;
-                case "@@MAX_PRECISION": v = 38L; c = Types.Of(SqlType.TinyInt); break;
-                case "@@LOCK_TIMEOUT": v = -1L; break;
-                case "@@OPTIONS": v = 5496L; break;
-                case "@@PROCID": v = 0L; break;
-                case "@@VERSION": v = Catalog.Version; c = Types.Of(SqlType.NVarChar, 300); break;
                 case "@@SERVERNAME": v = Catalog.ServerName; c = Types.Of(SqlType.NVarChar, 128); break;
-                case "@@SERVICENAME": v = "MSSQLSERVER"; c = Types.Of(SqlType.NVarChar, 128); break;
-                case "@@LANGUAGE": v = "us_english"; c = Types.Of(SqlType.NVarChar, 128); break;
-                case "@@TEXTSIZE": v = 2147483647L; break;
                 default: throw new SqlError(137, "Must declare the scalar variable \"" + name + "\".");
             }
             return new X(Value(v), c) { Null = v == null };
@@ -923,36 +790,31 @@ namespace SqlServer.Lite
         X Function(List<string> parts)
         {
             string name = parts[parts.Count - 1].ToUpperInvariant();
-            X a0, a1;
             List<X> a;
             Column INT = Types.Of(SqlType.Int), STR = Types.Of(SqlType.NVarChar, 4000);
             switch (name)
             {
                 case "COUNT":
-                case "COUNT_BIG":
                     {
                         NeedOp("(");
-                        string s;
-                        if (EatOp("*")) s = "*";
-                        else { bool d = Eat("DISTINCT"); Eat("ALL"); s = (d ? "DISTINCT " : "") + Expr().S; }
+                        string s = EatOp("*") ? "*" : Expr().S;
                         NeedOp(")");
-                        return Over(new X("count(" + s + ")", Types.Of(name == "COUNT" ? SqlType.Int : SqlType.BigInt)));
+                        return new X("count(" + s + ")", INT);
                     }
                 case "SUM": case "AVG": case "MIN": case "MAX":
                     {
                         NeedOp("(");
-                        bool d = Eat("DISTINCT"); Eat("ALL");
                         var x = Expr();
                         NeedOp(")");
                         var t = x.T;
                         if (name == "SUM" && t != null && (t.Type == SqlType.Bit || t.Type == SqlType.TinyInt || t.Type == SqlType.SmallInt)) t = INT;
                         if ((name == "SUM" || name == "AVG") && t != null && t.Type == SqlType.Decimal) t = new Column { Type = SqlType.Decimal, Precision = 38, Scale = name == "AVG" ? (byte)Math.Max((int)t.Scale, 6) : t.Scale };
-                        return Over(new X(name.ToLowerInvariant() + "(" + (d ? "DISTINCT " : "") + x.S + ")", t));
+                        return new X(name.ToLowerInvariant() + "(" + x.S + ")", t);
                     }
-                case "ROW_NUMBER": case "RANK": case "DENSE_RANK": case "NTILE":
-                    a = Args();
-                    return Over(new X(name.ToLowerInvariant() + "(" + string.Join(", ", a.Select(x => x.S)) + ")", Types.Of(SqlType.BigInt)));
-                case "CAST": case "TRY_CAST":
+                case "ROW_NUMBER":
+                    Args();
+                    return Over(new X("row_number()", Types.Of(SqlType.BigInt)));
+                case "CAST":
                     {
                         NeedOp("(");
                         var x = Expr();
@@ -961,7 +823,7 @@ namespace SqlServer.Lite
                         NeedOp(")");
                         return Cast(x, c, "NULL");
                     }
-                case "CONVERT": case "TRY_CONVERT":
+                case "CONVERT":
                     {
                         NeedOp("(");
                         var c = TypeSpec(true);
@@ -972,87 +834,28 @@ namespace SqlServer.Lite
                         return Cast(x, c, style);
                     }
                 case "ISNULL":
-                    a = Args(); if (a.Count != 2) throw ArgCount(name);
-                    return new X("ifnull(" + a[0].S + ", " + Coerce(a[1], a[0].T).S + ")", a[0].T ?? a[1].T);
-                case "COALESCE":
                     a = Args();
-                    return new X("coalesce(" + string.Join(", ", a.Select(x => x.S)) + ")", a.Select(x => x.T).FirstOrDefault(x => x != null));
-                case "NULLIF":
-                    a = Args(); if (a.Count != 2) throw ArgCount(name);
-                    return new X("nullif(" + a[0].S + ", " + Coerce(a[1], a[0].T).S + ")", a[0].T);
-                case "IIF":
-                    {
-                        NeedOp("(");
-                        var c = Expr(); NeedOp(","); var x = Expr(); NeedOp(","); var y = Expr(); NeedOp(")");
-                        return new X("CASE WHEN " + c.S + " THEN " + x.S + " ELSE " + y.S + " END", x.T ?? y.T);
-                    }
-                case "LEN": a = Args(); return Fn("length(rtrim(" + a[0].S + "))", INT);
-                case "DATALENGTH": a = Args(); return Fn("length(CAST(" + a[0].S + " AS BLOB))", INT);
-                case "SUBSTRING": a = Args(); if (a.Count != 3) throw ArgCount(name); return Fn("substr(" + a[0].S + ", " + a[1].S + ", " + a[2].S + ")", StrType(a[0]));
-                case "LEFT": a = Args(); return Fn("substr(" + a[0].S + ", 1, " + a[1].S + ")", StrType(a[0]));
-                case "RIGHT": a = Args(); return Fn("TS_RIGHT(" + a[0].S + ", " + a[1].S + ")", StrType(a[0]));
-                case "LTRIM": case "RTRIM": case "TRIM": case "UPPER": case "LOWER":
-                    a = Args(); return Fn(name.ToLowerInvariant() + "(" + string.Join(", ", a.Select(x => x.S)) + ")", StrType(a[0]));
-                case "REPLACE": a = Args(); if (a.Count != 3) throw ArgCount(name); return Fn("TS_REPLACE(" + a[0].S + ", " + a[1].S + ", " + a[2].S + ")", StrType(a[0]));
-                case "CHARINDEX": a = Args(); return Fn("TS_CHARINDEX(" + a[0].S + ", " + a[1].S + ", " + (a.Count > 2 ? a[2].S : "NULL") + ")", INT);
-                case "REPLICATE": a = Args(); return Fn("TS_REPLICATE(" + a[0].S + ", " + a[1].S + ")", STR);
-                case "SPACE": a = Args(); return Fn("TS_REPLICATE(' ', " + a[0].S + ")", STR);
-                case "CONCAT": a = Args(); return Fn("TS_CONCAT(" + string.Join(", ", a.Select(x => x.S)) + ")", STR);
-                case "CHAR": case "NCHAR": a = Args(); return Fn("char(" + a[0].S + ")", Types.Of(SqlType.NChar, 1));
-                case "ASCII": case "UNICODE": a = Args(); return Fn("unicode(" + a[0].S + ")", INT);
-                case "QUOTENAME": a = Args(); return Fn("('[' || replace(" + a[0].S + ", ']', ']]') || ']')", STR);
-                case "GETDATE": case "SYSDATETIME": case "SYSDATETIMEOFFSET": Args(); return Now(false);
-                case "GETUTCDATE": case "SYSUTCDATETIME": Args(); return Now(true);
+                    return new X("ifnull(" + a[0].S + ", " + Coerce(a[1], a[0].T).S + ")", a[0].T ?? a[1].T);
+                case "RTRIM": a = Args(); return Fn("rtrim(" + a[0].S + ")", StrType(a[0]));
+                case "REPLACE": a = Args(); return Fn("TS_REPLACE(" + a[0].S + ", " + a[1].S + ", " + a[2].S + ")", StrType(a[0]));
+                case "CHARINDEX": a = Args(); return Fn("TS_CHARINDEX(" + a[0].S + ", " + a[1].S + ")", INT);
+                case "GETDATE": Args(); return Now(false);
+                case "GETUTCDATE": Args(); return Now(true);
                 case "DATEADD":
                     NeedOp("("); { string part = DatePart(); NeedOp(","); var n = Expr(); NeedOp(","); var d = DateArg(); NeedOp(")"); return Fn("TS_DATEADD(" + part + ", " + n.S + ", " + d.S + ")", Types.IsDate(d.T) ? d.T : Types.Of(SqlType.DateTime)); }
-                case "DATEDIFF": case "DATEDIFF_BIG":
-                    NeedOp("("); { string part = DatePart(); NeedOp(","); var x = DateArg(); NeedOp(","); var y = DateArg(); NeedOp(")"); return Fn("TS_DATEDIFF(" + part + ", " + x.S + ", " + y.S + ")", Types.Of(name == "DATEDIFF" ? SqlType.Int : SqlType.BigInt)); }
-                case "DATEPART": case "DATENAME":
-                    NeedOp("("); { string part = DatePart(); NeedOp(","); var d = DateArg(); NeedOp(")"); return Fn("TS_DATEPART(" + part + ", " + d.S + ", " + (name == "DATENAME" ? 1 : 0) + ")", name == "DATENAME" ? STR : INT); }
-                case "YEAR": case "MONTH": case "DAY":
-                    NeedOp("("); { var d = DateArg(); NeedOp(")"); return Fn("TS_DATEPART('" + name.ToLowerInvariant() + "', " + d.S + ", 0)", INT); }
+                case "DATEDIFF":
+                    NeedOp("("); { string part = DatePart(); NeedOp(","); var x = DateArg(); NeedOp(","); var y = DateArg(); NeedOp(")"); return Fn("TS_DATEDIFF(" + part + ", " + x.S + ", " + y.S + ")", INT); }
                 case "NEWID": Args(); return Fn("TS_NEWID()", Types.Of(SqlType.UniqueIdentifier));
                 case "SCOPE_IDENTITY": Args(); return new X(Dry ? "NULL" : Value(F.Identity), new Column { Type = SqlType.Decimal, Precision = 38 });
-                case "IDENT_CURRENT":
-                    a = Args();
-                    return new X("(SELECT seq FROM sqlite_sequence WHERE name = " + a[0].S + ")", new Column { Type = SqlType.Decimal, Precision = 38 });
-                case "ABS": case "ROUND": case "FLOOR": case "CEILING": case "SIGN":
-                    a = Args();
-                    return Fn((name == "CEILING" ? "ceil" : name.ToLowerInvariant()) + "(" + a[0].S + (name == "ROUND" && a.Count > 1 ? ", " + a[1].S : "") + ")", a[0].T);
-                case "POWER": a = Args(); return Fn("pow(" + a[0].S + ", " + a[1].S + ")", a[0].T);
-                case "SQRT": case "EXP": case "LOG10": case "SIN": case "COS": case "TAN": a = Args(); return Fn(name.ToLowerInvariant() + "(" + a[0].S + ")", Types.Of(SqlType.Float));
-                case "LOG": a = Args(); return Fn(a.Count > 1 ? "log(" + a[1].S + ", " + a[0].S + ")" : "ln(" + a[0].S + ")", Types.Of(SqlType.Float));
-                case "SQUARE": a = Args(); return Fn("(" + a[0].S + " * " + a[0].S + ")", Types.Of(SqlType.Float));
-                case "PI": Args(); return Fn("pi()", Types.Of(SqlType.Float));
-                case "RAND": Args(); return Fn("((random() & 9007199254740991) / 9007199254740992.0)", Types.Of(SqlType.Float));
-                case "ISNUMERIC": a = Args(); return Fn("TS_ISNUMERIC(" + a[0].S + ")", INT);
                 case "AGENT_DATETIME": a = Args(); return Fn("TS_AGENTDT(" + a[0].S + ", " + a[1].S + ")", Types.Of(SqlType.DateTime));
                 case "FILEPROPERTY": a = Args(); return Fn("TS_FILEPROPERTY(" + a[0].S + ", " + a[1].S + ")", INT);
-                case "ERROR_MESSAGE": case "ERROR_NUMBER": case "ERROR_SEVERITY": case "ERROR_STATE": case "ERROR_LINE": case "ERROR_PROCEDURE":
-                    {
-                        Args();
-                        var e = Dry ? null : F.Caught;
-                        object v = e == null ? null : name == "ERROR_MESSAGE" ? (object)e.Message : name == "ERROR_NUMBER" ? e.Number : name == "ERROR_SEVERITY" ? e.Class : name == "ERROR_STATE" ? 1 : name == "ERROR_LINE" ? (object)1 : null;
-                        return new X(Value(Types.ToStorage(v)), name == "ERROR_MESSAGE" || name == "ERROR_PROCEDURE" ? STR : INT) { Null = v == null };
-                    }
-                case "XACT_STATE": Args(); return new X(Dry || S.TranCount == 0 ? "0" : "1", Types.Of(SqlType.SmallInt));
                 case "SERVERPROPERTY": { a = Args(); var v = Catalog.ServerProperty(a[0].Lit); return Literal(v, v is long ? INT : Types.Of(SqlType.NVarChar, 128)); }
-                case "IS_SRVROLEMEMBER": case "IS_MEMBER": case "IS_ROLEMEMBER": case "HAS_DBACCESS": case "HAS_PERMS_BY_NAME": Args(); return new X("1", INT);
-                case "SUSER_NAME": case "SUSER_SNAME": case "ORIGINAL_LOGIN": Args(); return new X(Lit(Dry ? "" : S.Login), Types.Of(SqlType.NVarChar, 128));
-                case "HOST_NAME": Args(); return new X(Lit(Environment.MachineName), Types.Of(SqlType.NVarChar, 128));
-                case "APP_NAME": Args(); return new X("''", Types.Of(SqlType.NVarChar, 128));
-                case "DB_NAME":
-                    a = Args();
-                    if (a.Count == 0 || Dry) return new X(Lit(Dry ? "" : F.Db), Types.Of(SqlType.NVarChar, 128));
-                    return new X("(SELECT name FROM " + Q(Catalog.Materialize(S, F.Db, "sys", "databases")) + " WHERE database_id = " + a[0].S + ")", Types.Of(SqlType.NVarChar, 128));
-                case "DB_ID":
-                    a = Args();
-                    if (Dry) return new X("NULL", INT);
-                    return new X(a.Count == 0 ? Engine.DatabaseId(F.Db).ToString() : "(SELECT database_id FROM " + Q(Catalog.Materialize(S, F.Db, "sys", "databases")) + " WHERE name = " + a[0].S + " COLLATE NOCASE)", INT);
+                // Every login of the stand-in is a sysadmin: it has no logins or server roles of its own.
+                case "IS_SRVROLEMEMBER": Args(); return new X("1", INT);
+                case "DB_NAME": Args(); return new X(Lit(Dry ? "" : F.Db), Types.Of(SqlType.NVarChar, 128));
                 case "OBJECT_ID":
                     a = Args();
                     if (Dry) return new X("NULL", INT);
-                    if (a[0].Lit == null) throw NotHere("OBJECT_ID of a value that is not a literal");
                     return Literal(Catalog.ObjectId(S, F.Db, a[0].Lit), INT);
                 case "OBJECT_NAME":
                     a = Args();
@@ -1060,15 +863,12 @@ namespace SqlServer.Lite
                     return new X("(SELECT name FROM " + Q(Catalog.Materialize(S, F.Db, "sys", "objects")) + " WHERE object_id = " + a[0].S + ")", Types.Of(SqlType.NVarChar, 128));
                 case "USER_NAME":
                     a = Args();
-                    if (a.Count == 0 || Dry) return new X("'dbo'", Types.Of(SqlType.NVarChar, 128));
+                    if (Dry) return new X("NULL", STR);
                     return new X("(SELECT name FROM " + Q(Catalog.Materialize(S, F.Db, "sys", "database_principals")) + " WHERE principal_id = " + a[0].S + ")", Types.Of(SqlType.NVarChar, 128));
-                case "SCHEMA_NAME": Args(); return new X("'dbo'", Types.Of(SqlType.NVarChar, 128));
-                case "SCHEMA_ID": Args(); return new X("1", INT);
             }
             throw new SqlError(195, "'" + parts[parts.Count - 1] + "' is not a recognized built-in function name.");
         }
 
-        static SqlError ArgCount(string f) { return new SqlError(174, "The " + f.ToLowerInvariant() + " function requires 2 argument(s)."); }
         static Column StrType(X x) { return Types.IsString(x.T) ? x.T : Types.Of(SqlType.NVarChar, 4000); }
         X Literal(object v, Column c) { return new X(Value(v), c) { Null = v == null }; }
 
@@ -1078,31 +878,16 @@ namespace SqlServer.Lite
             return d.Lit != null ? Coerce(d, Types.Of(SqlType.DateTime)) : d;
         }
 
+        /// <summary>OVER (ORDER BY ...) after ROW_NUMBER().</summary>
         X Over(X f)
         {
-            if (!Eat("OVER")) return f;
+            Need("OVER");
             NeedOp("(");
-            var sb = new StringBuilder(f.S + " OVER (");
-            if (Kw("PARTITION") && At(1).Is("BY"))
-            {
-                I += 2;
-                var p = new List<string>();
-                do p.Add(Expr().S); while (EatOp(","));
-                sb.Append("PARTITION BY ").Append(string.Join(", ", p)).Append(' ');
-            }
-            if (Kw("ORDER") && At(1).Is("BY"))
-            {
-                I += 2;
-                var o = new List<string>();
-                do { var x = Expr(); o.Add(x.S + (Eat("DESC") ? " DESC" : (Eat("ASC") ? " ASC" : ""))); } while (EatOp(","));
-                sb.Append("ORDER BY ").Append(string.Join(", ", o));
-            }
-            if (Kw("ROWS") || Kw("RANGE"))
-            {
-                while (!P.IsOp(")") && P.Kind != K.End) sb.Append(' ').Append(T[I++].S);
-            }
+            Need("ORDER"); Need("BY");
+            var o = new List<string>();
+            do { var x = Expr(); o.Add(x.S + (Eat("DESC") ? " DESC" : (Eat("ASC") ? " ASC" : ""))); } while (EatOp(","));
             NeedOp(")");
-            return new X(sb.Append(')').ToString(), f.T);
+            return new X(f.S + " OVER (ORDER BY " + string.Join(", ", o) + ")", f.T);
         }
 
         X Cast(X x, Column c, string style)
@@ -1135,8 +920,6 @@ namespace SqlServer.Lite
                 NeedOp(")");
                 args = "(" + string.Join(",", a) + ")";
             }
-            if (n.Equals("double", StringComparison.OrdinalIgnoreCase) && Eat("PRECISION")) n = "float";
-            if ((n.Equals("character", StringComparison.OrdinalIgnoreCase) || n.Equals("char", StringComparison.OrdinalIgnoreCase) || n.Equals("national", StringComparison.OrdinalIgnoreCase)) && Eat("VARYING")) n = "varchar";
             var c = Types.Parse(n + args);
             if (c == null) throw new SqlError(2715, "Column, parameter, or variable: cannot find data type " + n + ".");
             if (text != null) text.Append(n + args);

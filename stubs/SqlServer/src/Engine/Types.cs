@@ -31,10 +31,10 @@ namespace SqlServer.Lite
                 case "smallint": c.Type = SqlType.SmallInt; break;
                 case "int": case "integer": c.Type = SqlType.Int; break;
                 case "bigint": c.Type = SqlType.BigInt; break;
-                case "decimal": case "numeric": case "dec":
+                case "decimal": case "numeric":
                     c.Type = SqlType.Decimal; c.Precision = (byte)(len > 0 ? len : 18); c.Scale = (byte)scale; break;
-                case "money": case "smallmoney": c.Type = SqlType.Money; c.Precision = 19; c.Scale = 4; break;
-                case "float": case "double": case "double precision": c.Type = len > 0 && len <= 24 ? SqlType.Real : SqlType.Float; break;
+                case "money": c.Type = SqlType.Money; c.Precision = 19; c.Scale = 4; break;
+                case "float": c.Type = len > 0 && len <= 24 ? SqlType.Real : SqlType.Float; break;
                 case "real": c.Type = SqlType.Real; break;
                 case "datetime": c.Type = SqlType.DateTime; break;
                 case "smalldatetime": c.Type = SqlType.SmallDateTime; break;
@@ -43,7 +43,7 @@ namespace SqlServer.Lite
                 case "datetime2": c.Type = SqlType.DateTime2; c.Scale = (byte)(m.Groups[2].Success ? len : 7); break;
                 case "datetimeoffset": c.Type = SqlType.DateTimeOffset; c.Scale = (byte)(m.Groups[2].Success ? len : 7); break;
                 case "uniqueidentifier": c.Type = SqlType.UniqueIdentifier; break;
-                case "char": case "character": c.Type = SqlType.Char; c.Length = len; break;
+                case "char": c.Type = SqlType.Char; c.Length = len; break;
                 case "varchar": c.Type = SqlType.VarChar; c.Length = len; break;
                 case "nchar": c.Type = SqlType.NChar; c.Length = len; break;
                 case "nvarchar": c.Type = SqlType.NVarChar; c.Length = len; break;
@@ -54,8 +54,6 @@ namespace SqlServer.Lite
                 case "binary": c.Type = SqlType.Binary; c.Length = len; break;
                 case "varbinary": case "blob": c.Type = SqlType.VarBinary; c.Length = b == "blob" ? -1 : len; break;
                 case "image": c.Type = SqlType.Image; c.Length = -1; break;
-                case "timestamp": case "rowversion": c.Type = SqlType.Binary; c.Length = 8; break;
-                case "sql_variant": c.Type = SqlType.NVarChar; c.Length = 4000; break;
                 default: return null;
             }
             return c;
@@ -66,7 +64,6 @@ namespace SqlServer.Lite
         public static bool IsString(Column c) { return c != null && (c.Type >= SqlType.Char && c.Type <= SqlType.NText || c.Type == SqlType.Xml); }
         public static bool IsDate(Column c) { return c != null && c.Type >= SqlType.DateTime && c.Type <= SqlType.DateTimeOffset && c.Type != SqlType.Time; }
         public static bool IsNumeric(Column c) { return c != null && c.Type <= SqlType.Real; }
-        public static bool IsInteger(Column c) { return c != null && c.Type <= SqlType.BigInt; }
 
         /// <summary>The SQLite declared type a T-SQL type keeps ("varchar(max)" becomes "varchar(-1)").</summary>
         public static string Decl(string tsqlType) { return Regex.Replace(tsqlType, @"\(\s*max\s*\)", "(-1)", RegexOptions.IgnoreCase); }
@@ -168,14 +165,13 @@ namespace SqlServer.Lite
             "yyyy-MM-dd HH:mm:ss.FFFFFFF", "yyyy-MM-ddTHH:mm:ss.FFFFFFF", "yyyy-MM-dd HH:mm", "yyyy-MM-ddTHH:mm", "yyyy-MM-dd", "yyyyMMdd",
             "yyyyMMdd HH:mm:ss.FFFFFFF", "yyyyMMdd HH:mm", "HH:mm:ss.FFFFFFF", "HH:mm", "yyyy-MM-ddTHH:mm:ss.FFFFFFFK", "yyyy-MM-dd HH:mm:ss.FFFFFFF zzz" };
 
-        /// <summary>Parses a date string as CONVERT does with a style (101 mm/dd/yyyy, 103 dd/mm/yyyy, else ISO forms).</summary>
+        /// <summary>Parses a date string as CONVERT does with a style (103 dd/mm/yyyy, else ISO forms).</summary>
         public static DateTime ParseDate(string s, int style)
         {
             s = s.Trim();
             if (s.Length == 0) return new DateTime(1900, 1, 1);   // SQL Server reads an empty string as 1900-01-01
             DateTime d;
-            string[] f = style == 103 || style == 3 ? new[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yyyy HH:mm:ss", "dd/MM/yyyy HH:mm:ss.FFF" }
-                : style == 101 || style == 1 ? new[] { "MM/dd/yyyy", "M/d/yyyy", "MM/dd/yyyy HH:mm:ss" } : style == 112 ? new[] { "yyyyMMdd" } : DateFormats;
+            string[] f = style == 103 ? new[] { "dd/MM/yyyy", "d/M/yyyy", "dd/MM/yyyy HH:mm:ss", "dd/MM/yyyy HH:mm:ss.FFF" } : DateFormats;
             if (DateTime.TryParseExact(s, f, Inv, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
             if (DateTime.TryParseExact(s, DateFormats, Inv, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
             if (DateTime.TryParse(s, Inv, DateTimeStyles.AllowWhiteSpaces, out d)) return d;
@@ -272,20 +268,9 @@ namespace SqlServer.Lite
         {
             switch (style)
             {
-                case 1: return d.ToString("MM/dd/yy", Inv);
-                case 101: return d.ToString("MM/dd/yyyy", Inv);
-                case 3: return d.ToString("dd/MM/yy", Inv);
                 case 103: return d.ToString("dd/MM/yyyy", Inv);
-                case 104: return d.ToString("dd.MM.yyyy", Inv);
-                case 108: case 8: return d.ToString("HH:mm:ss", Inv);
-                case 112: return d.ToString("yyyyMMdd", Inv);
-                case 120: case 20: return d.ToString("yyyy-MM-dd HH:mm:ss", Inv);
-                case 121: case 21: return d.ToString("yyyy-MM-dd HH:mm:ss.fff", Inv);
-                case 126: return d.ToString("yyyy-MM-ddTHH:mm:ss.fff", Inv);
-                case 127: return d.ToString("yyyy-MM-ddTHH:mm:ss.fffZ", Inv);
-                default:
-                    string mdy = d.ToString("MMM", Inv) + " " + d.Day.ToString(Inv).PadLeft(2) + " " + d.Year;
-                    return style == 9 || style == 109 ? mdy + " " + d.ToString("h:mm:ss:ffftt", Inv).PadLeft(14) : mdy + " " + d.ToString("h:mmtt", Inv).PadLeft(7);
+                case 120: return d.ToString("yyyy-MM-dd HH:mm:ss", Inv);
+                default: return d.ToString("MMM", Inv) + " " + d.Day.ToString(Inv).PadLeft(2) + " " + d.Year + " " + d.ToString("h:mmtt", Inv).PadLeft(7);
             }
         }
     }

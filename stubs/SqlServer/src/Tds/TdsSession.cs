@@ -17,6 +17,8 @@ namespace SqlServer
         static readonly string[] ProcIds = { "", "sp_cursor", "sp_cursoropen", "sp_cursorprepare", "sp_cursorexecute",
             "sp_cursorprepexec", "sp_cursorunprepare", "sp_cursorfetch", "sp_cursoroption", "sp_cursorclose", "sp_executesql",
             "sp_prepare", "sp_execute", "sp_prepexec", "sp_prepexecrpc", "sp_unprepare" };
+        /// <summary>The version the stand-in announces: 13.0.4001 (SQL Server 2016 SP1).</summary>
+        static readonly byte[] Version = { 13, 0, 0x0F, 0xA1 };
         static readonly Regex InsertBulk = new Regex(@"^\s*insert\s+bulk\s+(.+?)\s*\(", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
         readonly Connection conn;
@@ -86,7 +88,7 @@ namespace SqlServer
             for (int i = 0; r.D[i] != 0xFF; i += 5)
                 if (r.D[i] == 4) mars = r.D[r.D[i + 1] << 8 | r.D[i + 2]];
             // VERSION 13.0.4001, ENCRYPTION not supported, INSTOPT ok, THREADID, MARS as asked
-            var options = new[] { new byte[] { 13, 0, 0x0F, 0xA1, 0, 0 }, new byte[] { 2 }, new byte[] { 0 }, new byte[0], new[] { mars } };
+            var options = new[] { Version.Concat(new byte[2]).ToArray(), new byte[] { 2 }, new byte[] { 0 }, new byte[0], new[] { mars } };
             int offset = options.Length * 5 + 1;
             for (int i = 0; i < options.Length; offset += options[i++].Length)
             {
@@ -129,7 +131,7 @@ namespace SqlServer
                 b.Write((byte)1);
                 b.Write(new byte[] { 0x74, 0, 0, 4 });   // TDS 7.4
                 BVarChar(b, "Microsoft SQL Server");
-                b.Write(new byte[] { 13, 0, 0x0F, 0xA1 });
+                b.Write(Version);
             });
             conn.PacketSize = size < 512 || size > 32767 ? 4096 : size;
             WriteEnvChange(w, 4, conn.PacketSize.ToString(), "4096");

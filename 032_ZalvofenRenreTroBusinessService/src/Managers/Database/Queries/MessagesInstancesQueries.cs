@@ -36,7 +36,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
 
         public MessageInstances GetAllMessages(QueryRequest query, int maxMatches)
         {
-            return GetMessages(GetParametersForMessages(query.compositeFilter, LoadServiceNames(), maxMatches), maxMatches);
+            return GetMessages(GetParametersForMessages(query.compositeFilter, ServiceInstancesQueries.LoadServiceNames(new CommonQueries(settings)), maxMatches), maxMatches);
         }
 
         /// <summary>
@@ -55,28 +55,41 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
 
         internal MessageContextProperties GetContextProperties(Guid messageId, out MessagePartNames partNames)
         {
-            var contextProperties = new MessageContextProperties();
-            partNames = new MessagePartNames();
-            string folder = SaveMessageToTemporaryFolder(messageId);
+            MessageContextProperties contextProperties = LoadSavedContext(settings, "MSBTS_MessageInstance", messageId, out partNames);
+            partNames = partNames ?? new MessagePartNames();
+            return contextProperties ?? new MessageContextProperties();
+        }
+
+        /// <summary>
+        /// The context properties and part names of a message saved through the WMI class (the message box's or
+        /// the tracked one); null when nothing was saved.
+        /// </summary>
+        internal static MessageContextProperties LoadSavedContext(BizTalkEnvironmentSetting settings, string wmiClass, Guid messageId, out MessagePartNames partNames)
+        {
+            partNames = null;
+            string folder = SaveMessageToTemporaryFolder(settings, wmiClass, messageId);
             try
             {
                 XElement messageInfo = LoadMessageInfo(folder);
-                if (messageInfo != null)
+                if (messageInfo == null)
                 {
-                    contextProperties.AddRange(messageInfo.Descendants("Property").Select(p => new MessageContextProperty
-                    {
-                        Name = (string)p.Attribute("Name"),
-                        Namespace = (string)p.Attribute("Namespace"),
-                        Value = (string)p.Attribute("Value")
-                    }));
-                    partNames.AddRange(messageInfo.Descendants("MessagePart").Select(p => (string)p.Attribute("Name")));
+                    return null;
                 }
+                var contextProperties = new MessageContextProperties();
+                contextProperties.AddRange(messageInfo.Descendants("Property").Select(p => new MessageContextProperty
+                {
+                    Name = (string)p.Attribute("Name"),
+                    Namespace = (string)p.Attribute("Namespace"),
+                    Value = (string)p.Attribute("Value")
+                }));
+                partNames = new MessagePartNames();
+                partNames.AddRange(messageInfo.Descendants("MessagePart").Select(p => (string)p.Attribute("Name")));
+                return contextProperties;
             }
             finally
             {
                 Directory.Delete(folder, true);
             }
-            return contextProperties;
         }
 
         /// <summary>
@@ -86,7 +99,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
         /// </summary>
         internal MessagePart GetMessagePart(Guid messageId, string partName)
         {
-            string folder = SaveMessageToTemporaryFolder(messageId);
+            string folder = SaveMessageToTemporaryFolder(settings, "MSBTS_MessageInstance", messageId);
             try
             {
                 XElement messageInfo = LoadMessageInfo(folder);
@@ -237,7 +250,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
         {
             MessageBoxDatabases msgBoxDbs = BizTalkGeneral.GetAllMsgboxDatabasesInfo(settings);
             var commonQueries = new CommonQueries(settings);
-            Dictionary<Guid, string> serviceNames = LoadServiceNames();
+            Dictionary<Guid, string> serviceNames = ServiceInstancesQueries.LoadServiceNames(commonQueries);
             Dictionary<Guid, string> serviceClassNames = commonQueries.LoadServiceClassNames();
             parameter.multiMessageBox = msgBoxDbs.Count > 1 ? 1 : 0;
 
@@ -256,19 +269,6 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
             return result;
         }
 
-        private Dictionary<Guid, string> LoadServiceNames()
-        {
-            var commonQueries = new CommonQueries(settings);
-            return new List<Dictionary<Guid, string>>
-                {
-                    commonQueries.ops_LoadOrchestrationServiceNames(),
-                    commonQueries.ops_LoadSendPortServiceNames(),
-                    commonQueries.ops_LoadReceivePortServiceNames()
-                }.SelectMany(dict => dict)
-                .GroupBy(pair => pair.Key)
-                .ToDictionary(group => group.Key, group => group.First().Value);
-        }
-
         private static SqlCommand GetSqlCommand(ops_LoadMessagesParameter parameter)
         {
             SqlCommand cmd = new SqlCommand("ops_LoadMessages") { CommandType = CommandType.StoredProcedure };
@@ -285,8 +285,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
             cmd.Parameters.AddWithValue("@snServiceTypeOperator", parameter.serviceTypeOpeartor);
             cmd.Parameters.AddWithValue("@nInstanceStatus", parameter.instanceStatus);
             cmd.Parameters.AddWithValue("@snInstanceStatusOperator", parameter.instanceStatusOperator);
-            cmd.Parameters.AddWithValue("@dtStartFrom", parameter.startFrom == default(DateTime) ? (object)DBNull.Value : parameter.startFrom);
-            cmd.Parameters.AddWithValue("@dtStartUntil", parameter.startUntil == default(DateTime) ? (object)DBNull.Value : parameter.startUntil);
+            cmd.Parameters.AddWithValue("@dtStartFrom", ServiceInstancesQueries.DateOrNull(parameter.startFrom));
+            cmd.Parameters.AddWithValue("@dtStartUntil", ServiceInstancesQueries.DateOrNull(parameter.startUntil));
             cmd.Parameters.AddWithValue("@nvcErrorCode", (object)parameter.errorCode ?? DBNull.Value);
             cmd.Parameters.AddWithValue("@snErrorCodeOperator", parameter.errorCodeOperator);
             cmd.Parameters.AddWithValue("@nvcErrorDescription", (object)parameter.errorDescription ?? DBNull.Value);
@@ -350,15 +350,14 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
         }
 
         /// <summary>
-        /// Saves the message through MSBTS_MessageInstance.SaveToFile into a new temporary folder,
-        /// which the caller deletes.
+        /// Saves the message through the WMI class's SaveToFile into a new temporary folder, which the caller deletes.
         /// </summary>
-        private string SaveMessageToTemporaryFolder(Guid messageId)
+        private static string SaveMessageToTemporaryFolder(BizTalkEnvironmentSetting settings, string wmiClass, Guid messageId)
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
             Directory.CreateDirectory(folder);
             string filter = string.Format("MessageInstanceID='{0}'", messageId.ToString("B"));
-            foreach (ManagementBaseObject message in new WmiProvider(settings.mgmtDbSqlInstanceName, settings.mgmtDbName).SelectRemote("MSBTS_MessageInstance", filter))
+            foreach (ManagementBaseObject message in new WmiProvider(settings.mgmtDbSqlInstanceName, settings.mgmtDbName).SelectRemote(wmiClass, filter))
             {
                 ((ManagementObject)message).InvokeMethod("SaveToFile", new object[] { string.Format("{0}\\", folder) });
                 break;

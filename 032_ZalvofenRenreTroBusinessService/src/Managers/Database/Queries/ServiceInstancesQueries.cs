@@ -212,7 +212,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
             return parameter;
         }
 
-        private static Dictionary<Guid, string> LoadServiceNames(CommonQueries commonQueries)
+        internal static Dictionary<Guid, string> LoadServiceNames(CommonQueries commonQueries)
         {
             return new List<Dictionary<Guid, string>>
                 {
@@ -265,7 +265,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
         }
 
         // An unset date (DateTime.MinValue) is sent as NULL: SQL datetime cannot hold it.
-        private static object DateOrNull(DateTime value)
+        internal static object DateOrNull(DateTime value)
         {
             return value == default(DateTime) ? (object)DBNull.Value : value;
         }
