@@ -7,6 +7,7 @@ using System.Data;
 using System.IO;
 using System.Linq;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Folder.File
 {

@@ -8,6 +8,7 @@ using SELVETRO.Plugin.Folder.FTP.Common.EntityObjects;
 using IO = System.IO;
 using nsoftware.BribeNex;
 using Zalvofen.RenreTro.BusinessService.Utility;
+using LoggingHelper = SELVETRO.Plugin.Common.LoggingHelper;
 
 namespace SELVETRO.Plugin.Folder.FTP
 {

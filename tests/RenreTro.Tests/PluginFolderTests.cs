@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Folder.File;
@@ -119,13 +118,11 @@ namespace RenreTro.Tests
 
         // sshd on 127.0.0.1:2222 (user renretro, password renretro). The SFTP monitor first lists the SFTP locations from the
         // management database (absent here), so this runs its check (SFTPHelper.ThresholdChecks) on a saved location whose
-        // password is encrypted with the plug-in's own server cipher, as it is stored.
+        // password is encrypted with the server cipher, as it is stored.
         [Fact]
         public void SftpChecksFileCountAndFolderSize()
         {
-            var aesType = typeof(SFTPHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Utility.RenreTroAES");
-            var aes = Activator.CreateInstance(aesType, true);
-            var password = (string)aesType.GetMethod("EncryptToString", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(aes, new object[] { "renretro" });
+            var password = new Zalvofen.RenreTro.BusinessService.Utility.RenreTroAES().EncryptToString("renretro");
             var location = new MonitoringSFTP
             {
                 Id = Guid.NewGuid(), Name = "Inbox", ServerAddress = "127.0.0.1", SftpPort = 2222, SftpUser = "renretro", SftpPassword = password,

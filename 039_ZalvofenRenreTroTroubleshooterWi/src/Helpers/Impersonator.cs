@@ -9,7 +9,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
     /// Logs the given account on and impersonates it until disposed, so WindowsIdentity.GetCurrent()
     /// inside the using block is that account. A wrong password throws.
     /// </summary>
-    class Impersonator : IDisposable
+    public class Impersonator : IDisposable
     {
         private const int LOGON32_LOGON_INTERACTIVE = 2;
         private const int LOGON32_PROVIDER_DEFAULT = 0;

@@ -8,7 +8,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
     /// Handling all the aspects of Cryptography usage.
     /// RenreTro Cryptography key will be embedded as a Byte Array here.
     /// </summary>
-    class RenreTroAES
+    public class RenreTroAES
     {
         private readonly byte[] keyBytes = new byte[32];
         private readonly byte[] ivBytes = new byte[16];
@@ -16,7 +16,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// <summary>
         /// Constructor
         /// </summary>
-        internal RenreTroAES()
+        public RenreTroAES()
         {
         }
         /// <summary>
@@ -24,7 +24,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// </summary>
         /// <param name="TextValue">Input Plain string for encryption.</param>
         /// <returns>Encrypted string.</returns>
-        internal string EncryptToString(string TextValue)
+        public string EncryptToString(string TextValue)
         {
             return ByteArrToString(EncryptStringToBytesAES(TextValue));
         }
@@ -34,7 +34,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// </summary>
         /// <param name="EncryptedString">Encrypted string for Decryption.</param>
         /// <returns>Plain String.</returns>
-        internal string DecryptString(string EncryptedString)
+        public string DecryptString(string EncryptedString)
         {
             return DecryptStringFromBytesAES(StrToByteArray(EncryptedString));
         }
