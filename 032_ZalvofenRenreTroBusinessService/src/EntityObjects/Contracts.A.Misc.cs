@@ -270,6 +270,11 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [System.Runtime.Serialization.DataContractAttribute(Name="StatusOperator", Namespace="http://www.zalvofen.co.uk/renretro/schemas/entity/query/1.0")]
     public enum StatusOperator : int
     {
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        Unused = 0,
+
+        [System.Runtime.Serialization.EnumMemberAttribute()]
+        BitWiseAND = 8,
     }
 }
 

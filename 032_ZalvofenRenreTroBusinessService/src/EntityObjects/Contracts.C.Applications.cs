@@ -388,11 +388,19 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0")]
     public enum PipelineDataType
     {
+        [EnumMember]
+        Receive,
+        [EnumMember]
+        Send
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0")]
     public enum PipelinePortType
     {
+        [EnumMember]
+        SendPort,
+        [EnumMember]
+        ReceiveLocation
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0")]
@@ -589,6 +597,10 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0")]
     public enum SendPortTransportType
     {
+        [EnumMember]
+        Primary,
+        [EnumMember]
+        Secondary
     }
 
     [CollectionDataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/application/1.0", ItemName = "transform")]

@@ -6,14 +6,48 @@ using System.Runtime.Serialization;
 
 namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 {
+    // The operator enums of OperateOnInstancesRequest hold the codes of the message box procedures' @sn...Operator
+    // parameters (Query/QueryObjects.cs Operator) that the queries pass for their member.
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum AdapterOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        Equals = 1,
+        [EnumMember]
+        NotEquals = 2,
+        [EnumMember]
+        Like = 3,
+        [EnumMember]
+        IsNull = 4,
+        [EnumMember]
+        NotNull = 5,
+        [EnumMember]
+        GreaterThanOrEquals = 6,
+        [EnumMember]
+        LessThanOrEquals = 7
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum ApplicationOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        Equals = 1,
+        [EnumMember]
+        NotEquals = 2,
+        [EnumMember]
+        Like = 3,
+        [EnumMember]
+        IsNull = 4,
+        [EnumMember]
+        NotNull = 5,
+        [EnumMember]
+        GreaterThanOrEquals = 6,
+        [EnumMember]
+        LessThanOrEquals = 7
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
@@ -287,6 +321,22 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum HostOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        Equals = 1,
+        [EnumMember]
+        NotEquals = 2,
+        [EnumMember]
+        Like = 3,
+        [EnumMember]
+        IsNull = 4,
+        [EnumMember]
+        NotNull = 5,
+        [EnumMember]
+        GreaterThanOrEquals = 6,
+        [EnumMember]
+        LessThanOrEquals = 7
     }
 
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/service/biztalkQuery/1.0")]
@@ -365,6 +415,22 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum PendingOperationOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        Equals = 1,
+        [EnumMember]
+        NotEquals = 2,
+        [EnumMember]
+        Like = 3,
+        [EnumMember]
+        IsNull = 4,
+        [EnumMember]
+        NotNull = 5,
+        [EnumMember]
+        GreaterThanOrEquals = 6,
+        [EnumMember]
+        LessThanOrEquals = 7
     }
 
     [CollectionDataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0", ItemName = "propertyInfo")]
@@ -461,6 +527,10 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum ServiceClassOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        BitWiseAND = 8
     }
 
     [CollectionDataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0", ItemName = "serviceInstanceAudit")]
@@ -476,6 +546,22 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0")]
     public enum ServiceTypeOperator
     {
+        [EnumMember]
+        Unused = 0,
+        [EnumMember]
+        Equals = 1,
+        [EnumMember]
+        NotEquals = 2,
+        [EnumMember]
+        Like = 3,
+        [EnumMember]
+        IsNull = 4,
+        [EnumMember]
+        NotNull = 5,
+        [EnumMember]
+        GreaterThanOrEquals = 6,
+        [EnumMember]
+        LessThanOrEquals = 7
     }
 
     [CollectionDataContract(Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/biztalkQuery/1.0", ItemName = "subscriptionDetail")]

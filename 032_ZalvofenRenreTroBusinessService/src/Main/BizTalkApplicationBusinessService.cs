@@ -121,11 +121,15 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         public GetPipelineComponentStagesResponse GetPipelineComponentStages(string portName, PipelinePortType portType, PipelineDataType pipelineDataType, string fullyQualifiedPipelineName)
         {
             ApiSecurityHelper.ValidateApiOperationAuthorization(settings, BizTalkApplicationServiceOperation.GetPipelineComponentStages);
+            return new GetPipelineComponentStagesResponse { success = true, pipelineComponentStages = ReadPipelineComponentStages(portName, portType, pipelineDataType) };
+        }
 
+        private PipelineComponentStages ReadPipelineComponentStages(string portName, PipelinePortType portType, PipelineDataType pipelineDataType)
+        {
             // The two enums name the artifact kind (send port or receive location) and which of its
             // two pipelines (send or receive) is read.
-            bool isReceiveLocation = portType.ToString().IndexOf("Receive", StringComparison.OrdinalIgnoreCase) >= 0;
-            bool isSendPipeline = pipelineDataType.ToString().IndexOf("Send", StringComparison.OrdinalIgnoreCase) >= 0;
+            bool isReceiveLocation = portType == PipelinePortType.ReceiveLocation;
+            bool isSendPipeline = pipelineDataType == PipelineDataType.Send;
             var command = new SqlCommand(isReceiveLocation
                 ? "SELECT " + (isSendPipeline ? "l.SendPipelineData" : "l.ReceivePipelineData") + " FROM adm_ReceiveLocation l WITH (NOLOCK) WHERE l.Name = @portName"
                 : "SELECT " + (isSendPipeline ? "p.nvcSendPipelineData" : "p.nvcReceivePipelineData") + " FROM bts_sendport p WITH (NOLOCK) WHERE p.nvcName = @portName");
@@ -153,7 +157,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                     }
                 }
             }
-            return new GetPipelineComponentStagesResponse { success = true, pipelineComponentStages = stages };
+            return stages;
         }
 
         public GetSendAdapterPropertiesResponse GetSendAdapterProperties(string sendPortName, SendPortTransportType sendPortTransport)
@@ -443,7 +447,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         /// </summary>
         private NameValueList ReadSendAdapterProperties(string sendPortName, SendPortTransportType sendPortTransport)
         {
-            bool isPrimary = sendPortTransport.ToString().IndexOf("Secondary", StringComparison.OrdinalIgnoreCase) < 0;
+            bool isPrimary = sendPortTransport == SendPortTransportType.Primary;
             return ReadAdapterProperties("SendAdapter", new object[] { sendPortName, isPrimary }, () =>
             {
                 var command = new SqlCommand("SELECT t.nvcTransportTypeData FROM bts_sendport_transport t WITH (NOLOCK) " +
