@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using Microsoft.BizTalk.ExplorerOM;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
@@ -13,7 +17,7 @@ using Orch = SELVETRO.Plugin.App.Orchestrations.Common.EntityObjects;
 
 namespace RenreTro.Tests
 {
-    // The monitor engine (037): its BHM and SystemAlert jobs, each run as the service runs it: its activity
+    // The monitor engine (037): its BHM, SendMail and SystemAlert jobs, each run as the service runs it: its activity
     // (BaseActivity) checks the database, the HA node and the pause flag, then the job works on the product database
     // (the SQL Server stand-in must be up, with the product schema). GatewayTests runs its SendExternal job.
     public class MonitorJobTests
@@ -81,6 +85,61 @@ namespace RenreTro.Tests
             Assert.Contains(report.header, h => h.value == managementDb);
             Assert.Single(report.errors);
             Assert.Equal(false, Sql("SELECT RunNow FROM selvetro_bhm_Schedule WHERE EnvironmentId=@p0", environment));
+        }
+
+        // The mail job reads the mail component's settings (config.xml beside the engine) and the SMTP setting, and
+        // sends each .eml file of the pickup folder to the SMTP server (here a listener of the test's own) and removes it.
+        [Fact]
+        public void SendMailSendsTheQueuedMailToTheSmtpServer()
+        {
+            // The build puts config.xml beside the engine; the runner's shadow copy of the engine gets it here.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "config.xml"), Path.Combine(Path.GetDirectoryName(Engine.Location), "config.xml"), true);
+            Type folders = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure");
+            Call(folders, "CheckAndCreateDirectoryStructure");
+            string subject = "Queued " + Guid.NewGuid();
+            string eml = Path.Combine((string)Call(folders, "GetEmailPickupFolderPath"), Guid.NewGuid() + ".eml");
+            File.WriteAllText(eml, "From: renretro@example.com\r\nTo: ops@example.com\r\nSubject: " + subject + "\r\n\r\nBody\r\n");
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            // Answers every command with success and keeps each connection's commands and data; the pickup folder may
+            // hold other tests' mail, so it waits for the mail with this subject.
+            var arrived = Task.Run(() =>
+            {
+                while (true)
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    {
+                        var reader = new StreamReader(client.GetStream());
+                        var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" };
+                        var mail = new StringBuilder();
+                        writer.WriteLine("220 localhost");
+                        for (string line; (line = reader.ReadLine()) != null && line != "QUIT"; writer.WriteLine("250 OK"))
+                        {
+                            mail.AppendLine(line);
+                            if (line == "DATA")
+                                for (writer.WriteLine("354 Go on"); (line = reader.ReadLine()) != null && line != "."; )
+                                    mail.AppendLine(line);
+                        }
+                        writer.WriteLine("221 Bye");
+                        if (mail.ToString().Contains(subject))
+                            return mail.ToString();
+                    }
+            });
+            try
+            {
+                SetGlobalProperty("SMTP_SETTING", XmlSerializerHelper.Serialize(new BE.SMTPSetting { adminEmailAddress = "renretro@example.com", serverName = "127.0.0.1",
+                    port = ((IPEndPoint)listener.LocalEndpoint).Port.ToString(), sslMode = BE.SMTPSSLMode.NoSSL }).OuterXml);
+
+                RunActivity("SendMailActivity");
+
+                Assert.True(arrived.Wait(5000));
+                Assert.Contains("RCPT TO:<ops@example.com>", arrived.Result);
+                Assert.Contains("Subject: " + subject, arrived.Result);
+                Assert.False(File.Exists(eml));
+            }
+            finally
+            {
+                listener.Stop();
+            }
         }
 
         [Fact]

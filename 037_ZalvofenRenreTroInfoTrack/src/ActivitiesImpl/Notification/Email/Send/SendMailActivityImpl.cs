@@ -501,9 +501,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
         {
             LogInfo("Run", "Starting to add EML messages to send queue");
 
-            // Every .EML file in the pickup folder is queued. Files are removed only in
+            // Every .eml file in the pickup folder is queued. Files are removed only in
             // OnMessageSent, so a file still present is queued again on the next Run.
-            foreach (FileData file in Common.FastDirectoryEnumerator.EnumerateFiles(Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure.GetEmailPickupFolderPath(), "*.EML"))
+            foreach (FileData file in Common.FastDirectoryEnumerator.EnumerateFiles(Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure.GetEmailPickupFolderPath(), "*.eml"))
             {
                 _mailer.AddJob(null, file.Path, true, null, null);
             }
