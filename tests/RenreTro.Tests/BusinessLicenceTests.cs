@@ -97,6 +97,30 @@ namespace RenreTro.Tests
             Assert.False(Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb.IsAlarmExists(alarm.name, id));
         }
 
+        // An admin operation that names an environment is refused by the licence check of AdminBusinessService (its
+        // licence provider), not by a failure of the check itself.
+        [Fact]
+        public void AdminOperationOfAnEnvironmentIsRefusedWithoutALicence()
+        {
+            string id = AddEnvironment().ToString();
+
+            var refused = Assert.Throws<LicenseException>(() => AdminBusinessService.GetProfile(id));
+            Assert.StartsWith("Valid License Required", refused.Message);
+        }
+
+        // The analytics service operations that name no environment pass no environment to the licence check: the
+        // role map spares them that check, and a super user gets their answer.
+        [Fact]
+        public void AnalyticsOperationWithoutAnEnvironmentAnswersASuperUser()
+        {
+            SignInAsSuperUser();
+
+            var response = Zalvofen.RenreTro.BusinessService.Main.Rest.AnalyticsDataBusinessService.GetDtaMasterCounters();
+
+            Assert.True(response.success);
+            Assert.NotEmpty(response.dtaCounters);
+        }
+
         // A status change of a send port, called as the SOAP service calls it, passes the API security and licence
         // check before it touches the catalog; with no licence (and no product database) here, the port in the
         // ExplorerOM stand-in's catalog stays started.

@@ -28,6 +28,7 @@ using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Dat
 
 namespace Zalvofen.RenreTro.BusinessService.Main
 {
+    [System.ComponentModel.LicenseProvider(typeof(RenreTroLicenseProvider))]
     public partial class AdminBusinessService 
     {
         /// <summary>
