@@ -424,10 +424,12 @@ END
 GO
 
 -- Unconfigured, disabled settings that code dereferences without a null check: 037 CreateMailActivityImpl.Execute
--- (GatewaySetting.proxy, every round), 032 AdminDb.GetRenreTroToDoList (SMTP and gateway fields).
+-- (GatewaySetting.proxy, every round), 032 AdminDb.GetRenreTroToDoList (SMTP and gateway fields). The default user
+-- access policy, with no rights: 032 AdminDb.UpdateDefaultUserAccessPolicy only updates its row.
 INSERT INTO [dbo].[selvetro_admin_GlobalProperties] ([SettingKey], [SettingValue]) VALUES
 ('SMTP_SETTING', '<SMTPSetting><serverName /><port /><userName /><password /><adminEmailAddress /><isDisabled>true</isDisabled></SMTPSetting>'),
-('GATEWAY_SETTING', '<GatewaySetting><url /><userKey /><secretKey /><uniqueKey /><from /><adminNumber /><useProxy>false</useProxy><proxy /><isDisabled>true</isDisabled></GatewaySetting>')
+('GATEWAY_SETTING', '<GatewaySetting><url /><userKey /><secretKey /><uniqueKey /><from /><adminNumber /><useProxy>false</useProxy><proxy /><isDisabled>true</isDisabled></GatewaySetting>'),
+('DEFAULT_USER_ACCESS_POLICY', '<UserAccessPolicy><profile>Default</profile></UserAccessPolicy>')
 GO
 
 -- Area A: alerts, alarms, monitoring, plug-ins, notifications, event log, broadcast, rules.

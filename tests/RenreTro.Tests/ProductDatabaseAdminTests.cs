@@ -69,6 +69,29 @@ namespace RenreTro.Tests
             Assert.ThrowsAny<Exception>(() => AdminBusinessService.MaintainUserAccessPolicy(request, "TESTDOMAIN\\admin"));
         }
 
+        // The default user access policy that a new install holds is updated and read back; the stored policy is put
+        // back afterwards, as other tests may add users with it.
+        [Fact]
+        public void DefaultUserAccessPolicyUpdatedIsReadBack()
+        {
+            SignInAsSuperUser();
+            var stored = AdminBusinessService.GetDefaultUserAccessPolicy().userAccessPolicy;
+            Assert.NotNull(stored);
+            try
+            {
+                Assert.True(AdminBusinessService.UpdateDefaultUserAccessPolicy(new UserAccessPolicy { canAccessMBV = true, applicationList = new uapApplicationList { "Orders" } }).success);
+
+                var read = AdminBusinessService.GetDefaultUserAccessPolicy().userAccessPolicy;
+                Assert.True(read.canAccessMBV);
+                Assert.False(read.canAccessAEV);
+                Assert.Equal(new[] { "Orders" }, read.applicationList);
+            }
+            finally
+            {
+                AdminBusinessService.UpdateDefaultUserAccessPolicy(stored);
+            }
+        }
+
         private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)
         {
             return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };

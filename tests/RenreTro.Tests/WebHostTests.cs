@@ -66,10 +66,16 @@ namespace RenreTro.Tests
         }
 
         // The pages read the live feed flag and the server download location from the product database (the SQL
-        // Server stand-in); the latest version is the version file found there.
+        // Server stand-in); the latest version is the version file found there. With no download location (a new
+        // install) they open without a version.
         [Fact]
         public void PagesOpenForASignedInUserWithTheVersionReadThroughTheBusinessLayer()
         {
+            Sql("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey='SERVER_DOWNLOAD_PATH'");
+            var bare = Request("/Home/Index", "alice", null);
+            Assert.Equal(200, bare.Item1);
+            Assert.Contains("<th>Latest version</th><td></td>", bare.Item2);
+
             string downloads = Path.Combine(Path.GetTempPath(), "renretro-downloads");
             Directory.CreateDirectory(downloads);
             File.WriteAllText(Path.Combine(downloads, "RenreTro.LatestVersion.txt"), "7.3.1\n");

@@ -243,7 +243,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                 latestVersionInfo = new RenreTroLatestVersionInfo
                 {
                     latestVersion = latestVersion,
-                    downloadUrl = location + string.Format(RenreTroVersion.RenreTroMsiName, latestVersion)
+                    downloadUrl = location + string.Format(RenreTroVersion.RenreTroMsiName, latestVersion),
+                    // Required by the contract; nothing in the code base gives a key.
+                    inAppAssistantKey = string.Empty
                 }
             };
         }

@@ -22,6 +22,7 @@ namespace Zalvofen.RenreTro.BusinessService.WCFContracts
         /// <summary>
         /// To get the details of a process monitor schedule
         /// </summary>
+        [OperationContract]
         [WebGet(UriTemplate = "/GetProcessMonitorSchedule?environmentId={environmentId}&scheduleId={scheduleId}", ResponseFormat = WebMessageFormat.Json)]
         GetProcessMonitorScheduleResponse GetProcessMonitorSchedule(string environmentId, string scheduleId);
 
@@ -74,6 +75,7 @@ namespace Zalvofen.RenreTro.BusinessService.WCFContracts
         /// <summary>
         /// To get the details of a data monitor schedule
         /// </summary>
+        [OperationContract]
         [WebGet(UriTemplate = "/GetDataMonitorSchedule?environmentId={environmentId}&scheduleId={scheduleId}", ResponseFormat = WebMessageFormat.Json)]
         GetDataMonitorScheduleResponse GetDataMonitorSchedule(string environmentId, string scheduleId);
 

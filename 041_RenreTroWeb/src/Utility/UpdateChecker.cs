@@ -1,9 +1,13 @@
+using System;
 using Zalvofen.RenreTro.BusinessService.Main;
+using BusinessLogging = Zalvofen.RenreTro.BusinessService.Utility.LoggingHelper;
+using BusinessLoggingArea = Zalvofen.RenreTro.BusinessService.Utility.LoggingArea;
 
 namespace RenreTro.Web.Utility
 {
     /// <summary>
-    /// Latest released version and its installer link, read through the business layer when built.
+    /// Latest released version and its installer link, read through the business layer when built;
+    /// both stay empty (and the failure is logged) when the lookup fails.
     /// </summary>
     public class UpdateChecker
     {
@@ -12,9 +16,16 @@ namespace RenreTro.Web.Utility
 
         public UpdateChecker()
         {
-            var info = AdminBusinessService.GetRenreTroLatestVersionInfo().latestVersionInfo;
-            BT360Version = info.latestVersion;
-            BT360DownloadURL = info.downloadUrl;
+            try
+            {
+                var info = AdminBusinessService.GetRenreTroLatestVersionInfo().latestVersionInfo;
+                BT360Version = info.latestVersion;
+                BT360DownloadURL = info.downloadUrl;
+            }
+            catch (Exception ex)
+            {
+                BusinessLogging.Error(BusinessLoggingArea.General, string.Format("Class:UpdateChecker, the latest version could not be read: {0}", ex.Message));
+            }
         }
     }
 }

@@ -191,8 +191,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.HPOM
                 //TEMPORARY FIX
                 proxy.Endpoint.Address = wsUrl;
 
-                // use the HP defined Binding
-                proxy.Endpoint.Binding = new CustomBinding("WsManIncidentBinding");
+                // use the HP defined Binding, WsManIncidentBinding, as the endpoint configuration names it (Mono's
+                // CustomBinding(string) reads no configuration: the binding it makes has no elements)
                 // configure the user credentials
                 ClientCredentials credentials = proxy.ClientCredentials;
                 // Credentials are set only when the proxy exposes them. If either object is null,

@@ -449,8 +449,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             string serialized = XmlSerializerHelper.Serialize(uap).OuterXml;
             string queryString;
             
-            // There is no insert branch here, so when no default access policy row exists the
-            // UPDATE affects zero rows and nothing is saved.
+            // There is no insert branch here: the product schema (034's RenreTro.sql) makes the
+            // default access policy row.
             queryString = string.Format("UPDATE {0} SET  SettingValue=@serializedUserAccessPolicy WHERE [SettingKey] = '{1}'", 
                 SqlTableNames.selvetro_admin_GlobalProperties, GlobalProperties.DEFAULT_USER_ACCESS_POLICY);
             using (var connection = new SqlConnection(AdminDb.RenreTroConnectionString))
