@@ -16,6 +16,7 @@ namespace RenreTro.Tests
     // The monitor engine (037): its BHM and SystemAlert jobs, each run as the service runs it: its activity
     // (BaseActivity) checks the database, the HA node and the pause flag, then the job works on the product database
     // (the SQL Server stand-in must be up, with the product schema). GatewayTests runs its SendExternal job.
+    [Collection("Configured environments")]
     public class MonitorJobTests
     {
         private static readonly Assembly Engine = Assembly.Load("Zalvofen.RenreTro.InfoTrack");

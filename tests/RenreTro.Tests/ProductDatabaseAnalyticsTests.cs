@@ -16,9 +16,50 @@ namespace RenreTro.Tests
     // Performance data, message flows, throttling and the EDI/ESB settings on the product database (the SQL Server
     // stand-in): written by the analytics service's (031) jobs or 032's business layer, read back through 032's data
     // layer as the REST services (AnalyticsDataService, EDIManagementService, AdminService) read it behind their licence checks.
+    [Collection("Configured environments")]
     public class ProductDatabaseAnalyticsTests
     {
         private static readonly Assembly Business = typeof(EnvironmentDb).Assembly, Analytics = typeof(PerfCounter).Assembly;
+
+        // The service's start, as OnStart runs it: the tracking-data job's start reads the group (adm_Group) of every
+        // configured environment for its tracking database, and every job is left started (each marks its row running).
+        // An environment naming a management database that the stand-in does not hold stops the start, as the code does;
+        // the BHM test (same collection) leaves one, so such environments are pointed at the group's first. The jobs'
+        // first ticks are set far off, so that none runs while the test looks.
+        [Fact]
+        public void ServiceStartLeavesEveryJobStarted()
+        {
+            AddEnvironment();
+            Sql("UPDATE selvetro_admin_BizTalkEnvironment SET BizTalkMgmtDb = 'BizTalkMgmtDb' WHERE BizTalkMgmtDb <> 'BizTalkMgmtDb'");
+            ActivateAnalytics("TrackingDataActivity");
+            Analytics.GetType("Zalvofen.RenreTro.Analytics.Utility.Common.Constants", true)
+                .GetField("ACTIVITY_DEFAULT_DUE_TIME", BindingFlags.Static | BindingFlags.NonPublic).SetValue(null, int.MaxValue / 2);
+            DateTime before = DateTime.UtcNow.AddSeconds(-1);
+            var service = new Zalvofen.RenreTro.Analytics.AnalyticsService();
+
+            service.Start();
+            try
+            {
+                Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_service WHERE IsRunning = 0 OR StartedTime < @p0", before));
+            }
+            finally
+            {
+                service.Stop();
+            }
+        }
+
+        // The heartbeat's stop removes this machine's failover row by a LINQ to SQL delete, which finds the row by every
+        // column it read, the last live time (datetime) among them.
+        [Fact]
+        public void HeartbeatStopRemovesThisMachinesFailoverRow()
+        {
+            ActivateAnalytics("HeartBeatActivity");
+            Sql("UPDATE selvetro_analytics_ha SET LastLiveTiming = '2024-05-06 07:08:09.457' WHERE RegisteredServer=@p0", Environment.MachineName);
+
+            Call(Activator.CreateInstance(Analytics.GetType("Zalvofen.RenreTro.Analytics.ActivitiesImpl.HeartBeat.HeartBeatActivityImpl", true), true), "Dispose");
+
+            Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_ha WHERE RegisteredServer=@p0", Environment.MachineName));
+        }
 
         // The performance job expands the counter of each monitored server into the environment's counters; without a
         // licence it collects nothing, and behind the check it stores each counter's value, which

@@ -123,13 +123,14 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
                 while (Reader.Read())
                 {
                     var hostType = Reader.GetInt32(0);
+                    // adm_Host keeps 1 for an in-process host and 2 for an isolated one.
                     switch (hostType)
                     {
-                        case (int)BizTalkHostType.InProcess:
+                        case 1:
                             var appGroup = Reader.GetString(1);
                             ntGroups.bizTalkApplicationUsers.Add(appGroup);
                             break;
-                        case (int)BizTalkHostType.Isolated:
+                        case 2:
                             var isolatedGroup = Reader.GetString(1);
                             ntGroups.bizTalkIsolatedHostUsers.Add(isolatedGroup);
                             break;

@@ -1,6 +1,6 @@
 -- Part of the stand-in for SQL Server (stubs/SqlServer): the integration server's management database
 -- (BizTalkMgmtDb, or the name an environment gives it), holding only the tables, columns and procedures
--- that the project's code queries. Created empty.
+-- that the project's code queries, with the rows that configuring a group on this machine writes (at the end).
 CREATE TABLE adm_Group (Id int IDENTITY(1,1) PRIMARY KEY, Name nvarchar(256), GlobalTrackingOption int NOT NULL DEFAULT 0,
   BizTalkAdminGroup nvarchar(256), BizTalkOperatorGroup nvarchar(256), TrackingDBServerName nvarchar(80), TrackingDBName nvarchar(128),
   SubscriptionDBServerName nvarchar(80), SubscriptionDBName nvarchar(128), RuleEngineDBServerName nvarchar(80), RuleEngineDBName nvarchar(128),
@@ -71,4 +71,18 @@ SELECT id, msgtype FROM bt_DocumentSpec WHERE is_property_schema = 1
 GO
 CREATE PROCEDURE adm_Server_Enum AS
 SELECT Name FROM adm_Server ORDER BY Name
+GO
+-- The group as configuring it on this machine writes it: its databases are the stand-in's on this machine and its NT
+-- groups this machine's local groups; its default in-process (HostType 1) and isolated (2) hosts, this machine as its
+-- server, the master message box, the SSO and BAM databases. No applications, ports or messages.
+INSERT INTO adm_Group (Name, BizTalkAdminGroup, BizTalkOperatorGroup, TrackingDBServerName, TrackingDBName, SubscriptionDBServerName,
+  SubscriptionDBName, RuleEngineDBServerName, RuleEngineDBName, BamDBServerName, BamDBName)
+VALUES ('BizTalk Group', @@SERVERNAME + '\BizTalk Server Administrators', @@SERVERNAME + '\BizTalk Server Operators', 'localhost', 'BizTalkDTADb',
+  'localhost', 'BizTalkMsgBoxDb', 'localhost', 'BizTalkRuleEngineDb', 'localhost', 'BAMPrimaryImport')
+INSERT INTO adm_Host (Name, HostType, NTGroupName, IsDefault) VALUES ('BizTalkServerApplication', 1, @@SERVERNAME + '\BizTalk Application Users', 1)
+INSERT INTO adm_Host (Name, HostType, NTGroupName, IsDefault) VALUES ('BizTalkServerIsolatedHost', 2, @@SERVERNAME + '\BizTalk Isolated Host Users', 0)
+INSERT INTO adm_Server (Name) VALUES (@@SERVERNAME)
+INSERT INTO adm_MessageBox (DBServerName, DBName, IsMasterMsgBox) VALUES ('localhost', 'BizTalkMsgBoxDb', 1)
+INSERT INTO adm_OtherDatabases (DefaultDatabaseName, DatabaseName, ServerName, BTSServerName) VALUES ('SSO', 'SSODB', 'localhost', @@SERVERNAME),
+  ('BAMPrimaryImport', 'BAMPrimaryImport', 'localhost', @@SERVERNAME)
 GO

@@ -730,7 +730,7 @@ namespace SqlServer.Lite
 
         X Now(bool utc)
         {
-            return new X(utc ? "strftime('%Y-%m-%d %H:%M:%f','now')" : "strftime('%Y-%m-%d %H:%M:%f','now','localtime')", Types.Of(SqlType.DateTime));
+            return new X("TS_CONVERT('datetime', " + (utc ? "strftime('%Y-%m-%d %H:%M:%f','now')" : "strftime('%Y-%m-%d %H:%M:%f','now','localtime')") + ", 0, 0)", Types.Of(SqlType.DateTime));
         }
 
         X Global(string name)

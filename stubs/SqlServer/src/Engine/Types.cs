@@ -1,6 +1,6 @@
 // Part of the stand-in for SQL Server (a host program with no build here): T-SQL types, the storage forms the SQLite files
-// keep (uniqueidentifier as lowercase text, dates as 'yyyy-MM-dd HH:mm:ss.fff', bit as 0/1, decimal as REAL), the .NET
-// values that result columns carry, and the conversions of CAST/CONVERT.
+// keep (uniqueidentifier as lowercase text, dates as 'yyyy-MM-dd HH:mm:ss.fff' with datetime in whole 1/300 s, bit as 0/1,
+// decimal as REAL), the .NET values that result columns carry, and the conversions of CAST/CONVERT.
 using System;
 using System.Globalization;
 using System.Text;
@@ -237,6 +237,7 @@ namespace SqlServer.Lite
                     {
                         DateTime d = vs != null ? ParseDate(vs, style) : AsDate(v);
                         if (t.Type == SqlType.Date) d = d.Date;
+                        if (t.Type == SqlType.DateTime) d = d.Date.AddMilliseconds(Math.Round(Math.Round(d.TimeOfDay.Ticks * 3 / 100000.0) * 10 / 3.0));   // whole 1/300 s
                         return DateToString(d);
                     }
                 case SqlType.Time: return (vs != null ? ParseDate(vs, style) : AsDate(v)).ToString("HH:mm:ss.fffffff", Inv);

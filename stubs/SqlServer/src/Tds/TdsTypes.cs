@@ -121,7 +121,7 @@ namespace SqlServer
                         : ((long)BitConverter.ToInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4)) / 10000m;
                 case SqlType.DateTime: case SqlType.SmallDateTime:
                     return b.Length == 4 ? Base1900.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2))
-                        : Base1900.AddDays(BitConverter.ToInt32(b, 0)).AddTicks(BitConverter.ToUInt32(b, 4) * 100000L / 3);
+                        : Base1900.AddDays(BitConverter.ToInt32(b, 0)).AddMilliseconds(Math.Round(BitConverter.ToUInt32(b, 4) * 10 / 3.0));   // 1/300 s, read to the millisecond as SQL Server shows it
                 case SqlType.Decimal:
                     return new decimal(BitConverter.ToInt32(b, 1), b.Length > 5 ? BitConverter.ToInt32(b, 5) : 0,
                         b.Length > 9 ? BitConverter.ToInt32(b, 9) : 0, b[0] == 0, (byte)scale);
