@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Net.Mime;
+using System.Text;
 using System.Threading;
 using System.Web;
 using System.Web.Hosting;
@@ -44,7 +46,21 @@ namespace RenreTro.Web.Host
             while (true)
             {
                 HttpListenerContext context = listener.GetContext();
-                ThreadPool.QueueUserWorkItem(_ => HttpRuntime.ProcessRequest(new ListenerWorkerRequest(context)));
+                // HttpListener answers a POST or PUT without a length itself (411); as under IIS, no application sees it.
+                if ((context.Request.HttpMethod == "POST" || context.Request.HttpMethod == "PUT")
+                    && context.Request.Headers["Content-Length"] == null && context.Request.Headers["Transfer-Encoding"] == null)
+                    continue;
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    var request = new ListenerWorkerRequest(context);
+                    if (request.Unreadable)
+                    {
+                        context.Response.StatusCode = 400;
+                        context.Response.Close();
+                    }
+                    else
+                        HttpRuntime.ProcessRequest(request);
+                });
             }
         }
     }
@@ -56,6 +72,7 @@ namespace RenreTro.Web.Host
         private readonly string filePath;
         private readonly string pathInfo;
         private readonly byte[] body;
+        private readonly string contentType;
         private readonly MemoryStream output = new MemoryStream();
 
         public ListenerWorkerRequest(HttpListenerContext context)
@@ -72,7 +89,29 @@ namespace RenreTro.Web.Host
                 context.Request.InputStream.CopyTo(buffer);
                 body = buffer.ToArray();
             }
+            // Mono's WCF throws where nothing catches it when it cannot read a request to a .svc (an empty JSON body, a
+            // missing or unknown Content-Type): that request is never answered, nor is any later one to the service.
+            // WCF under IIS reads an empty body as a message without body; Mono's reads an untyped body as raw, so an
+            // empty one goes on untyped. A body of a type that WCF cannot read gets 400 from the host.
+            contentType = context.Request.ContentType;
+            if (filePath.EndsWith(".svc", StringComparison.OrdinalIgnoreCase))
+            {
+                if (body.Length == 0)
+                    contentType = "application/octet-stream";
+                else
+                    try
+                    {
+                        Encoding.GetEncoding(new ContentType(contentType ?? string.Empty).CharSet ?? "utf-8");
+                    }
+                    catch (Exception e) when (e is ArgumentException || e is FormatException)
+                    {
+                        Unreadable = true;
+                    }
+            }
         }
+
+        /// <summary>A request to a service whose body WCF cannot read.</summary>
+        public bool Unreadable { get; }
 
         public override string GetUriPath() => context.Request.Url.AbsolutePath;
         public override string GetFilePath() => filePath;
@@ -89,7 +128,8 @@ namespace RenreTro.Web.Host
         public override int GetLocalPort() => context.Request.LocalEndPoint.Port;
         public override string GetServerName() => context.Request.Url.Host;
 
-        public override string GetKnownRequestHeader(int index) => context.Request.Headers[GetKnownRequestHeaderName(index)];
+        public override string GetKnownRequestHeader(int index) =>
+            index == HeaderContentType ? contentType : context.Request.Headers[GetKnownRequestHeaderName(index)];
         public override string GetUnknownRequestHeader(string name) => context.Request.Headers[name];
         public override string[][] GetUnknownRequestHeaders()
         {

@@ -36,7 +36,7 @@ namespace RenreTro.Tests
         }
 
         // The status and body of a GET (or a POST of body); null while the host is not listening.
-        private static Tuple<int, string> Request(string path, string user, string body, string soapAction = null)
+        private static Tuple<int, string> Request(string path, string user, string body, string soapAction = null, string contentType = "text/xml; charset=utf-8")
         {
             var request = (HttpWebRequest)WebRequest.Create(Host.Url + path);
             if (user != null)
@@ -46,9 +46,11 @@ namespace RenreTro.Tests
                 if (body != null)
                 {
                     request.Method = "POST";
-                    request.ContentType = "text/xml; charset=utf-8";
-                    request.Headers["SOAPAction"] = soapAction;
+                    request.ContentType = contentType;
+                    if (soapAction != null)
+                        request.Headers["SOAPAction"] = soapAction;
                     byte[] bytes = Encoding.UTF8.GetBytes(body);
+                    request.ContentLength = bytes.Length;
                     using (Stream stream = request.GetRequestStream())
                         stream.Write(bytes, 0, bytes.Length);
                 }
@@ -100,6 +102,34 @@ namespace RenreTro.Tests
 
             Assert.Equal(200, answer.Item1);
             Assert.Contains("<GetAllConfiguredEnvironmentsResponse xmlns=\"" + ns + "\"><GetAllConfiguredEnvironmentsResult", answer.Item2);
+        }
+
+        // As under IIS, an empty body is a message without body, so an operation without parameters answers it; a body
+        // of no type gets an error status; neither stops the service.
+        [Fact]
+        public void RestServiceAnswersAnEmptyBodyRefusesAnUntypedOneAndKeepsServing()
+        {
+            var onboarding = Request("/Services.REST/AdminService.svc/InitialOnboarding", null, "", contentType: "application/json");
+            Assert.Equal(200, onboarding.Item1);
+            Assert.True((bool)JObject.Parse(onboarding.Item2)["success"]);
+
+            Assert.Equal(400, Request("/Services.REST/AdminService.svc/InitialOnboarding", null, "{}", contentType: null).Item1);
+
+            var environments = Request("/Services.REST/AdminService.svc/GetAllConfiguredEnvironments", null, null);
+            Assert.Equal(200, environments.Item1);
+            Assert.True((bool)JObject.Parse(environments.Item2)["success"]);
+        }
+
+        // The rules engine's vocabulary is a JSON stream reply; here it carries the licence refusal.
+        [Fact]
+        public void RulesVocabularyAnswersJson()
+        {
+            var vocab = Request("/Services.REST/RulesEngineService.svc/GetVocab?environmentId=" + AddEnvironment(), null, null);
+
+            Assert.Equal(200, vocab.Item1);
+            JObject answer = JObject.Parse(vocab.Item2);
+            Assert.False((bool)answer["success"]);
+            Assert.Equal("Valid License Required.", (string)answer["errors"][0]["description"]);
         }
 
         // With no channel stored, the back end registers the default channels of the web app's Notifier folder (where

@@ -1,8 +1,10 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization.Json;
 using System.ServiceModel.Channels;
 using System.ServiceModel.Web;
 using System.Text;
+using System.Xml;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.Common.Database;
 using Newtonsoft.Json;
@@ -27,9 +29,12 @@ namespace Zalvofen.RenreTro.BusinessService.BRE
             var ms = new MemoryStream(new UTF8Encoding().GetBytes(jsonString));
             // Rewinding keeps the response reader starting from the first byte.
             ms.Position = 0;
-            // This needs an active WCF web operation context; outside a web request, Current is
-            // null.
-            return WebOperationContext.Current.CreateStreamResponse(ms, "application/json");
+            // The same reply as a stream response, built from members that Mono's WCF has too: the JSON
+            // body, written as JSON, with its content type.
+            var message = Message.CreateMessage(MessageVersion.None, null, JsonReaderWriterFactory.CreateJsonReader(ms, XmlDictionaryReaderQuotas.Max));
+            message.Properties.Add(WebBodyFormatMessageProperty.Name, new WebBodyFormatMessageProperty(WebContentFormat.Json));
+            message.Properties.Add(HttpResponseMessageProperty.Name, new HttpResponseMessageProperty { Headers = { ["Content-Type"] = "application/json" } });
+            return message;
         }
     }
 }
