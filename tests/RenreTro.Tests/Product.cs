@@ -45,15 +45,17 @@ namespace RenreTro.Tests
         internal static void SetGlobalProperty(string key, string value) =>
             Sql("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey=@p0; INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@p0,@p1)", key, value);
 
-        // The executing user as the business layer reads it (here the process user) becomes a super user once; the
-        // row stays, since other tests may run as it meanwhile (test classes run in parallel, hence the lock).
-        internal static void SignInAsSuperUser()
+        // The user (by default the executing user as the business layer reads it, here the process user) becomes a
+        // super user once; the row stays, since other tests may run as it meanwhile (test classes run in parallel, hence
+        // the lock). Returns the user's name, as a request to the web host names it.
+        internal static string SignInAsSuperUser(string user = null)
         {
-            string user = IdentityHelper.GetExecutingUser();
+            user = user ?? IdentityHelper.GetExecutingUser();
             lock (SuperUser)
                 Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
                     "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
                     IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+            return IdentityHelper.GetUserName(user);
         }
 
         // A member of the product's code (non-public and inherited ones too), static when target is a Type; null

@@ -15,6 +15,9 @@ namespace RenreTro.Tests
     // Services/*.svc (040's services on 032).
     public class WebHostTests : IClassFixture<WebHostTests.Host>
     {
+        // A local account that a service request names: the one the tests and the host run as.
+        private static readonly string Account = Environment.UserName;
+
         public class Host : IDisposable
         {
             public const string Url = "http://127.0.0.1:8391";
@@ -96,7 +99,7 @@ namespace RenreTro.Tests
         public void SoapServiceAnswersAnEnvelope()
         {
             const string ns = "http://www.vendor.example/renretro/services/1.0";
-            var answer = Request("/Services/AdminService.svc", null,
+            var answer = Request("/Services/AdminService.svc", Account,
                 "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><GetAllConfiguredEnvironments xmlns=\"" + ns + "\"/></s:Body></s:Envelope>",
                 "\"" + ns + "/AdminService/GetAllConfiguredEnvironments\"");
 
@@ -109,13 +112,13 @@ namespace RenreTro.Tests
         [Fact]
         public void RestServiceAnswersAnEmptyBodyRefusesAnUntypedOneAndKeepsServing()
         {
-            var onboarding = Request("/Services.REST/AdminService.svc/InitialOnboarding", null, "", contentType: "application/json");
+            var onboarding = Request("/Services.REST/AdminService.svc/InitialOnboarding", Account, "", contentType: "application/json");
             Assert.Equal(200, onboarding.Item1);
             Assert.True((bool)JObject.Parse(onboarding.Item2)["success"]);
 
-            Assert.Equal(400, Request("/Services.REST/AdminService.svc/InitialOnboarding", null, "{}", contentType: null).Item1);
+            Assert.Equal(400, Request("/Services.REST/AdminService.svc/InitialOnboarding", Account, "{}", contentType: null).Item1);
 
-            var environments = Request("/Services.REST/AdminService.svc/GetAllConfiguredEnvironments", null, null);
+            var environments = Request("/Services.REST/AdminService.svc/GetAllConfiguredEnvironments", Account, null);
             Assert.Equal(200, environments.Item1);
             Assert.True((bool)JObject.Parse(environments.Item2)["success"]);
         }
@@ -124,7 +127,7 @@ namespace RenreTro.Tests
         [Fact]
         public void RulesVocabularyAnswersJson()
         {
-            var vocab = Request("/Services.REST/RulesEngineService.svc/GetVocab?environmentId=" + AddEnvironment(), null, null);
+            var vocab = Request("/Services.REST/RulesEngineService.svc/GetVocab?environmentId=" + AddEnvironment(), Account, null);
 
             Assert.Equal(200, vocab.Item1);
             JObject answer = JObject.Parse(vocab.Item2);
@@ -132,15 +135,35 @@ namespace RenreTro.Tests
             Assert.Equal("Valid License Required.", (string)answer["errors"][0]["description"]);
         }
 
+        // As under IIS with Windows authentication (anonymous access off), a service answers a local account only, and
+        // its operations act as that caller: the business layer's identity lookups and ServiceSecurityContext name it.
+        [Fact]
+        public void ServicesActAsTheSignedInLocalAccount()
+        {
+            string user = SignInAsSuperUser("nobody"); // a local account on every Debian machine, not the host's user
+            string added = "admin" + Guid.NewGuid().ToString("N").Substring(0, 8);
+
+            Assert.Equal(401, Request("/Services.REST/AdminService.svc/GetCurrentUser", null, null).Item1);
+            Assert.Equal(401, Request("/Services.REST/AdminService.svc/GetCurrentUser", "no-such-account", null).Item1);
+            var current = Request("/Services.REST/AdminService.svc/GetCurrentUser", user, null);
+            Assert.Equal(user, (string)JObject.Parse(current.Item2)["currentUser"]);
+            var views = Request("/Services.REST/ActivityMonitoringService.svc/GetViews?environmentId=" + AddEnvironment(), user, null);
+            Assert.StartsWith("BAM is not configured", (string)JObject.Parse(views.Item2)["errors"][0]["description"]);
+            var maintained = Request("/Services.REST/AdminService.svc/MaintainAdminUser", user,
+                "{\"domainName\":\"\",\"isRole\":false,\"operation\":0,\"serviceBusIdentity\":\"\",\"userName\":\"" + added + "\"}", contentType: "application/json");
+            Assert.True((bool)JObject.Parse(maintained.Item2)["success"]);
+            Assert.Equal(user, Sql("SELECT CreatedBy FROM selvetro_admin_AdminUserOrRole WHERE UserOrRoleName=@p0", added));
+        }
+
         // With no channel stored, the back end registers the default channels of the web app's Notifier folder (where
         // 004's build puts the ServiceNow channel), with the schemas the channel gives, and lists them.
         [Fact]
         public void NotificationChannelsListTheServiceNowChannelRegisteredWithItsSchemas()
         {
-            SignInAsSuperUser();
+            string user = SignInAsSuperUser();
             Sql("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel");
 
-            var answer = Request("/Services.REST/AlertService.svc/GetNotificationChannels", null, null);
+            var answer = Request("/Services.REST/AlertService.svc/GetNotificationChannels", user, null);
 
             Assert.Equal(200, answer.Item1);
             JToken channel = JObject.Parse(answer.Item2)["notificationChannels"].Single(c => (string)c["dllName"] == "SELVETRO.Notifier.ServiceNowNotification.dll");
