@@ -154,7 +154,8 @@ namespace RenreTro.Tests
             var current = Request("/Services.REST/AdminService.svc/GetCurrentUser", user, null);
             Assert.Equal(user, (string)JObject.Parse(current.Item2)["currentUser"]);
             var views = Request("/Services.REST/ActivityMonitoringService.svc/GetViews?environmentId=" + AddEnvironment(), user, null);
-            Assert.StartsWith("BAM is not configured", (string)JObject.Parse(views.Item2)["errors"][0]["description"]);
+            // The caller is read before the business layer, which finds the group's BAM database and refuses unlicensed.
+            Assert.Equal("Valid License Required.", (string)JObject.Parse(views.Item2)["errors"][0]["description"]);
             var maintained = Request("/Services.REST/AdminService.svc/MaintainAdminUser", user,
                 "{\"domainName\":\"\",\"isRole\":false,\"operation\":0,\"serviceBusIdentity\":\"\",\"userName\":\"" + added + "\"}", contentType: "application/json");
             Assert.True((bool)JObject.Parse(maintained.Item2)["success"]);
