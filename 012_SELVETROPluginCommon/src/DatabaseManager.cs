@@ -118,7 +118,7 @@ namespace SELVETRO.Plugin.Common
 
         /// <summary>
         /// The SQL servers configured for the environment (stored as the serialized node list of the
-        /// additional monitoring sections); null when none is stored.
+        /// additional monitoring sections); empty when none is stored.
         /// </summary>
         public static List<string> GetSQLServerName(Guid environmentId)
         {
@@ -126,11 +126,11 @@ namespace SELVETRO.Plugin.Common
             cmd.Parameters.AddWithValue("@settingKey", CommaSeparatedSqlServersKey);
             cmd.Parameters.AddWithValue("@environmentId", environmentId);
             var value = new DatabaseAccessManager().ExecuteScalar(RenreTroConnectionString, cmd);
-            if (value == null || value == DBNull.Value) return null;
+            var serverNames = new List<string>();
+            if (value == null || value == DBNull.Value) return serverNames;
 
             var document = new XmlDocument();
             document.LoadXml((string)value);
-            var serverNames = new List<string>();
             foreach (XmlNode node in document.GetElementsByTagName("serverName"))
             {
                 serverNames.Add(node.InnerText);

@@ -55,8 +55,7 @@ namespace SELVETRO.PluginSqlServerAvailability
             }
 
             // If the environment returns no names and the stored config had none, SqlServers is
-            // still null here and this throws; a null name list also throws at the Contains call
-            // below.
+            // still null here and this throws.
             sQLServersAvailabilityMonitor.SqlServers.ForEach(sql =>
             {
                 // A server is orphaned when it is in the config but no longer reported by the

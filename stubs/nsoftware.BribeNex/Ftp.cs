@@ -1,7 +1,8 @@
 // Stand-in for nsoftware.BribeNex.Ftp (an outside FTP component): the log-on and folder listing the
 // FTP folder plug-in makes. It hands on to FluentFTP: Logon connects and logs in (FTPS implicit or
 // explicit when SSLStartMode says so; through a SOCKS4/SOCKS5 proxy or an HTTP CONNECT tunnel when
-// the firewall has a Host), ListDirectoryLong lists RemotePath into DirList.
+// the firewall has a Host), ListDirectoryLong changes into RemotePath (a missing folder answers the
+// server's error) and lists it into DirList.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -107,7 +108,11 @@ namespace nsoftware.BribeNex
 
         public void ListDirectoryLong()
         {
-            FtpListItem[] items = client.GetListing(RemotePath);
+            if (!string.IsNullOrEmpty(RemotePath))
+            {
+                client.SetWorkingDirectory(RemotePath);
+            }
+            FtpListItem[] items = client.GetListing();
             DirList.Clear();
             DirList.AddRange(items.Select(i => new DirEntry { FileName = i.Name, FileSize = Math.Max(i.Size, 0), IsDir = i.Type == FtpObjectType.Directory }));
         }

@@ -17,7 +17,7 @@ using SftpSizeSuffix = SELVETRO.Plugin.Folder.SFTP.Common.EntityObjects.Director
 
 namespace RenreTro.Tests
 {
-    // The folder plug-ins' status checks first read their polling interval from the product database (absent here), so these
+    // The folder plug-ins' status checks first read their polling interval from the product database, so most of these
     // tests run the checks through GetSerializedMonitorConfig, which the configuration screen calls and which needs no database.
     // FTP and SFTP read the servers tests/RenreTro.Tests/servers.sh starts (folder inbox: a1-a3.txt of 1 KB each, b.log of 2 KB).
     public class PluginFolderTests
@@ -114,6 +114,40 @@ namespace RenreTro.Tests
             Assert.Equal(MonitorStatus.Warning, status);
             Assert.Equal(3, checkedFolder.FileCount);
             Assert.Equal("5", checkedFolder.ThresholdConditions[1].ActualValue);
+        }
+
+        // A folder that is not on the server: changing into it answers the server's error, and the location is orphaned (a warning).
+        [Fact]
+        public void FtpReportsAMissingFolder()
+        {
+            var config = new MonitoringFTPList
+            {
+                new MonitoringFTP
+                {
+                    Id = Guid.NewGuid(), name = "Outbox", FtpServer = "127.0.0.1", FtpPort = 2121, FolderLocation = "no-such-folder", FileMask = "*.txt",
+                    FirewallType = "None", ConnectionTimeOut = 10, CanMonitor = true,
+                    ThresholdConditions = new FTPMonitorThresholdConditions
+                    {
+                        new FTPMonitorThresholdCondition
+                        {
+                            Id = Guid.NewGuid(), Metric = FTPMonitorThresholdMetric.FileCount, ThresholdOperator = FTPMonitorThresholdOperator.IsGreaterThan,
+                            ExpectedValue = "2", IssueType = IssueType.Warning, AdditionalCondition = new FTPMonitorAdditionalThresholdConditions()
+                        }
+                    }
+                }
+            };
+            IB360MonitorPlugin plugin = new FTPMonitoring();
+            bool removeMyConfig, isAutoCorrected;
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                MonitorGroupType.FileLocation, "Folders", "FTP", PluginDataFormat.Json, out removeMyConfig, new List<string>());
+
+            List<Issue> issues;
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.FileLocation, "Folders", "FTP", saved, out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Warning, status);
+            var issue = Assert.Single(issues);
+            Assert.Equal("Outbox", issue.ArtifactName);
+            Assert.Contains("Failed to change directory", issue.IssueDescription);
         }
 
         // sshd on 127.0.0.1:2222 (user renretro, password renretro). The SFTP monitor first lists the SFTP locations from the

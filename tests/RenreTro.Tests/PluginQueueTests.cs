@@ -1,10 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
 using SELVETRO.Common.EntityObjects.Plugin;
+using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Queues.IBMMQ;
 using SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects;
+using SELVETRO.Plugin.Queues.ServiceBus;
+using SELVETRO.Plugin.Queues.ServiceBus.Common.EntityObjects;
 using Xunit;
+using Zalvofen.RenreTro.Common.Database.Managers;
+using static RenreTro.Tests.Product;
+using BE = Zalvofen.RenreTro.BusinessService.EntityObjects;
 
 namespace RenreTro.Tests
 {
+    // With MonitorJobTests, which also puts plug-ins in the engine's "plugins" folder.
+    [Collection("Configured environments")]
     public class PluginQueueTests
     {
         // The IBM MQ check builds on 032's RenreTroAES; a queue manager that cannot be reached leaves the queue
@@ -19,6 +31,50 @@ namespace RenreTro.Tests
             Assert.True(queue.isOrphaned);
             Assert.Equal(MonitorStatus.Critical, queue.monitorStatus);
             Assert.Equal("Error: MQRC_Q_MGR_NOT_AVAILABLE", queue.monitorErrorDetails);
+        }
+
+        // The Service Bus queue config arrives with the connection string encrypted for the client and is saved for the
+        // server; the engine's PluginHandler finds the plug-in by its name in the "plugins" folder. The namespace cannot
+        // be reached (Azure is a host), so the queue is reported as orphaned, and again on the run from the stored config.
+        [Fact]
+        public void ServiceBusQueueStatusComesThroughTheEngine()
+        {
+            Assembly engine = Assembly.Load("Zalvofen.RenreTro.InfoTrack");
+            string plugins = Path.Combine(Path.GetDirectoryName(engine.Location), "plugins");
+            Directory.CreateDirectory(plugins);
+            string plugin = typeof(ServiceBusQueueMonitor).Assembly.Location;
+            File.Copy(plugin, Path.Combine(plugins, Path.GetFileName(plugin)), true);
+
+            var queues = new MonitoringServiceBusQueues
+            {
+                new MonitoringServiceBusQueue
+                {
+                    id = Guid.NewGuid(), name = "orders",
+                    connectionString = RenreTroAESClient.Encrypt("Endpoint=sb://orders.servicebus.windows.net/;SharedAccessKeyName=Root;SharedAccessKey=a2V5"),
+                    thresholdConditions = new ThresholdConditions
+                    {
+                        new ThresholdCondition { id = Guid.NewGuid(), metric = ThresholdMetric.ActiveCount, thresholdOperator = ThresholdOperator.IsGreaterThan,
+                            expectedValue = "10", IssueType = IssueType.Error, additionalCondition = new AdditionalThresholdConditions() }
+                    }
+                }
+            };
+            bool removeMyConfig;
+            string saved = new ServiceBusQueueMonitor().ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(queues, PluginDataFormat.Json),
+                MonitorGroupType.Queues, "Queues", "AzureServiceBusQueue", PluginDataFormat.Json, out removeMyConfig, new List<string>());
+
+            var environment = new BE.BizTalkEnvironmentSetting { id = PluginEnvironment.Id, name = "Test", mgmtDbName = "BizTalkMgmtDb", mgmtDbSqlInstanceName = "SQL01" };
+            object handler = Activator.CreateInstance(engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Common.PluginHandler"), true);
+            Guid alarm = Guid.NewGuid();
+            foreach (string config in new[] { saved, null })
+            {
+                var arguments = new object[] { alarm, environment, MonitorGroupType.Queues, "Queues", "AzureServiceBusQueue",
+                    config ?? MonitoringDb.GetAlertMonitorSerializedConfig(environment.id, alarm.ToString(), "Queues", "Queues", "AzureServiceBusQueue"), null, null, null };
+                Assert.Equal(MonitorStatus.Unknown, (MonitorStatus)Call(handler, "GetMonitorStatus", arguments));
+                Issue issue = Assert.Single((List<Issue>)arguments[6]);
+                Assert.Equal(IssueType.Warning, issue.IssueType);
+                Assert.Equal("orders", issue.ArtifactName);
+                Assert.Contains("sb://orders.servicebus.windows.net/ cannot be reached", issue.IssueDescription);
+            }
         }
     }
 }

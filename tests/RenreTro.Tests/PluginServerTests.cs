@@ -79,6 +79,29 @@ namespace RenreTro.Tests
             Assert.Equal(SqlAlertType.AllServersareDown, read.AlertType);
         }
 
+        // A new environment stores no SQL server list: a monitored server of the saved config is not in it, so it is orphaned
+        // (a warning), and is not probed.
+        [Fact]
+        public void SqlServerAvailabilityReportsAServerTheNewEnvironmentLacks()
+        {
+            IB360MonitorPlugin plugin = new SqlServerAvailability();
+            var config = new SQLServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = SqlProtocolType.Telnet, AlertType = SqlAlertType.AnyServer,
+                SqlServers = new List<SqlServerEntity> { new SqlServerEntity { ServerName = "SQL01", IsMonitoringRequired = true } }
+            };
+            bool removeMyConfig, isAutoCorrected;
+            var saved = plugin.ManageSerializedMonitorConfig(PluginEnvironment, null, MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json),
+                MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability", PluginDataFormat.Json, out removeMyConfig, new List<string>());
+
+            List<Issue> issues;
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability", saved,
+                out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Warning, status);
+            Assert.Equal("The Server SQL01 does Not Exist in the Environment", Assert.Single(issues).IssueDescription);
+        }
+
         // The data file of a database on the instance has a size: more than 0 KB is reported, more than 1 GB is not.
         [Fact]
         public void DatabaseSizeReportsTheSizeOfADatabase()
