@@ -38,6 +38,7 @@ namespace Zalvofen.BizTalkNoS.Addin
             twucassemblyrefletor reflectorWindow = (twucassemblyrefletor)window;
             reflectorWindow.caption = individual ? "[Jackhammering - " + selectedArtifact + "]" : "[Jackhammering]";
             reflectorWindow.appObject = ApplicationObject;
+            SolutionHelperObject.appObject = ApplicationObject;
             reflectorWindow.solhp = SolutionHelperObject;
             reflectorWindow.artHp = new ArtifactsHelper();
             reflectorWindow.selectedArtifact = selectedArtifact;

@@ -1,5 +1,6 @@
 using System;
 using System.CodeDom.Compiler;
+using System.Data.SqlClient;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -64,5 +65,94 @@ public class AddinTests
         Assert.Contains("<a:LicenseCode>A&amp;B&lt;C&gt;</a:LicenseCode>", xml);
         Assert.Contains("<a:ProductLicenseType>NoS</a:ProductLicenseType>", xml);
         Assert.Throws<ArgumentOutOfRangeException>(() => Call(gateway, "GatewayLicenseActivationDeactivationRequest", LicenseAction.Unknown, request));
+    }
+
+    [Fact]
+    public void Solution_file_kinds_are_the_kinds_the_reports_pipeline_tests_and_reflector_compare()
+    {
+        var solution = new SolutionHelper();
+
+        Assert.Equal(ArtifactType.Orchestration, solution.getArtifactType("Process.odx"));
+        Assert.Equal(new[] { ArtifactType.Map, ArtifactType.Transform, ArtifactType.ADF }, Enumerable.Repeat(solution.getArtifactType("OrderToInvoice.btm"), 3).ToArray());
+        Assert.Equal(new[] { ArtifactType.Schema, ArtifactType.SchemaAny }, Enumerable.Repeat(solution.getArtifactType("Order.xsd"), 2).ToArray());
+        Assert.Equal(new[] { ArtifactType.Pipeline, ArtifactType.BTSPipeline }, Enumerable.Repeat(solution.getArtifactType("ReceiveOrder.btp"), 2).ToArray());
+    }
+
+    // An application deployed on the stand-in's management database: a map from Order to Invoice, a receive port whose
+    // location has a receive pipeline, whose own send pipeline is set and which maps what it receives, bound to an
+    // orchestration's logical port, and a send port that maps what it sends through its primary transport.
+    private static string Deploy(string app)
+    {
+        SqlOn("BizTalkMgmtDb", @"INSERT INTO bts_application (nvcName) VALUES (@p0);
+            INSERT INTO bts_item (FullName) VALUES (@p0 + '.OrderToInvoice');
+            INSERT INTO bt_MapSpec (itemid, indoc_docspec_name, outdoc_docspec_name) VALUES ((SELECT id FROM bts_item WHERE FullName = @p0 + '.OrderToInvoice'), @p0 + '.Order', @p0 + '.Invoice');
+            INSERT INTO bts_pipeline (Name) VALUES (@p0 + '.ReceiveOrder'), (@p0 + '.SendInvoice');
+            INSERT INTO bts_receiveport (nvcName, nApplicationID, nSendPipelineId) VALUES (@p0 + 'In', (SELECT nID FROM bts_application WHERE nvcName = @p0), (SELECT Id FROM bts_pipeline WHERE Name = @p0 + '.SendInvoice'));
+            INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, InboundTransportURL, ReceivePipelineId) VALUES (@p0 + 'Folder', (SELECT nID FROM bts_receiveport WHERE nvcName = @p0 + 'In'), 'C:\In\*.xml', (SELECT Id FROM bts_pipeline WHERE Name = @p0 + '.ReceiveOrder'));
+            INSERT INTO bts_receiveport_transform (nReceivePortID, uidTransformGUID) VALUES ((SELECT nID FROM bts_receiveport WHERE nvcName = @p0 + 'In'), (SELECT id FROM bt_MapSpec WHERE indoc_docspec_name = @p0 + '.Order'));
+            INSERT INTO bts_orchestration (nvcFullName) VALUES (@p0 + '.Process');
+            INSERT INTO bts_orchestration_port (nOrchestrationID, nvcName, nBindingOption) VALUES ((SELECT nID FROM bts_orchestration WHERE nvcFullName = @p0 + '.Process'), 'ReceiveOrder', 1);
+            INSERT INTO bts_orchestration_port_binding (nOrcPortID, nReceivePortID) VALUES ((SELECT p.nID FROM bts_orchestration_port p JOIN bts_orchestration o ON o.nID = p.nOrchestrationID WHERE o.nvcFullName = @p0 + '.Process'), (SELECT nID FROM bts_receiveport WHERE nvcName = @p0 + 'In'));
+            INSERT INTO bts_sendport (nvcName, nApplicationID, nSendPipelineID) VALUES (@p0 + 'Out', (SELECT nID FROM bts_application WHERE nvcName = @p0), (SELECT Id FROM bts_pipeline WHERE Name = @p0 + '.SendInvoice'));
+            INSERT INTO bts_sendport_transport (nSendPortID, bIsPrimary, nvcAddress) VALUES ((SELECT nID FROM bts_sendport WHERE nvcName = @p0 + 'Out'), 1, 'C:\Out\%MessageID%.xml');
+            INSERT INTO bts_sendport_transform (nSendPortID, uidTransformGUID, bReceive) VALUES ((SELECT nID FROM bts_sendport WHERE nvcName = @p0 + 'Out'), (SELECT id FROM bt_MapSpec WHERE indoc_docspec_name = @p0 + '.Order'), 0)", app);
+        return app;
+    }
+
+    private static SqlConnection OpenManagementDatabase()
+    {
+        var connection = new SqlConnection((string)Call(Addin.GetType("Zalvofen.BizTalkNoS.Addin.GlobalHelper"), "GetBTSSQLConnection", "localhost", "BizTalkMgmtDb"));
+        connection.Open();
+        return connection;
+    }
+
+    // The artifact report of a map, and of the schema it reads (which the orchestration bound to the receive port uses), lists
+    // the ports that use them, as the report's SQL reads them.
+    [Fact]
+    public void Artifact_report_lists_the_ports_that_use_a_map_or_its_schema()
+    {
+        string app = Deploy("Orders" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        string map = Path.Combine(Path.GetTempPath(), app + ".OrderToInvoice.btm"), schema = Path.ChangeExtension(map, ".xsd");
+        File.WriteAllText(map, "<mapsource />");
+        File.WriteAllText(schema, "<xs:schema xmlns:xs=\"http://www.w3.org/2001/XMLSchema\" />");
+        using (SqlConnection conn1 = OpenManagementDatabase(), conn2 = OpenManagementDatabase())
+        {
+            var solution = new SolutionHelper();
+            solution.listitemHierarchy.Add(new ItemHierarchy { itemTNFather = app + ".Process", itemTNChild = app + ".Order" });
+            var report = new MetricsAndReportsArtifacts(app, solution, conn1, conn2);
+
+            string mapReport = (string)Call(report, "loadArtifactMetrics", app + ".OrderToInvoice", ArtifactType.Map, "Transform ", map, null);
+            string schemaReport = (string)Call(report, "loadArtifactMetrics", app + ".Order", ArtifactType.Schema, "Schema ", schema, null);
+
+            foreach (string html in new[] { mapReport, schemaReport })
+                foreach (string value in new[] { app + "In", app + "Folder", @"C:\In\*.xml", app + ".ReceiveOrder", app + ".SendInvoice", app + "Out", "Outbound", @"C:\Out\%MessageID%.xml", app + ".Invoice" })
+                    Assert.Contains(value, html);
+        }
+    }
+
+    // The critical dependencies report reads the ports, maps, documents and pipelines of the other applications.
+    [Fact]
+    public void Critical_dependency_texts_return_the_ports_of_other_applications()
+    {
+        string app = Deploy("Billing" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        Type resources = Addin.GetType("Zalvofen.BizTalkNoS.Addin.Properties.Resources");
+        using (SqlConnection connection = OpenManagementDatabase())
+        {
+            foreach (string text in new[] { "CriticalDEPReceivePorts", "CriticalDEPSendPorts" })
+            {
+                string sql = ((string)resources.GetProperty(text, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Replace("[APPLICATION]", "SAMPLE_DEMO_APPLICATION");
+                using (var reader = new SqlCommand(sql, connection).ExecuteReader())
+                {
+                    var rows = new System.Collections.Generic.List<string>();
+                    while (reader.Read())
+                        if (reader["ApplicationName"].ToString() == app)
+                            rows.Add(string.Join("|", new[] { "MapName", "InDoc", "OutDoc", "ReceivePipeline", "SendPipeline" }.Select(c => reader[c]))
+                                + "|" + (text == "CriticalDEPReceivePorts" ? reader["ReceivePortName"] + "|" + reader["ReceiveLocationName"] : reader["SendPortName"]));
+                    Assert.Equal(new[] { text == "CriticalDEPReceivePorts"
+                        ? app + ".OrderToInvoice|" + app + ".Order|" + app + ".Invoice|" + app + ".ReceiveOrder|" + app + ".SendInvoice|" + app + "In|" + app + "Folder"
+                        : app + ".OrderToInvoice|" + app + ".Order|" + app + ".Invoice||" + app + ".SendInvoice|" + app + "Out" }, rows);
+                }
+            }
+        }
     }
 }

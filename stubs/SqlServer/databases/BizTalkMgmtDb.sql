@@ -29,12 +29,12 @@ CREATE TABLE bts_item (id int IDENTITY(1,1) PRIMARY KEY, AssemblyId int, FullNam
 CREATE TABLE bts_orchestration (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueidentifier NOT NULL DEFAULT NEWID(), nItemID int, nAssemblyID int,
   nvcFullName nvarchar(256), nOrchestrationStatus int NOT NULL DEFAULT 1, nAdminHostID int, dtModified datetime NOT NULL DEFAULT GETDATE())
 CREATE TABLE bts_porttype (nID int IDENTITY(1,1) PRIMARY KEY)
-CREATE TABLE bts_orchestration_port (nID int IDENTITY(1,1) PRIMARY KEY, nOrchestrationID int, nPortTypeID int, nPolarity int, nvcName nvarchar(256))
+CREATE TABLE bts_orchestration_port (nID int IDENTITY(1,1) PRIMARY KEY, nOrchestrationID int, nPortTypeID int, nPolarity int, nvcName nvarchar(256), nBindingOption int)
 CREATE TABLE bts_orchestration_port_binding (nOrcPortID int, nReceivePortID int, nSendPortID int)
 CREATE TABLE bts_pipeline (Id int IDENTITY(1,1) PRIMARY KEY, PipelineID uniqueidentifier NOT NULL DEFAULT NEWID(), Name nvarchar(256), nAssemblyID int)
 CREATE TABLE bts_receiveport (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueidentifier NOT NULL DEFAULT NEWID(), nvcName nvarchar(256) NOT NULL,
   nvcDescription nvarchar(1024), bTwoWay bit NOT NULL DEFAULT 0, nApplicationID int, nTracking int NOT NULL DEFAULT 0,
-  DateModified datetime NOT NULL DEFAULT GETDATE())
+  DateModified datetime NOT NULL DEFAULT GETDATE(), nSendPipelineId int)
 CREATE TABLE bts_sendport (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueidentifier NOT NULL DEFAULT NEWID(), nvcName nvarchar(256) NOT NULL,
   nvcDescription nvarchar(1024), bTwoWay bit NOT NULL DEFAULT 0, bDynamic bit NOT NULL DEFAULT 0, nPortStatus int NOT NULL DEFAULT 1, nApplicationID int,
   nTracking int NOT NULL DEFAULT 0, nSendPipelineID int, nReceivePipelineID int, nvcSendPipelineData ntext, nvcReceivePipelineData ntext, nvcFilter ntext,
@@ -85,4 +85,9 @@ INSERT INTO adm_Server (Name) VALUES (@@SERVERNAME)
 INSERT INTO adm_MessageBox (DBServerName, DBName, IsMasterMsgBox) VALUES ('localhost', 'BizTalkMsgBoxDb', 1)
 INSERT INTO adm_OtherDatabases (DefaultDatabaseName, DatabaseName, ServerName, BTSServerName) VALUES ('SSO', 'SSODB', 'localhost', @@SERVERNAME),
   ('BAMPrimaryImport', 'BAMPrimaryImport', 'localhost', @@SERVERNAME)
+GO
+-- The maps of a port (uidTransformGUID is the map's bt_MapSpec.id) and their direction: bReceive 1 for a map on what the port
+-- receives, 0 for one on what it sends.
+CREATE TABLE bts_receiveport_transform (nReceivePortID int, uidTransformGUID int, bReceive bit NOT NULL DEFAULT 1)
+CREATE TABLE bts_sendport_transform (nSendPortID int, uidTransformGUID int, bReceive bit NOT NULL DEFAULT 0)
 GO
