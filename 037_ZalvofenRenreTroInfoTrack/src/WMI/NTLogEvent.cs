@@ -19,12 +19,22 @@ namespace Zalvofen.RenreTro.InfoTrack.WMI.Management
 
         public string CategoryString => (string)curObj["CategoryString"];
         public ushort EventCode => Convert.ToUInt16(curObj["EventCode"]);
-        public byte EventType => Convert.ToByte(curObj["EventType"]);
+        public EventTypeValues EventType => (EventTypeValues)Convert.ToByte(curObj["EventType"]);
         public string Message => (string)curObj["Message"];
         public uint RecordNumber => Convert.ToUInt32(curObj["RecordNumber"]);
         public string SourceName => (string)curObj["SourceName"];
         public DateTime TimeWritten => ManagementDateTimeConverter.ToDateTime((string)curObj["TimeWritten"]);
         public string User => (string)curObj["User"];
+
+        // Win32_NTLogEvent.EventType's values, named as the event log data is read back (AEVDb).
+        public enum EventTypeValues
+        {
+            Error = 1,
+            Warning = 2,
+            Information = 3,
+            Security_Audit_Success = 4,
+            Security_Audit_Failure = 5
+        }
 
         public static NTLogEventCollection GetInstances(ManagementScope mgmtScope, string condition)
         {

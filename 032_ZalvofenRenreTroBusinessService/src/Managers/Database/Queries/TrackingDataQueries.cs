@@ -11,7 +11,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
     /// <summary>
     /// Searches the tracking (DTA) database: tracked service instances (dtav_ServiceFacts), tracked message
     /// events (dtav_MessageFacts) and the value lists of their fields. Filter members are the names of
-    /// TrackingServiceInstPropertyName and TrackingMessageEventPropertyName.
+    /// TrackingServiceInstPropertyName and TrackingMessageEventPropertyName, and the aliases "Start Time" and "End Time" of the
+    /// time window that the data monitor adds.
     /// </summary>
     public class TrackingDataQueries
     {
@@ -30,7 +31,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
             { TrackingServiceInstPropertyName.ErrorDescription, "[ServiceInstance/ErrorInfo]" },
             { TrackingServiceInstPropertyName.ServiceInstanceID, "[ServiceInstance/InstanceID]" },
             { TrackingServiceInstPropertyName.StartTime, "[ServiceInstance/StartTime]" },
-            { TrackingServiceInstPropertyName.EndTime, "[ServiceInstance/EndTime]" }
+            { TrackingServiceInstPropertyName.EndTime, "[ServiceInstance/EndTime]" },
+            { TrackingServiceInstPropertyAlias.StartTime, "[ServiceInstance/StartTime]" },
+            { TrackingServiceInstPropertyAlias.EndTime, "[ServiceInstance/EndTime]" }
         };
 
         private static readonly Dictionary<string, string> MessageEventColumns = new Dictionary<string, string>
