@@ -168,6 +168,14 @@ namespace RenreTro.Web.Host
 
         public override void SendResponseFromMemory(byte[] data, int length) => output.Write(data, 0, length);
 
+        // A static file of the folder (ASP.NET's static file handler sends it so), from offset on: length bytes, or all
+        // when the length is not given.
+        public override void SendResponseFromFile(string filename, long offset, long length)
+        {
+            byte[] data = File.ReadAllBytes(filename);
+            output.Write(data, (int)offset, (int)(length < 0 ? data.Length - offset : length));
+        }
+
         public override void FlushResponse(bool finalFlush) { }
 
         public override void EndOfRequest()

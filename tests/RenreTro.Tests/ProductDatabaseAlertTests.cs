@@ -112,5 +112,21 @@ namespace RenreTro.Tests
                 .ExecuteScalar(Zalvofen.RenreTro.Common.Database.DatabaseAccessManager.RenreTroConnectionString, "SELECT Name FROM selvetro_alert_NoSuchTable"));
             Assert.Equal(208, error.Number);
         }
+
+        // A query that only reads and runs is valid, whatever it returns (AlertService ValidateDatabaseQuery); one the
+        // server cannot run is refused with the server's error.
+        [Fact]
+        public void DatabaseQueryThatRunsIsValidAndOneNamingAMissingTableIsRefusedWithItsError()
+        {
+            SignInAsSuperUser();
+            Func<string, AlertServiceResponse> validate = query => Zalvofen.RenreTro.BusinessService.Main.AlertBusinessService.ValidateDatabaseQuery(
+                new DatabaseQuery { sqlInstanceName = "localhost", sqlDatabaseName = "RenreTro", sqlQuery = query });
+
+            Assert.True(validate("SELECT 1").success);
+            Assert.True(validate("SELECT Title FROM selvetro_kb_Article WHERE 1=0").success);
+            var refused = validate("SELECT Name FROM selvetro_alert_NoSuchTable");
+            Assert.False(refused.success);
+            Assert.Contains("Invalid object name 'selvetro_alert_NoSuchTable'.", refused.errors[0].description);
+        }
     }
 }

@@ -178,5 +178,25 @@ namespace RenreTro.Tests
             Assert.Contains("\"ServiceNowUrl\"", (string)channel["serializedGlobalPropertySchema"]);
             Assert.Contains("\"Impact\"", (string)channel["serializedAlarmPropertiesSchema"]);
         }
+
+        // AnalyticsDataService UploadFile stores a custom widget in the web app's images folder, which serves it.
+        [Fact]
+        public void UploadedWidgetIsStoredInTheImagesFolderAndServedFromIt()
+        {
+            string name = "widget-" + Guid.NewGuid().ToString("N") + ".svg";
+            string stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb/images/custom-widgets", name);
+            try
+            {
+                var upload = Request("/Services.REST/AnalyticsDataService.svc/UploadFile?fileName=" + name + "&filePath=CustomWidgets", Account, "<svg/>", contentType: "application/octet-stream");
+
+                Assert.True((bool)JObject.Parse(upload.Item2)["success"]);
+                Assert.Equal("<svg/>", File.ReadAllText(stored));
+                Assert.Equal(Tuple.Create(200, "<svg/>"), Request("/images/custom-widgets/" + name, Account, null));
+            }
+            finally
+            {
+                File.Delete(stored);
+            }
+        }
     }
 }

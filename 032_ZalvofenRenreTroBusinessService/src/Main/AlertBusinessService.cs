@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Net;
 using System.Net.Mail;
@@ -291,15 +292,23 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         }
 
         /// <summary>
-        /// Checks that the query only reads, then runs it once against its instance and database.
+        /// Checks that the query only reads, then runs it once against its instance and database: a query that runs is
+        /// valid, whatever it returns; the error is its failure.
         /// </summary>
         public static AlertServiceResponse ValidateDatabaseQuery(DatabaseQuery databaseQuery)
         {
             ApiSecurityHelper.ValidateApiOperationAuthorization(null, AlertServiceOperation.ValidateDatabaseQuery);
             string errorMessage = B360Database.MonitoringDb.CustomSQLQueryValidation(databaseQuery.sqlQuery);
             if (string.IsNullOrEmpty(errorMessage))
-                errorMessage = B360Database.MonitoringDb.ExecuteSQLQuery(databaseQuery.sqlInstanceName, databaseQuery.sqlDatabaseName,
-                    databaseQuery.authenticationMode, databaseQuery.userName, databaseQuery.password, databaseQuery.sqlQuery);
+                try
+                {
+                    B360Database.MonitoringDb.ExecuteSQLQuery(databaseQuery.sqlInstanceName, databaseQuery.sqlDatabaseName,
+                        databaseQuery.authenticationMode, databaseQuery.userName, databaseQuery.password, databaseQuery.sqlQuery);
+                }
+                catch (SqlException ex)
+                {
+                    errorMessage = ex.Message;
+                }
             if (!string.IsNullOrEmpty(errorMessage))
                 return new AlertServiceResponse { success = false, errors = ErrorsWarningsHelper.CreateBaseErrors(errorMessage) };
             return new AlertServiceResponse { success = true };

@@ -104,12 +104,13 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
         /// <returns></returns>
         public static AdminServiceResponse UpdateKnowledgebaseArticle(UpdateKnowledgebaseArticleRequest request)
         {
-            // Only the article, operation, source id and source type are copied into a new
+            // The article, its id, operation, source id and source type are copied into a new
             // request. Tag values are copied only when present, so a null tag list is left at the
             // new request's default.
             UpdateKnowledgebaseArticleRequest updateKnowledgebaseArticleRequest = new UpdateKnowledgebaseArticleRequest 
             {
                 article = request.article,
+                articleId = request.articleId,
                 operation = request.operation,
                 sourceId = request.sourceId,
                 sourceType = request.sourceType

@@ -309,7 +309,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 constring = dbm.ConstructConnectionString(dbServer, db, userName, password);
             }
             var result = dbm.ExecuteScalar(constring, queryString);
-            return result.ToString();
+            return Convert.ToString(result);
         }
 
         public static List<AuditHelper.AlertMonitoringData> GetAlertMonitoringData(BizTalkEnvironmentSetting environment, string alarmId)
