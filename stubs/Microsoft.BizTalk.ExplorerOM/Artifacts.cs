@@ -1,5 +1,6 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.ExplorerOM): the artifacts of the
-// catalog, with the members the code reads and the settings it changes (status, enabling, tracking).
+// catalog, with the members the code reads and the settings it changes (status, enabling, tracking),
+// each with the management database row that SaveChanges writes it to (Id).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -28,7 +29,18 @@ namespace Microsoft.BizTalk.ExplorerOM
         public bool IsDefaultApplication { get; set; }
         public bool IsSystem { get; set; }
 
-        public Status Status { get; set; }
+        /// <summary>Started when all its orchestrations, send ports and groups are started and its receive locations enabled.</summary>
+        public Status Status
+        {
+            get
+            {
+                var started = Orchestrations.Select(o => o.Status == OrchestrationStatus.Started)
+                    .Concat(SendPorts.Select(p => p.Status == PortStatus.Started))
+                    .Concat(SendPortGroups.Select(g => g.Status == PortStatus.Started))
+                    .Concat(ReceivePorts.SelectMany(p => p.ReceiveLocations).Select(l => l.Enable)).ToList();
+                return started.Count == 0 ? Status.NotApplicable : started.All(s => s) ? Status.Started : started.Any(s => s) ? Status.PartiallyStarted : Status.Stopped;
+            }
+        }
 
         public ApplicationCollection References { get; }
         public ApplicationCollection BackReferences { get; }
@@ -84,6 +96,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public BtsAssembly BtsAssembly { get; internal set; }
         public Application Application => BtsAssembly?.Application;
         internal CatalogStore Store => Application?.Store;
+        internal object Id { get; set; }
 
         public string FullName { get; set; }
         public string Description { get; set; }
@@ -109,13 +122,17 @@ namespace Microsoft.BizTalk.ExplorerOM
         public OrchestrationStatus Status
         {
             get { return status.Value; }
-            set { status.Set(value, Store); }
+            set
+            {
+                status.Set(value, Store, "UPDATE bts_orchestration SET nOrchestrationStatus=@v WHERE nID=@id", Id,
+                    value == OrchestrationStatus.Started ? 4 : value == OrchestrationStatus.Enlisted ? 3 : Host == null ? 1 : 2);
+            }
         }
 
         public OrchestrationTrackingTypes Tracking
         {
             get { return tracking.Value; }
-            set { tracking.Set(value, Store); }
+            set { tracking.Set(value, Store, "UPDATE bts_orchestration SET nTracking=@v WHERE nID=@id", Id, (int)value); }
         }
     }
 
@@ -140,7 +157,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public bool AlwaysTrackAllProperties
         {
             get { return alwaysTrackAllProperties.Value; }
-            set { alwaysTrackAllProperties.Set(value, Store); }
+            set { alwaysTrackAllProperties.Set(value, Store, "UPDATE bt_DocumentSpec SET is_tracked=@v WHERE id=@id", Id, value); }
         }
 
         public string[] TrackedPropertyNames => trackedPropertyNames.Value;
@@ -171,7 +188,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public PipelineTrackingTypes Tracking
         {
             get { return tracking.Value; }
-            set { tracking.Set(value, Store); }
+            set { tracking.Set(value, Store, "UPDATE bts_pipeline SET nTracking=@v WHERE Id=@id", Id, (int)value); }
         }
     }
 
@@ -245,6 +262,7 @@ namespace Microsoft.BizTalk.ExplorerOM
 
         public Application Application { get; internal set; }
         internal CatalogStore Store => Application?.Store;
+        internal object Id { get; set; }
 
         public string Name { get; set; }
         public string Description { get; set; }
@@ -266,13 +284,13 @@ namespace Microsoft.BizTalk.ExplorerOM
         public PortStatus Status
         {
             get { return status.Value; }
-            set { status.Set(value, Store); }
+            set { status.Set(value, Store, "UPDATE bts_sendport SET nPortStatus=@v WHERE nID=@id", Id, (int)value + 1); }
         }
 
         public TrackingTypes Tracking
         {
             get { return tracking.Value; }
-            set { tracking.Set(value, Store); }
+            set { tracking.Set(value, Store, "UPDATE bts_sendport SET nTracking=@v WHERE nID=@id", Id, (int)value); }
         }
 
         string IArtifact.Key => Name;
@@ -289,6 +307,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         }
 
         internal Application Application { get; set; }
+        internal object Id { get; set; }
 
         public string Name { get; set; }
         public string Description { get; set; }
@@ -298,7 +317,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public PortStatus Status
         {
             get { return status.Value; }
-            set { status.Set(value, Application?.Store); }
+            set { status.Set(value, Application?.Store, "UPDATE bts_sendportgroup SET nPortStatus=@v WHERE nID=@id", Id, (int)value + 1); }
         }
 
         string IArtifact.Key => Name;
@@ -317,6 +336,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         }
 
         public Application Application { get; internal set; }
+        internal object Id { get; set; }
 
         public string Name { get; set; }
         public string Description { get; set; }
@@ -330,7 +350,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public TrackingTypes Tracking
         {
             get { return tracking.Value; }
-            set { tracking.Set(value, Application?.Store); }
+            set { tracking.Set(value, Application?.Store, "UPDATE bts_receiveport SET nTracking=@v WHERE nID=@id", Id, (int)value); }
         }
 
         string IArtifact.Key => Name;
@@ -342,6 +362,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         private readonly Setting<bool> enable = new Setting<bool>();
 
         public ReceivePort ReceivePort { get; internal set; }
+        internal object Id { get; set; }
 
         public string Name { get; set; }
         public string Address { get; set; }
@@ -361,7 +382,7 @@ namespace Microsoft.BizTalk.ExplorerOM
         public bool Enable
         {
             get { return enable.Value; }
-            set { enable.Set(value, ReceivePort?.Application?.Store); }
+            set { enable.Set(value, ReceivePort?.Application?.Store, "UPDATE adm_ReceiveLocation SET Disabled=@v WHERE Id=@id", Id, !value); }
         }
 
         string IArtifact.Key => Name;

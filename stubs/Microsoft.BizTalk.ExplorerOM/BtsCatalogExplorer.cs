@@ -1,23 +1,22 @@
-// Stand-in for the integration server's SDK (Microsoft.BizTalk.ExplorerOM): the catalog of one
-// management database. It reads no database: each connection string has one catalog held in memory,
-// which every explorer opened with that connection string shares. Changes made through an explorer
-// to an artifact already in the catalog wait until SaveChanges (DiscardChanges drops them).
+// Stand-in for the integration server's SDK (Microsoft.BizTalk.ExplorerOM): the catalog of the
+// management database that ConnectionString names. An explorer reads the catalog from that database's
+// tables when it is first asked for it (CatalogReader); changes made through it wait until SaveChanges,
+// which writes them to their rows in one transaction (DiscardChanges drops them).
 using System;
 using System.Collections.Generic;
+using System.Data.SqlClient;
 using System.Linq;
 
 namespace Microsoft.BizTalk.ExplorerOM
 {
     public class BtsCatalogExplorer : IDisposable
     {
-        private static readonly Dictionary<string, CatalogStore> Stores = new Dictionary<string, CatalogStore>();
-
-        private CatalogStore store = StoreFor(string.Empty);
+        private CatalogStore store = new CatalogStore(string.Empty);
 
         public string ConnectionString
         {
             get { return store.ConnectionString; }
-            set { store = StoreFor(value ?? string.Empty); }
+            set { store = new CatalogStore(value ?? string.Empty); }
         }
 
         public ApplicationCollection Applications => store.Applications;
@@ -49,36 +48,22 @@ namespace Microsoft.BizTalk.ExplorerOM
         public void Dispose()
         {
         }
-
-        private static CatalogStore StoreFor(string connectionString)
-        {
-            lock (Stores)
-            {
-                CatalogStore found;
-                if (!Stores.TryGetValue(connectionString, out found))
-                {
-                    found = new CatalogStore(connectionString);
-                    Stores.Add(connectionString, found);
-                }
-                return found;
-            }
-        }
     }
 
-    /// <summary>The in-memory catalog of one management database and its unsaved changes.</summary>
+    /// <summary>The catalog an explorer read from its management database, and its unsaved changes.</summary>
     internal sealed class CatalogStore
     {
         private readonly List<IPendingChange> pending = new List<IPendingChange>();
+        private ApplicationCollection applications;
 
         internal CatalogStore(string connectionString)
         {
             ConnectionString = connectionString;
-            Applications = new ApplicationCollection(this);
         }
 
         internal string ConnectionString { get; }
 
-        internal ApplicationCollection Applications { get; }
+        internal ApplicationCollection Applications => applications ?? (applications = CatalogReader.Read(this));
 
         internal void Track(IPendingChange change)
         {
@@ -87,7 +72,21 @@ namespace Microsoft.BizTalk.ExplorerOM
 
         internal void Commit()
         {
-            lock (pending) { pending.ForEach(p => p.Commit()); pending.Clear(); }
+            lock (pending)
+            {
+                if (pending.Count == 0) return;
+                using (var connection = new SqlConnection(ConnectionString))
+                {
+                    connection.Open();
+                    using (var transaction = connection.BeginTransaction())
+                    {
+                        pending.ForEach(p => p.Write(connection, transaction));
+                        transaction.Commit();
+                    }
+                }
+                pending.ForEach(p => p.Commit());
+                pending.Clear();
+            }
         }
 
         internal void Discard()
@@ -98,28 +97,46 @@ namespace Microsoft.BizTalk.ExplorerOM
 
     internal interface IPendingChange
     {
+        void Write(SqlConnection connection, SqlTransaction transaction);
         void Commit();
         void Discard();
     }
 
     /// <summary>
     /// A setting that the code changes. Outside a catalog it is set at once; on an artifact in a
-    /// catalog the new value is seen at once but kept only by SaveChanges.
+    /// catalog the new value is seen at once but kept only by SaveChanges, which runs its update
+    /// (@v the stored value, @id the artifact's row) when it has one.
     /// </summary>
     internal sealed class Setting<T> : IPendingChange
     {
         private T saved;
         private T pending;
         private bool dirty;
+        private string update;
+        private object id, stored;
 
         internal T Value => dirty ? pending : saved;
 
-        internal void Set(T value, CatalogStore store)
+        internal void Set(T value, CatalogStore store, string update = null, object id = null, object stored = null)
         {
             if (store == null) { saved = value; dirty = false; return; }
             pending = value;
             dirty = true;
+            this.update = update;
+            this.id = id;
+            this.stored = stored;
             store.Track(this);
+        }
+
+        public void Write(SqlConnection connection, SqlTransaction transaction)
+        {
+            if (!dirty || update == null || id == null) return;
+            using (var command = new SqlCommand(update, connection, transaction))
+            {
+                command.Parameters.AddWithValue("@v", stored);
+                command.Parameters.AddWithValue("@id", id);
+                command.ExecuteNonQuery();
+            }
         }
 
         public void Commit()

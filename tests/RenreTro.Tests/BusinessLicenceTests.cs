@@ -6,7 +6,6 @@ using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.License;
 using Zalvofen.RenreTro.BusinessService.Main;
-using Zalvofen.RenreTro.BusinessService.Managers.Database;
 
 namespace RenreTro.Tests
 {
@@ -122,30 +121,24 @@ namespace RenreTro.Tests
         }
 
         // A status change of a send port, called as the SOAP service calls it, passes the API security and licence
-        // check before it touches the catalog; with no licence (and no product database) here, the port in the
-        // ExplorerOM stand-in's catalog stays started.
+        // check before it touches the catalog; with no licence here, the port in the management database (the
+        // ExplorerOM stand-in's catalog) stays unenlisted.
         [Fact]
         public void SendPortIsNotStoppedWithoutALicence()
         {
-            var setting = new BizTalkEnvironmentSetting { id = "app-test", mgmtDbSqlInstanceName = "mgmtsql", mgmtDbName = "BizTalkMgmtDb_AppTest" };
-            var catalog = new Microsoft.BizTalk.ExplorerOM.BtsCatalogExplorer
-            {
-                ConnectionString = new DatabaseManager().ConstructConnectionString(setting.mgmtDbSqlInstanceName, setting.mgmtDbName)
-            };
-            var application = new Microsoft.BizTalk.ExplorerOM.Application { Name = "Orders" };
-            catalog.Applications.Add(application);
-            application.SendPorts.Add(new Microsoft.BizTalk.ExplorerOM.SendPort { Name = "OrdersOut", Status = Microsoft.BizTalk.ExplorerOM.PortStatus.Started });
+            var setting = new BizTalkEnvironmentSetting { id = "app-test", mgmtDbSqlInstanceName = "localhost", mgmtDbName = "BizTalkMgmtDb" };
+            string application = DeployApplication();
 
             var service = new BizTalkApplicationBusinessService(new BizTalkApplicationServiceRequest
             {
-                applicationName = "Orders",
+                applicationName = application,
                 context = new BaseRequestContext { environmentSettings = setting }
             });
             Exception refused = Record.Exception(() => service.ChangeSendPortStatus(
-                new SendPortCollection { new SendPort { name = "OrdersOut", applicationName = "Orders" } }, SendPortOperation.Stop));
+                new SendPortCollection { new SendPort { name = application + "Out", applicationName = application } }, SendPortOperation.Stop));
 
             Assert.NotNull(refused);
-            Assert.Equal(Microsoft.BizTalk.ExplorerOM.PortStatus.Started, catalog.SendPorts["OrdersOut"].Status);
+            Assert.Equal(Microsoft.BizTalk.ExplorerOM.PortStatus.Bound, Catalog().SendPorts[application + "Out"].Status);
         }
     }
 }

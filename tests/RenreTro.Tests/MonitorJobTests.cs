@@ -35,24 +35,17 @@ namespace RenreTro.Tests
             string plugin = typeof(SELVETRO.Plugin.App.Orchestrations.OrchestrationsMonitor).Assembly.Location;
             File.Copy(plugin, Path.Combine(plugins, Path.GetFileName(plugin)), true);
 
-            var environment = new BE.BizTalkEnvironmentSetting { id = Guid.NewGuid().ToString(), name = "Group", mgmtDbName = "Mgmt" + Guid.NewGuid().ToString("N"), mgmtDbSqlInstanceName = "SQL01" };
-            var assembly = new BtsAssembly { Name = "Orders.Processes", Version = "1.0.0.0", Culture = "neutral", PublicKeyToken = "0123456789abcdef" };
-            var orchestration = new BtsOrchestration { FullName = "Orders.Processes.Fulfil", Status = OrchestrationStatus.Enlisted };
-            assembly.Orchestrations.Add(orchestration);
-            var application = new Application { Name = "Orders" };
-            new BtsCatalogExplorer
-            {
-                ConnectionString = string.Format("Data Source={0};Database={1};Connection Timeout=7;INTEGRATED SECURITY=sspi", environment.mgmtDbSqlInstanceName, environment.mgmtDbName)
-            }.Applications.Add(application);
-            application.Assemblies.Add(assembly);
+            var environment = new BE.BizTalkEnvironmentSetting { id = Guid.NewGuid().ToString(), name = "Group", mgmtDbName = "BizTalkMgmtDb", mgmtDbSqlInstanceName = "localhost" };
+            string application = DeployApplication();
+            Func<BtsOrchestration> orchestration = () => Catalog().Applications[application].Orchestrations[application + ".Process"];
             string config = MonitorConfigSerializer.Serialize(new Orch.MonitoringOrchestrationCollection
             {
-                new Orch.MonitoringOrchestration { name = orchestration.FullName, applicationName = "Orders", assemblyQualifiedName = orchestration.AssemblyQualifiedName,
-                    status = Orch.OrchestrationStatus.Stopped, expectedState = Orch.ExpectedMonitoringState.Started, maxAutoCorrectRetry = 5 }
+                new Orch.MonitoringOrchestration { name = application + ".Process", applicationName = application, assemblyQualifiedName = orchestration().AssemblyQualifiedName,
+                    status = Orch.OrchestrationStatus.Unbound, expectedState = Orch.ExpectedMonitoringState.Started, maxAutoCorrectRetry = 5 }
             }, PluginDataFormat.Xml);
 
             object handler = Activator.CreateInstance(Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Common.PluginHandler"), true);
-            var arguments = new object[] { Guid.NewGuid(), environment, MonitorGroupType.Application, "Orders", "Orchestrations", config, null, null, null };
+            var arguments = new object[] { Guid.NewGuid(), environment, MonitorGroupType.Application, application, "Orchestrations", config, null, null, null };
             var status = (MonitorStatus)Call(handler, "GetMonitorStatus", arguments);
 
             // Without auto-correct the mismatch is reported and the orchestration is left as it is.
@@ -60,7 +53,7 @@ namespace RenreTro.Tests
             Issue issue = Assert.Single((List<Issue>)arguments[6]);
             Assert.Equal(IssueType.Error, issue.IssueType);
             Assert.Contains("is not equal to expected State", issue.IssueDescription);
-            Assert.Equal(OrchestrationStatus.Enlisted, orchestration.Status);
+            Assert.Equal(OrchestrationStatus.Unenlisted, orchestration().Status);
 
             arguments[4] = "NoSuchMonitor";
             arguments[6] = arguments[7] = null;

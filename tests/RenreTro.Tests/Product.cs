@@ -42,6 +42,43 @@ namespace RenreTro.Tests
             return environment;
         }
 
+        // A new application in the management database BizTalkMgmtDb, as deploying it writes it (the catalog of the
+        // ExplorerOM stand-in): an assembly with an orchestration on the default host (bound, unenlisted), a schema, a
+        // map and a pipeline; a receive port <name>In with a disabled FILE location <name>In.File; an unenlisted send
+        // port <name>Out with a FILE transport; an unenlisted send port group <name>Group. Returns its name.
+        internal static string DeployApplication()
+        {
+            string name = "App" + Guid.NewGuid().ToString("N").Substring(0, 12);
+            SqlOn("BizTalkMgmtDb", @"DECLARE @app int, @asm int, @host int, @file int, @pl int, @rp int, @sp int;
+                SET @host = (SELECT MIN(Id) FROM adm_Host WHERE IsDefault = 1);
+                IF NOT EXISTS (SELECT 1 FROM adm_Adapter WHERE Name = 'FILE') INSERT INTO adm_Adapter (Name) VALUES ('FILE');
+                SET @file = (SELECT MIN(Id) FROM adm_Adapter WHERE Name = 'FILE');
+                INSERT INTO bts_application (nvcName) VALUES (@p0); SET @app = SCOPE_IDENTITY();
+                INSERT INTO bts_assembly (nvcName, nvcVersion, nvcCulture, nvcPublicKeyToken, nvcFullName, nApplicationID)
+                VALUES (@p0, '1.0.0.0', 'neutral', '0123456789abcdef', @p0 + ', Version=1.0.0.0, Culture=neutral, PublicKeyToken=0123456789abcdef', @app); SET @asm = SCOPE_IDENTITY();
+                INSERT INTO bts_item (AssemblyId, FullName) VALUES (@asm, @p0 + '.Process');
+                INSERT INTO bts_orchestration (nItemID, nAssemblyID, nvcFullName, nOrchestrationStatus, nAdminHostID) VALUES (SCOPE_IDENTITY(), @asm, @p0 + '.Process', 2, @host);
+                INSERT INTO bts_item (AssemblyId, FullName) VALUES (@asm, @p0 + '.Order');
+                INSERT INTO bt_DocumentSpec (itemid, assemblyid, msgtype, clr_assemblyname, target_namespace)
+                VALUES (SCOPE_IDENTITY(), @asm, 'http://orders#Order', @p0 + ', Version=1.0.0.0, Culture=neutral, PublicKeyToken=0123456789abcdef', 'http://orders');
+                INSERT INTO bts_item (AssemblyId, FullName) VALUES (@asm, @p0 + '.OrderToOrder');
+                INSERT INTO bt_MapSpec (itemid, assemblyid, indoc_docspec_name, outdoc_docspec_name) VALUES (SCOPE_IDENTITY(), @asm, @p0 + '.Order', @p0 + '.Order');
+                INSERT INTO bts_pipeline (Name, nAssemblyID) VALUES (@p0 + '.ReceiveOrders', @asm); SET @pl = SCOPE_IDENTITY();
+                INSERT INTO bts_receiveport (nvcName, nApplicationID) VALUES (@p0 + 'In', @app); SET @rp = SCOPE_IDENTITY();
+                INSERT INTO adm_ReceiveHandler (HostId, AdapterId) VALUES (@host, @file);
+                INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, AdapterId, ReceiveHandlerId, InboundTransportURL, Disabled, IsPrimary, ReceivePipelineId, RecurrenceType, RecurFrom, RecurInterval)
+                VALUES (@p0 + 'In.File', @rp, @file, SCOPE_IDENTITY(), 'C:\in\*.xml', 1, 1, @pl, 0, GETDATE(), 1);
+                INSERT INTO bts_sendport (nvcName, nApplicationID) VALUES (@p0 + 'Out', @app); SET @sp = SCOPE_IDENTITY();
+                INSERT INTO adm_SendHandler (HostId, AdapterId) VALUES (@host, @file);
+                INSERT INTO bts_sendport_transport (nSendPortID, bIsPrimary, nTransportTypeId, nSendHandlerID, nvcAddress) VALUES (@sp, 1, @file, SCOPE_IDENTITY(), 'C:\out\%MessageID%.xml');
+                INSERT INTO bts_sendportgroup (nvcName, nApplicationID) VALUES (@p0 + 'Group', @app)", name);
+            return name;
+        }
+
+        // The catalog (ExplorerOM) of BizTalkMgmtDb, as a new explorer reads it.
+        internal static Microsoft.BizTalk.ExplorerOM.BtsCatalogExplorer Catalog() =>
+            new Microsoft.BizTalk.ExplorerOM.BtsCatalogExplorer { ConnectionString = "Data Source=localhost;Initial Catalog=BizTalkMgmtDb;Integrated Security=True;Enlist=false" };
+
         internal static void SetGlobalProperty(string key, string value) =>
             Sql("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey=@p0; INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@p0,@p1)", key, value);
 

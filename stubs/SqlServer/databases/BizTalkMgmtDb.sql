@@ -27,11 +27,13 @@ CREATE TABLE bts_assembly (nID int IDENTITY(1,1) PRIMARY KEY, nvcName nvarchar(2
   nvcPublicKeyToken nvarchar(256), nvcFullName nvarchar(256), nApplicationID int)
 CREATE TABLE bts_item (id int IDENTITY(1,1) PRIMARY KEY, AssemblyId int, FullName nvarchar(256))
 CREATE TABLE bts_orchestration (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueidentifier NOT NULL DEFAULT NEWID(), nItemID int, nAssemblyID int,
-  nvcFullName nvarchar(256), nOrchestrationStatus int NOT NULL DEFAULT 1, nAdminHostID int, dtModified datetime NOT NULL DEFAULT GETDATE())
+  nvcFullName nvarchar(256), nOrchestrationStatus int NOT NULL DEFAULT 1, nAdminHostID int, dtModified datetime NOT NULL DEFAULT GETDATE(),
+  nTracking int NOT NULL DEFAULT 0)
 CREATE TABLE bts_porttype (nID int IDENTITY(1,1) PRIMARY KEY)
 CREATE TABLE bts_orchestration_port (nID int IDENTITY(1,1) PRIMARY KEY, nOrchestrationID int, nPortTypeID int, nPolarity int, nvcName nvarchar(256))
 CREATE TABLE bts_orchestration_port_binding (nOrcPortID int, nReceivePortID int, nSendPortID int)
-CREATE TABLE bts_pipeline (Id int IDENTITY(1,1) PRIMARY KEY, PipelineID uniqueidentifier NOT NULL DEFAULT NEWID(), Name nvarchar(256), nAssemblyID int)
+CREATE TABLE bts_pipeline (Id int IDENTITY(1,1) PRIMARY KEY, PipelineID uniqueidentifier NOT NULL DEFAULT NEWID(), Name nvarchar(256), nAssemblyID int,
+  nTracking int NOT NULL DEFAULT 0)
 CREATE TABLE bts_receiveport (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueidentifier NOT NULL DEFAULT NEWID(), nvcName nvarchar(256) NOT NULL,
   nvcDescription nvarchar(1024), bTwoWay bit NOT NULL DEFAULT 0, nApplicationID int, nTracking int NOT NULL DEFAULT 0,
   DateModified datetime NOT NULL DEFAULT GETDATE())
@@ -41,11 +43,12 @@ CREATE TABLE bts_sendport (nID int IDENTITY(1,1) PRIMARY KEY, uidGUID uniqueiden
   DateModified datetime NOT NULL DEFAULT GETDATE())
 CREATE TABLE bts_sendport_transport (nID int IDENTITY(1,1) PRIMARY KEY, nSendPortID int, bIsPrimary bit NOT NULL DEFAULT 1, nTransportTypeId int,
   nSendHandlerID int, nvcAddress nvarchar(1024), nvcTransportTypeData ntext)
-CREATE TABLE bts_sendportgroup (nID int IDENTITY(1,1) PRIMARY KEY, nvcName nvarchar(256) NOT NULL, nApplicationID int, DateModified datetime NOT NULL DEFAULT GETDATE())
+CREATE TABLE bts_sendportgroup (nID int IDENTITY(1,1) PRIMARY KEY, nvcName nvarchar(256) NOT NULL, nApplicationID int, DateModified datetime NOT NULL DEFAULT GETDATE(),
+  nPortStatus int NOT NULL DEFAULT 1)
 CREATE TABLE bt_DocumentSpec (id uniqueidentifier NOT NULL DEFAULT NEWID(), itemid int, assemblyid int, shareid uniqueidentifier, msgtype nvarchar(2048),
   clr_namespace nvarchar(256), clr_assemblyname nvarchar(256), target_namespace nvarchar(256), is_property_schema bit NOT NULL DEFAULT 0,
   is_tracked bit NOT NULL DEFAULT 0)
-CREATE TABLE bt_XMLShare (id uniqueidentifier PRIMARY KEY)
+CREATE TABLE bt_XMLShare (id uniqueidentifier PRIMARY KEY, content ntext)
 CREATE TABLE bt_MapSpec (id int IDENTITY(1,1) PRIMARY KEY, itemid int, assemblyid int, indoc_docspec_name nvarchar(256), outdoc_docspec_name nvarchar(256))
 CREATE TABLE adpl_sat (applicationId int, luid nvarchar(256), cabContent varbinary(max))
 CREATE TABLE edi_DbConfig (EdiConfigured bit NOT NULL DEFAULT 0, AS2Configured bit NOT NULL DEFAULT 0, ReportingConfigured bit NOT NULL DEFAULT 0)
