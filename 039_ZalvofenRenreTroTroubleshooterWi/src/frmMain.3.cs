@@ -157,8 +157,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows
             {
                 if (webInfo != null && !string.IsNullOrEmpty(webInfo.installationFolder))
                 {
-                    // This stays null when no web installation folder is known, and CreateZipFile
-                    // then receives null for the service files.
+                    // This stays null when no web installation folder is known: the zip then has no service files.
                     logonSvcPath = troubleshoot.GetSvcFilesFromPath(webInfo.installationFolder);
                 }
 

@@ -48,6 +48,22 @@ namespace RenreTro.Tests
         }
 
         [Fact]
+        public void ReportIsZippedWithoutServiceLogFiles()
+        {
+            // No web app installed: its folder cannot be read, so there is no list of service log files.
+            var troubleshoot = new TroubleshooterHelp();
+            string[] svcFiles = troubleshoot.GetSvcFilesFromPath(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString()));
+            string zipFile = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".zip");
+            troubleshoot.CreateZipFile(zipFile, null, svcFiles, troubleshoot.SerializerToJson(NewConfiguration("SQL01")));
+
+            using (ZipFile zip = ZipFile.Read(zipFile))
+            {
+                Assert.Equal(new[] { "Configuration.txt" }, zip.EntryFileNames);
+            }
+            File.Delete(zipFile);
+        }
+
+        [Fact]
         public void UnreachableManagementDatabaseLeavesPermissionsUnknownWithTheReason()
         {
             ConfigurationInformation result = new TroubleshooterHelp().ValidateEnviroments(NewConfiguration("localhost,1"), "", "", "", null, false, false, false);

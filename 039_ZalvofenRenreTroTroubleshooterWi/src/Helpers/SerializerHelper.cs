@@ -32,7 +32,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
 
         /// <summary>
         /// The JSON goes in as Configuration.txt, the log folder under "Log", and trace files under
-        /// "svcLogs"; filesToZip must not be null, since its Length is read directly.
+        /// "svcLogs" (none when filesToZip is null or empty).
         /// </summary>
         internal static void CreateZipFile(string zipFileName, string folderToZip, string[] filesToZip, string configurationInfo)
         {
@@ -50,7 +50,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
                         zip.AddDirectory(folderToZip, "Log");
                     }
 
-                    if (filesToZip.Length > 0)
+                    if (filesToZip != null && filesToZip.Length > 0)
                     {
                         zip.AddFiles(filesToZip, "svcLogs");
                     }
@@ -61,8 +61,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
         }
 
         /// <summary>
-        /// Returns null rather than throwing when the folder is missing or unreadable, so callers
-        /// need to check before zipping.
+        /// Returns null rather than throwing when the folder is missing or unreadable.
         /// </summary>
         internal static string[] GetSvcFilesFromPath(string path)
         {
