@@ -1,6 +1,6 @@
 // Stand-in for the integration server's SDK (Microsoft.BizTalk.B2B.PartnerManagement): the X12,
 // EDIFACT and AS2 protocol settings of profiles, agreements and fallback settings, with the members
-// the code reads and sets.
+// the code reads and sets; new X12 settings carry the values a partner's always have.
 using System;
 using System.Collections.Generic;
 
@@ -44,8 +44,8 @@ namespace Microsoft.BizTalk.B2B.PartnerManagement
     public class X12EnvelopeSettings
     {
         public List<X12EnvelopeOverrides> Overrides { get; } = new List<X12EnvelopeOverrides>();
-        public string ControlVersionNumber { get; set; }
-        public string UsageIndicator { get; set; }
+        public string ControlVersionNumber { get; set; } = "00401";
+        public string UsageIndicator { get; set; } = "Production";
         public int ControlStandardsId { get; set; }
         public bool UseControlStandardsIdAsRepetitionCharacter { get; set; }
         public string GroupHeaderVersion { get; set; }
@@ -82,11 +82,11 @@ namespace Microsoft.BizTalk.B2B.PartnerManagement
 
     public class X12FramingSettings
     {
-        public string CharacterSet { get; set; }
+        public string CharacterSet { get; set; } = "Basic";
         public int DataElementSeparator { get; set; }
         public int ComponentSeparator { get; set; }
         public int SegmentTerminator { get; set; }
-        public string SegmentTerminatorSuffix { get; set; }
+        public string SegmentTerminatorSuffix { get; set; } = "None";
         public int ReplaceChar { get; set; }
         public bool ReplaceSeparatorsInPayload { get; set; }
     }
@@ -94,7 +94,7 @@ namespace Microsoft.BizTalk.B2B.PartnerManagement
     public class X12MessageFilter
     {
         public List<X12MessageIdentifier> FilterMessages { get; } = new List<X12MessageIdentifier>();
-        public string MessageFilterType { get; set; }
+        public string MessageFilterType { get; set; } = "Exclude";
 
         public IList<X12MessageIdentifier> GetFilterMessages() => FilterMessages;
     }
@@ -130,9 +130,9 @@ namespace Microsoft.BizTalk.B2B.PartnerManagement
 
     public class X12SecuritySettings
     {
-        public string AuthorizationQualifier { get; set; }
+        public string AuthorizationQualifier { get; set; } = "00";
         public string AuthorizationValue { get; set; }
-        public string SecurityQualifier { get; set; }
+        public string SecurityQualifier { get; set; } = "00";
         public string PasswordValue { get; set; }
     }
 

@@ -63,6 +63,12 @@ namespace Microsoft.BizTalk.B2B.PartnerManagement
                 {
                     settings = new FallbackSettings();
                     settings.SetProtocolSettings(new TProtocolSettings());
+                    if (typeof(TProtocolSettings) == typeof(X12ProtocolSettings))
+                    {
+                        // The X12 interchange identities of the fallback settings are mutually defined (qualifier ZZ).
+                        settings.SenderIdentity = new QualifierIdentity { Qualifier = "ZZ" };
+                        settings.ReceiverIdentity = new QualifierIdentity { Qualifier = "ZZ" };
+                    }
                     Fallbacks.Add(typeof(TProtocolSettings), settings);
                 }
                 return settings;

@@ -64,5 +64,43 @@ namespace RenreTro.Tests
 
             Assert.Equal(new[] { suspended }, instances);
         }
+
+        // BizTalkGroupService's GetSuspendedInstancesCount hands the message boxes the empty name for all applications
+        // (it sits behind the licence check, so the test starts at the count it calls): two suspended instances, one of
+        // an application, count two for all applications and one for the application.
+        [Fact]
+        public void SuspendedInstancesOfAllApplicationsAreCounted()
+        {
+            Guid environment = AddEnvironment(), service = Guid.NewGuid(), host = Guid.NewGuid();
+            string application = "BLApp" + environment.ToString("N");
+            SqlOn("BizTalkMgmtDb", @"IF NOT EXISTS (SELECT 1 FROM adm_MessageBox WHERE DBServerName = 'localhost' AND DBName = 'BizTalkMsgBoxDb')
+                                         INSERT INTO adm_MessageBox (DBServerName, DBName, IsMasterMsgBox) VALUES ('localhost', 'BizTalkMsgBoxDb', 1)");
+            var managementDb = new BizTalkMgmtDb(Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.EnvironmentDb.GetConfiguredEnvironment(environment.ToString()));
+            int before = (int)Call(managementDb, "GetSuspendedInstancesCountInAllMessageBoxes", string.Empty, null);
+            SqlOn("BizTalkMsgBoxDb", @"INSERT INTO Modules (nvcName) VALUES (@p0);
+                                       INSERT INTO Services (uidServiceID, nModuleID) VALUES (@p1, SCOPE_IDENTITY());
+                                       INSERT INTO Applications (uidAppID, nvcApplicationName) VALUES (@p2, 'BizTalkServerApplication');
+                                       INSERT INTO Instances (uidInstanceID, uidServiceID, uidAppOwnerID, nState, dtSuspendTimeStamp)
+                                       VALUES (NEWID(), @p1, @p2, 4, GETUTCDATE()), (NEWID(), NULL, @p2, 32, GETUTCDATE())",
+                application, service, host);
+
+            Assert.Equal(before + 2, (int)Call(managementDb, "GetSuspendedInstancesCountInAllMessageBoxes", string.Empty, null));
+            Assert.Equal(1, (int)Call(managementDb, "GetSuspendedInstancesCountInAllMessageBoxes", application, null));
+        }
+
+        // SQL Server refuses a parameterized query whose parameter comes without value, as SqlClient sends a null value:
+        // the count's application filter with a null name.
+        [Fact]
+        public void QueryWithAParameterWithoutValueIsRefused()
+        {
+            SqlOn("BizTalkMgmtDb", @"IF NOT EXISTS (SELECT 1 FROM adm_MessageBox WHERE DBServerName = 'localhost' AND DBName = 'BizTalkMsgBoxDb')
+                                         INSERT INTO adm_MessageBox (DBServerName, DBName, IsMasterMsgBox) VALUES ('localhost', 'BizTalkMsgBoxDb', 1)");
+            var managementDb = new BizTalkMgmtDb(Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.EnvironmentDb.GetConfiguredEnvironment(AddEnvironment().ToString()));
+
+            var refused = Assert.Throws<SqlException>(() => Call(managementDb, "GetSuspendedInstancesCountInAllMessageBoxes", null, null));
+
+            Assert.Equal(8178, refused.Number);
+            Assert.Contains("expects the parameter '@applicationName', which was not supplied.", refused.Message);
+        }
     }
 }

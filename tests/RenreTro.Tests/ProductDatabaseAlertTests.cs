@@ -26,6 +26,8 @@ namespace RenreTro.Tests
                 name = "Orders down",
                 description = "Orders' hosts",
                 commaSeparatedEmails = "ops@example.com",
+                commaSeparatedSMSNumbers = "",
+                eventId = "",
                 daysOfWeek = new DaysOfWeek { Mon = true, Fri = true },
                 timeOfDays = new TimeOfDays { Nine = true },
                 isAlertASAP = true,

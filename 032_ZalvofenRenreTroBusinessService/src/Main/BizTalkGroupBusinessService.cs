@@ -460,7 +460,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
 
             var applications = new BizTalkGroupSettings(settings).GetBizTalkApplicationsList();
             string timeLastInstanceSuspended;
-            var suspendedInstances = new BizTalkMgmtDb(settings).GetSuspendedInstancesCountInAllMessageBoxes(null, out timeLastInstanceSuspended);
+            var suspendedInstances = new BizTalkMgmtDb(settings).GetSuspendedInstancesCountInAllMessageBoxes(string.Empty, out timeLastInstanceSuspended);
             var statistics = new BizTalkGroupStatistics
             {
                 numberOfBizTalkApplications = applications.Count,
@@ -518,7 +518,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
             ApiSecurityHelper.ValidateApiOperationAuthorization(settings, BizTalkGroupServiceOperation.GetSuspendedInstancesCount);
 
             string timeLastInstanceSuspended;
-            var applicationName = string.IsNullOrEmpty(request.applicationName) ? null : request.applicationName;
+            var applicationName = request.applicationName ?? string.Empty;
             var count = new BizTalkMgmtDb(settings).GetSuspendedInstancesCountInAllMessageBoxes(applicationName, out timeLastInstanceSuspended);
             return new GetSuspendedInstancesCountResponse { success = true, suspendedInstancesCount = count, timeLastInstanceSuspended = timeLastInstanceSuspended };
         }

@@ -167,6 +167,7 @@ namespace SqlServer
                 string proc = n == 0xFFFF ? (n = r.U16()) < ProcIds.Length ? ProcIds[n] : "#" + n : r.Unicode(n);
                 r.U16();   // option flags
                 var ps = new List<Parameter>();
+                string noValue = null;   // the first parameter sent without value (status bit 2, SqlClient's for a null Value)
                 while (r.More && r.D[r.P] != 0x80 && r.D[r.P] != 0xFF && r.D[r.P] != 0xFE)
                 {
                     string name = r.BVarChar();
@@ -174,6 +175,7 @@ namespace SqlServer
                     var p = TdsTypes.ReadTypeInfo(r);
                     p.Name = name.Length == 0 || name[0] == '@' ? name : "@" + name;
                     p.IsOutput = (status & 1) != 0;
+                    if ((status & 2) != 0 && noValue == null) noValue = p.Name;
                     p.Value = TdsTypes.ReadValue(r, p);
                     ps.Add(p);
                 }
@@ -182,7 +184,10 @@ namespace SqlServer
                 {
                     string sql = ps.Count > 0 ? (string)ps[0].Value : "";
                     var args = ps.Skip(2).ToList();
-                    Execute(w, s => s.ExecuteBatch(sql, args), ps, sql, r.More);
+                    // As SQL Server, a parameterized query's parameter without value is refused.
+                    string query = "(" + (ps.Count > 1 ? ps[1].Value : "") + ")" + sql;
+                    if (noValue != null) Execute(w, s => { throw new SqlError(8178, "The parameterized query '" + query.Substring(0, Math.Min(64, query.Length)) + "' expects the parameter '" + noValue + "', which was not supplied."); }, ps, sql, r.More);
+                    else Execute(w, s => s.ExecuteBatch(sql, args), ps, sql, r.More);
                 }
                 else Execute(w, s => s.ExecuteProcedure(proc, ps), ps, proc, r.More);
             }
