@@ -16,6 +16,7 @@ namespace RenreTro.Tests
 {
     // The gateway setting and licence activation as AlertService and AdminService call them, on the product database
     // (the SQL Server stand-in) and the messaging and licence gateway's stand-in (stubs/Gateway), started here.
+    [Collection("Configured environments")] // not beside AlarmJobTests, whose alarms queue SMS
     public class GatewayTests : IClassFixture<GatewayTests.Gateway>
     {
         public class Gateway : IDisposable

@@ -26,16 +26,18 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 
         [EnumMember]
         MonitorError,
-        [EnumMember] Disabled,
-        [EnumMember] Ok,
-        [EnumMember] Error,
-        [EnumMember] NoMonitorsConfigured,
-        [EnumMember] PluginUnreacable,
-        [EnumMember] Failed,
-        [EnumMember] Warn,
-        [EnumMember] NoResult,
-        [EnumMember] Success,
-        [EnumMember] NoData,
-        [EnumMember] InternalError
+        // The other version's names of the same statuses (037's alarm job reads them): one value each, and the
+        // serializers write the first name of a value, the one above. Error is a monitor that could not check.
+        [EnumMember] Disabled = NotConfigured,
+        [EnumMember] Ok = Healthy,
+        [EnumMember] Error = MonitorError,
+        [EnumMember] NoMonitorsConfigured = NotConfigured,
+        [EnumMember] PluginUnreacable = MonitorError,
+        [EnumMember] Failed = Critical,
+        [EnumMember] Warn = Warning,
+        [EnumMember] NoResult = NotConfigured,
+        [EnumMember] Success = Healthy,
+        [EnumMember] NoData = NotConfigured,
+        [EnumMember] InternalError = MonitorError
     }
 }

@@ -20,10 +20,12 @@ namespace SELVETRO.Common.EntityObjects.Plugin
         NotConfigured,
         [EnumMember]
         MonitorError,
-        [EnumMember] Failed,
-        [EnumMember] Ok,
-        [EnumMember] Error,
-        [EnumMember] NoMonitorsConfigured,
-        [EnumMember] PluginUnreacable
+        // The other version's names of the same statuses (037's MonitorGroupReportGenerator reads them): one value each,
+        // and the data contract serializer writes the first name of a value, the one above.
+        [EnumMember] Failed = Critical,
+        [EnumMember] Ok = Healthy,
+        [EnumMember] Error = Critical,
+        [EnumMember] NoMonitorsConfigured = NotConfigured,
+        [EnumMember] PluginUnreacable = MonitorError
     }
 }

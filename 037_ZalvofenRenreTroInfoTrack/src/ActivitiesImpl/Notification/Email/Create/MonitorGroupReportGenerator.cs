@@ -215,8 +215,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                             monitor.issues.Add(output1);
                         }
 
-                        // Plugin statuses are mapped one to one onto the business enum. Any value
-                        // not listed falls back to Unknown.
+                        // Plugin statuses are mapped one to one onto the business enum (a plug-in's
+                        // Error is its Critical). Any value not listed falls back to Unknown.
                         switch (status)
                         {
                             case MonitorStatus.Ok:
@@ -226,7 +226,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                 monitor.monitorStatus = BusinessService.EntityObjects.MonitorStatus.Warning;
                                 break;
                             case MonitorStatus.Error:
-                                monitor.monitorStatus = BusinessService.EntityObjects.MonitorStatus.Error;
+                                monitor.monitorStatus = BusinessService.EntityObjects.MonitorStatus.Critical;
                                 break;
                             case MonitorStatus.Unknown:
                                 monitor.monitorStatus = BusinessService.EntityObjects.MonitorStatus.Unknown;
@@ -256,8 +256,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                 {
                                     name = serviceBus.name,
                                     id = serviceBus.id.ToString(),
-                                    monitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), serviceBus.monitorStatus.ToString()),
-                                    overallSubscriptionsMonitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), serviceBus.overallSubscriptionsMonitorStatus.ToString()),
+                                    monitorStatus = (BusinessService.EntityObjects.MonitorStatus)serviceBus.monitorStatus,
+                                    overallSubscriptionsMonitorStatus = (BusinessService.EntityObjects.MonitorStatus)serviceBus.overallSubscriptionsMonitorStatus,
                                     issues = new BusinessService.EntityObjects.Issues(),
                                     childNodeMonitoringDetails = new BusinessService.EntityObjects.ChildNodeMonitoringDetails(),
                                 };
@@ -271,7 +271,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                         var subscriptionDetail = new BusinessService.EntityObjects.ChildNodeMonitoringDetail();
                                         subscriptionDetail.issues = new BusinessService.EntityObjects.Issues();
                                         subscriptionDetail.name = subscription.entityFullName;
-                                        subscriptionDetail.monitorStatus = (BusinessService.EntityObjects.MonitorStatus)Enum.Parse(typeof(BusinessService.EntityObjects.MonitorStatus), subscription.monitorStatus.ToString());
+                                        subscriptionDetail.monitorStatus = (BusinessService.EntityObjects.MonitorStatus)subscription.monitorStatus;
                                         // Subscriptions with status NoMonitorsConfigured are still
                                         // listed, but no issues are attached to them.
                                         if (subscriptionDetail.monitorStatus != BusinessService.EntityObjects.MonitorStatus.NoMonitorsConfigured)
@@ -473,7 +473,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                 return BusinessService.EntityObjects.MonitorStatus.Warning;
 
             if (overallStatuses.Where(c => c == MonitorStatus.Error).Any())
-                return BusinessService.EntityObjects.MonitorStatus.Error;
+                return BusinessService.EntityObjects.MonitorStatus.Critical;
 
             var statuses = overallStatuses.Where(c => c == MonitorStatus.Ok || c == MonitorStatus.NoMonitorsConfigured);
             if (overallStatuses.Count() == statuses.Count())

@@ -194,12 +194,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.SendExte
                 return "Normal";
             switch (message.MonitorStatus)
             {
-                case BEMonitorStatus.Failed:
                 case BEMonitorStatus.Critical:
                     return "Critical";
                 case BEMonitorStatus.Error:
                     return "Major";
-                case BEMonitorStatus.Warn:
                 case BEMonitorStatus.Warning:
                     return "Warning";
                 default:
