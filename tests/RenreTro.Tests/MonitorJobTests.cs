@@ -95,9 +95,10 @@ namespace RenreTro.Tests
             File.WriteAllText(eml, "From: renretro@example.com\r\nTo: ops@example.com\r\nSubject: " + subject + "\r\n\r\nBody\r\n");
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
-            // Answers every command with success and keeps each connection's commands and data; the pickup folder may
-            // hold other tests' mail, so it waits for the mail with this subject.
-            var arrived = Task.Run(() =>
+            // Answers every command with success and keeps each connection's commands and data until the job is done;
+            // the pickup folder may hold other tests' mail, so it keeps the mail with this subject.
+            string arrived = null;
+            Task.Run(() =>
             {
                 while (true)
                     using (TcpClient client = listener.AcceptTcpClient())
@@ -112,10 +113,10 @@ namespace RenreTro.Tests
                             if (line == "DATA")
                                 for (writer.WriteLine("354 Go on"); (line = reader.ReadLine()) != null && line != "."; )
                                     mail.AppendLine(line);
+                            if (mail.ToString().Contains(subject))
+                                arrived = mail.ToString();
                         }
                         writer.WriteLine("221 Bye");
-                        if (mail.ToString().Contains(subject))
-                            return mail.ToString();
                     }
             });
             try
@@ -125,9 +126,9 @@ namespace RenreTro.Tests
 
                 RunActivity("SendMailActivity");
 
-                Assert.True(arrived.Wait(5000));
-                Assert.Contains("RCPT TO:<ops@example.com>", arrived.Result);
-                Assert.Contains("Subject: " + subject, arrived.Result);
+                Assert.NotNull(arrived);
+                Assert.Contains("RCPT TO:<ops@example.com>", arrived);
+                Assert.Contains("Subject: " + subject, arrived);
                 Assert.False(File.Exists(eml));
             }
             finally
