@@ -69,7 +69,8 @@ namespace RenreTro.Tests
         }
 
         // A process monitor on a send port that should have sent more than 5 messages in its window, with global
-        // tracking on: the tracking database holds none, so the port fails and the alarm raises its alert at once.
+        // tracking on: the tracking database holds none, so the port fails and the alarm raises its alert at once, its mail
+        // titled as a process monitoring alert.
         [Fact]
         public void ProcessMonitorWithAFailedPortRaisesTheAlarmsAlert()
         {
@@ -90,6 +91,7 @@ namespace RenreTro.Tests
             }
 
             AssertAlerted(alarm, "ProcessMonitoring");
+            Assert.StartsWith("PROCESS MONITORING alert. RenreTro ", (string)Sql("SELECT EmailSubject FROM selvetro_alert_History_Email WHERE AlarmId=@p0", alarm));
         }
 
         // A tracking data monitor that counts it an error when fewer than one message event is tracked (none is here):

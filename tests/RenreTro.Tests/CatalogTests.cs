@@ -43,6 +43,29 @@ namespace RenreTro.Tests
             Assert.Equal(application + "Group", Assert.Single((SendPortGroupCollection)Call(manager, "GetSendPortGroups", application)).name);
         }
 
+        // The application list that BizTalkGroupService's list and statistics operations count after their licence check
+        // (BizTalkGroupSettings, from the management database's rows) gives each application the status that
+        // GetBizTalkApplication gives it from the catalog: started when its orchestration, send port and group are started
+        // and its location enabled, partly started when only its send port is, stopped when none is.
+        [Fact]
+        public void ApplicationListGivesEachApplicationTheStatusOfTheCatalog()
+        {
+            string started = DeployApplication(), stopped = DeployApplication(), partlyStarted = DeployApplication();
+            SqlOn("BizTalkMgmtDb", @"UPDATE bts_orchestration SET nOrchestrationStatus = 4 WHERE nvcFullName = @p0 + '.Process';
+                UPDATE adm_ReceiveLocation SET Disabled = 0 WHERE Name = @p0 + 'In.File'; UPDATE bts_sendportgroup SET nPortStatus = 3 WHERE nvcName = @p0 + 'Group';
+                UPDATE bts_sendport SET nPortStatus = 3 WHERE nvcName IN (@p0 + 'Out', @p1 + 'Out')", started, partlyStarted);
+            var setting = new BizTalkEnvironmentSetting { mgmtDbSqlInstanceName = "localhost", mgmtDbName = "BizTalkMgmtDb" };
+            object manager = Activator.CreateInstance(typeof(RestHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM.ExplorerOMManager", true),
+                System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic, null, new object[] { setting }, null);
+            string[] applications = { started, stopped, partlyStarted };
+
+            var listed = (BizTalkApplicationCollection)Call(new BizTalkGroupSettings(setting), "GetBizTalkApplicationsList");
+
+            var statuses = applications.Select(a => listed.Single(l => l.name == a).status).ToArray();
+            Assert.Equal(new[] { ApplicationStatus.Started, ApplicationStatus.Stopped, ApplicationStatus.PartiallyStarted }, statuses);
+            Assert.Equal(applications.Select(a => ((BizTalkApplication)Call(manager, "GetBizTalkApplication", a)).status).ToArray(), statuses);
+        }
+
         // Tracking set on a receive port and an orchestration through the catalog (as BizTalkApplicationService
         // SetReceivePortTracking and SetOrchestrationTracking set it) is what the application tracking list reads from
         // the management database (the orchestration's through BasicTracking).

@@ -228,23 +228,35 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
         }
 
         /// <summary>
-        /// Null application names means every application.
+        /// Null application names means every application. The status counts the application's started orchestrations,
+        /// send ports and send port groups and its enabled receive locations: Started when all of them are, PartiallyStarted
+        /// when some are, Stopped when none is, and NotApplicable for an application that has none of them.
         /// </summary>
         internal BizTalkApplicationCollection GetAllBizTalkApplicationInfoInEnvironment(List<string> applicationNames)
         {
             var applications = new BizTalkApplicationCollection();
-            var table = Query(new SqlCommand("SELECT nvcName, nvcDescription, isDefault, isSystem FROM bts_application WITH (NOLOCK) ORDER BY nvcName"));
+            var command = new SqlCommand("SELECT a.nvcName, a.nvcDescription, a.isDefault, a.isSystem, COUNT(s.Started) AS Artifacts, ISNULL(SUM(s.Started), 0) AS Started FROM bts_application a WITH (NOLOCK) LEFT JOIN (" +
+                                         "SELECT asm.nApplicationID, CASE WHEN o.nOrchestrationStatus = @orchestrationStarted THEN 1 ELSE 0 END AS Started FROM bts_orchestration o WITH (NOLOCK) JOIN bts_assembly asm WITH (NOLOCK) ON asm.nID = o.nAssemblyID " +
+                                         "UNION ALL SELECT nApplicationID, CASE WHEN nPortStatus = @portStarted THEN 1 ELSE 0 END FROM bts_sendport WITH (NOLOCK) " +
+                                         "UNION ALL SELECT nApplicationID, CASE WHEN nPortStatus = @portStarted THEN 1 ELSE 0 END FROM bts_sendportgroup WITH (NOLOCK) " +
+                                         "UNION ALL SELECT p.nApplicationID, CASE WHEN l.Disabled = 0 THEN 1 ELSE 0 END FROM adm_ReceiveLocation l WITH (NOLOCK) JOIN bts_receiveport p WITH (NOLOCK) ON p.nID = l.ReceivePortId" +
+                                         ") s ON s.nApplicationID = a.nID GROUP BY a.nID, a.nvcName, a.nvcDescription, a.isDefault, a.isSystem ORDER BY a.nvcName");
+            command.Parameters.AddWithValue("@orchestrationStarted", (int)zalvofen.OrchestrationStatus.Started);
+            command.Parameters.AddWithValue("@portStarted", (int)zalvofen.PortStatus.Started);
+            var table = Query(command);
             if (table == null) return applications;
             foreach (DataRow row in table.Rows)
             {
                 var name = Convert.ToString(row["nvcName"]);
                 if (applicationNames != null && !applicationNames.Contains(name)) continue;
+                int artifacts = Convert.ToInt32(row["Artifacts"]), started = Convert.ToInt32(row["Started"]);
                 applications.Add(new BizTalkApplication(name, setting)
                 {
                     name = name,
                     description = Convert.ToString(row["nvcDescription"]),
                     isDefault = Convert.ToBoolean(row["isDefault"]),
-                    isSystem = Convert.ToBoolean(row["isSystem"])
+                    isSystem = Convert.ToBoolean(row["isSystem"]),
+                    status = artifacts == 0 ? ApplicationStatus.NotApplicable : started == artifacts ? ApplicationStatus.Started : started > 0 ? ApplicationStatus.PartiallyStarted : ApplicationStatus.Stopped
                 });
             }
             return applications;

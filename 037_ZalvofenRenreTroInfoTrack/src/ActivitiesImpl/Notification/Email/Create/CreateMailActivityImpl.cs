@@ -1016,7 +1016,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                 case IsNotificationRequiredType.NotRequired:
                     return "NOT REQUIRED";
                 case IsNotificationRequiredType.ProcessMonitoring:
-                    return "DATA MONITORING alert";
+                    return "PROCESS MONITORING alert";
                 case IsNotificationRequiredType.DataMonitoring:
                     return "DATA MONITORING alert";
                 case IsNotificationRequiredType.AutoCorrected:
