@@ -130,6 +130,25 @@ public class AddinTests
         }
     }
 
+    // The circular dependencies report of a map prepares its port queries with the map's name as parameter; run for two maps on
+    // the package's two connections, each report lists the ports of its own map only.
+    [Fact]
+    public void Circular_report_lists_the_ports_of_each_map_through_prepared_queries()
+    {
+        string[] apps = { Deploy("Orders" + Guid.NewGuid().ToString("N").Substring(0, 8)), Deploy("Orders" + Guid.NewGuid().ToString("N").Substring(0, 8)) };
+        using (SqlConnection conn1 = OpenManagementDatabase(), conn2 = OpenManagementDatabase())
+            foreach (string app in apps)
+            {
+                string map = Path.Combine(Path.GetTempPath(), app + ".OrderToInvoice.btm");
+                File.WriteAllText(map, "<mapsource />");
+
+                string html = new MetricsAndReportsArtifactsCircular(map, new SolutionHelper(), conn1, conn2).loadArtifactMetricsIN(app + ".OrderToInvoice", ArtifactType.Map, "Transform ", map);
+
+                foreach (string other in apps)
+                    Assert.Equal(new[] { other == app, other == app }, new[] { html.Contains(other + "In"), html.Contains(other + "Out") });
+            }
+    }
+
     // The critical dependencies report reads the ports, maps, documents and pipelines of the other applications.
     [Fact]
     public void Critical_dependency_texts_return_the_ports_of_other_applications()

@@ -46,6 +46,9 @@ namespace SqlServer
         public ISession Session;
         public string Database, Login;
         public long TransactionId;
+        /// <summary>The statements that sp_prepexec kept, by handle: statement and parameter declarations.</summary>
+        public readonly Dictionary<int, string[]> Prepared = new Dictionary<int, string[]>();
+        public int LastHandle;
         public int PacketSize = 4096;
         /// <summary>Set while a request runs on the session, so that an attention cancels only that.</summary>
         public volatile bool Busy;

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server (a host program with no build here): one logical TDS session. Answers PRELOGIN and LOGIN7, and
-// runs SQL batches, RPCs (sp_executesql and procedures), transaction manager requests, bulk loads and attentions through
-// the connection's ISession (src/Engine), writing the response tokens.
+// runs SQL batches, RPCs (sp_executesql, a prepared command's sp_prepexec and sp_execute, and procedures), transaction
+// manager requests, bulk loads and attentions through the connection's ISession (src/Engine), writing the response tokens.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -180,14 +180,24 @@ namespace SqlServer
                     ps.Add(p);
                 }
                 if (r.More) r.P++;   // batch separator between RPCs
-                if (proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
+                bool prepexec = proc.Equals("sp_prepexec", StringComparison.OrdinalIgnoreCase), execute = proc.Equals("sp_execute", StringComparison.OrdinalIgnoreCase);
+                if (prepexec || execute || proc.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
                 {
-                    string sql = ps.Count > 0 ? (string)ps[0].Value : "";
-                    var args = ps.Skip(2).ToList();
-                    // As SQL Server, a parameterized query's parameter without value is refused.
-                    string query = "(" + (ps.Count > 1 ? ps[1].Value : "") + ")" + sql;
-                    if (noValue != null) Execute(w, s => { throw new SqlError(8178, "The parameterized query '" + query.Substring(0, Math.Min(64, query.Length)) + "' expects the parameter '" + noValue + "', which was not supplied."); }, ps, sql, r.More);
-                    else Execute(w, s => s.ExecuteBatch(sql, args), ps, sql, r.More);
+                    // sp_executesql: statement, declarations, values; sp_prepexec: handle, declarations, statement, values, and
+                    // the statement is kept under a new handle (per connection, as SQL Server keeps them); sp_execute: handle, values.
+                    int at = prepexec ? 2 : 0;
+                    var text = execute ? null : new[] { ps.Count > at ? (string)ps[at].Value : "", ps.Count > 1 ? (string)ps[1].Value : "" };
+                    var args = ps.Skip(execute ? 1 : prepexec ? 3 : 2).ToList();
+                    Execute(w, s =>
+                    {
+                        if (execute && !conn.Prepared.TryGetValue(Convert.ToInt32(ps[0].Value), out text))
+                            throw new SqlError(8179, "Could not find prepared statement with handle " + ps[0].Value + ".");
+                        // As SQL Server, a parameterized query's parameter without value is refused.
+                        string query = "(" + text[1] + ")" + text[0];
+                        if (noValue != null) throw new SqlError(8178, "The parameterized query '" + query.Substring(0, Math.Min(64, query.Length)) + "' expects the parameter '" + noValue + "', which was not supplied.");
+                        if (prepexec) conn.Prepared[(int)(ps[0].Value = ++conn.LastHandle)] = text;
+                        return s.ExecuteBatch(text[0], args);
+                    }, ps, execute ? proc + " " + ps[0].Value : text[0], r.More);
                 }
                 else Execute(w, s => s.ExecuteProcedure(proc, ps), ps, proc, r.More);
             }
