@@ -2,7 +2,9 @@
 // management database (the SQL Server stand-in's BizTalkMgmtDb): the applications, their assemblies with the
 // orchestrations (status, host, tracking, ports bound), schemas, maps and pipelines they hold, the receive ports with
 // their locations (enabled, address, adapter, handler, receive pipeline), the send ports (status, transports,
-// pipelines, filter, tracking) and the send port groups (status). Rows of no application are not in the catalog.
+// pipelines, filter, tracking), the send port groups (status) and the policy versions among its resources (adpl_sat rows of
+// type 'Policy', luid <name>/<major>.<minor>), deployed as the rules database that adm_Group names last marks that version
+// in its deployment history. Rows of no application are not in the catalog.
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
@@ -22,6 +24,7 @@ namespace Microsoft.BizTalk.ExplorerOM
             var pipelines = new Dictionary<int, Pipeline>();
             var receivePorts = new Dictionary<int, ReceivePort>();
             var sendPorts = new Dictionary<int, SendPort>();
+            var policies = new List<Policy>();
             using (var connection = new SqlConnection(store.ConnectionString))
             {
                 connection.Open();
@@ -137,6 +140,30 @@ namespace Microsoft.BizTalk.ExplorerOM
                     sendPorts.TryGetValue(key(r, "nSendPortID"), out var sendPort);
                     orchestration.Ports.Add(new OrchestrationPort { Name = r["nvcName"] as string, ReceivePort = receivePort, SendPort = sendPort });
                 });
+                each("SELECT applicationId, luid FROM adpl_sat WHERE type = 'Policy'", r =>
+                {
+                    if (!applications.TryGetValue(key(r, "applicationId"), out var application)) return;
+                    string luid = r["luid"] as string;
+                    var version = new Version(luid.Substring(luid.LastIndexOf('/') + 1));
+                    var policy = new Policy { Name = luid.Substring(0, luid.LastIndexOf('/')), MajorRevision = version.Major, MinorRevision = version.Minor };
+                    policies.Add(policy);
+                    application.Policies.Add(policy);
+                });
+                string rulesServer = null, rulesDatabase = null;
+                each("SELECT RuleEngineDBServerName, RuleEngineDBName FROM adm_Group", r => { rulesServer = r["RuleEngineDBServerName"] as string; rulesDatabase = r["RuleEngineDBName"] as string; });
+                if (policies.Count > 0 && !string.IsNullOrEmpty(rulesDatabase))
+                    using (var rules = new SqlConnection(new SqlConnectionStringBuilder(store.ConnectionString) { DataSource = rulesServer, InitialCatalog = rulesDatabase }.ConnectionString))
+                    {
+                        rules.Open();
+                        foreach (var policy in policies)
+                            using (var command = new SqlCommand("SELECT TOP 1 bDeployedInd FROM re_deployment_history WHERE strName = @name AND nMajor = @major AND nMinor = @minor ORDER BY nHistoryID DESC", rules))
+                            {
+                                command.Parameters.AddWithValue("@name", policy.Name);
+                                command.Parameters.AddWithValue("@major", policy.MajorRevision);
+                                command.Parameters.AddWithValue("@minor", policy.MinorRevision);
+                                policy.Deployed = command.ExecuteScalar() as int? == 1;
+                            }
+                    }
             }
             // Added last, so that the values read are the saved ones, not changes waiting for SaveChanges.
             var catalog = new ApplicationCollection(store);

@@ -50,7 +50,8 @@ CREATE TABLE bt_DocumentSpec (id uniqueidentifier NOT NULL DEFAULT NEWID(), item
   is_tracked bit NOT NULL DEFAULT 0)
 CREATE TABLE bt_XMLShare (id uniqueidentifier PRIMARY KEY, content ntext)
 CREATE TABLE bt_MapSpec (id int IDENTITY(1,1) PRIMARY KEY, itemid int, assemblyid int, indoc_docspec_name nvarchar(256), outdoc_docspec_name nvarchar(256))
-CREATE TABLE adpl_sat (applicationId int, luid nvarchar(256), cabContent varbinary(max))
+-- An application's resources, luid naming each; a policy version is a row of type 'Policy' whose luid is <name>/<major>.<minor>.
+CREATE TABLE adpl_sat (applicationId int, luid nvarchar(256), type nvarchar(256), cabContent varbinary(max))
 CREATE TABLE edi_DbConfig (EdiConfigured bit NOT NULL DEFAULT 0, AS2Configured bit NOT NULL DEFAULT 0, ReportingConfigured bit NOT NULL DEFAULT 0)
 GO
 CREATE SCHEMA tpm
