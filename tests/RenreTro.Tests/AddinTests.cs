@@ -86,7 +86,8 @@ public class AddinTests
         SqlOn("BizTalkMgmtDb", @"INSERT INTO bts_application (nvcName) VALUES (@p0);
             INSERT INTO bts_item (FullName) VALUES (@p0 + '.OrderToInvoice');
             INSERT INTO bt_MapSpec (itemid, indoc_docspec_name, outdoc_docspec_name) VALUES ((SELECT id FROM bts_item WHERE FullName = @p0 + '.OrderToInvoice'), @p0 + '.Order', @p0 + '.Invoice');
-            INSERT INTO bts_pipeline (Name) VALUES (@p0 + '.ReceiveOrder'), (@p0 + '.SendInvoice');
+            INSERT INTO bts_assembly (nvcName, nvcVersion, nvcFullName, nApplicationID) VALUES (@p0, '1.0.0.0', @p0, (SELECT nID FROM bts_application WHERE nvcName = @p0));
+            INSERT INTO bts_pipeline (Name, nAssemblyID) VALUES (@p0 + '.ReceiveOrder', (SELECT nID FROM bts_assembly WHERE nvcName = @p0)), (@p0 + '.SendInvoice', (SELECT nID FROM bts_assembly WHERE nvcName = @p0));
             INSERT INTO bts_receiveport (nvcName, nApplicationID, nSendPipelineId) VALUES (@p0 + 'In', (SELECT nID FROM bts_application WHERE nvcName = @p0), (SELECT Id FROM bts_pipeline WHERE Name = @p0 + '.SendInvoice'));
             INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, InboundTransportURL, ReceivePipelineId) VALUES (@p0 + 'Folder', (SELECT nID FROM bts_receiveport WHERE nvcName = @p0 + 'In'), 'C:\In\*.xml', (SELECT Id FROM bts_pipeline WHERE Name = @p0 + '.ReceiveOrder'));
             INSERT INTO bts_receiveport_transform (nReceivePortID, uidTransformGUID) VALUES ((SELECT nID FROM bts_receiveport WHERE nvcName = @p0 + 'In'), (SELECT id FROM bt_MapSpec WHERE indoc_docspec_name = @p0 + '.Order'));

@@ -4,6 +4,10 @@ using System.Reflection;
 using System.Runtime.ExceptionServices;
 using Zalvofen.RenreTro.BusinessService.Utility;
 
+// The test collections run one after another: Mono's configuration is not safe when two threads read sections of one
+// section group (system.net: mail, web requests) for the first time at once.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace RenreTro.Tests
 {
     // The product as the tests reach it: its databases on the SQL Server stand-in, its non-public members and the

@@ -114,7 +114,7 @@ namespace RenreTro.Tests
             SqlOn("BizTalkMgmtDb", @"DECLARE @app int, @asm int, @pl int, @rp int, @rp2 int, @sp int, @orch int, @pt int;
                         INSERT INTO bts_application (nvcName) VALUES (@p0); SET @app = SCOPE_IDENTITY();
                         INSERT INTO bts_assembly (nvcName, nvcVersion, nvcFullName, nApplicationID) VALUES (@p0, '1.0.0.0', @p0, @app); SET @asm = SCOPE_IDENTITY();
-                        INSERT INTO bts_pipeline (Name) VALUES ('PassThru'); SET @pl = SCOPE_IDENTITY();
+                        INSERT INTO bts_pipeline (Name, nAssemblyID) VALUES ('PassThru', @asm); SET @pl = SCOPE_IDENTITY();
                         INSERT INTO bts_receiveport (uidGUID, nvcName, nApplicationID) VALUES (@p1, @p0 + 'In', @app); SET @rp = SCOPE_IDENTITY();
                         INSERT INTO adm_ReceiveLocation (Name, ReceivePortId, ReceivePipelineId) VALUES (@p0 + 'InFile', @rp, @pl);
                         INSERT INTO bts_receiveport (uidGUID, nvcName, nApplicationID) VALUES (@p2, @p0 + 'In2', @app); SET @rp2 = SCOPE_IDENTITY();
