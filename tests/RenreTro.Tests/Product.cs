@@ -14,8 +14,6 @@ namespace RenreTro.Tests
     // monitor engine's activities.
     internal static class Product
     {
-        private static readonly object SuperUser = new object();
-
         // The environment that the plug-ins are handed; its management database is on no server.
         internal static readonly SELVETRO.Plugin.Common.BizTalkEnvironmentSetting PluginEnvironment = new SELVETRO.Plugin.Common.BizTalkEnvironmentSetting
         {
@@ -87,15 +85,14 @@ namespace RenreTro.Tests
             Sql("DELETE FROM selvetro_admin_GlobalProperties WHERE SettingKey=@p0; INSERT INTO selvetro_admin_GlobalProperties ([SettingKey],[SettingValue]) VALUES (@p0,@p1)", key, value);
 
         // The user (by default the executing user as the business layer reads it, here the process user) becomes a
-        // super user once; the row stays, since other tests may run as it meanwhile (test classes run in parallel, hence
-        // the lock). Returns the user's name, as a request to the web host names it.
+        // super user once; the row stays, since other tests run as it too. Returns the user's name, as a request to the
+        // web host names it.
         internal static string SignInAsSuperUser(string user = null)
         {
             user = user ?? IdentityHelper.GetExecutingUser();
-            lock (SuperUser)
-                Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
-                    "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
-                    IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1) " +
+                "INSERT INTO selvetro_admin_AdminUserOrRole ([DomainName],[UserOrRoleName],[IsRole],[CreatedBy],[CreatedDate]) VALUES (@p0,@p1,0,@p1,GETUTCDATE())",
+                IdentityHelper.GetDomainName(user), IdentityHelper.GetUserName(user));
             return IdentityHelper.GetUserName(user);
         }
 
