@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using SELVETRO.Common.EntityObjects.Plugin;
+using SELVETRO.Plugin.App.ReceiveLocations;
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Folder.File;
 using SELVETRO.Plugin.Folder.File.Common.EntityObjects;
@@ -12,6 +13,7 @@ using static RenreTro.Tests.Product;
 using BE = Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 using CommonMonitoringDb = Zalvofen.RenreTro.Common.Database.Managers.MonitoringDb;
+using Rl = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
 
 namespace RenreTro.Tests
 {
@@ -111,6 +113,28 @@ namespace RenreTro.Tests
             AssertAlerted(alarm, "DataMonitoring");
         }
 
+        // A receive location monitor expecting the application's disabled location enabled, with auto-correct on: the run
+        // enables it and the alarm raises its auto-correction alert, by mail and by SMS.
+        [Fact]
+        public void AutoCorrectedReceiveLocationRaisesTheAlarmsAutoCorrectionAlert()
+        {
+            Guid environment = AddEnvironment(), alarm = AddAlarm(environment, "IsAlertASAP");
+            string application = DeployApplication();
+            string config = new ReceiveLocationsMonitor().ManageSerializedMonitorConfig(null, null, MonitorConfigSerializer.Serialize(new Rl.MonitoringReceiveLocationCollection
+            {
+                new Rl.MonitoringReceiveLocation { name = application + "In.File", receivePortName = application + "In", address = @"C:\in\*.xml", isPrimary = true,
+                    expectedState = Rl.ExpectedMonitoringState.Enabled, setToExpectedState = true, maxAutoCorrectRetry = 5 }
+            }, PluginDataFormat.Json), MonitorGroupType.Application, application, "ReceiveLocations", PluginDataFormat.Json, out _, null);
+            CommonMonitoringDb.ManageAlertMonitorConfig(environment.ToString(), alarm.ToString(), "Application", application, "ReceiveLocations", config, out _);
+
+            RunAlarm(environment, alarm);
+
+            Assert.True(Catalog().ReceivePorts[application + "In"].ReceiveLocations[application + "In.File"].Enable);
+            Assert.StartsWith("AUTO CORRECTION alert. RenreTro ", (string)Sql("SELECT EmailSubject FROM selvetro_alert_History_Email WHERE AlarmId=@p0", alarm));
+            Assert.StartsWith("AUTO CORRECTION. Env: ", (string)Sql("SELECT MessageText FROM selvetro_alert_History_SMS WHERE AlarmId=@p0", alarm));
+            AssertAlerted(alarm, "AutoCorrected");
+        }
+
         // An hourly schedule of the alarm with the task, stored as the scheduler service stores it, and a run of it
         // queued for the monitors (as the ScheduledTask job queues a due run).
         private static void Queue(Guid environment, Guid alarm, object task)
@@ -152,11 +176,12 @@ namespace RenreTro.Tests
             Type job = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create.CreateMailActivityImpl");
             Type database = Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Database.DatabaseHelper");
             Type reports = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create.MonitorGroupReportGenerator");
-            // The File plug-in in the engine's plugins folder, and its mail template named as the engine names it (the
-            // service runs with MONO_IOMAP).
-            string engine = Path.GetDirectoryName(Engine.Location), plugin = typeof(FileMonitoring).Assembly.Location;
+            // The File and ReceiveLocations plug-ins in the engine's plugins folder, and its mail template named as the
+            // engine names it (the service runs with MONO_IOMAP).
+            string engine = Path.GetDirectoryName(Engine.Location);
             Directory.CreateDirectory(Path.Combine(engine, "plugins"));
-            File.Copy(plugin, Path.Combine(engine, "plugins", Path.GetFileName(plugin)), true);
+            foreach (string plugin in new[] { typeof(FileMonitoring).Assembly.Location, typeof(ReceiveLocationsMonitor).Assembly.Location })
+                File.Copy(plugin, Path.Combine(engine, "plugins", Path.GetFileName(plugin)), true);
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Templates", "NotificationTemplate.htm"), Path.Combine(engine, @"Templates\NotificationTemplate.htm"), true);
             Call(Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure"), "CheckAndCreateDirectoryStructure");
             object handler = Activator.CreateInstance(Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Common.PluginHandler"), true);

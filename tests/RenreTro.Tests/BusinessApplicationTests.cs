@@ -40,5 +40,26 @@ namespace RenreTro.Tests
             Assert.Equal(new[] { "1 decode 1 MimeDecoder", "2 disassemble 1 XmlDisassembler", "2 disassemble 2 FlatFileDisassembler" },
                 stages.Select(s => s.stageSequence + " " + s.stageName + " " + s.componentSequence + " " + s.componentName));
         }
+
+        // A receive location written without its schedule (RecurrenceType, RecurFrom, RecurInterval) is listed with its
+        // port among the application's receive ports, with the schedule of a location that has none set.
+        [Fact]
+        public void ReceivePortsListALocationWrittenWithoutItsSchedule()
+        {
+            string application = "App" + Guid.NewGuid().ToString("N");
+            SqlOn("BizTalkMgmtDb", @"INSERT INTO bts_application (nvcName) VALUES (@p0);
+                INSERT INTO bts_receiveport (nvcName, nApplicationID) VALUES (@p0 + 'In', SCOPE_IDENTITY());
+                INSERT INTO adm_ReceiveLocation (Name, ReceivePortId) VALUES (@p0 + 'In.File', SCOPE_IDENTITY())", application);
+            var service = new BizTalkApplicationBusinessService(new BizTalkApplicationServiceRequest
+            {
+                applicationName = application,
+                context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { mgmtDbSqlInstanceName = "localhost", mgmtDbName = "BizTalkMgmtDb" } }
+            });
+
+            var location = Assert.Single(Assert.Single((ReceivePortCollection)Call(service, "ReadReceivePorts")).receiveLocations);
+
+            Assert.Equal(new object[] { application + "In.File", RecurrenceType.None, 1 },
+                new object[] { location.name, location.recurrenceSchedule.recurrenceSchType, location.recurrenceSchedule.recurInterval });
+        }
     }
 }

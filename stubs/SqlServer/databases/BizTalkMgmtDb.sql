@@ -19,7 +19,7 @@ CREATE TABLE adm_ServiceClass (UniqueId uniqueidentifier PRIMARY KEY, Name nvarc
 CREATE TABLE adm_ReceiveLocation (Id int IDENTITY(1,1) PRIMARY KEY, Name nvarchar(256) NOT NULL, Description nvarchar(1024), ReceivePortId int NOT NULL,
   AdapterId int, ReceiveHandlerId int, InboundTransportURL nvarchar(1024), Disabled bit NOT NULL DEFAULT 0, IsPrimary bit NOT NULL DEFAULT 0,
   ReceivePipelineId int, ReceivePipelineData ntext, SendPipelineData ntext, CustomCfg ntext, DateModified datetime NOT NULL DEFAULT GETDATE(),
-  RecurrenceType int, RecurFrom datetime, RecurInterval int, DaysOfWeek int, Months int, MonthDays int, OrdinalDayOfWeek int, OrdinalSchedule int,
+  RecurrenceType int NOT NULL DEFAULT 0, RecurFrom datetime NOT NULL DEFAULT GETDATE(), RecurInterval int NOT NULL DEFAULT 1, DaysOfWeek int, Months int, MonthDays int, OrdinalDayOfWeek int, OrdinalSchedule int,
   ScheduleIsOrdinal bit NOT NULL DEFAULT 0, LastDayOfMonth bit NOT NULL DEFAULT 0, AutoAdjustToDaylightSaving bit NOT NULL DEFAULT 0, ScheduleTimeZone nvarchar(256))
 CREATE TABLE bts_application (nID int IDENTITY(1,1) PRIMARY KEY, nvcName nvarchar(256) NOT NULL, nvcDescription nvarchar(1024),
   isDefault bit NOT NULL DEFAULT 0, isSystem bit NOT NULL DEFAULT 0)

@@ -1044,6 +1044,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                     return "PROCESS MONITORING";
                 case IsNotificationRequiredType.DataMonitoring:
                     return "DATA MONITORING alert";
+                case IsNotificationRequiredType.AutoCorrected:
+                    return "AUTO CORRECTION";
                 default:
                     throw new ArgumentOutOfRangeException("notificationRequiredType");
             }
