@@ -73,7 +73,7 @@ namespace SELVETRO.Common.Azure
         [System.ComponentModel.DescriptionAttribute("Triggers Succeeded")]
         TriggersSucceeded,
         [System.ComponentModel.DescriptionAttribute("Runs Cancelled")]
-        RunsCancelled = 13
+        RunsCancelled
     }
     /// <summary>
     /// enum for Odata filter operators
