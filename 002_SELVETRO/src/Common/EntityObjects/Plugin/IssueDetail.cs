@@ -6,8 +6,11 @@ namespace SELVETRO.Common.EntityObjects.Plugin
     [DataContract(Name = "IssueDetail", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/plugin")]
     public class IssueDetail
     {
+        [DataMember(Name = "monitorGroupName", EmitDefaultValue = false, IsRequired = false)]
         public string MonitorGroupName { get; set; }
+        [DataMember(Name = "monitorName", EmitDefaultValue = false, IsRequired = false)]
         public string MonitorName { get; set; }
+        [DataMember(Name = "issues", EmitDefaultValue = false, IsRequired = false)]
         public List<Issue> Issues { get; set; }
     }
 
