@@ -4,7 +4,7 @@ namespace SELVETRO.Plugin.BizTalkArtifacts.Common.EntityObjects
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Runtime.Serialization", "4.0.0.0")]
-    [System.Runtime.Serialization.CollectionDataContractAttribute(Name = "ApplicationUnMappedArtifacts", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/alert/1.0", ItemName = "applicationUnMappedArtifact")]
+    [System.Runtime.Serialization.DataContractAttribute(Name = "ApplicationUnMappedArtifact", Namespace = "http://www.zalvofen.co.uk/renretro/schemas/entity/alert/1.0")]
     public class ApplicationUnMappedArtifact : System.Runtime.Serialization.IExtensibleDataObject
     {
         private System.Runtime.Serialization.ExtensionDataObject extensionDataField;
