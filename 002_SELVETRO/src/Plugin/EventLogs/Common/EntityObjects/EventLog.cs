@@ -35,7 +35,7 @@ namespace SELVETRO.Plugin.EventLogs.Common.EntityObjects
                 if ((object)(this.eventLogsField) != (object)(value))
                 {
                     this.eventLogsField = value;
-                    this.RaisePropertyChanged("EventLogs");
+                    this.RaisePropertyChanged("eventLogs");
                 }
             }
         }
