@@ -222,7 +222,7 @@ namespace SELVETRO.Plugin.Queues.MSMQ.Common.EntityObjects
                 if ((object.ReferenceEquals(this.messageCreatedDateTimeField, value) != true))
                 {
                     this.messageCreatedDateTimeField = value;
-                    this.RaisePropertyChanged("messageCreatedAt");
+                    this.RaisePropertyChanged("messageCreatedDateTime");
                 }
             }
         }
