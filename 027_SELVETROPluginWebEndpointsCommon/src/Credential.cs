@@ -121,7 +121,7 @@ namespace SELVETRO.Plugin.WebEndpoints.Common.EntityObjects
                 if ((object)this.clientCertificateThumbprintField != (object)value)
                 {
                     this.clientCertificateThumbprintField = value;
-                    this.RaisePropertyChanged("clientCertificate");
+                    this.RaisePropertyChanged("clientCertificateThumbprint");
                 }
             }
         }

@@ -363,7 +363,7 @@ namespace SELVETRO.Plugin.WebEndpoints.Common.EntityObjects
                 if ((object.ReferenceEquals(this.clientCertificateThumbprintField, value) != true))
                 {
                     this.clientCertificateThumbprintField = value;
-                    this.RaisePropertyChanged("clientCertificate");
+                    this.RaisePropertyChanged("clientCertificateThumbprint");
                 }
             }
         }
