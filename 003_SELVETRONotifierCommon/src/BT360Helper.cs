@@ -402,7 +402,7 @@ namespace SELVETRO.Notifier.Common
             string sqlReport = GenerateReport(messages, "SqlServer", "<p class='bold h6'>Sql Server Status (Summary)<p>");
             string sqlServerInstanceReport = GenerateReport(messages, "SqlServerInstance", "<p class='bold h6'>Sql Server Instance Status (Summary)<p>");
             string queueReport = GenerateReport(messages, "Queues", "<p class='bold h6'>Queues Status (Summary)<p>");
-            string azureReport = GenerateReport(messages, "Azure Services", "<p class='bold h6'>Azure Service Status (Summary)<p>");
+            string azureReport = GenerateReport(messages, "AzureServices", "<p class='bold h6'>Azure Service Status (Summary)<p>");
 
             // The template placeholders are {header}, {sub_header} and so on, matching these
             // property names.
@@ -500,7 +500,7 @@ namespace SELVETRO.Notifier.Common
 
                 // Columns come from the first message's monitors. Every group is therefore assumed
                 // to have the same monitors in the same order; a group with more monitors than the
-                // first one has more values than there are cells.
+                // first one shows only as many values as there are cells.
                 dt = ToDataTable(monitorDetails, list.FirstOrDefault().monitors);
                 SubItem = SubItem + DataTableToHTML(dt, true, "word-wrap");
 
@@ -586,7 +586,7 @@ namespace SELVETRO.Notifier.Common
                 DataRow dr = tb.NewRow();
                 dr[0] = newGroup.Key;
                 // Statuses fill the cells by position, not by matching monitor names.
-                for (var i = 0; i <= newGroup.ToList().Count - 1; i++)
+                for (var i = 0; i <= newGroup.ToList().Count - 1 && i + 1 < tb.Columns.Count; i++)
                 {
                     dr[i + 1] = newGroup.ToList()[i].monitorStatus;
                 }
