@@ -101,8 +101,10 @@ namespace SELVETRO.Notifier.Common.Extensions
                         proxyToUse.Credentials = new NetworkCredential(userName, password, domainName);
                     }
                 }
-                // Applied whenever the section exists, even if no server and port were built.
-                proxyToUse.UseDefaultCredentials = useDefaultCredentials;
+                // Applied whenever the section exists and the flag is true, even if no server and
+                // port were built.
+                if (useDefaultCredentials)
+                    proxyToUse.UseDefaultCredentials = true;
             }
 
             return proxyToUse;
