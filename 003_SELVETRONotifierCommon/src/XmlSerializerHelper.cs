@@ -40,10 +40,8 @@ namespace SELVETRO.Notifier.Common
             {
                 string xml = document.OuterXml;
                 XmlSerializer xs = new XmlSerializer(type);
-                // The byte buffer is sized by character count, so one byte per character is
-                // assumed.
-                byte[] byteArray = new byte[xml.Length];
-                Encoding.ASCII.GetBytes(xml, 0, xml.Length, byteArray, 0);
+                byte[] byteArray = new byte[Encoding.UTF8.GetByteCount(xml)];
+                Encoding.UTF8.GetBytes(xml, 0, xml.Length, byteArray, 0);
                 MemoryStream memoryStream = new MemoryStream(byteArray);
                 deserializedObject = xs.Deserialize(memoryStream);
             }
@@ -105,8 +103,8 @@ namespace SELVETRO.Notifier.Common
                 // adds another cached serializer for T.
                 XmlSerializer xs = GetXmlSerializerOverride(typeof(T), document.DocumentElement.LocalName);
 
-                byte[] byteArray = new byte[xml.Length];
-                Encoding.ASCII.GetBytes(xml, 0, xml.Length, byteArray, 0);
+                byte[] byteArray = new byte[Encoding.UTF8.GetByteCount(xml)];
+                Encoding.UTF8.GetBytes(xml, 0, xml.Length, byteArray, 0);
                 MemoryStream memoryStream = new MemoryStream(byteArray);
 
                 deserializedObject = (T)xs.Deserialize(memoryStream);
@@ -130,8 +128,8 @@ namespace SELVETRO.Notifier.Common
 
                 XmlSerializer xs = GetXmlSerializerOverride(typeof(T), xDoc.DocumentElement.LocalName);
 
-                byte[] byteArray = new byte[xmlString.Length];
-                Encoding.ASCII.GetBytes(xmlString, 0, xmlString.Length, byteArray, 0);
+                byte[] byteArray = new byte[Encoding.UTF8.GetByteCount(xmlString)];
+                Encoding.UTF8.GetBytes(xmlString, 0, xmlString.Length, byteArray, 0);
                 MemoryStream memoryStream = new MemoryStream(byteArray);
 
                 deserializedObject = (T)xs.Deserialize(memoryStream);
