@@ -138,6 +138,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                         }
                         catch (Exception ex)
                         {
+                            catalog.DiscardChanges();
                             issues.Add(new Issue
                             {
                                 IssueType = IssueType.Error,

@@ -129,6 +129,7 @@ namespace SELVETRO.Plugin.App.SendPortGroups
                         {
                             // A failure for one group is recorded as an error and the loop moves
                             // on to the next group.
+                            catalog.DiscardChanges();
                             issues.Add(new Issue
                             {
                                 IssueType = IssueType.Error,
