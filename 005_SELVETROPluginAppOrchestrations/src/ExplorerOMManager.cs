@@ -142,7 +142,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                             issues.Add(new Issue
                             {
                                 IssueType = IssueType.Error,
-                                IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:" + ex)
+                                IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:{0}", ex)
                             });
                         }
                     }
@@ -164,7 +164,7 @@ namespace SELVETRO.Plugin.App.Orchestrations
                 issues.Add(new Issue
                 {
                     IssueType = IssueType.Error,
-                    IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:" + ex)
+                    IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:{0}", ex)
                 });
             }
 

@@ -131,9 +131,9 @@ namespace SELVETRO.Plugin.App.SendPorts
             }
             catch (Exception ex)
             {
-                // The exception is appended to the text before string.Format runs, so braces in
-                // its message can make Format throw inside this catch.
-                lstIssue.Add(new Issue() { IssueType = IssueType.Error, IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:" + ex) });
+                // The exception is passed to string.Format as an argument, so braces in its
+                // message are kept as plain text.
+                lstIssue.Add(new Issue() { IssueType = IssueType.Error, IssueDescription = string.Format("Exception raised while trying to set Orchestrations to expected state. Ex:{0}", ex) });
             }
 
             // Warnings are added after any error, including the ones for changes made before the

@@ -112,7 +112,7 @@ namespace SELVETRO.Plugin.SqlJobs
                 result.Add(new Issue
                 {
                     IssueType = IssueType.Error,
-                    IssueDescription = string.Format("Exception raised while trying to set SQL Job to expected state. Ex:" + ex.ToString())
+                    IssueDescription = string.Format("Exception raised while trying to set SQL Job to expected state. Ex:{0}", ex)
                 });
             }
             // Correction messages always come after the missing-job and error issues.
