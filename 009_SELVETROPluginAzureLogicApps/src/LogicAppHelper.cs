@@ -218,21 +218,21 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                         logic.State = "Disabled";
                         break;
                     case LogicAppOperation.Delete:
-                        // The async calls here are not awaited, so failures do not reach the
-                        // caller and the loop does not wait for completion.
-                        _logicAppsManager?.DeleteAsync(resourceGroupName, logic.Name);
+                        // The async calls here are waited on, so failures reach the caller and
+                        // the loop waits for completion.
+                        _logicAppsManager?.DeleteAsync(resourceGroupName, logic.Name).GetAwaiter().GetResult();
                         continue;
                     case LogicAppOperation.Run:
                         var triggers = _logicAppsManager.GetWorkflowTriggers(resourceGroupName, logic.Name);
                         // Run fires every trigger of the workflow, not a chosen one.
                         foreach (var workFlowTrigger in triggers)
                         {
-                            _logicAppsManager?.RunAsync(resourceGroupName, logic.Name, workFlowTrigger.Name);
+                            _logicAppsManager?.RunAsync(resourceGroupName, logic.Name, workFlowTrigger.Name).GetAwaiter().GetResult();
                         }
                         continue;
                 }
 
-                _logicAppsManager.CreateOrUpdateAsync(resourceGroupName, logic.Name, logic);
+                _logicAppsManager.CreateOrUpdateAsync(resourceGroupName, logic.Name, logic).GetAwaiter().GetResult();
             }
         }
 
@@ -273,9 +273,11 @@ namespace SELVETRO.Plugin.Azure.LogicApps
                     accessEndpoint = workflow.AccessEndpoint
                 };
                 string sinceLastRun;
+                string lastRunTime;
                 // changedTime holds the last run start in round-trip "o" format, or empty when
-                // there are no runs; the relative text comes back through sinceLastRun.
-                logicApp.changedTime = LastRun(workflow, out sinceLastRun);
+                // there are no runs; the relative text goes into sinceLastRun.
+                sinceLastRun = LastRun(workflow, out lastRunTime);
+                logicApp.changedTime = lastRunTime;
                 var groupName = workflow.Id.Split('/');
                 // propertiesList order is resource group, location, time since last run.
                 logicApp.propertiesList = new PropertiesList
