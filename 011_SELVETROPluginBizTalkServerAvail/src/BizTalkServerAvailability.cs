@@ -282,6 +282,11 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
             var existingServerNames = DatabaseManager.GetBizTalkServerNames(connectionString);
             foreach (var server in existingServerNames)
             {
+                if (monitorConfiguration.BizTalkServers == null)
+                {
+                    monitorConfiguration.BizTalkServers = new List<BizTalkServerEntity>();
+                }
+
                 if (!monitorConfiguration.BizTalkServers.Any(bizTalk => string.Equals(bizTalk.ServerName, server)))
                 {
                     monitorConfiguration.BizTalkServers.Add(
