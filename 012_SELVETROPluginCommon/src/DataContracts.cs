@@ -13,9 +13,11 @@ namespace SELVETRO.Plugin.Common
     [DataContract(Name = "IssueDetail", Namespace = "http://www.vendor.example/renretro/schemas/plugin")]
     public class IssueDetail
     {
+        [DataMember]
         public String MonitorGroupName
         { get; set; }
 
+        [DataMember]
         public String MonitorName
         { get; set; }
 
@@ -23,6 +25,7 @@ namespace SELVETRO.Plugin.Common
         /// This list has no initializer, so it is null until a caller assigns it. Readers must
         /// handle both a null list and an empty one.
         /// </summary>
+        [DataMember]
         public List<Issue> Issues
         { get; set; }
     }
@@ -30,15 +33,19 @@ namespace SELVETRO.Plugin.Common
     [DataContract(Name = "Issue", Namespace = "http://www.vendor.example/renretro/schemas/plugin")]
     public class Issue
     {
+        [DataMember]
         public IssueType IssueType
         { get; set; }
 
+        [DataMember]
         public String IssueDescription
         { get; set; }
         
+        [DataMember]
         public String ArtifactName
         { get; set; }
 
+        [DataMember]
         public String OptionalDetails
         { get; set; }
     }
@@ -49,7 +56,9 @@ namespace SELVETRO.Plugin.Common
         /// <summary>
         /// Warning is declared first, so it is the default value of a new Issue.
         /// </summary>
+        [EnumMember]
         Warning,
+        [EnumMember]
         Error
     }
 
