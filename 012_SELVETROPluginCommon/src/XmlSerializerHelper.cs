@@ -41,9 +41,8 @@ namespace SELVETRO.Plugin.Common
                 string xmlString = document.OuterXml;
                 XmlSerializer xmlSerialiser = new XmlSerializer(type);
 
-                // One byte per char with ASCII, so non-ASCII characters become '?'.
-                byte[] xmlData = new byte[xmlString.Length];
-                Encoding.ASCII.GetBytes(xmlString, 0, xmlString.Length, xmlData, 0);
+                // Encoded as UTF-8 so non-ASCII characters are kept.
+                byte[] xmlData = Encoding.UTF8.GetBytes(xmlString);
                 MemoryStream memStream = new MemoryStream(xmlData);
                 value = xmlSerialiser.Deserialize(memStream);
             }
@@ -96,8 +95,7 @@ namespace SELVETRO.Plugin.Common
                 // Uses the document's root name so documents with a renamed root can be read back.
                 XmlSerializer xmlSerialiser = GetXmlSerializerOverride(typeof(T), document.DocumentElement.LocalName);
 
-                byte[] xmlData = new byte[xmlString.Length];
-                Encoding.ASCII.GetBytes(xmlString, 0, xmlString.Length, xmlData, 0);
+                byte[] xmlData = Encoding.UTF8.GetBytes(xmlString);
                 MemoryStream memStream = new MemoryStream(xmlData);
                 value = (T)xmlSerialiser.Deserialize(memStream);
             }
@@ -114,8 +112,7 @@ namespace SELVETRO.Plugin.Common
                 document.LoadXml(xmlString);
                 XmlSerializer xmlSerialiser = GetXmlSerializerOverride(typeof(T), document.DocumentElement.LocalName);
 
-                byte[] xmlData = new byte[xmlString.Length];
-                Encoding.ASCII.GetBytes(xmlString, 0, xmlString.Length, xmlData, 0);
+                byte[] xmlData = Encoding.UTF8.GetBytes(xmlString);
                 MemoryStream memStream = new MemoryStream(xmlData);
                 value = (T)xmlSerialiser.Deserialize(memStream);
             }
