@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Folder.FTP.Common.EntityObjects;
@@ -196,18 +197,18 @@ namespace SELVETRO.Plugin.Folder.FTP
                 //default filemask(when stare string and ends with .)
                 if (wildCard.Length > 0 && string.IsNullOrEmpty(fileMask))
                 {
-                    filescount = dirEntryFiles.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]));
+                    filescount = dirEntryFiles.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, withOutExt));
                 }
                 //filemask condition for when stars string and ends with extension
                 else if (wildCard.Length > 0 && !string.IsNullOrEmpty(wildCard[0]) && !string.IsNullOrEmpty(fileMask) && fileMask != ".*")
                 {
                     // The prefix test is case-sensitive, while the extension test ignores case.
-                    filescount = dirEntryFiles.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]) && q.FileName.EndsWith(fileMask, StringComparison.InvariantCultureIgnoreCase));
+                    filescount = dirEntryFiles.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, withOutExt) && q.FileName.EndsWith(fileMask, StringComparison.InvariantCultureIgnoreCase));
                 }
                 //file search for especial start string where extentsion will be anyfile.*
                 else if (wildCard.Length > 0 && fileMask.EndsWith(".*"))
                 {
-                    filescount = dirEntryFiles.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]));
+                    filescount = dirEntryFiles.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, withOutExt));
                 }
                 //filemask condition for when stare string and ends with extension
                 else if (wildCard.Length == 0 && fileMask != ".*")
@@ -225,6 +226,11 @@ namespace SELVETRO.Plugin.Folder.FTP
             monitoringFTP.DirectorySize = directorySize;
             monitoringFTP.FolderSize = directorySize.SizeSuffix();
             monitoringFTP.FileCount = filescount;
+        }
+
+        private static bool MatchesNamePattern(string fileName, string pattern)
+        {
+            return Regex.IsMatch(fileName, "^" + Regex.Escape(pattern).Replace("\\*", ".*"));
         }
 
         private void SetSSLConfiguration(MonitoringFTP monitoringFTP)

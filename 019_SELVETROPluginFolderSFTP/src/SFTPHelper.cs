@@ -7,6 +7,7 @@ using System.ComponentModel;
 using System.Data;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using nsoftware.RaldaRix;
 using SELVETRO.Common.EntityObjects.Plugin;
 using Certificate = nsoftware.RaldaRix.Certificate;
@@ -265,7 +266,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
         {
             try
             {
-                sftp.SSHLogon(monitoringSFTP.ServerAddress, monitoringSFTP.SftpPort);
+                sftp.SSHLogon(monitoringSFTP.ServerAddress, sftp.SSHPort);
             }
             catch (Exception ex)
             {
@@ -315,15 +316,15 @@ namespace SELVETRO.Plugin.Folder.SFTP
 
                 if (wildCard.Length != 0 && string.IsNullOrEmpty(FileMask))
                 {
-                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]));
+                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, file_name));
                 }
                 else if (wildCard.Length != 0 && !string.IsNullOrEmpty(wildCard[0]) && !string.IsNullOrEmpty(FileMask) && FileMask != ".*")
                 {
-                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]) && q.FileName.EndsWith(FileMask, StringComparison.InvariantCultureIgnoreCase));
+                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, file_name) && q.FileName.EndsWith(FileMask, StringComparison.InvariantCultureIgnoreCase));
                 }
                 else if (wildCard.Length != 0 && FileMask.EndsWith(".*"))
                 {
-                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && q.FileName.StartsWith(wildCard[0]));
+                    FileCount = DirectoryEntryDetails.Count(q => !q.IsDir && MatchesNamePattern(q.FileName, file_name));
                 }
                 else if (wildCard.Length == 0 && FileMask != ".*")
                 {
@@ -339,6 +340,11 @@ namespace SELVETRO.Plugin.Folder.SFTP
             monitoringSFTP.FileCount = FileCount;
             monitoringSFTP.DirectorySize = DirectorySize;
             monitoringSFTP.FolderSize = DirectorySize.SizeSuffix();
+        }
+
+        private static bool MatchesNamePattern(string fileName, string pattern)
+        {
+            return Regex.IsMatch(fileName, "^" + Regex.Escape(pattern).Replace("\\*", ".*"));
         }
 
         #endregion
@@ -424,6 +430,7 @@ namespace SELVETRO.Plugin.Folder.SFTP
             finally
             {
                 sftp.SSHLogoff();
+                sftp.Dispose();
             }
             return false;
         }
