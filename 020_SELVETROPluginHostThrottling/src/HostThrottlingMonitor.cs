@@ -200,9 +200,9 @@ namespace SELVETRO.Plugin.HostThrottling
                 }
             }
 
-            // Replaces the list built above, so orphan issues survive only if the utility's list
-            // also holds them.
-            issues = hostMonitorUtility.issues;
+            // Appends the utility's issues to the list built above, so orphan issues are kept. The
+            // utility's list stays null when no host was checked.
+            if (hostMonitorUtility.issues != null) issues.AddRange(hostMonitorUtility.issues);
 
             hostThrottlingsResult.ForEach(consolidateStatus =>
             {
