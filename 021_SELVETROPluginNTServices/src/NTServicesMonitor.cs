@@ -271,9 +271,11 @@ namespace SELVETRO.Plugin.NTServices
 
             var nonClusteredNTServicesResultIssues = IsNonClusteredNTServicesHealthy(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, nonClusteredNTServices, servicesInServer, out isAutoCorrected);
             issues.AddRange(nonClusteredNTServicesResultIssues);
-            // isAutoCorrected is overwritten here, so the caller sees only the clustered check's
-            // result, not the non-clustered one.
-            var clusteredNTServicesResultIssues = IsClusteredNTServicesHealthy(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, clusteredNTServices, servicesInServer, out isAutoCorrected);
+            // The clustered check's result is combined with the non-clustered one, so the caller
+            // learns of a correction made by either check.
+            bool isClusteredAutoCorrected;
+            var clusteredNTServicesResultIssues = IsClusteredNTServicesHealthy(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, clusteredNTServices, servicesInServer, out isClusteredAutoCorrected);
+            isAutoCorrected = isAutoCorrected || isClusteredAutoCorrected;
             issues.AddRange(clusteredNTServicesResultIssues);
 
             if (issues.Any())
