@@ -590,8 +590,8 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                         var originalMinSystemValue = GetOriginalSize(expectedMinValue, sizeSuffix);
                         var originalMaxSystemValue = GetOriginalSize(expectedMaxValue, sizeSuffix);
 
-                        result = queue.sizeSuffix >= originalMinSystemValue.Item2 && queue.sizeSuffix < originalMaxSystemValue.Item2 
-                                || (queue.size > originalMinSystemValue.Item1 && queue.size < originalMaxSystemValue.Item1 && queue.sizeSuffix == originalMinSystemValue.Item2 && queue.sizeSuffix == originalMaxSystemValue.Item2);
+                        result = (queue.sizeSuffix > originalMinSystemValue.Item2 || (queue.sizeSuffix == originalMinSystemValue.Item2 && queue.size > originalMinSystemValue.Item1))
+                                && (queue.sizeSuffix < originalMaxSystemValue.Item2 || (queue.sizeSuffix == originalMaxSystemValue.Item2 && queue.size < originalMaxSystemValue.Item1));
                     }
                     break;
 
@@ -608,8 +608,8 @@ namespace SELVETRO.Plugin.Queues.MSMQ
                         var originalMinSystemValue = GetOriginalSize(expectedMinValue, sizeSuffix);
                         var originalMaxSystemValue = GetOriginalSize(expectedMaxValue, sizeSuffix);
 
-                        result = (queue.sizeSuffix < originalMinSystemValue.Item2 || queue.sizeSuffix >= originalMaxSystemValue.Item2)
-                                    && !(queue.size > originalMinSystemValue.Item1 && queue.size < originalMaxSystemValue.Item1 && queue.sizeSuffix == originalMinSystemValue.Item2 && queue.sizeSuffix == originalMaxSystemValue.Item2);
+                        result = !((queue.sizeSuffix > originalMinSystemValue.Item2 || (queue.sizeSuffix == originalMinSystemValue.Item2 && queue.size > originalMinSystemValue.Item1))
+                                    && (queue.sizeSuffix < originalMaxSystemValue.Item2 || (queue.sizeSuffix == originalMaxSystemValue.Item2 && queue.size < originalMaxSystemValue.Item1)));
                     }
                     break;
             }
