@@ -57,6 +57,11 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.DynaTrace
         /// </summary>
         private void CallMetricCreationApi(DynatraceCustomMetrics customMetrics)
         {
+            CallMetricCreationApi(customMetrics, false);
+        }
+
+        private void CallMetricCreationApi(DynatraceCustomMetrics customMetrics, bool isRetry)
+        {
             try
             {
                 var result = string.Empty;
@@ -84,11 +89,10 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.DynaTrace
             catch (Exception e)
             {
                 LogWarning("CallMetricCreationApi", e.Message);
-                // Only a closed-connection error triggers a retry, and the retry is recursive with
-                // no limit, so a connection that keeps closing recurses until the stack runs out.
-                if (e.Message != null && e.Message.Contains("The underlying connection was closed"))
+                // Only a closed-connection error triggers a retry, and it is attempted once.
+                if (!isRetry && e.Message != null && e.Message.Contains("The underlying connection was closed"))
                 {
-                    CallMetricCreationApi(customMetrics);
+                    CallMetricCreationApi(customMetrics, true);
                 }
             }
         }
