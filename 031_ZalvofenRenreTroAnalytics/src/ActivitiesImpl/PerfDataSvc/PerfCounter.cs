@@ -46,8 +46,8 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc
                 throw exception;
             }
 
-            // Plain counters are not sampled. Each read opens and disposes its own counter
-            // instead.
+            // Plain counters are not sampled. Each read calls NextValue on the counter
+            // initialized above.
             if (counterType != PerfCounterType.AverageTimer32) return;
 
             lock (_averageCounters)
@@ -124,9 +124,9 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc
 
                         }
                     default:
-                        using (var performanceCounter = new PerformanceCounter(CategoryName, CounterName, InstanceName, ServerName))
+                        lock (this)
                         {
-                            return performanceCounter.NextValue();
+                            return _counter.NextValue();
                         }
                 }
             }
