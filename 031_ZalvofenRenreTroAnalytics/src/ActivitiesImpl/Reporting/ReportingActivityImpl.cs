@@ -496,10 +496,10 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting
                     runTime = long.Parse(currentDate.AddDays(-7).ToString("yyyyMMdd") + schedule.scheduleTime);
                     break;
                 case (long)SchedulerType.Monthly:
-                    // Steps back by the day count of the previous month's number, looked up with
-                    // the current year. Example: on 15 March of a non-leap year February has 28
-                    // days, giving 15 February.
-                    daysAgo = DateTime.DaysInMonth(currentDate.Year, currentDate.AddMonths(-1).Month);
+                    // Steps back to the same day of the previous month, or that month's last day
+                    // when it is shorter. Example: on 31 March of a non-leap year this gives
+                    // 28 February.
+                    daysAgo = (currentDate - currentDate.AddMonths(-1)).Days;
                     runTime = long.Parse(currentDate.AddDays(-1 * daysAgo).ToString("yyyyMMdd") + schedule.scheduleTime);
                     break;
             }
@@ -554,11 +554,11 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting
             // time of day is compared on its own, so a later day with an earlier time is handled
             // by the next branch.
             if (!hasExecuted && int.Parse(currentDate.ToString("dd")) <= schedule.monthlyScheduleDate && int.Parse(currentDate.ToString("HHmmss")) <= int.Parse(schedule.scheduleTime))
-                nextRunTime = currentDate.ToString("yyyyMM") + schedule.monthlyScheduleDate.ToString("00") + schedule.scheduleTime;
+                nextRunTime = currentDate.ToString("yyyyMM") + Math.Min(schedule.monthlyScheduleDate, DateTime.DaysInMonth(currentDate.Year, currentDate.Month)).ToString("00") + schedule.scheduleTime;
             else if (!hasExecuted && schedule.monthlyScheduleDate <= DateTime.DaysInMonth(currentDate.Year, currentDate.Month) && schedule.monthlyScheduleDate > int.Parse(currentDate.ToString("dd")) && int.Parse(currentDate.ToString("HHmmss")) > int.Parse(schedule.scheduleTime))
                 nextRunTime = currentDate.ToString("yyyyMM") + schedule.monthlyScheduleDate.ToString("00") + schedule.scheduleTime;
             else
-                nextRunTime = currentDate.AddMonths(1).ToString("yyyyMM") + schedule.monthlyScheduleDate.ToString("00") + schedule.scheduleTime;
+                nextRunTime = currentDate.AddMonths(1).ToString("yyyyMM") + Math.Min(schedule.monthlyScheduleDate, DateTime.DaysInMonth(currentDate.AddMonths(1).Year, currentDate.AddMonths(1).Month)).ToString("00") + schedule.scheduleTime;
             return long.Parse(nextRunTime);
         }
         private bool CanExecuteNow(long currentTime, long scheduleTime)
