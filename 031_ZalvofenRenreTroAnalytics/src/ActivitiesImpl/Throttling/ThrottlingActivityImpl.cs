@@ -411,9 +411,15 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
                 // Both branches pass an instance name, an empty string when none is given.
                 var performanceCounter = string.IsNullOrEmpty(instanceName) ? new PerformanceCounter(categoryName, counterName, string.Empty, serverName) : new PerformanceCounter(categoryName, counterName, instanceName, serverName);
 
-                // The counter is read once; for rate-based counters a first NextValue sample
-                // returns 0, so rates may be stored as 0.
+                // For rate-based counters a first NextValue sample returns 0, so a zero reading
+                // is taken again after the one-second interval the counter needs between samples.
                 float _value = performanceCounter.NextValue();
+
+                if (_value == 0)
+                {
+                    System.Threading.Thread.Sleep(1000);
+                    _value = performanceCounter.NextValue();
+                }
 
                 return _value;
             }
