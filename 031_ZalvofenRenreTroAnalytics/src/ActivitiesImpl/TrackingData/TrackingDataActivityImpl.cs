@@ -88,8 +88,8 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.TrackingData
                 return;
             }
             // The timer is stopped while the list rebuilds so a slow rebuild cannot overlap the
-            // next tick. If the rebuild throws, the exception is rethrown and Start is skipped, so
-            // periodic refresh stops.
+            // next tick. If the rebuild throws, the exception is rethrown and the timer is still
+            // restarted, so periodic refresh continues.
             maintainExpandedListTimer.Stop();
             try
             {
@@ -104,7 +104,10 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.TrackingData
             {
                 throw ex;
             }
-            maintainExpandedListTimer.Start();            
+            finally
+            {
+                maintainExpandedListTimer.Start();
+            }
         }
 
         public void Dispose()
