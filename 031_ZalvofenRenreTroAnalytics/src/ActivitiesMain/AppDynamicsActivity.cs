@@ -50,8 +50,14 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
                 // The timer is stopped while Execute runs, so a slow run is not overlapped by the
                 // next tick.
                 Timer.Stop();
-                activityImpl.Execute();
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    Timer.Start();
+                }
             }
         }
     }

@@ -53,9 +53,15 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
                 // Stop here to stop all the elapsed event / timmer. No more execution untill this timer runs
                 Timer.Stop();
                 // Do Execution
-                activityImpl.Execute();
-                // Start the elapsed event / timmer.
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    // Start the elapsed event / timmer.
+                    Timer.Start();
+                }
             }
         }
     }

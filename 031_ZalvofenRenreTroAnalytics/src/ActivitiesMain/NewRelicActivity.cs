@@ -43,11 +43,17 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
             if (CanExecute())
             {
                 base.TimerElapsed(sender, e);
-                // The timer is paused for the whole run; if Execute throws, the timer is not
-                // restarted.
+                // The timer is paused for the whole run; it is restarted even if Execute
+                // throws.
                 Timer.Stop();
-                activityImpl.Execute();
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    Timer.Start();
+                }
             }
         }
     }

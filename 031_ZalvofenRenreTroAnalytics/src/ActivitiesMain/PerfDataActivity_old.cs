@@ -48,11 +48,17 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
 
             base.TimerElapsed(sender, e);
 
-            // Stopping the timer during Execute prevents overlapping collection runs; if Execute
-            // throws, Start is skipped and collection stays stopped.
+            // Stopping the timer during Execute prevents overlapping collection runs; Start runs
+            // even if Execute throws.
             Timer.Stop();
-            activityImpl.Execute();
-            Timer.Start();
+            try
+            {
+                activityImpl.Execute();
+            }
+            finally
+            {
+                Timer.Start();
+            }
         }
     }
 }

@@ -49,10 +49,16 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
                 // run is never entered twice at once.
                 Timer.Stop();
 
-                activityImpl.Execute();
-                // Restarting only after Execute returns means the next run waits a full period
-                // from the end of this one; if Execute throws, the timer stays stopped.
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    // Restarting only after Execute returns means the next run waits a full period
+                    // from the end of this one; the timer restarts even if Execute throws.
+                    Timer.Start();
+                }
             }
         }
         #endregion
