@@ -44,11 +44,17 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
             {
                 
                 base.TimerElapsed(sender, e);
-                // Stopping the timer keeps ticks from overlapping while Execute runs; if Execute
-                // throws, Start is skipped and the timer stays stopped.
+                // Stopping the timer keeps ticks from overlapping while Execute runs; Start runs
+                // even if Execute throws.
                 Timer.Stop();
-                activityImpl.Execute();
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    Timer.Start();
+                }
             }
         }
     }
