@@ -45,11 +45,17 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesMain
             if (CanExecute())
             {
                 base.TimerElapsed(sender, e);
-                // Pausing the timer keeps one Execute at a time; an exception leaves the timer
-                // stopped until the service restarts.
+                // Pausing the timer keeps one Execute at a time; the timer is started again
+                // even when Execute throws.
                 Timer.Stop();
-                activityImpl.Execute();
-                Timer.Start();
+                try
+                {
+                    activityImpl.Execute();
+                }
+                finally
+                {
+                    Timer.Start();
+                }
             }
         }
     }
