@@ -146,7 +146,8 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Database.B360Database
             int existsCounterCount = 0;
             string sqlQuery = " SELECT Count(*) as ExistsCounterCount FROM " + SqlTableNames.selvetro_perf_PerfCounter_Expanded + " WHERE ServerName = @serverName" +
                               " AND [Type]=@type AND [CategoryName] = @categoryName " +
-                              " AND [CounterName] = @counterName AND [isEnabled] = 'True'";
+                              " AND [CounterName] = @counterName AND [isEnabled] = 'True'" +
+                              " AND [EnvironmentId] = @environmentId";
             DatabaseManager dbManager = new DatabaseManager();
             var sqlCommand = new System.Data.SqlClient.SqlCommand(sqlQuery);
             sqlCommand.Parameters.Add("@environmentId", System.Data.SqlDbType.UniqueIdentifier);
