@@ -310,15 +310,18 @@ namespace Zalvofen.RenreTro.Analytics.Utility.Database.Databases
         }
 
         /// <summary>
-        /// The query compares the given value against bts_application.nID, the same query as the
-        /// lookup by application id, so the value is matched as an application id.
+        /// The query compares the given value against bts_assembly.nID and returns the name of
+        /// the application that owns that assembly; empty string when no row matches.
         /// </summary>
         internal string GetApplicationNameByAsmblyId(string assemblyID)
         {
             string appName = string.Empty;
-            string query = string.Format(@"SELECT [nvcName]
-                                   FROM [dbo].[bts_application] WITH(NOLOCK) 
-                                   where [nID] = '{0}'", EscapeSqlLiteral(assemblyID));
+            string query = string.Format(@"SELECT TOP 1
+                                   APP.[nvcName] 
+                                   FROM [dbo].[bts_assembly] AS ASM WITH (NOLOCK) 
+                                   JOIN [dbo].[bts_application] AS APP WITH (NOLOCK) 
+                                   ON ASM.[nApplicationID] = APP.[nID] 
+                                   WHERE ASM.[nID] = '{0}'", EscapeSqlLiteral(assemblyID));
 
             DatabaseManager manager = new DatabaseManager();
             DataTable recvResult = manager.ExecuteSQLQuery(connectionString, query);
