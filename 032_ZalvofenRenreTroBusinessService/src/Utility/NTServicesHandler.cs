@@ -149,7 +149,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                             sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             break;
                         case ServiceControllerStatus.Paused:
-                            sc.Start();
+                            sc.Continue();
                             sc.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             break;
                     }
