@@ -33,13 +33,23 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                     var customWidget = B360Database.EnvironmentDb.GetExternalIntegrationWidgetByName(customWidgetConfiguration.externalIntegrationWidget.name);
                     if (customWidget == null)
                     {
-                        // This call is outside any try, so an exception here leaves this method
-                        // instead of being recorded on the item's result.
-                        ExternalIntegration.CreateExternalIntegrationWidget(customWidgetConfiguration.externalIntegrationWidget, customWidgetConfiguration.widgetScript);
+                        // An exception here is recorded on the item's result and the import
+                        // moves on to the remaining widgets.
+                        try
+                        {
+                            ExternalIntegration.CreateExternalIntegrationWidget(customWidgetConfiguration.externalIntegrationWidget, customWidgetConfiguration.widgetScript);
 
-                        importCustomWidgetResult.overwriteExistingCustomWidget = OverwriteOption.Create;
-                        importCustomWidgetResult.importStatus = ImportStatus.Success;
-                        importCustomWidgetResult.exceptionDetail = string.Empty;
+                            importCustomWidgetResult.overwriteExistingCustomWidget = OverwriteOption.Create;
+                            importCustomWidgetResult.importStatus = ImportStatus.Success;
+                            importCustomWidgetResult.exceptionDetail = string.Empty;
+                        }
+                        catch (Exception ex)
+                        {
+                            importCustomWidgetResult.overwriteExistingCustomWidget = OverwriteOption.ThrowError;
+                            importCustomWidgetResult.importStatus = ImportStatus.Failure;
+                            importCustomWidgetResult.exceptionDetail = ex.Message;
+                            importCustomWidgetResult.isAnyMappingException = true;
+                        }
                     }
                     else if (customWidgetConfiguration.overwriteExistingCustomWidget == OverwriteOption.Overwrite)
                     {
