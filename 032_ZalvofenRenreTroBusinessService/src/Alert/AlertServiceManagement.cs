@@ -134,6 +134,10 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                             };
                             var defaultPath = Path.Combine(basePath + defaultNCPath + dllName);
                             NotificationChannel notificationChannel = ValidateNotificationChannel(validateNotificationChannelRequest, true, defaultPath);
+                            if (string.IsNullOrEmpty(notificationChannel.channelId))
+                            {
+                                continue;
+                            }
 
                             string globalJson;
                             string alarmJson;
