@@ -263,6 +263,11 @@ namespace Zalvofen.RenreTro.BusinessService.Azure
                     string nextExecutionTime = string.Empty;
                     var hourList = new Hours();
                     var minutesList = new Minutes();
+                    var monthDaysList = new MonthDays();
+                    if (triggers.Recurrence?.Schedule?.MonthDays != null)
+                    {
+                        monthDaysList.AddRange(triggers.Recurrence.Schedule.MonthDays);
+                    }
                     if (triggers.ChangedTime != null)
                     {
                         changedTime = Helper.ConvertToUTCDateTimeString(triggers.ChangedTime);
@@ -307,7 +312,7 @@ namespace Zalvofen.RenreTro.BusinessService.Azure
                             {
                                 minutes = minutesList,
                                 hours = hourList,
-                                monthDays = triggers.Recurrence?.Schedule?.MonthDays!=null ? triggers.Recurrence.Schedule.MonthDays as MonthDays  : new MonthDays(),
+                                monthDays = monthDaysList,
                                 monthlyOccurrences = monthlyOccurrenceLists,
                                 weekDays = weeLists
                             },
