@@ -637,7 +637,7 @@ namespace Zalvofen.RenreTro.BusinessService.BRE
                 }
             }
 
-            MemoryStream brlMemoryStream = new MemoryStream(Encoding.ASCII.GetBytes(brl));
+            MemoryStream brlMemoryStream = new MemoryStream(Encoding.UTF8.GetBytes(brl));
             brlMemoryStream.Position = 0;
             BusinessRulesLanguageConverter bLanguageConverter = new BusinessRulesLanguageConverter();
             VocabularyDictionary vocabularyDictionary = new VocabularyDictionary();
@@ -671,14 +671,17 @@ namespace Zalvofen.RenreTro.BusinessService.BRE
             List<RuleSetInfo> ruleSets = new List<RuleSetInfo>();
             foreach (RuleSetInfo item in engineRuleSets)
             {
-                if (item.Name == policyName && item.MajorRevision == int.Parse(versionMajor) && item.MinorRevision == int.Parse(versionMinor))
+                if ((item.Name == policyName || item.Name == oldName) && item.MajorRevision == int.Parse(versionMajor) && item.MinorRevision == int.Parse(versionMinor))
                 {
                     policyStatus = (item.Published) ? BREPolicyStatus.Published : BREPolicyStatus.Saved;
                     if (driver.IsRuleSetDeployed(item))
                     {
                         policyStatus = BREPolicyStatus.Deployed;
                     }
-                    break;
+                    if (policyStatus != BREPolicyStatus.Saved)
+                    {
+                        break;
+                    }
                 }
             }
             if (policyStatus == BREPolicyStatus.Deployed || policyStatus == BREPolicyStatus.Published)
@@ -1357,6 +1360,7 @@ namespace Zalvofen.RenreTro.BusinessService.BRE
             dotNetTypes dotNetTypes = new dotNetTypes();
             foreach (Type type in testtype.GetExportedTypes())
             {
+                dotNetTypes = new dotNetTypes();
                 if (!isFactCreator)
                 {
                     dotNetTypes = new dotNetTypes() { typeName = type.Name, fullName = type.FullName, assemblyQualifiedName = type.AssemblyQualifiedName };
@@ -1473,7 +1477,7 @@ namespace Zalvofen.RenreTro.BusinessService.BRE
                 {
                     atleastOneXml = true;
                     XmlDocument doc = tpl.Item2.Document as XmlDocument;
-                    doc.Save(System.IO.Path.Combine(folderPath, tpl.Item1.fileName));
+                    doc.Save(System.IO.Path.Combine(folderPath, System.IO.Path.GetFileName(tpl.Item1.fileName)));
                 }
             }
 
