@@ -645,9 +645,9 @@ namespace Zalvofen.RenreTro.BusinessService.EDIMgmt
                 direction = null
             };
 
-            paramset.receiverID = receiverQ?.Length > 4 ?  receiverId.Substring(4, receiverQ.Length - 4) :string.Empty;
+            paramset.receiverID = receiverId?.Length > 4 ?  receiverId.Substring(4, receiverId.Length - 4) :string.Empty;
             paramset.receiverQ = receiverQ?.Length > 1 ? receiverQ.Substring(1, 2) : string.Empty;
-            paramset.senderID = senderQ?.Length > 4 ? senderId.Substring(4, senderQ.Length - 4) : string.Empty;
+            paramset.senderID = senderId?.Length > 4 ? senderId.Substring(4, senderId.Length - 4) : string.Empty;
             paramset.senderQ = senderQ?.Length > 1 ? senderQ.Substring(1, 2) : string.Empty;
             paramset.interchangeControlNo = interchangeControlNo;
             // The timestamp string goes through the same BizTalk database date conversion as the
