@@ -22,10 +22,10 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
        [DataMember(IsRequired = true, Order = 3)]
        public bool isTwoWay { get; set; }
 
-       [DataMember(IsRequired = true, EmitDefaultValue = false, Order = 4)]
+       [DataMember(IsRequired = true, Order = 4)]
        public ReceivePort receivePort { get; set; }
 
-       [DataMember(IsRequired = true, EmitDefaultValue = false, Order = 5)]
+       [DataMember(IsRequired = true, Order = 5)]
        public SendPort sendPort { get; set; }
        
   }
