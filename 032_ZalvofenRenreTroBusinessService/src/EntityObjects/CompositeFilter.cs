@@ -71,15 +71,19 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
 
         public static string GetWhereClauseString(CompositeFilter filter)
         {
-            var filterDescriptorCollection = GenerateQuery(filter.filterDescriptorCollection, filter.compositeFilterLogicalOperator);
+            var filterDescriptorCollection = filter.filterDescriptorCollection != null
+                ? GenerateQuery(filter.filterDescriptorCollection, filter.compositeFilterLogicalOperator)
+                : string.Empty;
 
             string filterDescriptorList = string.Empty;
             string whereClause = string.Empty;
             if (filter.compositeFilterCollection != null && filter.compositeFilterCollection.Count > 0)
             {
                 filterDescriptorList = GenerateQuery(filter.compositeFilterCollection, filter.compositeFilterLogicalOperator);
-                whereClause = string.Format("{0} {1} {2}", filterDescriptorCollection, filter.compositeFilterLogicalOperator.ToString(),
-                    filterDescriptorList);
+                whereClause = string.IsNullOrEmpty(filterDescriptorCollection)
+                    ? filterDescriptorList
+                    : string.Format("{0} {1} {2}", filterDescriptorCollection, filter.compositeFilterLogicalOperator.ToString(),
+                        filterDescriptorList);
             }
             else
             {
@@ -108,7 +112,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
                 {
                     if (compositeFilter.filterDescriptorCollection != null && compositeFilter.filterDescriptorCollection.Count > 0)
                     {
-                        generatedQuery += GenerateQuery(compositeFilter.filterDescriptorCollection, compositeFilter.compositeFilterLogicalOperator);
+                        generatedQuery += AddLogicalOperator(generatedQuery, GenerateQuery(compositeFilter.filterDescriptorCollection, compositeFilter.compositeFilterLogicalOperator), logicalOperator);
                     }
 
                     if (compositeFilter.compositeFilterCollection != null && compositeFilter.compositeFilterCollection.Count > 0)
