@@ -66,7 +66,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
             }
         }
         
-        [System.Runtime.Serialization.DataMemberAttribute(IsRequired=true, EmitDefaultValue=false, Order=4)]
+        [System.Runtime.Serialization.DataMemberAttribute(EmitDefaultValue=false, Order=4)]
         public LogicAppRecurrenceSchedule schedule {
             get {
                 return this.scheduleField;
