@@ -203,7 +203,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
 
                     string whereClause = CompositeFilter.GetWhereClauseString(request.compositeFilter);
 
-                    string query = String.Format("SELECT TOP {0} {1} FROM {2}", maxMatches, GetSelectedColumnsSeperateByComa(request.selectedColumns), request.viewName);
+                    string query = String.Format("SELECT TOP {0} {1} FROM {2}", maxMatches, GetSelectedColumnsSeperateByComa(request.selectedColumns), QuoteViewName(request.viewName));
 
                     if (whereClause != string.Empty)
                         query += " WHERE " + whereClause;
@@ -234,6 +234,12 @@ namespace Zalvofen.RenreTro.BusinessService.Main
         private static string EscapeColumnName(object column)
         {
             return string.Format("{0}", column).Replace("]", "]]");
+        }
+
+        // The view may come bare, bracketed ("[bam_<view>_<activity>_View]") or with its schema; each part is quoted once.
+        private static string QuoteViewName(string viewName)
+        {
+            return string.Join(".", viewName.Split('.').Select(part => string.Format("[{0}]", EscapeColumnName(part.Trim().TrimStart('[').TrimEnd(']')))));
         }
 
         private static string GetSelectedColumnsSeperateByComa(BamActivitySearchSelectedColumns columns)
