@@ -165,16 +165,17 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 
             var hostsPerformanceData = new MetricDataPointsList();
 
-            if (reqObject.hostsRequestObject.serversList == null || reqObject.hostsRequestObject.serversList.Count == 0)
+            var serversList = reqObject.hostsRequestObject.serversList?.ToList() ?? new List<string>();
+            if (serversList.Count == 0)
             {
                 var servers = EnvironmentDb.GetMoniteredServers(reqObject.environmentId, "BizTalk");
                 foreach (MoniteredServer server in servers)
                 {
-                    reqObject.hostsRequestObject.serversList.Add(server.serverName);
+                    serversList.Add(server.serverName);
                 }
             }
 
-            foreach (var serverName in reqObject.hostsRequestObject.serversList)
+            foreach (var serverName in serversList)
             {
                 var filteredHosts = hosts.AsEnumerable().Where(table => table.Field<string>("ServerName") == serverName);
 
@@ -683,7 +684,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
                 AnalyticsServiceOperation.ManageAnalyticsServices);
             EnvironmentDb.ManageAnalyticsServices(requestObject.services, requestObject.operation);
             var analyticsServices = new AnalyticsServices();
-            foreach (var analyticsService in analyticsServices)
+            foreach (var analyticsService in requestObject.services)
             {
                 switch (requestObject.operation)
                 {
