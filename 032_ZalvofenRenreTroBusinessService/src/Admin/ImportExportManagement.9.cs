@@ -130,7 +130,7 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
         private static GetESBFaultFilterColumnValuesResponse GetESBFaultFilterColumnValues(string environmentId, ESBFaultFilterColumn column)
         {
             var setting = Main.Rest.RestHelper.EnrichBizTalkEnvironmentSetting(environmentId);
-            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultException);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultFilterColumnValues);
             return new Main.ESBManagementBusinessService(setting).GetESBFaultFilterColumnValues(column);
         }
     }

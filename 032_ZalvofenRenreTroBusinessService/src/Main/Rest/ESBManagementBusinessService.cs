@@ -21,7 +21,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
         public static GetESBFaultFilterColumnValuesResponse GetESBFaultFilterColumnValues(string environmentId, ESBFaultFilterColumn column)
         {
             var setting = RestHelper.EnrichBizTalkEnvironmentSetting(environmentId);
-            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultException);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultFilterColumnValues);
             ESBManagement bizTalkObj = new ESBManagement(setting);
             return bizTalkObj.GetESBFaultFilterColumnValues(column);
         }
