@@ -442,7 +442,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
                     var userAccessPolicy = IdentityHelper.GetNonExecutingUsersUserAccessPolicy(environmentSettings,
                         importUserDashboard.domainName, importUserDashboard.userName);
 
-                    if (userAccessPolicy.canAccessOperationSection)
+                    if (userAccessPolicy != null && (userAccessPolicy.canAccessOperationSection || userAccessPolicy.canAccessAnalyticSection || userAccessPolicy.canViewEDIData || userAccessPolicy.canAccessESBPortal))
                     {
                         // Type names are compared case-insensitively and with surrounding
                         // whitespace ignored. For example, " analytics " matches "Analytics". Each
