@@ -395,6 +395,11 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             // name. Example: environment "Prod Env", alarm "A 1" and task "T x" give
             // "<root>\\ProdEnv\\A1\\T x".
             string environmentDownloadLocation = serverDownloadLocation + "\\" + environmentSettings.name.Replace(" ", "") + "\\" + dataMonitorTaskBasicInfo.alarmId.Replace(" ", "") + "\\" + dataMonitorTaskBasicInfo.name;
+            string fullServerDownloadLocation = System.IO.Path.GetFullPath(serverDownloadLocation).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
+            if (!System.IO.Path.GetFullPath(environmentDownloadLocation).StartsWith(fullServerDownloadLocation, StringComparison.OrdinalIgnoreCase))
+            {
+                throw new Exception("Invalid data monitor task name");
+            }
 
             if (!System.IO.Directory.Exists(environmentDownloadLocation))
             {
