@@ -11,8 +11,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
     {
         /// <summary>
         /// Static state is shared by every caller and replaced wholesale on each configuration
-        /// read, so concurrent reads can overwrite each other's objects.
+        /// read, so configuration reads are serialised by configLock.
         /// </summary>
+        private static readonly object configLock = new object();
         private static ConfigurationInformation config;
         private static BizTalkInfo biztalkInfo;
         private static WebConfiguration webInfo;
@@ -30,6 +31,8 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 
         public static GetConfigurationInformationResponse GetConfigurationInformation()
         {
+            lock (configLock)
+            {
             config = new ConfigurationInformation();
             comp = new Components();
             depend = new Dependencies();
@@ -54,9 +57,6 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             // assigning it again makes later steps see the filled-in web settings.
             webInfo = help.GetWebConfiguration(webInfo);
             depend.bt360WebConfiguration = webInfo;
-            // This runs before monitoring and analytics are attached, so the connection string can
-            // only come from the web configuration; if that is null the database check gets null.
-            connectionString = GetConnectionString(depend);
 
             //Generate MonitoringConfiguration object
             monitorInfo = help.GetMonitoringConfiguration();
@@ -64,6 +64,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             //Generate AnalyticsConfiguration object
             analyticsInfo = help.GetAnalyticsConfiguration();
             depend.bt360AnalyticsConfiguration = analyticsInfo;
+
+            // Resolved after monitoring and analytics are attached so any section can supply it.
+            connectionString = GetConnectionString(depend);
 
             //Generate DatabaseConfiguration object
             dbInfo = help.GetDatabaseConfiguration(connectionString);
@@ -78,6 +81,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             // success is always true; failures in the helper calls are not caught here and
             // propagate to the caller.
             return new GetConfigurationInformationResponse() { success = true, configuration = config };
+            }
         }
 
         public ValidateConfigurationResponse ValidateConfiguration(ValidateConfigurationRequest data)
