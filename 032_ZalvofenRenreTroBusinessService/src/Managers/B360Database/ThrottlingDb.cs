@@ -74,7 +74,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.B360Database
         {
             // Newest first and capped at 20, so only the 20 most recent errors in the range are
             // returned.
-            SqlCommand objSqlCommand = new SqlCommand("SELECT TOP(20) [ErrorText], [ErrorCode],[Category],[Counter],[TimeStamp] FROM " + SqlTableNames.selvetro_td_ThrottlingDataCollectionError + " WHERE ServerName = @serverName AND HostName=@hostName AND EnvironmentId=@environmentId AND [TimeStamp] >= @startTime AND [TimeStamp]<= @endTime ORDER BY [TimeStamp] DESC")
+            SqlCommand objSqlCommand = new SqlCommand("SELECT TOP(20) [ErrorText], [ErrorCode],[ThrottlingType],[Category],[Counter],[TimeStamp] FROM " + SqlTableNames.selvetro_td_ThrottlingDataCollectionError + " WHERE ServerName = @serverName AND HostName=@hostName AND EnvironmentId=@environmentId AND [TimeStamp] >= @startTime AND [TimeStamp]<= @endTime ORDER BY [TimeStamp] DESC")
             {
                 CommandType = CommandType.Text
             };
@@ -102,6 +102,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.B360Database
             foreach (DataRow dr in dt.Rows)
             {
                 DateTime utcTime = Convert.ToDateTime(dr["TimeStamp"]);
+                ThrottlingType storedType = ThrottlingType.NotPresent;
+                if (dr["ThrottlingType"] != DBNull.Value)
+                {
+                    storedType = (ThrottlingType)Enum.Parse(typeof(ThrottlingType), Convert.ToString(dr["ThrottlingType"]));
+                }
                 throttlingErrors.Add(new ThrottlingError
                 {
                     errorText = Convert.ToString(dr["ErrorText"]),
@@ -110,7 +115,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.B360Database
                     counter = Convert.ToString(dr["Counter"]),
                     hostName = hostName,
                     serverName = serverName,
-                    throttlingType = throttlingType,
+                    throttlingType = storedType,
                     timestamp = Helper.ConvertToUTCDateTimeString(utcTime)
                 });
             }

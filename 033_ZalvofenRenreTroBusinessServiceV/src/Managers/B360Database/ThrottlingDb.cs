@@ -79,8 +79,8 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
 
         /// <summary>
         /// Returns at most the 20 newest collection errors inside the UTC range. The query does not
-        /// filter on throttlingType. Every returned error is stamped with the caller's
-        /// throttlingType, hostName and serverName rather than values read from the row. Returns
+        /// filter on throttlingType. Every returned error carries its stored throttling type and the
+        /// caller's hostName and serverName. Returns
         /// null when nothing matches.
         /// </summary>
         internal static ThrottlingErrors GetThrottlingErrorsNew(BizTalkEnvironmentSetting environment, string serverName, string hostName, ThrottlingType throttlingType, DateTime startUTCTime, DateTime endUTCTime)
@@ -89,7 +89,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             string storedprocedureName = SqlTableNames.selvetro_td_ThrottlingDataCollectionError;
             // The TOP(20) cap applies after the descending sort, so the newest errors are the ones
             // kept.
-            string query = string.Format("SELECT TOP(20) [ErrorText], [ErrorCode],[Category],[Counter],[TimeStamp] FROM {0} WHERE ServerName = @serverName AND HostName=@hostName AND EnvironmentId=@environmentId AND [TimeStamp] >= @startTime AND [TimeStamp]<= @endTime ORDER BY [TimeStamp] DESC", storedprocedureName);
+            string query = string.Format("SELECT TOP(20) [ErrorText], [ErrorCode],[ThrottlingType],[Category],[Counter],[TimeStamp] FROM {0} WHERE ServerName = @serverName AND HostName=@hostName AND EnvironmentId=@environmentId AND [TimeStamp] >= @startTime AND [TimeStamp]<= @endTime ORDER BY [TimeStamp] DESC", storedprocedureName);
             var cmd = new SqlCommand(query) { CommandType = CommandType.Text };
             cmd.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
             cmd.Parameters["@environmentId"].Value = new SqlGuid(environment.id);
@@ -121,6 +121,11 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             foreach (DataRow thrRow in dt.Rows)
             {
                 var occuredTime = Convert.ToDateTime(thrRow["TimeStamp"]);
+                ThrottlingType storedType = ThrottlingType.NotPresent;
+                if (thrRow["ThrottlingType"] != DBNull.Value)
+                {
+                    storedType = (ThrottlingType)Enum.Parse(typeof(ThrottlingType), Convert.ToString(thrRow["ThrottlingType"]));
+                }
                 throttlingErrors.Add(new ThrottlingError
                 {
                     errorText = Convert.ToString(thrRow["ErrorText"]),
@@ -129,7 +134,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                     counter = Convert.ToString(thrRow["Counter"]),
                     hostName = hostName,
                     serverName = serverName,
-                    throttlingType = throttlingType,
+                    throttlingType = storedType,
                     timestamp = Helper.ConvertToUTCDateTimeString(occuredTime)
                 });
 
