@@ -21,7 +21,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         {
             if (string.IsNullOrEmpty(whereClause))
             {
-                whereClause = "([Type] = 'Error' OR [Type] = 'Warning' OR  [Type] = 'Information' AND [EnvironmentId] = NULL OR [EnvironmentId]= '{2}')";
+                whereClause = "([Type] = 'Error' OR [Type] = 'Warning' OR  [Type] = 'Information') AND ([EnvironmentId] IS NULL OR [EnvironmentId]= '{2}')";
             }
 
             string serverCondition = ConstructServerListClause(serverNames);
