@@ -594,10 +594,10 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         internal static void UpdateGlobalPropertyValue(string propertyName, string propertyValue)
         {
             string queryString;
-            // Insert-or-update is chosen by reading the current value; an existing row whose value
-            // is empty also takes the INSERT path, as does a missing row.
+            // Insert-or-update is chosen by reading the current value; when it is empty, the
+            // statement itself updates an existing row and inserts only when no row exists.
             if (string.IsNullOrEmpty(GetGlobalPropertyValue(propertyName)))
-                queryString = string.Format("INSERT INTO {0} ([SettingKey],[SettingValue]) VALUES (@settingKey,@propertyValue)", SqlTableNames.selvetro_admin_GlobalProperties);
+                queryString = string.Format("IF EXISTS (SELECT 1 FROM {0} WHERE [SettingKey] = @settingKey) UPDATE {0} SET SettingValue=@propertyValue WHERE [SettingKey] = @settingKey ELSE INSERT INTO {0} ([SettingKey],[SettingValue]) VALUES (@settingKey,@propertyValue)", SqlTableNames.selvetro_admin_GlobalProperties);
             else
                 queryString = string.Format("UPDATE {0} SET  SettingValue=@propertyValue WHERE [SettingKey] = @settingKey", SqlTableNames.selvetro_admin_GlobalProperties);
             using (var connection = new SqlConnection(AdminDb.RenreTroConnectionString))
