@@ -315,6 +315,12 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 // maintenance checks.
                 var currentDate = Helper.GetSystemDateTime();
 
+                if ((businessCalendar?.serializedBusinessHolidayCalendar.canIncludeSaturday == true && currentDate.DayOfWeek == DayOfWeek.Saturday)
+                    || (businessCalendar?.serializedBusinessHolidayCalendar.canIncludeSunday == true && currentDate.DayOfWeek == DayOfWeek.Sunday))
+                {
+                    return true;
+                }
+
                 // The calendar's key/value list is walked until the first match, which ends the
                 // search.
                 foreach (var item in businessCalendar?.serializedBusinessHolidayCalendar.keyValuePairList)

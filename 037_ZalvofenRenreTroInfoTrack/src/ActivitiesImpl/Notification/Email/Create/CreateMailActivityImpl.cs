@@ -1115,6 +1115,11 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             {
                 BusinessHolidayCalendar businessHolidayCalendar = B360Database.AdminDb.GetBusinessHolidayCalendar(businessHolidayCalendarId);
                 DateTime localTime = DateTimeHelper.GetSystemDateTime();
+                if ((businessHolidayCalendar?.serializedBusinessHolidayCalendar.canIncludeSaturday == true && localTime.DayOfWeek == System.DayOfWeek.Saturday)
+                    || (businessHolidayCalendar?.serializedBusinessHolidayCalendar.canIncludeSunday == true && localTime.DayOfWeek == System.DayOfWeek.Sunday))
+                {
+                    return true;
+                }
 
                 foreach (KeyValuePair keyValuePair in businessHolidayCalendar?.serializedBusinessHolidayCalendar.keyValuePairList)
                 {
