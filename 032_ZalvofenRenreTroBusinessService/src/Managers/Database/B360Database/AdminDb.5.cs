@@ -186,9 +186,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             }
             else
             {
-                // An empty list deletes every row of this table for the environment, not only the
-                // SQL Server key.
-                queryString = $@"DELETE FROM {SqlTableNames.selvetro_alert_AdditionalMonitoringSections} WHERE [EnvironmentId] = @environmentId";
+                // An empty list deletes only the SQL Server key row of this table for the environment.
+                queryString = $@"DELETE FROM {SqlTableNames.selvetro_alert_AdditionalMonitoringSections} WHERE [SettingKey] = '{AdditionalMonitoringSections.COMMA_SEPARATED_SQL_SERVERS}' AND [EnvironmentId] = @environmentId";
             }
 
             using (SqlConnection sqlConnection = new SqlConnection(RenreTroConnectionString))
@@ -522,9 +521,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         /// </summary>
         public static void DeleteEmailTemplate(string templateId)
         {
-            // If no default template exists, the subquery yields NULL, and affected alarms end up
+            // If no other default template exists, the subquery yields NULL, and affected alarms end up
             // with a NULL EmailTemplateId.
-            var queryString = $@"UPDATE "+ SqlTableNames.selvetro_alert_Alarm +" SET EmailTemplateId=(Select Id from "+ SqlTableNames.selvetro_admin_EmailTemplate + " where IsDefault=1) Where EmailTemplateId=@emailTemplateId";
+            var queryString = $@"UPDATE "+ SqlTableNames.selvetro_alert_Alarm +" SET EmailTemplateId=(Select Id from "+ SqlTableNames.selvetro_admin_EmailTemplate + " where IsDefault=1 and Id<>@emailTemplateId) Where EmailTemplateId=@emailTemplateId";
 
             var updateString = $@"DELETE FROM " + SqlTableNames.selvetro_admin_EmailTemplate + " where Id=@emailTemplateId";
             using (SqlConnection sqlConnection = new SqlConnection(RenreTroConnectionString))
