@@ -235,9 +235,8 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                 // exception is rethrown to the caller.
                 var activeAnalyticalServer = GetAnalyticsServerDetails(true).FirstOrDefault();
                 var destinationDependencyFileInfos = dependencyFileInfo.destinationDependencyFileInfoList.Where(q => q.serverName == activeAnalyticalServer.Item1);
-                // An active server with no destination entries for this feature yields an empty
-                // sequence, and All on it returns true.
-                return destinationDependencyFileInfos != null && destinationDependencyFileInfos.All(File => File.isFileExists);
+                // An active server with no destination entries for this feature gives false.
+                return destinationDependencyFileInfos.Any() && destinationDependencyFileInfos.All(File => File.isFileExists);
             }
             catch (Exception ex)
             {

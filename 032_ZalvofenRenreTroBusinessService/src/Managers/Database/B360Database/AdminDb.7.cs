@@ -48,7 +48,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 foreach (var serverInfo in analyticalServers)
                 {
                     //Check the entry is available or not
-                    var serverIndex = destinationDependencyFileInfoList.FindIndex(q => q.serverName == serverInfo.Item1);
+                    var serverIndex = destinationDependencyFileInfoList.FindIndex(q => q.serverName == serverInfo.Item1 && q.fileName == sourceFileInfo.fileName);
                     long fileSize = 0;
                     if (serverIndex >= 0)
                     {
@@ -137,9 +137,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                     return false;
                 }
 
-                var activeAnalyticalServer = GetAnalyticsServerDetails(true).FirstOrDefault();
-                var destinationFileList = dependentFile.destinationDependencyFileInfoList.Where(q => q.serverName == activeAnalyticalServer.Item1);
-                if (destinationFileList == null)
+                var activeAnalyticalServer = GetAnalyticsServerDetails(true)?.FirstOrDefault();
+                var destinationFileList = dependentFile.destinationDependencyFileInfoList.Where(q => activeAnalyticalServer != null && q.serverName == activeAnalyticalServer.Item1);
+                if (destinationFileList == null || !destinationFileList.Any())
                 {
                     return false;
                 }
