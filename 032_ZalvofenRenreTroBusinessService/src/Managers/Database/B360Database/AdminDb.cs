@@ -577,25 +577,25 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                     // Every column is sent as VarChar from the portal setting. The same parameter
                     // set serves both the INSERT and the UPDATE text.
                     cmd.Parameters.Add("@esbDBConnectionString", SqlDbType.VarChar);
-                    cmd.Parameters["@esbDBConnectionString"].Value = portalSetting.esbDBConnectionString;
+                    cmd.Parameters["@esbDBConnectionString"].Value = (object)portalSetting.esbDBConnectionString ?? DBNull.Value;
 
                     cmd.Parameters.Add("@SOAPOnRampUrl", SqlDbType.VarChar);
-                    cmd.Parameters["@SOAPOnRampUrl"].Value = portalSetting.esbSoapUrl;
+                    cmd.Parameters["@SOAPOnRampUrl"].Value = (object)portalSetting.esbSoapUrl ?? DBNull.Value;
 
                     cmd.Parameters.Add("@WCFOnRampUrl", SqlDbType.VarChar);
-                    cmd.Parameters["@WCFOnRampUrl"].Value = portalSetting.esbWcfUrl;
+                    cmd.Parameters["@WCFOnRampUrl"].Value = (object)portalSetting.esbWcfUrl ?? DBNull.Value;
 
                     cmd.Parameters.Add("@ItinerarySOAPOnRampUrl", SqlDbType.VarChar);
-                    cmd.Parameters["@ItinerarySOAPOnRampUrl"].Value = portalSetting.esbItinerarySoapUrl;
+                    cmd.Parameters["@ItinerarySOAPOnRampUrl"].Value = (object)portalSetting.esbItinerarySoapUrl ?? DBNull.Value;
 
                     cmd.Parameters.Add("@ItineraryWCFOnRampUrl", SqlDbType.VarChar);
-                    cmd.Parameters["@ItineraryWCFOnRampUrl"].Value = portalSetting.esbItineraryWcfUrl;
+                    cmd.Parameters["@ItineraryWCFOnRampUrl"].Value = (object)portalSetting.esbItineraryWcfUrl ?? DBNull.Value;
 
                     cmd.Parameters.Add("@HTTPReceiveLocationUrl", SqlDbType.VarChar);
-                    cmd.Parameters["@HTTPReceiveLocationUrl"].Value = portalSetting.esbHTTPReceiveLocationUrl;
+                    cmd.Parameters["@HTTPReceiveLocationUrl"].Value = (object)portalSetting.esbHTTPReceiveLocationUrl ?? DBNull.Value;
 
                     cmd.Parameters.Add("@ConfiguredHTTPReceiveLocations", SqlDbType.VarChar);
-                    cmd.Parameters["@ConfiguredHTTPReceiveLocations"].Value = portalSetting.esbConfiguredHTTPReceiveLocations;
+                    cmd.Parameters["@ConfiguredHTTPReceiveLocations"].Value = (object)portalSetting.esbConfiguredHTTPReceiveLocations ?? DBNull.Value;
 
                     cmd.ExecuteNonQuery();
                 }
