@@ -131,13 +131,17 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         /// </summary>
         internal static BHMReport GetBHMLastReport(string environmentId, string profileId)
         {
-            SqlCommand cmd = new SqlCommand("SELECT TOP(1) XmlContent FROM " + SqlTableNames.selvetro_bhm_Executions + " WHERE EnvironmentId = @environmentId AND BhmProfileId=@bhmProfileId ORDER BY CreatedDateTime DESC");
+            SqlCommand cmd = new SqlCommand("SELECT TOP(1) XmlContent FROM " + SqlTableNames.selvetro_bhm_Executions + " WHERE EnvironmentId = @environmentId AND (@bhmProfileId IS NULL OR BhmProfileId=@bhmProfileId) ORDER BY CreatedDateTime DESC");
             cmd.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
             cmd.Parameters["@environmentId"].Value = new SqlGuid(environmentId);
+            cmd.Parameters.Add("@bhmProfileId", SqlDbType.UniqueIdentifier);
             if (!string.IsNullOrEmpty(profileId))
             {
-                cmd.Parameters.Add("@bhmProfileId", SqlDbType.UniqueIdentifier);
                 cmd.Parameters["@bhmProfileId"].Value = new SqlGuid(profileId);
+            }
+            else
+            {
+                cmd.Parameters["@bhmProfileId"].Value = DBNull.Value;
             }
             DatabaseManager dm = new DatabaseManager();
             object xmlResult = dm.ExecuteScalar(RenreTroConnectionString, cmd);
@@ -256,9 +260,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         /// </summary>
         internal static string GetLastBHMScheduleServerName(BizTalkEnvironmentSetting environment, string profileId)
         {
-            // Takes the MonitoringServer of a single execution row; the query has no ORDER BY, so
-            // which row is chosen is up to the database.
-            SqlCommand cmd = new SqlCommand("SELECT TOP(1) MonitoringServer FROM " + SqlTableNames.selvetro_bhm_Executions + " WHERE EnvironmentId = @environmentId OR BhmProfileId=@bhmProfileId");
+            // Takes the MonitoringServer of the newest execution row of the environment, limited
+            // to the profile when one is given.
+            SqlCommand cmd = new SqlCommand("SELECT TOP(1) MonitoringServer FROM " + SqlTableNames.selvetro_bhm_Executions + " WHERE EnvironmentId = @environmentId AND (@bhmProfileId IS NULL OR BhmProfileId=@bhmProfileId) ORDER BY CreatedDateTime DESC");
             DatabaseManager dm = new DatabaseManager();
 
             cmd.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
@@ -266,7 +270,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             cmd.Parameters.Add("@bhmProfileId", SqlDbType.UniqueIdentifier);
             if (string.IsNullOrEmpty(profileId))
             {
-                cmd.Parameters["@bhmProfileId"].Value = null;
+                cmd.Parameters["@bhmProfileId"].Value = DBNull.Value;
             }
             else
             {
