@@ -441,12 +441,14 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         {
             string query = dashboard.isGlobalDashboard ? "@userId" : string.Format("(SELECT [Id] FROM {0} WHERE [DomainName] = @domainName AND [UserOrRoleName] = @userOrRoleName)", SqlTableNames.selvetro_admin_UserProfile);
 
-            // The WHERE clause does not filter on owner. Every row of that name, type and
-            // environment is renamed, whoever holds it.
+            // Only rows of that name, type and environment held by the caller or stored under the
+            // all-zero GUID user id are renamed.
             SqlCommand command = new SqlCommand(string.Format(@"UPDATE {0} SET [DashboardName] = @dashboardName,[IsGlobalDashboard]=@isGlobalDashboard,[UserId] = {1}
                                           WHERE [EnvironmentId] = @environmentId
                                           AND [DashboardName] = @existingDashboardName
-                                          AND [Type] = @type", SqlTableNames.selvetro_admin_UserProfile_Dashboards, query));
+                                          AND ([UserId] = (SELECT [Id] FROM {2} WHERE [DomainName] = @domainName AND [UserOrRoleName] = @userOrRoleName)
+                                          OR [UserId] = @globalUserId)
+                                          AND [Type] = @type", SqlTableNames.selvetro_admin_UserProfile_Dashboards, query, SqlTableNames.selvetro_admin_UserProfile));
 
             command.Parameters.Add("@domainName", SqlDbType.VarChar);
             command.Parameters["@domainName"].Value = domainName;
@@ -467,6 +469,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
             command.Parameters.Add("@existingDashboardName", SqlDbType.NVarChar);
             command.Parameters["@existingDashboardName"].Value = dashboard.name;
+
+            command.Parameters.Add("@globalUserId", SqlDbType.VarChar);
+            command.Parameters["@globalUserId"].Value = Guid.Empty.ToString();
 
             if (dashboard.isGlobalDashboard)
             {
