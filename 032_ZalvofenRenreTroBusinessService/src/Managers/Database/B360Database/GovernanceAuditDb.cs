@@ -465,6 +465,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             var strUserImageUrl = string.Empty;
 
 
+            if (filter != null)
             foreach (var item1 in filter.filterDescriptorCollection)
             {
                 if (item1.member == "AuditDate")
@@ -1740,6 +1741,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
         internal static CompositeFilter SetDateTime(CompositeFilter filter)
         {
+            if (filter != null)
             foreach (var item1 in filter.filterDescriptorCollection)
             {
                 if (item1.member == "ActivityDateTime")
