@@ -136,14 +136,14 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             {
                 return null;
             }
-            // Keys are SourceId. Dictionary.Add throws if two mappings of this source type share a
-            // SourceId.
+            // Keys are SourceId. If two mappings of this source type share a SourceId, the first
+            // one read is kept.
             var returnResult = new Dictionary<String, String>();
             foreach (DataRow row in dt.Rows)
             {
                 string sourceId = Convert.ToString(row["SourceId"]);
                 string articleId = Convert.ToString(row["ArticleId"]);
-                returnResult.Add(sourceId, articleId);
+                if (!returnResult.ContainsKey(sourceId)) returnResult.Add(sourceId, articleId);
             }
 
             return returnResult;
@@ -758,8 +758,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                         cmd.Parameters["@articleId"].Value = new SqlGuid(articleId);
 
                         cmd.Parameters.Add("@title", SqlDbType.NVarChar);
-                        // Unlike the insert, the title is not converted from null to DBNull here.
-                        cmd.Parameters["@title"].Value = article.title;
+                        // As in the insert, a null title is stored as NULL.
+                        cmd.Parameters["@title"].Value = (object)article.title ?? DBNull.Value;
 
                         cmd.Parameters.Add("@article", SqlDbType.VarChar);
                         cmd.Parameters["@article"].Value = article.article;
