@@ -107,7 +107,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 	   ANT.[IsTransmitted], ANT.[TransmittedTime], ANT.[TransmissionTries], ANT.[ErrorDescription] FROM {1} ANT 
 	   INNER JOIN {2} AB ON AB.EnvironmentId = ANT.EnvironmentId
 	   INNER JOIN {3} AM ON AM.Id = ANT.AlarmId
-	   INNER JOIN {4} ANG ON ANG.ChannelId = ANT.ChannelId WHERE {5} ANT.EnvironmentId=@environmentId ORDER BY ANT.[CreatedDateTime] DESC ",
+	   INNER JOIN {4} ANG ON ANG.ChannelId = ANT.ChannelId WHERE {5} AND ANT.EnvironmentId=@environmentId ORDER BY ANT.[CreatedDateTime] DESC ",
                      maximumMatches, SqlTableNames.selvetro_alert_notify_ToBeNotified, SqlTableNames.selvetro_admin_BizTalkEnvironment, SqlTableNames.selvetro_alert_Alarm, SqlTableNames.selvetro_alert_notify_GlobalNotificationChannel, whereClause);
             }
 
