@@ -185,7 +185,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         }
 
         /// <summary>
-        /// Reads every HA row; a NULL CurrentlyActive would make Convert.ToBoolean return false,
+        /// Reads every HA row; a NULL CurrentlyActive is read as false,
         /// while LastLiveTiming NULL falls back to the base date.
         /// </summary>
         internal static MonitoringServers GetMonitoringServers()
@@ -202,7 +202,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 {
                     id = Convert.ToString(dr["Id"]),
                     registeredServerName = Convert.ToString(dr["RegisteredServer"]),
-                    currentlyActive = Convert.ToBoolean(dr["CurrentlyActive"])
+                    currentlyActive = dr["CurrentlyActive"] != DBNull.Value && Convert.ToBoolean(dr["CurrentlyActive"])
                 };
 
                 if (dr["LastLiveTiming"] != DBNull.Value)
