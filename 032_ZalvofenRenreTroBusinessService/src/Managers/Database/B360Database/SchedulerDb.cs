@@ -1237,7 +1237,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                         command.Parameters.Add("@RestrictNumberOfRetries", SqlDbType.Int).Value =
                             dataMonitorTask.restrictNumberOfRetries;
                         command.Parameters.Add("@CommaSeperatedContextProperties", SqlDbType.NVarChar).Value =
-                            dataMonitorTask.commaSeperatedContextProperties;
+                            (object)dataMonitorTask.commaSeperatedContextProperties ?? DBNull.Value;
                         command.Parameters.Add("@Age", SqlDbType.Int).Value = dataMonitorTask.age;
                         command.ExecuteNonQuery();
                     }
@@ -1469,7 +1469,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                                         AND S.EnvironmentId = @environmentId                                            
                                         ) AS T
                                         WHERE FromDate BETWEEN @start AND @end
-                                        GROUP BY ActivityDate,MonitorStatus", sqlConnection))
+                                        GROUP BY ActivityDate", sqlConnection))
                 {
                     command.Parameters.AddWithValue("start", start);
                     command.Parameters.AddWithValue("@end", newEnd);
@@ -1591,7 +1591,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                         if (dataMonitoringDashboardFilter.monitoringStatus.Count > 0)
                         {
                             string monitorStatus = string.Format("'{0}'", string.Join("','", dataMonitoringDashboardFilter.monitoringStatus.Select(status => EscapeSqlLiteral(status)).ToList()));
-                            cmd.Parameters.AddWithValue("@monitorStatus ", monitorStatus);
+                            cmd.Parameters.AddWithValue("@monitorStatus", monitorStatus);
                         }
 
                         if (dataMonitoringDashboardFilter.dataMonitoringTypes.Count > 0)
