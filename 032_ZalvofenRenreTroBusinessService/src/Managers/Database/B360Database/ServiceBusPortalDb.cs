@@ -629,7 +629,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
                     //Check if the admin email supplied is the already existing one, so no need to do user management
 
-                    if (GetServiceBusPortalUserByEmail(adminEmail, partner.id)==null)
+                    var existingUser = GetServiceBusPortalUserByEmail(adminEmail, partner.id);
+                    if (existingUser == null || !existingUser.isAdmin)
                     {
                         // New admin user
                         var currentAdminUser = GetServiceBusPortalCurrentAdminUser(partnerId);
@@ -637,8 +638,15 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                         //First update the current admin user to non Admin
                         ManageServiceBusPortalUser(ServiceBusPortalOperation.Update, partner.id, currentAdminUser.id, currentAdminUser.firstName, currentAdminUser.lastName, currentAdminUser.email, false, null);
 
-                        //Second add the new admin user
-                        ManageServiceBusPortalUser(ServiceBusPortalOperation.Add, partner.id, string.Empty, firstName, lastName, adminEmail, true, null);
+                        //Second add the new admin user, or promote the existing user
+                        if (existingUser == null)
+                        {
+                            ManageServiceBusPortalUser(ServiceBusPortalOperation.Add, partner.id, string.Empty, firstName, lastName, adminEmail, true, null);
+                        }
+                        else
+                        {
+                            ManageServiceBusPortalUser(ServiceBusPortalOperation.Update, partner.id, existingUser.id, existingUser.firstName, existingUser.lastName, existingUser.email, true, null);
+                        }
                     }
 
                     transScope.Complete();
