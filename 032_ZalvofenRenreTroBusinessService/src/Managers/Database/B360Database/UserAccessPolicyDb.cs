@@ -135,9 +135,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 }
 
                 // Passing null creates an empty profile with the default avatar if none exists
-                // yet. An existing profile for this domain and user is reset to those empty
-                // values.
-                UpdateUserProfile(domainName, userOrRoleName, null);
+                // yet. An existing profile for this domain and user is kept as it is.
+                if (GetUserProfile(domainName, userOrRoleName) == null)
+                {
+                    UpdateUserProfile(domainName, userOrRoleName, null);
+                }
 
                 //set default dashboard
                 BizTalkEnvironmentSettings b360Settings = new BizTalkEnvironmentSettings { environment };
@@ -322,10 +324,12 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 }
 
                 // Dashboards and the profile are keyed only by domain and name, not by
-                // environment. Deleting the user from one environment therefore also removes their
-                // dashboards and profile for every other environment.
-                DashboardDb.DeleteUserDashboards(domainName, userOrRoleName);
-                DeleteUserProfile(domainName, userOrRoleName);
+                // environment, so they are removed only once the user belongs to no environment.
+                if (!IsUserAccessPolicyPresentAcrossEnvironments(domainName, userOrRoleName))
+                {
+                    DashboardDb.DeleteUserDashboards(domainName, userOrRoleName);
+                    DeleteUserProfile(domainName, userOrRoleName);
+                }
 
                 scope.Complete();
             }
@@ -988,7 +992,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         {
             // Only one row is read, with no ORDER BY, so which admin comes back is up to SQL
             // Server. The result is null when the table is empty.
-            string command = string.Format("SELECT TOP(1) [DomainName] + '' +[UserOrRoleName] FROM {0}", SqlTableNames.selvetro_admin_AdminUserOrRole);
+            string command = string.Format("SELECT TOP(1) [DomainName] + '\\' +[UserOrRoleName] FROM {0}", SqlTableNames.selvetro_admin_AdminUserOrRole);
 
             DatabaseManager dm = new DatabaseManager();
             object result = dm.ExecuteScalar(RenreTroConnectionString, command);
@@ -1167,9 +1171,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                     string sDescription = string.Empty;
                     if (!string.IsNullOrEmpty(userProfile.description))
                     {
-                        // Each single quote is doubled before the value is stored, so "it's" is
-                        // saved as "it''s". ReadDBSafe reverses this.
-                        sDescription = WriteDBSafe(userProfile.description);
+                        // The description is bound as a parameter value, so it is stored as
+                        // given.
+                        sDescription = userProfile.description;
                     }
                     cmd.Parameters.Add("@description", SqlDbType.NVarChar);
                     cmd.Parameters["@description"].Value = sDescription;
