@@ -132,6 +132,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
                             "msdb.dbo.agent_datetime(run_date, run_time) AS 'RunDateTime', " + //converting to actual date time (typically as agent datetime is in yyyyMMdd and hhmmss format).
                             " DATEADD(SECOND, 3,  msdb.dbo.agent_datetime(run_date, run_time))  AS  'RunDateTimeAddedSeconds'," +
                             "((run_duration / 10000 * 3600 + (run_duration / 100) % 100 * 60 + run_duration % 100 + 31) / 60) AS 'RunDuration', " + // duration (HHMMSS) converted to minutes, rounded.
+                            "(run_duration / 10000 * 3600 + (run_duration / 100) % 100 * 60 + run_duration % 100) AS 'RunDurationSeconds', " + // duration (HHMMSS) converted to seconds.
                             "history.message AS 'Description' , "+
                             "jobs.category_id AS CategoryId , "+
                             "jobs.date_created AS CreatedDate , "+
@@ -182,10 +183,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database
                     }
 
                     // Step rows are matched to their job run by time: any step of the same job
-                    // whose RunDateTime falls within 3 seconds after the job-level row's time is
-                    // treated as part of that run.
+                    // whose RunDateTime falls between the job-level row's time and the end of that
+                    // run (its duration plus 3 seconds) is treated as part of that run.
                     DateTime start = Convert.ToDateTime(row["RunDateTime"]);
-                    DateTime to = start.AddSeconds(3);
+                    int runSeconds = row["RunDurationSeconds"] == DBNull.Value ? 0 : System.Convert.ToInt32(row["RunDurationSeconds"]);
+                    DateTime to = start.AddSeconds(3 + runSeconds);
 
                     sqlJobHistory.sqlJobsHistoryJobStepList = new SqlJobsHistoryJobStepList();
                     // start and to are formatted with the current culture, so the DataTable filter
