@@ -413,6 +413,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
                     {
                         List<ops_SubscriptionPredicates> expressions =
                             predicates.Where(predicateId => predicateId.predicateGroupId.ToLower() == groupID.ToLower()).ToList();
+                        int countBeforeGroup = subscriptionExpressions.Count;
                         foreach (ops_SubscriptionPredicates fExp in expressions)
                         {
                             indexPred++;
@@ -429,14 +430,14 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
                                 subscriptionExpressions.Add(expression);
                             }
                         }
-                        if (expressions.Count > 0 && predicates.Count() > indexPred)
+                        if (subscriptionExpressions.Count > countBeforeGroup && predicates.Count() > indexPred)
                         {
                             // The last expression added for this group becomes "Or", marking the
                             // break before the next group; the check on indexPred skips this after
                             // the final group so the list does not end with "Or". Expressions
                             // within a group stay "And". A group of 2 predicates followed by a
                             // group of 1 gives And, Or, And.
-                            subscriptionExpressions[indexPred - 1].GroupBy = "Or";
+                            subscriptionExpressions[subscriptionExpressions.Count - 1].GroupBy = "Or";
                         }
                     }
                 
