@@ -1834,12 +1834,12 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM
                 return false;
             }
 
-            // StartDate is compared with today's date at midnight, so any start before today sets
-            // the warning. A start later today does not.
+            // StartDate is compared with today's date at midnight, so any start after that moment
+            // sets the warning. A start before it does not.
             if (receiveLocation.StartDateEnabled)
             {
                 // here we don't have to check for 'date' only because UI is showing warning only for date
-                bool isOutofSchedule = receiveLocation.StartDate < DateTime.Now.Date;
+                bool isOutofSchedule = receiveLocation.StartDate > DateTime.Now.Date;
 
                 if (isOutofSchedule)
                 {
@@ -1847,11 +1847,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.ExplorerOM
                 }
             }
 
-            // The end-date test returns true when the end lies after today's date at midnight.
+            // The end-date test returns true when the end lies before today's date at midnight.
             if (receiveLocation.EndDateEnabled)
             {
                 // here we don't have to check for 'date' only because UI is showing warning only for date
-                bool isOutofSchedule = receiveLocation.EndDate > DateTime.Now.Date;
+                bool isOutofSchedule = receiveLocation.EndDate < DateTime.Now.Date;
 
                 if (isOutofSchedule)
                 {
