@@ -182,9 +182,9 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Wmi
                 // zero.
                 long capacity = ConvertToGB(managementObject["Capacity"]);
                 long freeSpace = ConvertToGB(managementObject["FreeSpace"]);
-                // This is 100 minus the free share. For example, capacity 200 and free 50 give 100
-                // - 25 = 75, which is stored in freeSpacePercentage.
-                int freeSpacePercentage = capacity > 0 ? 100 - Convert.ToInt32((freeSpace * 100) / capacity) : 0;
+                // This is the free share. For example, capacity 200 and free 50 give 25, which is
+                // stored in freeSpacePercentage.
+                int freeSpacePercentage = capacity > 0 ? Convert.ToInt32((freeSpace * 100) / capacity) : 0;
 
                 disks.Add(new Disk()
                 {
