@@ -118,6 +118,8 @@ namespace Zalvofen.RenreTro.BusinessService.Query
                 {
                     serviceInstances.Add(item);
                 }
+
+                query.compositeFilter.filterDescriptorCollection.Remove(applicationFilterDescriptor);
             }
 
             var sortedServiceInstances = new ServiceInstances();
