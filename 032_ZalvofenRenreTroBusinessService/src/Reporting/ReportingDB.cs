@@ -800,7 +800,9 @@ namespace Zalvofen.RenreTro.BusinessService.Reporting
                                          [ReportID] = @reportID,
                                          [Report] = @report,
                                          [GeneratedDate] = @generatedDate,
-                                         [SchedulerType]=@schedulerType");
+                                         [SchedulerType]=@schedulerType
+                                     WHERE [Id] = @id");
+            sqlCommand.Parameters.Add("@id", SqlDbType.Int).Value = Convert.ToInt32(report.id);
             sqlCommand.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier).Value = new Guid(report.environmentId);
             sqlCommand.Parameters.Add("@reportID", SqlDbType.Int).Value = report.reportID;
             sqlCommand.Parameters.Add("@report", SqlDbType.NVarChar).Value = report.report;

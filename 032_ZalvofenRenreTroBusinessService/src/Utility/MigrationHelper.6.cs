@@ -94,6 +94,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                         }
                         ReportingHistory report = new ReportingHistory()
                         {
+                            id = Convert.ToString(row["Id"]),
                             environmentId = Convert.ToString(row["EnvironmentId"]),
                             reportID = Convert.ToInt32(row["ReportID"].ToString()),
                             report = JsonConvert.SerializeObject(jsonDataArray),
