@@ -739,7 +739,7 @@ namespace Zalvofen.RenreTro.BusinessService.Scheduler
         private static int GetDateFromStr(string activityDate, bool isStart)
         {
             if (string.IsNullOrEmpty(activityDate))
-                return isStart ? 20000101 : 20150101;
+                return isStart ? 20000101 : 99991231;
             else
                 return int.Parse(activityDate.Replace(":", ""));
         }

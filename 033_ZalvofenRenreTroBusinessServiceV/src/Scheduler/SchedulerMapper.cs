@@ -645,14 +645,14 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Scheduler
             return time;
         }
         /// <summary>
-        /// Empty dates default to 20000101 for the start and 20150101 for the end. "2015:01:01"
+        /// Empty dates default to 20000101 for the start and 99991231 (no end) for the end. "2015:01:01"
         /// becomes 20150101.
         /// </summary>
         private static int GetDateFromStr(string activityDate, bool isStart)
         {
             if (string.IsNullOrEmpty(activityDate))
             {
-                return isStart ? 20000101 : 20150101;
+                return isStart ? 20000101 : 99991231;
             }
             else
             {
