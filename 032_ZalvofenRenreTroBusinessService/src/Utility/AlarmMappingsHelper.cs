@@ -1013,10 +1013,10 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     {
                         configuredIBMMQArtifacts = MonitorConfigSerializer.Deserialize<MonitoringIBMMQueues>(serializedMonitorConfigs, PluginDataFormat.Xml);
                     }
-                    // IBM MQ entries are de-duplicated by application name, not queue name. Two
-                    // queues under one application collapse to the first one read. For example,
-                    // entries (A, Q1), (A, Q2) and (B, Q3) give two results: (A, Q1) and (B, Q3).
-                    return configuredIBMMQArtifacts.Select(configuredIBMMQ => configuredIBMMQ).ToList().GroupBy(ibmmq => ibmmq.applicationName).Select(groupBy => groupBy.First()).ToList();
+                    // IBM MQ entries are de-duplicated by application name and queue name together.
+                    // Two queues under one application are both kept. For example, entries
+                    // (A, Q1), (A, Q2) and (B, Q3) give three results.
+                    return configuredIBMMQArtifacts.Select(configuredIBMMQ => configuredIBMMQ).ToList().GroupBy(ibmmq => new { ibmmq.applicationName, ibmmq.queueName }).Select(groupBy => groupBy.First()).ToList();
                 case "SqlJobs":
                     MonitoringSqlJobs configuredSqlJobArtifacts = new MonitoringSqlJobs();
 
