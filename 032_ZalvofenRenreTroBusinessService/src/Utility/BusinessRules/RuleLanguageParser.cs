@@ -617,7 +617,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.BusinessRules
                         returnString += ProcessArguments(functionXElement.XPathSelectElement("./datarowmember"));
                     if (functionXElement.XPathSelectElement("./datarowmember/createobject") != null)
                     {
-                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./datarowmember"));
+                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./datarowmember/createobject"));
                     }
                 }
             }
@@ -644,7 +644,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.BusinessRules
                         returnString += ProcessArguments(functionXElement.XPathSelectElement("./classmember"));
                     if (functionXElement.XPathSelectElement("./classmember/createobject") != null)
                     {
-                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./classmember"));
+                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./classmember/createobject"));
                     }
                 }
             }
@@ -669,7 +669,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.BusinessRules
                         returnString += ProcessArguments(functionXElement.XPathSelectElement("./xmldocumentmember"));
                     if (functionXElement.XPathSelectElement("./xmldocumentmember/createobject") != null)
                     {
-                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./xmldocumentmember"));
+                        returnString += ProcessConstructor(functionXElement.XPathSelectElement("./xmldocumentmember/createobject"));
                     }
                 }
             }
