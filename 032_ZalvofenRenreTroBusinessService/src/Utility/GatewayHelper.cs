@@ -40,12 +40,11 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 client.Headers.Add("SELVETRO-USERKEY", gateway.userKey);
                 client.Headers.Add("SELVETRO-SECRETKEY", gateway.secretKey);
                 client.Headers.Add("SELVETRO-LICENSEKEY", licenseKey);
-                // The body is ASCII-encoded, despite the variable name, so any non-ASCII character
-                // becomes '?'. The response is decoded the same way.
+                // The body is UTF-8-encoded. The response is decoded the same way.
                 client.Headers.Add("Content-Type", "text/plain");
-                byte[] utf8Bytes = System.Text.Encoding.ASCII.GetBytes(data);
+                byte[] utf8Bytes = System.Text.Encoding.UTF8.GetBytes(data);
                 byte[] response = client.UploadData(gateway.url, "POST", utf8Bytes);
-                return System.Text.Encoding.ASCII.GetString(response);
+                return System.Text.Encoding.UTF8.GetString(response);
             }
         }
 

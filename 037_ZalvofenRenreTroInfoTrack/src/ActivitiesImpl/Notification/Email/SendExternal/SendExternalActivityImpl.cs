@@ -125,8 +125,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.SendExte
                 if (setting.useProxy && setting.proxy != null)
                     webClient.Proxy = GetWebProxy(setting.proxy);
 
-                byte[] response = webClient.UploadData(new Uri(setting.url + "/msg"), "POST", Encoding.ASCII.GetBytes(body));
-                return Encoding.ASCII.GetString(response);
+                byte[] response = webClient.UploadData(new Uri(setting.url + "/msg"), "POST", Encoding.UTF8.GetBytes(body));
+                return Encoding.UTF8.GetString(response);
             }
         }
 
