@@ -340,16 +340,16 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         }
 
         /// <summary>
-        /// Returns the numeric distance between two flag values as a string, so Enum.Parse can turn
-        /// it into flag names. When one value's flags contain the other's, the distance equals the
-        /// flags added or removed: 3 and 7 give "4", and 7 and 3 give "4" as well. Equal inputs
+        /// Returns the flags that differ between two flag values as a numeric string, so Enum.Parse
+        /// can turn it into flag names. The result holds every flag added or removed: 3 and 7 give
+        /// "4", and 7 and 3 give "4" as well. Equal inputs
         /// give "0".
         /// </summary>
         internal string GetTrackingEventValue(int trackingEvent, int newTrackingEvent)
         {
             int max = Math.Max(trackingEvent, newTrackingEvent);
             int min = Math.Min(trackingEvent, newTrackingEvent);
-            int maxStateValue = max - min;
+            int maxStateValue = max ^ min;
             return maxStateValue.ToString();
         }
 
