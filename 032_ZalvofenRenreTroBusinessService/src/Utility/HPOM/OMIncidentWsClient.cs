@@ -628,8 +628,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility.HPOM
             xsManifest.Serialize(writer, obj);
             // Convert the data into XmlDocument object
             XmlDocument document = new XmlDocument();
-            // The whole stream buffer is decoded as UTF-8 text and trimmed before it is parsed.
-            string docValue = new string(Encoding.UTF8.GetChars(stream.GetBuffer())).Trim();
+            // The bytes written to the stream are decoded as UTF-8 text and trimmed before they are parsed.
+            string docValue = new string(Encoding.UTF8.GetChars(stream.GetBuffer(), 0, (int)stream.Length)).TrimStart('\uFEFF').Trim();
             document.LoadXml(docValue);
 
 
