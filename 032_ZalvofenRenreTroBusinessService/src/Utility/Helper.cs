@@ -105,8 +105,8 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         /// <summary>
         /// Begin is expected to be the later time, because the span is begin minus end. A negative
         /// span falls through to the empty string. Each check uses only one TimeSpan component, so
-        /// exactly 1 hour or 1 minute also falls through to the next unit. For example, 1h30m gives
-        /// "30 minutes ago".
+        /// smaller units are dropped. For example, 1h30m gives
+        /// "1 hours ago".
         /// </summary>
         internal static string DateDiffInWords(DateTime dateTimeBegin, DateTime dateTimeEnd)
         {
@@ -124,15 +124,15 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             {
                 return "Yesterday";
             }
-            else if (totalHours.Hours > 1)
+            else if (totalHours.Hours >= 1)
             {
                 return $"{Convert.ToInt32(totalHours.Hours)} hours ago";
             }
-            else if (totalHours.Minutes > 1)
+            else if (totalHours.Minutes >= 1)
             {
                 return $"{Convert.ToInt32(totalHours.Minutes)} minutes ago";
             }
-            else if (totalHours.Seconds > 1)
+            else if (totalHours.Seconds >= 1)
             {
                 return $"{Convert.ToInt32(totalHours.Seconds)} seconds ago";
             }
