@@ -265,7 +265,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     // No configured day was left in this week, so the search restarts from the
                     // Sunday of the week that is maintenanceDurationUnit weeks later.
                     RecurrenceStartDate = (RecurrenceStartDate.AddDays(-((int)RecurrenceStartDate.DayOfWeek)).AddDays((scheduleData.maintenanceDurationUnit) * 7));
-                    GetNextWeeklySchedule(scheduleData, RecurrenceStartDate, isMaintenanceAcrossDay, ref isWeekDayfound, ref occurence, 1);
+                    GetNextWeeklySchedule(scheduleData, RecurrenceStartDate, isMaintenanceAcrossDay, ref isWeekDayfound, ref occurence, 0);
                 }
             }
         }
