@@ -131,16 +131,20 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     // A fresh list is built for each configured environment so names from one
                     // environment never reach another.
                     moniteredServerNames = new StringList();
+                    bool configuredNamesAdded = false;
                     foreach (var savedSqlServer in monitoredSqlServersForMigration) //Monitored environment from SELVETRO data store
                     {
                         if (environmentSqlServer.environmentId == savedSqlServer.environmentId && string.Equals(savedSqlServer.type, "SQL", StringComparison.OrdinalIgnoreCase))
                         {
-                            moniteredServerNames.Clear();
                             // The list starts from the names already configured, so the update at
                             // the end keeps them and only appends.
-                            foreach (var sqlName in environmentSqlServer.sqlServerNodeNames)
+                            if (!configuredNamesAdded)
                             {
-                                moniteredServerNames.Add(sqlName.serverName);
+                                foreach (var sqlName in environmentSqlServer.sqlServerNodeNames)
+                                {
+                                    moniteredServerNames.Add(sqlName.serverName);
+                                }
+                                configuredNamesAdded = true;
                             }
                             // Add the monitored server when it is not configured yet
                             if (!environmentSqlServer.sqlServerNodeNames.Any(sql => sql.serverName == savedSqlServer.serverName))
