@@ -79,8 +79,8 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                                 {
                                     adUserInfo.bizTalkServerOperatorsGroup = PermissionStatus.Good;
                                 }
-                                // Any group whose name contains "Administrators" sets this status.
-                                if (ntGroup.IndexOf("Administrators", StringComparison.OrdinalIgnoreCase) >= 0)
+                                // Only the built-in local Administrators group sets this status.
+                                if (string.Equals(ntGroup, @"BUILTIN\Administrators", StringComparison.OrdinalIgnoreCase))
                                 {
                                     adUserInfo.builtInAdministratorsGroup = PermissionStatus.Good;
                                 }
