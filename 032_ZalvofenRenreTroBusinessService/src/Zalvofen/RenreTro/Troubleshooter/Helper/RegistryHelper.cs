@@ -28,9 +28,9 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                 btVersion = (string)regRead.GetValue(BizTalkInfoConstants.Version),
                 btEdition = (string)regRead.GetValue(BizTalkInfoConstants.Edition)
             };
-            // No null check follows, so a missing "Administration" subkey makes the reads below
-            // throw when the constant names are non-empty.
+            // A missing "Administration" subkey leaves the database fields unset.
             RegistryKey regBtsAdmin = regRead.OpenSubKey("Administration", false);
+            if (regBtsAdmin != null)
             {
                 // The constant itself is tested, not the registry value, so an empty constant name
                 // yields "" while a set one returns whatever the key holds, including null.
@@ -210,9 +210,8 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                 wc.wCFHTTPActivation = false;
                 try
                 {
-                    System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_OptionalFeature WHERE Name = 'WCF-HTTP-Activation45'");
-                    // Any matching optional-feature row counts as installed; the feature's install
-                    // state is not examined.
+                    System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_OptionalFeature WHERE Name = 'WCF-HTTP-Activation45' AND InstallState = 1");
+                    // Only an enabled optional-feature row counts as installed.
                     if (searcher.Get().Count >= 1)
                     {
                         wc.wCFHTTPActivation = true;
