@@ -305,6 +305,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                     }
 
                     //Check App Pool Identity
+                    if (iisInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings != null)
                     foreach (IISHandlerMapping mapping in iisInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings)
                     {
                         // A result greater than zero means the app pool's .NET version appears
@@ -319,7 +320,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
 
 
                     // Having no mappings at all counts as a Warning rather than a pool mismatch.
-                    if (iisInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
+                    if (iisInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings != null && iisInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
                     {
                         iisCheck.renreTroAppPoolConfigured = PermissionStatus.Warning;
                     }
