@@ -175,9 +175,9 @@ namespace Zalvofen.RenreTro.BusinessService.Admin
                                 foreach (var sqlserver in dataMapping.sqlServerInstanceNames)
                                 {
                                     // Unlike the BizTalk server replacement above, this one is
-                                    // case sensitive, because only ECMAScript is set. PropKey is
-                                    // again treated as a pattern.
-                                    alarmMapping.serializedMonitorConfig = Regex.Replace(alarmMapping.serializedMonitorConfig, sqlserver.PropKey, sqlserver.PropValue, RegexOptions.ECMAScript);
+                                    // case sensitive, because only ECMAScript is set. PropKey, an
+                                    // instance name such as SQL01\INST, is matched literally.
+                                    alarmMapping.serializedMonitorConfig = Regex.Replace(alarmMapping.serializedMonitorConfig, Regex.Escape(sqlserver.PropKey), sqlserver.PropValue, RegexOptions.ECMAScript);
                                 }
                             }
 

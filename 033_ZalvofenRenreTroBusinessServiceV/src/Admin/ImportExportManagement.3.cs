@@ -149,7 +149,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                 {
                                     // Here the ECMAScript option is used without IgnoreCase, so
                                     // instance names must match case exactly.
-                                    alarmMapping.serializedMonitorConfig = Regex.Replace(alarmMapping.serializedMonitorConfig, instancename.PropKey, instancename.PropValue,
+                                    alarmMapping.serializedMonitorConfig = Regex.Replace(alarmMapping.serializedMonitorConfig, Regex.Escape(instancename.PropKey), instancename.PropValue,
                                                                      RegexOptions.ECMAScript);
                                 }
                             }
