@@ -83,13 +83,14 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                     if (!B360Database.UserAccessPolicyDb.IsSuperUserPresent(environment, configUAP.domainName, configUAP.userName))
                     {
                         var success = B360Database.UserAccessPolicyDb.AddSuperUser(configUAP.domainName, configUAP.userName, configUAP.serviceBusIdentity, configUAP.isRole, IdentityHelper.GetExecutingUser());
-                        result.importStatus = ImportStatus.Success;
-                        result.exceptionDetail = string.Empty;
+                        result.importStatus = success ? ImportStatus.Success : ImportStatus.Failed;
+                        result.exceptionDetail = success ? string.Empty : string.Format("Super User {0}\\{1} could not be added.", configUAP.domainName, configUAP.userName);
+                        result.isAnyMappingException = !success;
                         if (success && result.importStatus == ImportStatus.Success)
                         {
                             AuditHelper auditHelper = new AuditHelper(environment);
                             // The audit entry is written only after a successful add; a failed add
-                            // still produces a Success row but no audit.
+                            // produces a Failed row and no audit.
                             auditHelper.AuditUserAccessPolicyActivities(null, configUAP, configUAP.userName, RenreTroAuditOperation.AddUserProfiles, UserType.Default, false, UserAccessPolicyType.Default);
                         }
                     }
