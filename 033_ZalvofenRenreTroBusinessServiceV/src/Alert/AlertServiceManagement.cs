@@ -315,8 +315,8 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Alert
                 XDocument doc = XDocument.Parse(notifyAlarm.serializedAlarmPropertyValue);
                 XDocument newDoc = XDocument.Parse(notificationChannel.serializedAlarmPropertiesSchema);
 
-                List<XElement> docElements = doc.Descendants().ToList();
-                List<XElement> newDocElements = newDoc.Descendants().ToList();
+                List<XElement> docElements = doc.Descendants().Where(e => e.Attribute("Name") != null).ToList();
+                List<XElement> newDocElements = newDoc.Descendants().Where(e => e.Attribute("Name") != null).ToList();
 
                 // Existence is checked against copies taken before editing, so elements added in
                 // the first pass are not seen as stored values.
