@@ -157,6 +157,16 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Azure
                 }
 
 
+                var scheduleMinutes = new EntityObjects.Minutes();
+                if (eachWorkflowTrigger?.Recurrence?.Schedule?.Minutes != null)
+                    scheduleMinutes.AddRange(eachWorkflowTrigger.Recurrence.Schedule.Minutes.Where(m => m != null).Select(m => m.Value));
+                var scheduleHours = new EntityObjects.Hours();
+                if (eachWorkflowTrigger?.Recurrence?.Schedule?.Hours != null)
+                    scheduleHours.AddRange(eachWorkflowTrigger.Recurrence.Schedule.Hours.Where(h => h != null).Select(h => h.Value));
+                var scheduleMonthDays = new EntityObjects.MonthDays();
+                if (eachWorkflowTrigger?.Recurrence?.Schedule?.MonthDays != null)
+                    scheduleMonthDays.AddRange(eachWorkflowTrigger.Recurrence.Schedule.MonthDays.Where(d => d != null).Select(d => d.Value));
+
                 var weekDays = new DaysOfWeekList();
                 if (eachWorkflowTrigger?.Recurrence?.Schedule?.WeekDays != null)
                 {
@@ -192,12 +202,9 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Azure
                         interval = eachWorkflowTrigger?.Recurrence?.Interval != null ? eachWorkflowTrigger.Recurrence.Interval.GetValueOrDefault() : 0,
                         schedule = new LogicAppRecurrenceSchedule
                         {
-                            minutes = ((eachWorkflowTrigger?.Recurrence?.Schedule?.Minutes != null) ?
-                                    eachWorkflowTrigger.Recurrence.Schedule.Minutes as EntityObjects.Minutes : new EntityObjects.Minutes()),
-                            hours = ((eachWorkflowTrigger?.Recurrence?.Schedule?.Hours != null) ?
-                                    eachWorkflowTrigger.Recurrence.Schedule.Hours as EntityObjects.Hours : new EntityObjects.Hours()),
-                            monthDays = ((eachWorkflowTrigger?.Recurrence?.Schedule?.MonthDays != null) ?
-                                    eachWorkflowTrigger.Recurrence.Schedule.MonthDays as EntityObjects.MonthDays : new EntityObjects.MonthDays()),
+                            minutes = scheduleMinutes,
+                            hours = scheduleHours,
+                            monthDays = scheduleMonthDays,
                             monthlyOccurrences = monthlyOccurrences,
                             weekDays = weekDays,
                         },
