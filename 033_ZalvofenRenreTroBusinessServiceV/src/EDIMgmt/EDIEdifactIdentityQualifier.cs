@@ -91,11 +91,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.EDIMgmt
         ODETTE = 59,
 
         /// <summary>
-        /// SCAC has the same value as ODETTE, 59, although its description says 61. Converting 59
-        /// back to a name gives only one of the two.
+        /// SCAC has the value 61, matching its description, so it stays distinct from ODETTE.
         /// </summary>
         [Description("61-SCAC (Standard Carrier Alpha Code)")]
-        SCAC = 59,
+        SCAC = 61,
 
         [Description("63-ECA (Electronic Commerce Australia) ")]
         ECA = 63,
