@@ -418,14 +418,14 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
             if (string.IsNullOrEmpty(esbExceptionDb.ESBExceptionDbConnectionString))
                 throw new ArgumentNullException(ESB_NOT_CONFIGRUED_WARNING);
 
-            // Rows are ordered by hour and not by service. So if several services fault in the
-            // same window, their rows interleave, and the loop below starts a new series each time
-            // the service name changes from the previous row.
+            // Rows are ordered by service and then by hour, so each service's rows are adjacent
+            // and the loop below starts a new series each time the service name changes from the
+            // previous row.
             const string queryString = @"SELECT ServiceName, [Application] as ApplicationName, CONVERT(VARCHAR(13), [DateTime], 120) as DT, SUM(1) as FaultCount
                                 FROM dbo.[Fault] WITH (nolock)
                                 WHERE [DateTime] BETWEEN @p1 AND @p2 AND [Application] = @p0
                                 GROUP BY CONVERT(VARCHAR(13), [DateTime], 120), ServiceName, [Application]
-                                ORDER BY [Application], CONVERT(VARCHAR(13), [DateTime], 120) ASC";
+                                ORDER BY [Application], ServiceName, CONVERT(VARCHAR(13), [DateTime], 120) ASC";
 
             using (var dbConnection = new SqlConnection(esbExceptionDb.ESBExceptionDbConnectionString))
             using (var dbCommand = new SqlCommand(queryString, dbConnection))
@@ -448,7 +448,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
                         if (!String.IsNullOrEmpty(authorisedApp) || IdentityHelper.IsSuperUser())
                         {
                             // A series break happens on any change from the previous row's service
-                            // name, so one service can produce more than one series here.
+                            // name.
                             if (serviceName != service)
                             {
                                 serviceName = service;
@@ -506,7 +506,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
                                 AND F.ServiceName IN (
 	                                SELECT TOP 10 F.ServiceName FROM AuditLog A,Fault F WITH (nolock) WHERE A.[AuditDate] BETWEEN @p1 AND @p2 AND A.FaultID = F.FaultID
                                     AND ActionTypeID = (select top 1 ActionTypeID from ActionType where ActionName='SuccessfulResubmit')
-                                    GROUP BY F.ServiceName ORDER BY SUM(1)
+                                    GROUP BY F.ServiceName ORDER BY SUM(1) DESC
                                 )
                                 GROUP BY CONVERT(VARCHAR(13), A.[AuditDate], 120), F.ServiceName, A.[Application]
                                 ORDER BY F.ServiceName, CONVERT(VARCHAR(13), A.[AuditDate], 120) ASC";
@@ -588,7 +588,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
                                 AND A.[Application] IN (
 	                                SELECT TOP 10 A.[Application] FROM AuditLog A,Fault F WITH (nolock) WHERE A.[AuditDate] BETWEEN @p1 AND @p2 AND A.FaultID = F.FaultID
                                     AND ActionTypeID = (select top 1 ActionTypeID from ActionType where ActionName='SuccessfulResubmit')
-                                    GROUP BY A.[Application] ORDER BY SUM(1)
+                                    GROUP BY A.[Application] ORDER BY SUM(1) DESC
                                 )
                                 GROUP BY CONVERT(VARCHAR(13), A.[AuditDate], 120), F.ServiceName, A.[Application]
                                 ORDER BY A.[Application], CONVERT(VARCHAR(13), A.[AuditDate], 120) ASC";
