@@ -27,7 +27,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
             // The setting is rebuilt from the id on every call, so a client cannot supply
             // connection details directly.
             var setting = RestHelper.EnrichBizTalkEnvironmentSetting(environmentId);
-            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultException);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(setting, ESBManagmentServiceOperation.GetESBFaultFilterColumnValues);
             var ecssManagement = new ESBManagement(setting);
             return ecssManagement.GetESBFaultFilterColumnValues(column);
         }
