@@ -259,10 +259,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
                 // as having a policy.
                 if(!string.IsNullOrEmpty(importUserDashboard.domainName) && !string.IsNullOrEmpty(importUserDashboard.userName)) {
                     var userAccessPolicy = IdentityHelper.GetNonExecutingUsersUserAccessPolicy(environmentSettings, importUserDashboard.domainName, importUserDashboard.userName);
-                    // Outer gate: a user who can't open the Operations section goes to the group
-                    // lookup below. This happens even for an Analytics, EDI or ESB dashboard they
-                    // could otherwise open.
-                    if (userAccessPolicy.canAccessOperationSection) {
+                    // Outer gate: a user who can't open any of the Operations, Analytics, EDI or
+                    // ESB sections goes to the group lookup below.
+                    if (userAccessPolicy.canAccessOperationSection || userAccessPolicy.canAccessAnalyticSection
+                        || userAccessPolicy.canViewEDIData || userAccessPolicy.canAccessESBPortal) {
                         // The type is matched without regard to case or surrounding spaces. For
                         // example, " analytics" matches "Analytics". Any type other than these
                         // four always falls to the else branch.
