@@ -360,6 +360,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
             // The folder is composed as download root\environment\alarm\task name. Spaces are
             // removed from the environment name and alarm id, but the task name is used as stored.
             var downloadLink = serverDownloadPath + "\\" + environmentSetting.name.Replace(" ", "") + "\\" + dataMonitorTaskData.alarmId.Replace(" ", "") + "\\" + dataMonitorTaskData.name;
+            if (!Path.GetFullPath(downloadLink).StartsWith(Path.GetFullPath(serverDownloadPath + "\\"), StringComparison.OrdinalIgnoreCase))
+            {
+                throw new ArgumentException("Invalid data monitor task location", nameof(activityID));
+            }
             if (!Directory.Exists(downloadLink))
             {
                 Directory.CreateDirectory(downloadLink);
