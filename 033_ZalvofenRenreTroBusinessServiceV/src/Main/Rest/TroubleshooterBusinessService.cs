@@ -12,18 +12,18 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
         #region VariabledDeclarations
 
         /// <summary>
-        /// These fields are static and shared by every caller, so concurrent calls to
-        /// GetConfigurationInformation overwrite one another's results.
+        /// The working fields are per thread, so concurrent calls to GetConfigurationInformation
+        /// do not overwrite one another's results; the connection string is shared by every caller.
         /// </summary>
-        static ConfigurationInformation config;
-        static BizTalkInfo biztalkInfo;
-        static WebConfiguration webInfo;
-        static DatabaseConfiguration dbInfo;
-        static MonitoringConfiguration monitorInfo;
-        static AnalyticsConfiguration analyticsInfo;
-        static ConfiguredEnviromentsCollection configEnv;
-        static Components comp;
-        static Dependencies depend;
+        [ThreadStatic] static ConfigurationInformation config;
+        [ThreadStatic] static BizTalkInfo biztalkInfo;
+        [ThreadStatic] static WebConfiguration webInfo;
+        [ThreadStatic] static DatabaseConfiguration dbInfo;
+        [ThreadStatic] static MonitoringConfiguration monitorInfo;
+        [ThreadStatic] static AnalyticsConfiguration analyticsInfo;
+        [ThreadStatic] static ConfiguredEnviromentsCollection configEnv;
+        [ThreadStatic] static Components comp;
+        [ThreadStatic] static Dependencies depend;
         static string connectionString;
 
         #endregion
@@ -68,10 +68,6 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
             // first.
             webInfo = objTroubleShooter.GetWebConfiguration(webInfo);
             depend.bt360WebConfiguration = webInfo; //add extended web info
-            // Taken right after the web configuration is attached, so the web database setting
-            // wins here; monitoring and analytics are only used when no web configuration exists.
-            connectionString = GetConnectionString(depend); //get connection string to connect to renretro db
-
             //get monitoring configuration
             monitorInfo = objTroubleShooter.GetMonitoringConfiguration();
             depend.bt360MonitoringConfiguration = monitorInfo;
@@ -79,6 +75,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
             //get analytics db configuration
             analyticsInfo = objTroubleShooter.GetAnalyticsConfiguration();
             depend.bt360AnalyticsConfiguration = analyticsInfo;
+
+            // Taken after web, monitoring and analytics are attached; the web database setting
+            // wins here; monitoring and analytics are only used when no web configuration exists.
+            connectionString = GetConnectionString(depend); //get connection string to connect to renretro db
 
             //get db configuration
             dbInfo = objTroubleShooter.GetDatabaseConfiguration(connectionString);
