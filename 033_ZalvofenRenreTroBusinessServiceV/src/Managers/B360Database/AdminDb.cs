@@ -96,8 +96,8 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
             manageDependenciesRecord.section = Convert.ToString(rowDependent["Section"]);
             manageDependenciesRecord.featureName = Convert.ToString(rowDependent["FeatureName"]);
             // SerializedSourceInfo is not checked for DBNull; a null column becomes an empty
-            // string before deserializing.
-            manageDependenciesRecord.sourceDependencyFileInfoList = Newtonsoft.Json.JsonConvert.DeserializeObject<SourceDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedSourceInfo"]));
+            // string before deserializing, and a null result starts as an empty list.
+            manageDependenciesRecord.sourceDependencyFileInfoList = Newtonsoft.Json.JsonConvert.DeserializeObject<SourceDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedSourceInfo"])) ?? new SourceDependencyFileInfoList();
             // A null destination column starts as an empty list, so the merge below can always add
             // to it.
             manageDependenciesRecord.destinationDependencyFileInfoList = rowDependent["SerializedDestinationInfo"] != DBNull.Value ? Newtonsoft.Json.JsonConvert.DeserializeObject<DestinationDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedDestinationInfo"])) : new DestinationDependencyFileInfoList();
@@ -146,10 +146,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                 foreach (Tuple<string, string> serverInfo in analyticalServers)
                 {
                    
-                    // Matches on server name only, so once a server has any destination entry,
-                    // later source files add none for that server and only that first entry is
-                    // checked again.
-                    int isDestinationFileExists = destinationDependencyFileInfoList.FindIndex(q => q.serverName == serverInfo.Item1);
+                    // Matches on server name, file name and location, so each source file has its
+                    // own destination entry per server.
+                    string expectedLocation = Path.Combine(serverInfo.Item2, sourcedependencyFileInfo.relativePath);
+                    int isDestinationFileExists = destinationDependencyFileInfoList.FindIndex(q => q.serverName == serverInfo.Item1 && q.fileName == sourcedependencyFileInfo.fileName && q.fileLocation == expectedLocation);
                     long sizeOfDestinationFile = 0;
                     if (isDestinationFileExists >= 0)
                     {
@@ -231,9 +231,9 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                 var dependentFileList = GetDependentFileList(true);
                 var dependencyFileInfo = dependentFileList?.FirstOrDefault(dep => dep.featureName == featureName);
                 if (dependencyFileInfo == null) return false;
-                // If no server is active the details call returns null, so this throws and the
-                // exception is rethrown to the caller.
-                var activeAnalyticalServer = GetAnalyticsServerDetails(true).FirstOrDefault();
+                // If no server is active the details call returns null, and false is returned.
+                var activeAnalyticalServer = GetAnalyticsServerDetails(true)?.FirstOrDefault();
+                if (activeAnalyticalServer == null) return false;
                 var destinationDependencyFileInfos = dependencyFileInfo.destinationDependencyFileInfoList.Where(q => q.serverName == activeAnalyticalServer.Item1);
                 // An active server with no destination entries for this feature gives false.
                 return destinationDependencyFileInfos.Any() && destinationDependencyFileInfos.All(File => File.isFileExists);

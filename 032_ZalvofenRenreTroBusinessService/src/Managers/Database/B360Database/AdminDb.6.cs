@@ -713,8 +713,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             dependentFile.section = Convert.ToString(rowDependent["Section"]);
             dependentFile.featureName = Convert.ToString(rowDependent["FeatureName"]);
             // A null SerializedSourceInfo becomes an empty string, which JsonConvert deserializes
-            // to null, so sourceDependencyFileInfoList can be null here.
-            dependentFile.sourceDependencyFileInfoList = JsonConvert.DeserializeObject<SourceDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedSourceInfo"]));
+            // to null, and a null result starts as an empty list.
+            dependentFile.sourceDependencyFileInfoList = JsonConvert.DeserializeObject<SourceDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedSourceInfo"])) ?? new SourceDependencyFileInfoList();
             // A null destination column becomes an empty list rather than null, so the merge below
             // always has a list to add to.
             dependentFile.destinationDependencyFileInfoList = rowDependent["SerializedDestinationInfo"] != DBNull.Value ? JsonConvert.DeserializeObject<DestinationDependencyFileInfoList>(Convert.ToString(rowDependent["SerializedDestinationInfo"])) : new DestinationDependencyFileInfoList();
