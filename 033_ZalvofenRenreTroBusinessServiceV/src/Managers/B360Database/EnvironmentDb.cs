@@ -420,12 +420,12 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                                 ReceiveLocation receiveLocation = new ReceiveLocation();
                                 Pipeline receiveLocationReceivePipeline = new Pipeline();
                                 Pipeline receiveLocationSendPipeline = new Pipeline();
-                                XmlNode ReceivePipeline = itemLocation.SelectSingleNode("//ReceivePipeline");
-                                XmlNode SendPipeline = itemLocation.SelectSingleNode("//SendPipeline");
+                                XmlNode ReceivePipeline = itemLocation.SelectSingleNode(".//ReceivePipeline");
+                                XmlNode SendPipeline = itemLocation.SelectSingleNode(".//SendPipeline");
                                 receiveLocation.name = itemLocation.Attributes["Name"].Value.ToString();
-                                if (itemLocation.SelectSingleNode("//Address").HasChildNodes)
+                                if (itemLocation.SelectSingleNode(".//Address").HasChildNodes)
                                 {
-                                    receiveLocation.address = itemLocation.SelectSingleNode("//Address").FirstChild.Value.ToString();
+                                    receiveLocation.address = itemLocation.SelectSingleNode(".//Address").FirstChild.Value.ToString();
                                 }
                                 receiveLocation.receivePortName = nodeObjectName;
                                 if (ReceivePipeline != null)
