@@ -93,7 +93,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.B360Database
                 whereClause = whereClause.Replace("[UserName]", "GAA.DomainName+ '\\'+ GAA.UserName");
                 Query = string.Format(@"DECLARE @RowsPerPage INT = {0}, @PageNumber INT = {1};SELECT [DomainName],[UserName],[ImageUrl],[PolicyName],[PolicyVersion],[Operation],[ActivityDateTime]FROM    
                         (SELECT GAA.[DomainName],GAA.[UserName],GAA.[PolicyName],GAA.[PolicyVersion],GAA.[Operation],GAA.[ActivityDateTime],UP.[ImageUrl]
-                        ,ROW_NUMBER() OVER (ORDER BY GAA.ActivityDateTime DESC) AS RowNum FROM {2} GAA LEFT JOIN {3} UP on GAA.UserName = UP.UserOrRoleName WHERE {4}) AS GA WHERE GA.RowNum BETWEEN ((@PageNumber-1) * @RowsPerPage)+1 AND @RowsPerPage*(@PageNumber)", rowPerPage, pageNumber, SqlTableNames.selvetro_governance_rules, SqlTableNames.selvetro_admin_UserProfile, whereClause);
+                        ,ROW_NUMBER() OVER (ORDER BY GAA.ActivityDateTime DESC) AS RowNum FROM {2} GAA LEFT JOIN {3} UP on GAA.UserName = UP.UserOrRoleName WHERE GAA.[EnvironmentId] = @environmentId AND ({4})) AS GA WHERE GA.RowNum BETWEEN ((@PageNumber-1) * @RowsPerPage)+1 AND @RowsPerPage*(@PageNumber)", rowPerPage, pageNumber, SqlTableNames.selvetro_governance_rules, SqlTableNames.selvetro_admin_UserProfile, whereClause);
             }
             SqlCommand Query1 = new SqlCommand(Query);
             Query1.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
