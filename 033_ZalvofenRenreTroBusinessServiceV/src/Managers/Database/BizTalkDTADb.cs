@@ -160,10 +160,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
                     {
                         var row = resultCollection.Rows[0];
                         byte[] messageContentPartPointer = (byte[])row["ContextPointer"];
-                        // A DBNull cell is not null, so these "!= null" checks never pick the
-                        // fallback. A DBNull value would make ToString give "" and Convert.ToInt32
-                        // throw.
-                        messageContentPartOffsetBits = row["ContextLength"] != null ? Convert.ToInt32(row["ContextLength"].ToString()) : 0;
+                        // A DBNull cell is not null, so the "!= null" checks below never pick the
+                        // fallback. The length columns are compared with DBNull.Value instead, since
+                        // a DBNull value would make ToString give "" and Convert.ToInt32 throw.
+                        messageContentPartOffsetBits = row["ContextLength"] != DBNull.Value ? Convert.ToInt32(row["ContextLength"].ToString()) : 0;
 
                         transactionSetMessageContent.messagePartNames = new MessagePartNames();
 
@@ -174,7 +174,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Managers.Database
                         transactionSetMessageContent.partCount = Convert.ToString(row["PartName"] != null ? 1 : 0);
                         transactionSetMessageContent.bodyPartName = row["PartName"] != null ? row["PartName"].ToString() : "";
                         messageContextPointerStr = row["MessageContextPointer"] != null ? row["MessageContextPointer"].ToString() : "";
-                        messageContextLength = row["MessageContextLength"] != null ? Convert.ToInt32(row["MessageContextLength"].ToString()) : 0;
+                        messageContextLength = row["MessageContextLength"] != DBNull.Value ? Convert.ToInt32(row["MessageContextLength"].ToString()) : 0;
                         // Makes a second database call for the content itself. Its errors are kept
                         // on the message part and do not fail this method.
                         transactionSetMessageContent.messagePart = GetTransactionSetMessagePart(input.messageContentKey);
