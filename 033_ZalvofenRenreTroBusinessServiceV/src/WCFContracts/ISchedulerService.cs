@@ -16,10 +16,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.WCFContracts
         GetProcessMonitorScheduleListResponse GetProcessMonitorScheduleList(string environmentId);
 
         /// <summary>
-        /// This method has WebGet but no OperationContract attribute. The endpoint's availability
-        /// therefore depends on how the host treats unmarked members, not on this declaration
-        /// alone.
+        /// This method has both WebGet and the OperationContract attribute, so the endpoint is
+        /// exposed by this declaration.
         /// </summary>
+        [OperationContract]
         [WebGet(UriTemplate = "/GetProcessMonitorSchedule?environmentId={environmentId}&scheduleId={scheduleId}", ResponseFormat = WebMessageFormat.Json)]
         GetProcessMonitorScheduleResponse GetProcessMonitorSchedule(string environmentId, string scheduleId);
 
@@ -69,9 +69,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.WCFContracts
         GetDataMonitorScheduleListResponse GetDataMonitorScheduleList(string environmentId, DataMonitorQueryType queryType);
 
         /// <summary>
-        /// As with GetProcessMonitorSchedule, this method has no OperationContract attribute
+        /// As with GetProcessMonitorSchedule, this method has the OperationContract attribute
         /// alongside its WebGet.
         /// </summary>
+        [OperationContract]
         [WebGet(UriTemplate = "/GetDataMonitorSchedule?environmentId={environmentId}&scheduleId={scheduleId}", ResponseFormat = WebMessageFormat.Json)]
         GetDataMonitorScheduleResponse GetDataMonitorSchedule(string environmentId, string scheduleId);
 
