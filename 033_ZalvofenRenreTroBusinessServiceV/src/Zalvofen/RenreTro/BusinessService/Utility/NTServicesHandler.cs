@@ -179,7 +179,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                             service.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             break;
                         case ServiceControllerStatus.Paused:
-                            service.Start();
+                            service.Continue();
                             service.WaitForStatus(ServiceControllerStatus.Running, timeout);
                             break;
                     }
