@@ -41,12 +41,11 @@ namespace Zalvofen.RenreTro.Common.Database.Managers
             }
 
             SqlConnectionStringBuilder sqlConnectionStringBuilderBiz360 = new SqlConnectionStringBuilder(RenreTroConnectionString);
-            // The tool's own database is looked up on the management SQL instance, not on the
-            // server named in its connection string.
+            // The tool's own database is looked up on the server named in its connection string.
             string dbName_Renretro = sqlConnectionStringBuilderBiz360.InitialCatalog;
             SELVETRO.Common.EntityObjects.Plugin.ChoiceYesNoUnknown autogrowthEnabled_Renretro, autogrowthEnabled_Mgmt;
             int dbSize_Renretro, dbSize_Mgmt;
-            GetDatabaseFileSizes(mgmtSQLInstanceName, dbName_Renretro, out autogrowthEnabled_Renretro, out autogrowthEnabled_Mgmt, out dbSize_Renretro, out dbSize_Mgmt);
+            GetDatabaseFileSizes(sqlConnectionStringBuilderBiz360.DataSource, dbName_Renretro, out autogrowthEnabled_Renretro, out autogrowthEnabled_Mgmt, out dbSize_Renretro, out dbSize_Mgmt);
             // Both outs stay at -1 when the size query fails, so a database is added only if it
             // can be reached and both a data file and a log file report at least 1 MB.
             if (dbSize_Renretro > 0 && dbSize_Mgmt > 0)
@@ -217,12 +216,11 @@ namespace Zalvofen.RenreTro.Common.Database.Managers
                 result = cmd.ExecuteScalar();
                 conn.Close();
             }
-            if (result == null)
+            if (result == null || result == DBNull.Value)
             {
                 return null;
             }
-            // Returns null for no row. A SQL NULL value arrives as DBNull, and this cast then
-            // throws.
+            // Returns null for no row or a SQL NULL value.
             return (string)result;
         }
     }

@@ -523,7 +523,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
             var dbManager = new DatabaseManager();
             var result = dbManager.ExecuteScalar(RenreTroConnectionString, cmd);
-            if (result == null)
+            if (result == null || result == DBNull.Value)
                 return null;
 
             return (string)result;
