@@ -159,13 +159,13 @@ namespace Zalvofen.RenreTro.Common.Database.Managers
                             sqlCmd.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
                             sqlCmd.Parameters["@environmentId"].Value = new Guid(environmentId);
 
-                            sqlCmd.Parameters.Add("@monitorGroupType", SqlDbType.VarChar);
+                            sqlCmd.Parameters.Add("@monitorGroupType", SqlDbType.NVarChar);
                             sqlCmd.Parameters["@monitorGroupType"].Value = monitorGroupType;
 
                             sqlCmd.Parameters.Add("@monitorGroupName", SqlDbType.NVarChar);
                             sqlCmd.Parameters["@monitorGroupName"].Value = monitorGroupName;
 
-                            sqlCmd.Parameters.Add("@monitorName", SqlDbType.VarChar);
+                            sqlCmd.Parameters.Add("@monitorName", SqlDbType.NVarChar);
                             sqlCmd.Parameters["@monitorName"].Value = monitorName;
 
                             sqlCmd.Parameters.Add("@serializedMonitorConfig", SqlDbType.NVarChar);

@@ -347,11 +347,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                             command.Parameters["@alarmId"].Value = alarmId;
                             command.Parameters.Add("@environmentId", SqlDbType.UniqueIdentifier);
                             command.Parameters["@environmentId"].Value = new Guid(environment.id);
-                            command.Parameters.Add("@monitorGroupType", SqlDbType.VarChar);
+                            command.Parameters.Add("@monitorGroupType", SqlDbType.NVarChar);
                             command.Parameters["@monitorGroupType"].Value = monitorGroupType;
                             command.Parameters.Add("@monitorGroupName", SqlDbType.NVarChar);
                             command.Parameters["@monitorGroupName"].Value = monitorGroupName;
-                            command.Parameters.Add("@monitorName", SqlDbType.VarChar);
+                            command.Parameters.Add("@monitorName", SqlDbType.NVarChar);
                             command.Parameters["@monitorName"].Value = monitorName;
                             command.Parameters.Add("@serializedMonitorConfig", SqlDbType.NVarChar);
                             command.Parameters["@serializedMonitorConfig"].Value = serializedMonitorConfig;
