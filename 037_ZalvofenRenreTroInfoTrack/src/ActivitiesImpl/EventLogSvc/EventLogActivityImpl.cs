@@ -36,6 +36,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.EventLogSvc
 
         private const string className = "EventLogActivityImpl";
         private readonly ThreadSafeQueue _eventLogDataQueue;
+        private volatile bool _queueEmptyAtCycleStart;
 
         #endregion
 
@@ -62,6 +63,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.EventLogSvc
         {
             ///Process each configured environment.
             var environments = B360Database.EnvironmentDb.GetConfiguredEnvironments(true);
+            _queueEmptyAtCycleStart = _eventLogDataQueue.Count == 0;
             foreach (var environment in environments)
             {
                 // Environments without an active license are skipped before the prerequisite check
@@ -114,10 +116,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.EventLogSvc
         {
             try
             {
-                // Collection for this server is skipped entirely while the shared queue still
-                // holds items. A cycle that starts before the previous batch is flushed therefore
-                // collects nothing for this server.
-                if (_eventLogDataQueue.Count == 0)
+                // Collection for this server is skipped entirely when the shared queue still
+                // held items as the cycle started. A cycle that starts before the previous batch
+                // is flushed therefore collects nothing for this server.
+                if (_queueEmptyAtCycleStart)
                 {
                     DateTime timeToCompare = DateTime.UtcNow;
                     // Start of the TimeWritten window, offset from now by the configured number of
