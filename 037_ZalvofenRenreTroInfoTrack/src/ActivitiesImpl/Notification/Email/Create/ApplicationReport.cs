@@ -249,6 +249,14 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                                       warningBox,
                                       suspendedInstanceCount));
                 }
+                else
+                {
+                    summariesOfApplications.AppendLine(
+                        string.Format("<td style='{0}'>{1} {2}</td>",
+                                      TableCellStyle,
+                                      goodBox,
+                                      suspendedInstanceCount));
+                }
                 summariesOfApplications.AppendLine(
                     string.Format("<td style='{0}'>{1}</td>",
                                  TableCellStyle,
@@ -318,7 +326,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                         issuesHtml.AppendLine(instanceCriticalHitHtml);
                     }
                     // receive location issue
-                    if (!brokenReceiveLocations.Any())
+                    if (brokenReceiveLocations.Any())
                     {
                         foreach (ReceivePort receivePort in app.biztalkApplication.receivePorts)
                         {
@@ -333,7 +341,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                         }
                     }
                     // send port issue
-                    if (!brokenSendPorts.Any())
+                    if (brokenSendPorts.Any())
                     {
                         foreach (SendPort sendPort in app.biztalkApplication.sendPorts)
                         {
@@ -345,7 +353,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                         }
                     }
                     // orchestration issue
-                    if (!brokenOrchestrations.Any())
+                    if (brokenOrchestrations.Any())
                     {
                         foreach (BizTalkOrchestration bizTalkOrchestration in app.biztalkApplication.orchestrations)
                         {
@@ -533,7 +541,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                 // orchestration in any state other than Started is critical.
                 var brokenSendPorts = bizTalkApplication.sendPorts.Where(c => c.status != PortStatus.Started && (c.isIgnoreMonitoring == false)).Any();
                 var brokenOrchestrations = bizTalkApplication.orchestrations.Where(c => c.status != OrchestrationStatus.Started && (c.isIgnoreMonitoring == false)).Any();
-                var brokenReceivePorts = bizTalkApplication.receivePorts.Where(c => !c.isEnabled && (c.isIgnoreMonitoring == false)).Any();
+                var brokenReceivePorts = bizTalkApplication.receivePorts.Any(p => p.receiveLocations.Any(c => !c.isEnabled && (c.isIgnoreMonitoring == false)));
 
                 int suspendedInstanceCount = application.biztalkApplication.statistics.numberOfSuspendedInstances;
                 // The threshold check is the same strict greater-than check used for the issues
