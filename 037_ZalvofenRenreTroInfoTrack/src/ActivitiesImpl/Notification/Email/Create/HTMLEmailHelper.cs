@@ -33,9 +33,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             StringBuilder table = new StringBuilder();
             // The '{0}' is left unfilled here and replaced with tableStyle by the second
             // string.Format below. Because body ends up inside that format string, any '{' or '}'
-            // in body throws FormatException or is taken as a placeholder.
+            // in body is doubled first so that pass turns it back into literal text.
             table.AppendLine("<table style='{0}'>");
-            string errorRow = string.Format("<tr><td style='{0}'>{1}</td><td style='{0}'>{2}</td></tr>", tdStyle, warningBox, body);
+            string errorRow = string.Format("<tr><td style='{0}'>{1}</td><td style='{0}'>{2}</td></tr>", tdStyle, warningBox, body.Replace("{", "{{").Replace("}", "}}"));
             table.AppendLine(errorRow);
             table.AppendLine("</table>");
 
