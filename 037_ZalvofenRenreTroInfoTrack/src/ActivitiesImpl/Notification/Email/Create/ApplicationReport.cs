@@ -104,10 +104,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             string warningBox = HtmlEmailHelper.ConstructWarningBox();
 
             StringBuilder summariesOfApplications = new StringBuilder();
-            // The builder's text is used as a format string and is filled in at the end: {0} is
-            // the table style and {1} is the header style.
-            summariesOfApplications.AppendLine("<table style='{0}'>");
-            summariesOfApplications.AppendLine("<tr><th style='{1}'>Name</th><th style='{1}'>Receive Port/Receive Location</th><th style='{1}'>SendPort</th><th style='{1}'>Orchestration</th><th style='{1}'>Host Instances</th><th style='{1}'>Suspended Instances</th><th style='{1}'>Last Suspended</th></tr>");
+            // The table and header styles are written into their tags here.
+            summariesOfApplications.AppendLine("<table style='" + TableStyle + "'>");
+            summariesOfApplications.AppendLine(string.Format("<tr><th style='{1}'>Name</th><th style='{1}'>Receive Port/Receive Location</th><th style='{1}'>SendPort</th><th style='{1}'>Orchestration</th><th style='{1}'>Host Instances</th><th style='{1}'>Suspended Instances</th><th style='{1}'>Last Suspended</th></tr>", TableStyle, TableHeaderStyle));
             
             foreach (var app in applications)
             {
@@ -265,14 +264,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             }
             summariesOfApplications.AppendLine("</table>");
 
-            // Fills the placeholders in the collected row text: TableStyle for {0} and
-            // TableHeaderStyle for {1}.
-            string tableTemplate = string.Format(
-                summariesOfApplications.ToString(), 
-                TableStyle,
-                TableHeaderStyle,
-                TableCellStyle,
-                errorBox);
+            string tableTemplate = summariesOfApplications.ToString();
             return HtmlEmailHelper.ConstructHtmlSection("Applications Status (Summary)", tableTemplate, false);
         }
 
@@ -317,7 +309,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                     string applicationName = string.Format("Application Issues for {0}", app.biztalkApplication.name);
 
                     StringBuilder issuesHtml = new StringBuilder();
-                    issuesHtml.AppendLine("<table style='{0}'>");
+                    issuesHtml.AppendLine("<table style='" + TableStyle + "'>");
                     // The suspended instances row reports both the threshold and the current
                     // count, for example "Threshold: 10, Current Count: 11".
                     if (applicationSuspendedInstanceCriticalThresholdHit)
@@ -434,7 +426,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                     }
 
                     issuesHtml.AppendLine("</table>");
-                    string applicationIssuesTemplate = string.Format(issuesHtml.ToString(), TableStyle);
+                    string applicationIssuesTemplate = issuesHtml.ToString();
                     string perApplicationIssue = HtmlEmailHelper.ConstructHtmlSection(applicationName, applicationIssuesTemplate, true);
                     // Each application's section is added to the end, keeping the order of the
                     // input.

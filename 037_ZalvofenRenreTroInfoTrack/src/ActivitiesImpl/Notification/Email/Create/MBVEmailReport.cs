@@ -71,11 +71,11 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             }
 
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
-            sb.AppendLine("<table style='{0}'>");
+            sb.AppendLine("<table style='border-width:1px; border-spacing:2px; border-style:solid; border-color:gray; border-collapse:collapse;'>");
 
             // Errors are listed first. The break at index 4 caps the output at five rows (indices
             // 0 to 4).
-            for (int i = 0; i < report.errors.Count; i++)
+            for (int i = 0; report.errors != null && i < report.errors.Count; i++)
             {
                 MBVError error = report.errors[i];
 
@@ -92,7 +92,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
 
             // Warnings are capped at five independently, so the table can hold up to ten issue
             // rows plus the age row.
-            for (int i = 0; i < report.warnings.Count; i++)
+            for (int i = 0; report.warnings != null && i < report.warnings.Count; i++)
             {
                 MBVWarning warning = report.warnings[i];
 
@@ -117,9 +117,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
 
             sb.AppendLine("</table>");
 
-            // The only placeholder left in the built text is the {0} in the opening table tag. Any
-            // literal brace in a caption or value would make this Format call throw.
-            string sectionBlock = string.Format(sb.ToString(), "border-width:1px; border-spacing:2px; border-style:solid; border-color:gray; border-collapse:collapse;");
+            // The table style is written into the opening table tag, so the built text is used as it is.
+            string sectionBlock = sb.ToString();
 
             return HtmlEmailHelper.ConstructHtmlSection(sectionHeading, sectionBlock, true);
         }

@@ -410,9 +410,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                 bool isNeedToAddGroup = false;
                 string monitorGroupIssuesHeading = string.Format("{0} Issues for {1}", caption, monitorGrroup.monitorGroupName);
                 StringBuilder builder = new StringBuilder();
-                // "{0}" is a placeholder for the table style. It is filled in by string.Format
-                // once all rows have been appended.
-                builder.AppendLine("<table style='{0}'>");
+                // The table style is written into the opening table tag, so the built text is used as it is.
+                builder.AppendLine("<table style='border-width:1px; border-spacing:2px; border-style:solid; border-color:gray; border-collapse:collapse;'>");
 
                 var groupedMonitorDetails = monitorGrroup.monitorGroupIssues.GroupBy(w => w.MonitorName).Select(g => new
                 {
@@ -451,7 +450,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
 
                 if (isNeedToAddGroup)
                 {
-                    string htmlTable = string.Format(builder.ToString(), "border-width:1px; border-spacing:2px; border-style:solid; border-color:gray; border-collapse:collapse;");
+                    string htmlTable = builder.ToString();
                     string graph = HtmlEmailHelper.ConstructHtmlSection(monitorGroupIssuesHeading, htmlTable, true);
                     htmlResult += graph;
                 }
