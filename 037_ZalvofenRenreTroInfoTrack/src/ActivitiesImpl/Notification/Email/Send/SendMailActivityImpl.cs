@@ -38,7 +38,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
         public void Initialize()
         {
             Config config = null;
-            // Any failure while building the config is swallowed and _qr stays null. Execute then
+            // Any failure while building the config is logged and _qr stays null. Execute then
             // calls Initialize again on its next call, so a corrected setting is picked up without
             // a restart.
             try
@@ -58,6 +58,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
             }
             catch (Exception ex)
             {
+                Logger.Error(InfotrackServiceType.SendMailActivity, string.Format("{0} - {1}:{2}. {3}", DateTime.UtcNow.ToString("MM/dd/yyyy hh:mm:ss.fff tt"), className, "Initialize", "Could not initialize the queue runner. Exception : " + ex));
             }
         }
 
@@ -80,6 +81,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Send
             }
             catch (Exception ex)
             {
+                Logger.Error(InfotrackServiceType.SendMailActivity, string.Format("{0} - {1}:{2}. {3}", DateTime.UtcNow.ToString("MM/dd/yyyy hh:mm:ss.fff tt"), className, "Execute", "Queue runner failed. Exception : " + ex));
             }
         }
 
