@@ -87,9 +87,16 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
             using (var ping = new Ping())
             {
                 // The timeout is 50 ms, so a server that responds slowly counts as unreachable for
-                // this run. Send can also throw, for example when the name cannot be resolved.
-                PingReply pingReply = ping.Send(serverName, 50);
-                return pingReply != null && pingReply.Status == IPStatus.Success;
+                // this run. A name that cannot be resolved also counts as unreachable.
+                try
+                {
+                    PingReply pingReply = ping.Send(serverName, 50);
+                    return pingReply != null && pingReply.Status == IPStatus.Success;
+                }
+                catch (PingException)
+                {
+                    return false;
+                }
             }
         }
 
