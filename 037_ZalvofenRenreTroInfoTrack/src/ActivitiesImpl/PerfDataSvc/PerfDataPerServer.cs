@@ -52,7 +52,16 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
             var @delegate = (DelegatePerfDataPerServerGetPerfData)asyncResult.AsyncDelegate;
             // EndInvoke rethrows any exception GetPerfData raised, including the access errors
             // rethrown after logging.
-            var responce = @delegate.EndInvoke(result);
+            PerfData responce;
+            try
+            {
+                responce = @delegate.EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                Logger.Fatal(InfotrackServiceType.PerfDataActivity, string.Format("{0} Failed to collect perf data: {1}", className, ex.Message));
+                return;
+            }
             if (responce != null)
             {
                 DatabaseHelper.LogToDb(responce);
