@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.IO;
+using System.Linq;
 using System.Runtime.Remoting.Messaging;
 
 using Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email;
@@ -26,7 +27,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PurgeDataSvc
         /// </summary>
         private const string className = "PurgeDataActivityImpl";
         /// <summary>
-        /// History of calls completed successfully
+        /// History of completed calls, whether they succeeded or failed
         /// </summary>
         private static ConcurrentDictionary<string, bool> completedCallsHistory;
 
@@ -131,9 +132,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PurgeDataSvc
             // This loop polls every 5 seconds and logs each key with its flag. It keeps Execute
             // from returning while the count differs from totalCalls. It does not cancel or time
             // out any operation.
-            while (completedCallsHistory.Count != totalCalls)
+            while (completedCallsHistory.Values.Count(v => v) != totalCalls)
             {
-                LogInfo("Execute", string.Format("Totalcalls :{0}, Completed Calls: {1}  ", totalCalls, completedCallsHistory.Count));
+                LogInfo("Execute", string.Format("Totalcalls :{0}, Completed Calls: {1}  ", totalCalls, completedCallsHistory.Values.Count(v => v)));
                 LogInfo("Execute", "Will check after 5 seconds");
                 System.Threading.Thread.Sleep(5000);
                 LogCollectionDictionary();
@@ -244,7 +245,6 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PurgeDataSvc
             {
                 command = (SqlCommand)result.AsyncState;
                 command.EndExecuteNonQuery(result);
-                UpdateCollectionDictionary(command.CommandText);
 
             }
             catch (Exception ex)
@@ -254,9 +254,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PurgeDataSvc
             finally
             {
                 // The cleanup runs on both success and failure, so each purge call releases its
-                // own connection.
+                // own connection and counts as completed, and Execute stops waiting for it.
                 if (command != null)
                 {
+                    UpdateCollectionDictionary(command.CommandText);
                     command.Connection.Close();
                     command.Dispose();
                 }
