@@ -892,7 +892,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask.DataMonitorin
                             // The protocol setting is process-wide and changes every later
                             // ServicePointManager connection. It is applied only when a proxy
                             // server is configured.
-                            ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
+                            ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
                             handler.Proxy = AzureADManager.GetWebProxy(GatewayHelper.ConvertGatewayProxy(hostSetting.proxy));
                         }
                     }
