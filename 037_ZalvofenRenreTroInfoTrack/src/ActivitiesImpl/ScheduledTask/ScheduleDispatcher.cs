@@ -42,9 +42,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
 
             foreach (var taskSchedule in scheduleDataList)
             {                
-                // Date and time are compared separately. A schedule due yesterday at 23:00 is
-                // skipped at 10:00 today because 230000 > 100000.
-                if (taskSchedule.nextRunDate > 0 &&  taskSchedule.nextRunDate <= currentDate && taskSchedule.nextRunTime <= currentTime)
+                // Time is compared only when the run falls on today. A schedule due yesterday at
+                // 23:00 is dispatched at 10:00 today because its date is already past.
+                if (taskSchedule.nextRunDate > 0 && (taskSchedule.nextRunDate < currentDate || (taskSchedule.nextRunDate == currentDate && taskSchedule.nextRunTime <= currentTime)))
                 {
 
                     Logger.Info(InfotrackServiceType.DataMonitoring, string.Format("Schedule Dispatcher-> Before Calculation nextRunDate : {0} &  nextRunTime: {1}", taskSchedule.nextRunDate, taskSchedule.nextRunTime));
@@ -130,8 +130,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
                             }
                             
                             // The two checks are not exclusive of a later change to currentDate.
-                            // Equal start and end times match neither, so the date is left as is.
-                            if (scheduleData.activeEndTime > scheduleData.activeStartTime)
+                            // Equal start and end times advance by the interval, like a same-day window.
+                            if (scheduleData.activeEndTime >= scheduleData.activeStartTime)
                             {
                                 currentDateTime = SchedulerHelper.ConstructDateTimeFromInt(currentDate, 0);
                                 currentDateTime = currentDateTime.AddDays(scheduleData.frequencyInterval);
@@ -295,7 +295,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
                     {
                         Logger.Info(InfotrackServiceType.DataMonitoring, string.Format("Schedule Dispatcher-> Monthly when start date is in Past/Current"));
 
-                        if (scheduleData.activeEndTime > scheduleData.activeStartTime)
+                        if (scheduleData.activeEndTime >= scheduleData.activeStartTime || scheduleData.activeEndTime < scheduleData.activeStartTime) // Same day, equal or across days
                         {
                             DateTime nextRunDateTime = SchedulerHelper.ConstructDateTimeFromInt(currentDate, 0);
                             nextRunDateTime = nextRunDateTime.AddMonths(scheduleData.frequencyRecurrenceFactor);
