@@ -99,7 +99,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
                     fromDate = int.Parse(_fromDateTime.ToString("yyyyMMdd"));
                 }
             }
-            else if (scheduleData.frequencySubDayInterval == 24)
+            else if (scheduleData.frequencySubDayType == (int)FrequencySubDayType.HourlyInterval && scheduleData.frequencySubDayInterval == 24)
             {
                 DateTime _toDateTime = ConstructDateTimeFromInt(toDate, toTime);
                 DateTime _fromDateTime = _toDateTime.AddDays(-1);
@@ -114,9 +114,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
                 // 01:30:00 run with a 2-hour interval.
                 if (timeInterval.Hours < 0 || timeInterval.Minutes < 0 || timeInterval.Seconds < 0)
                 {
-                    DateTime Todatetime = ConstructDateTimeFromInt(toDate, toTime);
-                    // The interval is negative here, so adding it moves the run time backwards.
-                    // The date can fall on the previous day.
+                    DateTime Todatetime = ConstructDateTimeFromInt(toDate, 0);
+                    // The interval is negative here, so adding it moves midnight of the run date backwards.
+                    // The date falls on the previous day.
                     DateTime Fromdatetime = Todatetime.Add(timeInterval);
                     fromDate = int.Parse(Fromdatetime.ToString("yyyyMMdd"));
                     fromTime = int.Parse(Fromdatetime.ToString("HHmmss"));
