@@ -195,6 +195,35 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
         {
             Logger.Warn(Utility.Common.InfotrackServiceType.ServiceBusActivity, $"{className}:{methodName}. {message}");
         }
+        private static bool NeedsNewHost(ServiceHost serviceHost)
+        {
+            if (serviceHost != null && serviceHost.State == CommunicationState.Faulted)
+                serviceHost.Abort();
+            return serviceHost == null || serviceHost.State == CommunicationState.Closed;
+        }
+        private static void CloseHost(ServiceHost serviceHost, TimeSpan timeout)
+        {
+            try
+            {
+                serviceHost.Close(timeout);
+            }
+            catch (Exception ex) when (ex is CommunicationException || ex is TimeoutException)
+            {
+                LogWarning("CloseServiceBusEndPoints", "Close failed, aborting host. " + ex.Message);
+                serviceHost.Abort();
+            }
+        }
+        private static void CompleteOpen(ServiceHost serviceHost, IAsyncResult ar, string methodName)
+        {
+            try
+            {
+                serviceHost.EndOpen(ar);
+            }
+            catch (Exception ex)
+            {
+                LogWarning(methodName, "Opening failed. " + ex.Message);
+            }
+        }
         /// <summary>
         /// Numbering starts at 1 for each host. Each line gives the endpoint name and its absolute
         /// relay address.
@@ -214,7 +243,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
         /// <summary>
         /// Builds one ServiceHost per REST service, each with a single relay endpoint, but does not
         /// open them. All stored rows are deleted first, and a new row is written only for a host
-        /// created in this call. A host that already existed therefore has no row after this call.
+        /// created in this call. A host kept from an earlier call therefore has no row after this call.
         /// </summary>
         private void RegisterServiceBusEndPoints(Utility.DataStructures.ServiceBusRegistration serviceBusRegistration)
         {
@@ -243,10 +272,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
 
             #region AzureServiceBus
 
-            // The null check makes repeated calls build each host only once. The first call fixes
-            // the namespace and key used by the host, and a later change to the stored settings
-            // does not reach it.
-            if (hostActivityMonitoringService == null)
+            // A host is built only when its field is null or the host is closed or faulted. The
+            // call that builds it fixes the namespace and key used by the host, and a later change
+            // to the stored settings does not reach it.
+            if (NeedsNewHost(hostActivityMonitoringService))
             {
                 hostActivityMonitoringService =
                     new ServiceHost(typeof(ActivityMonitoringService));
@@ -262,7 +291,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlActivityMonitoringService);
             }
 
-            if (hostAdminService == null)
+            if (NeedsNewHost(hostAdminService))
             {
                 hostAdminService =
                     new ServiceHost(typeof(AdminService));
@@ -274,7 +303,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlAdminService);
             }
 
-            if (hostAdvancedEventViewerService == null)
+            if (NeedsNewHost(hostAdvancedEventViewerService))
             {
                 hostAdvancedEventViewerService =
                     new ServiceHost(typeof(AdvancedEventViewerService));
@@ -287,7 +316,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlAdvancedEventViewerService);
             }
 
-            if (hostAlertService == null)
+            if (NeedsNewHost(hostAlertService))
             {
                 hostAlertService =
                     new ServiceHost(typeof(AlertService));
@@ -299,7 +328,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlAlertService);
             }
 
-            if (hostAnalyticsService == null)
+            if (NeedsNewHost(hostAnalyticsService))
             {
                 hostAnalyticsService =
                     new ServiceHost(typeof(AnalyticsDataService));
@@ -312,7 +341,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlAnalyticsDataService);
             }
 
-            if (hostBizTalkApplicationService == null)
+            if (NeedsNewHost(hostBizTalkApplicationService))
             {
                 hostBizTalkApplicationService =
                     new ServiceHost(typeof(BizTalkApplicationService));
@@ -325,7 +354,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlBizTalkApplicationService);
             }
 
-            if (hostBizTalkGroupService == null)
+            if (NeedsNewHost(hostBizTalkGroupService))
             {
                 hostBizTalkGroupService =
                     new ServiceHost(typeof(BizTalkGroupService));
@@ -338,7 +367,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlBizTalkGroupService);
             }
 
-            if (hostBizTalkQueryService == null)
+            if (NeedsNewHost(hostBizTalkQueryService))
             {
                 hostBizTalkQueryService =
                     new ServiceHost(typeof(BizTalkQueryService));
@@ -351,7 +380,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlBizTalkQueryService);
             }
 
-            if (hostEDIManagementService == null)
+            if (NeedsNewHost(hostEDIManagementService))
             {
                 hostEDIManagementService =
                     new ServiceHost(typeof(EDIManagementService));
@@ -364,7 +393,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlEDIManagementService);
             }
 
-            if (hostEnvironmentMgmtService == null)
+            if (NeedsNewHost(hostEnvironmentMgmtService))
             {
                 hostEnvironmentMgmtService =
                     new ServiceHost(typeof(EnvironmentMgmtService));
@@ -377,7 +406,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlEnvironmentMgmtService);
             }
 
-            if (hostESBManagementService == null)
+            if (NeedsNewHost(hostESBManagementService))
             {
                 hostESBManagementService =
                     new ServiceHost(typeof(ESBManagementService));
@@ -390,7 +419,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlESBManagementService);
             }
 
-            if (hostRulesEngineService == null)
+            if (NeedsNewHost(hostRulesEngineService))
             {
                 hostRulesEngineService =
                     new ServiceHost(typeof(RulesEngineService));
@@ -403,7 +432,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlRulesEngineService);
             }
 
-            if (hostSchedulerService == null)
+            if (NeedsNewHost(hostSchedulerService))
             {
                 hostSchedulerService =
                     new ServiceHost(typeof(SchedulerService));
@@ -416,7 +445,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                     ServiceBusActivityImpl.urlSchedulerService);
             }
 
-            if (hostTroubleshooterService == null)
+            if (NeedsNewHost(hostTroubleshooterService))
             {
                 hostTroubleshooterService =
                     new ServiceHost(typeof(TroubleshooterService));
@@ -433,8 +462,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
         }
         /// <summary>
         /// Starts opening every host that exists and is not opening, open or closing. A host in the
-        /// Created state passes these checks. The callbacks only log, so a failed open shows up
-        /// only in the log and in the host state.
+        /// Created state passes these checks. The callbacks complete the open and log any failure,
+        /// so a failed open shows up only in the log and in the host state.
         /// </summary>
         private void OpenServiceBusEndPoints()
         {
@@ -533,9 +562,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             #endregion
         }
         /// <summary>
-        /// Closes each open host one after another, then removes its database row. A row is removed
-        /// only after Close returns, so if Close throws, that row and the later hosts are left
-        /// untouched. The order differs from Register; Admin is closed first.
+        /// Closes each open host one after another, then removes its database row. A host whose
+        /// Close fails or times out is aborted, and its row is still removed. The order differs
+        /// from Register; Admin is closed first.
         /// </summary>
         private void CloseServiceBusEndPoints()
         {
@@ -553,7 +582,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
                 LogInfo("CloseServiceBusEndPoints", "Closing Admin Service");
                 // A closed host keeps its field set, and WCF cannot open a closed ServiceHost
                 // again.
-                hostAdminService.Close(tsSvcBusteardown);
+                CloseHost(hostAdminService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameAdminService,
                     ServiceBusActivityImpl.urlAdminService);
             }
@@ -561,7 +590,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostActivityMonitoringService != null && hostActivityMonitoringService.State != CommunicationState.Closing && hostActivityMonitoringService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Activity Monitoring Service");
-                hostActivityMonitoringService.Close(tsSvcBusteardown);
+                CloseHost(hostActivityMonitoringService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameActivityMonitoringService,
                     ServiceBusActivityImpl.urlActivityMonitoringService);
             }
@@ -569,7 +598,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostAdvancedEventViewerService != null && hostAdvancedEventViewerService.State != CommunicationState.Closing && hostAdvancedEventViewerService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Advanced Event Viewer Service");
-                hostAdvancedEventViewerService.Close(tsSvcBusteardown);
+                CloseHost(hostAdvancedEventViewerService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameAdvancedEventViewerService,
                     ServiceBusActivityImpl.urlAdvancedEventViewerService);
             }
@@ -577,7 +606,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostAlertService != null && hostAlertService.State != CommunicationState.Closing && hostAlertService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Alert Service");
-                hostAlertService.Close(tsSvcBusteardown);
+                CloseHost(hostAlertService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameAlertService,
                     ServiceBusActivityImpl.urlAlertService);
             }
@@ -585,7 +614,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostAnalyticsService != null && hostAnalyticsService.State != CommunicationState.Closing && hostAnalyticsService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Analytics Service");
-                hostAnalyticsService.Close(tsSvcBusteardown);
+                CloseHost(hostAnalyticsService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameAnalyticsDataService,
                     ServiceBusActivityImpl.urlAnalyticsDataService);
             }
@@ -593,7 +622,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostBizTalkApplicationService != null && hostBizTalkApplicationService.State != CommunicationState.Closing && hostBizTalkApplicationService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing BizTalk Application Service");
-                hostBizTalkApplicationService.Close(tsSvcBusteardown);
+                CloseHost(hostBizTalkApplicationService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameBizTalkApplicationService,
                     ServiceBusActivityImpl.urlBizTalkApplicationService);
             }
@@ -601,7 +630,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostBizTalkGroupService != null && hostBizTalkGroupService.State != CommunicationState.Closing && hostBizTalkGroupService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing BizTalk Group Service");
-                hostBizTalkGroupService.Close(tsSvcBusteardown);
+                CloseHost(hostBizTalkGroupService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameBizTalkGroupService,
                     ServiceBusActivityImpl.urlBizTalkGroupService);
             }
@@ -609,7 +638,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostBizTalkQueryService != null && hostBizTalkQueryService.State != CommunicationState.Closing && hostBizTalkQueryService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing BizTalk Query Service");
-                hostBizTalkQueryService.Close(tsSvcBusteardown);
+                CloseHost(hostBizTalkQueryService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameBizTalkQueryService,
                     ServiceBusActivityImpl.urlBizTalkQueryService);
             }
@@ -617,7 +646,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostEDIManagementService != null && hostEDIManagementService.State != CommunicationState.Closing && hostEDIManagementService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing EDI Management Service");
-                hostEDIManagementService.Close(tsSvcBusteardown);
+                CloseHost(hostEDIManagementService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameEDIManagementService,
                     ServiceBusActivityImpl.urlEDIManagementService);
             }
@@ -625,7 +654,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostEnvironmentMgmtService != null && hostEnvironmentMgmtService.State != CommunicationState.Closing && hostEnvironmentMgmtService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Environment Management Service");
-                hostEnvironmentMgmtService.Close(tsSvcBusteardown);
+                CloseHost(hostEnvironmentMgmtService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameEnvironmentMgmtService,
                     ServiceBusActivityImpl.urlEnvironmentMgmtService);
             }
@@ -633,7 +662,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostESBManagementService != null && hostESBManagementService.State != CommunicationState.Closing && hostESBManagementService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing ESB Management Service");
-                hostESBManagementService.Close(tsSvcBusteardown);
+                CloseHost(hostESBManagementService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameESBManagementService,
                     ServiceBusActivityImpl.urlESBManagementService);
             }
@@ -641,7 +670,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostRulesEngineService != null && hostRulesEngineService.State != CommunicationState.Closing && hostRulesEngineService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Rule Engine Service");
-                hostRulesEngineService.Close(tsSvcBusteardown);
+                CloseHost(hostRulesEngineService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameRulesEngineService,
                     ServiceBusActivityImpl.urlRulesEngineService);
             }
@@ -649,7 +678,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostSchedulerService != null && hostSchedulerService.State != CommunicationState.Closing && hostSchedulerService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Scheduler Service");
-                hostSchedulerService.Close(tsSvcBusteardown);
+                CloseHost(hostSchedulerService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameSchedulerService,
                     ServiceBusActivityImpl.urlSchedulerService);
             }
@@ -657,7 +686,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
             if (hostTroubleshooterService != null && hostTroubleshooterService.State != CommunicationState.Closing && hostTroubleshooterService.State != CommunicationState.Closed)
             {
                 LogInfo("CloseServiceBusEndPoints", "Closing Troubleshooter Service");
-                hostTroubleshooterService.Close(tsSvcBusteardown);
+                CloseHost(hostTroubleshooterService, tsSvcBusteardown);
                 DatabaseHelper.RemoveServiceBusRegistrationUri(ServiceBusActivityImpl.svcnameTroubleshooterService,
                     ServiceBusActivityImpl.urlTroubleshooterService);
             }
@@ -666,77 +695,91 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ServiceBusSvc
         }
 
         /// <summary>
-        /// Completion callbacks passed to BeginOpen. Each one only logs. EndOpen is not called, so
-        /// an open failure does not raise an exception here.
+        /// Completion callbacks passed to BeginOpen. Each one logs and calls EndOpen, and an open
+        /// failure is logged as a warning instead of being raised here.
         /// </summary>
         private void StartActivityMonitoringService(IAsyncResult ar)
         {
             LogInfo("StartActivityMonitoringService", "Callback for ActivityMonitoringService Opening");
+            CompleteOpen(hostActivityMonitoringService, ar, "StartActivityMonitoringService");
         }
 
         private void StartAdminService(IAsyncResult ar)
         {
             LogInfo("StartAdminService", "Callback for AdminService Opening");
+            CompleteOpen(hostAdminService, ar, "StartAdminService");
         }
 
         private void StartAdvancedEventViewerService(IAsyncResult ar)
         {
             LogInfo("StartAdminService", "Callback for AdvancedEventViewer Opening");
+            CompleteOpen(hostAdvancedEventViewerService, ar, "StartAdvancedEventViewerService");
         }
 
         private void StartAlertService(IAsyncResult ar)
         {
             LogInfo("StartAlertService", "Callback for AlertService Opening");
+            CompleteOpen(hostAlertService, ar, "StartAlertService");
         }
 
         private void StartAnalyticsService(IAsyncResult ar)
         {
             LogInfo("StartAnalyticsService", "Callback for Analytics Service Opening");
+            CompleteOpen(hostAnalyticsService, ar, "StartAnalyticsService");
         }
 
         private void StartBizTalkApplicationService(IAsyncResult ar)
         {
             LogInfo("StartBizTalkApplicationService", "Callback for BizTalkApplicationService Opening");
+            CompleteOpen(hostBizTalkApplicationService, ar, "StartBizTalkApplicationService");
         }
 
         private void StartBizTalkGroupService(IAsyncResult ar)
         {
             LogInfo("StartBizTalkGroupService", "Callback for BizTalkGroupService Opening");
+            CompleteOpen(hostBizTalkGroupService, ar, "StartBizTalkGroupService");
         }
 
         private void StartBizTalkQueryService(IAsyncResult ar)
         {
             LogInfo("StartBizTalkQueryService", "Callback for BizTalkQueryService Opening");
+            CompleteOpen(hostBizTalkQueryService, ar, "StartBizTalkQueryService");
         }
 
         private void StartEDIManagementService(IAsyncResult ar)
         {
             LogInfo("StartEDIManagementService", "Callback for EDIManagementService Opening");
+            CompleteOpen(hostEDIManagementService, ar, "StartEDIManagementService");
         }
 
         private void StartEnvironmentManagementService(IAsyncResult ar)
         {
             LogInfo("StartEnvironmentManagementService", "Callback for Environment Management Service Opening");
+            CompleteOpen(hostEnvironmentMgmtService, ar, "StartEnvironmentManagementService");
         }
 
         private void StartESBManagementService(IAsyncResult ar)
         {
             LogInfo("StartESBManagementService", "Callback for ESBManagementService Opening");
+            CompleteOpen(hostESBManagementService, ar, "StartESBManagementService");
         }
 
         private void StartRuleEngineService(IAsyncResult ar)
         {
             LogInfo("StartRuleEngineService", "Callback for RuleEngineService Opening");
+            CompleteOpen(hostRulesEngineService, ar, "StartRuleEngineService");
         }
 
         private void StartSchedulerService(IAsyncResult ar)
         {
             LogInfo("StartSchedulerService", "Callback for SchedulerService Opening");
+            CompleteOpen(hostSchedulerService, ar, "StartSchedulerService");
         }
 
         private void StartTroubleshooterService(IAsyncResult ar)
         {
             LogInfo("StartTroubleshooterService", "Callback for Troubleshooter Service Opening");
+            CompleteOpen(hostTroubleshooterService, ar, "StartTroubleshooterService");
         }
 
 
