@@ -45,7 +45,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Throttling
         internal static string MessageDeliveryThrottlingStateDuration = "Message delivery throttling state duration";
 
         internal static string MessageDeliveryIncomingRate = "Message delivery incoming rate";
-        internal static string MessageDeliveryOutgoingRate = "Message publishing outgoing rate";
+        internal static string MessageDeliveryOutgoingRate = "Message delivery outgoing rate";
 
         internal static string InProcessMessageCount = "In-process message count";
         internal static string InProcessMessageCountThreshold = "In-process message count threshold";
