@@ -105,10 +105,9 @@ namespace Zalvofen.RenreTro.InfoTrack.Utility.Database
             var databaseManager = new DatabaseManager();
             var result = databaseManager.ExecuteScalar(Constants.DB_CONNECTION_STRING, query);
 
-            // A missing row makes ExecuteScalar return null, not DBNull, so it reaches
-            // Convert.ToInt32 and becomes 0 rather than the default. Only a row with a NULL
-            // interval uses the default.
-            if (result == DBNull.Value)
+            // A missing row makes ExecuteScalar return null, and a row with a NULL interval
+            // returns DBNull; both use the default.
+            if (result == null || result == DBNull.Value)
                 return Constants.ACTIVITY_DEFAULT_POLLING_TIME;
 
             var pollingInterval = Convert.ToInt32(result);
