@@ -61,10 +61,9 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                                 if (ntAccGroup.IndexOf(ntGroups.bizTalkServerOperators, StringComparison.OrdinalIgnoreCase) >= 0)
                                     info.bizTalkServerOperatorsGroup = PermissionStatus.Success;
 
-                                // Any translated group name containing "Administrators" sets this
-                                // flag. For example, "DOM\BizTalk Server Administrators" also
-                                // counts.
-                                if (ntAccGroup.IndexOf("Administrators", StringComparison.OrdinalIgnoreCase) >= 0)
+                                // Only the translated name of the built-in Administrators group
+                                // sets this flag.
+                                if (string.Equals(ntAccGroup, new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null).Translate(typeof(NTAccount)).Value, StringComparison.OrdinalIgnoreCase))
                                     info.builtInAdministratorsGroup = PermissionStatus.Success;
 
                                 if (ntAccGroup.IndexOf(ntGroups.ssoAdministrators, StringComparison.OrdinalIgnoreCase) >= 0)

@@ -199,7 +199,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
         /// <summary>
         /// Matching is by case-insensitive substring, so "DOMAIN\BizTalk Server Administrators"
         /// matches the bare group name, and a group whose name contains another group's name also
-        /// counts.
+        /// counts. Only the built-in Administrators group is matched by its exact translated name.
         /// </summary>
         internal static ActiveDirectoryCheck SetActiveDirectoryCheck(ActiveDirectoryCheck activeDirectoryCheck, List<string> groups, BizTalkNTGroups ntGroups)
         {
@@ -219,7 +219,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
                     {
                         activeDirectoryCheck.bizTalkServerOperatorsGroup = PermissionStatus.Good;
                     }
-                    if (ntgroup.IndexOf(Constants.Administrators, StringComparison.OrdinalIgnoreCase) >= 0)
+                    if (string.Equals(ntgroup, new SecurityIdentifier(WellKnownSidType.BuiltinAdministratorsSid, null).Translate(typeof(NTAccount)).Value, StringComparison.OrdinalIgnoreCase))
                     {
                         activeDirectoryCheck.builtInAdministratorsGroup = PermissionStatus.Good;
                     }
