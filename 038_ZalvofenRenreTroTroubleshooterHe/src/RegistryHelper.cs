@@ -31,10 +31,10 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
 
             RegistryKey adminKey = regKey.OpenSubKey("Administration", false);
             // The management database values are read from the Administration subkey only when the
-            // constant name is non-empty; otherwise an empty string is stored.
-            btInfo.bizTalkMgmtDb = string.IsNullOrEmpty(BizTalkInfoConstants.BizTalkMgmtDb)
+            // subkey exists and the constant name is non-empty; otherwise an empty string is stored.
+            btInfo.bizTalkMgmtDb = adminKey == null || string.IsNullOrEmpty(BizTalkInfoConstants.BizTalkMgmtDb)
                  ? "" : (string)adminKey.GetValue(BizTalkInfoConstants.BizTalkMgmtDb);
-            btInfo.bizTalkMgmtSqlInstance = string.IsNullOrEmpty(BizTalkInfoConstants.BizTalkMgmtSqlInstance)
+            btInfo.bizTalkMgmtSqlInstance = adminKey == null || string.IsNullOrEmpty(BizTalkInfoConstants.BizTalkMgmtSqlInstance)
                 ? "" : (string)adminKey.GetValue(BizTalkInfoConstants.BizTalkMgmtSqlInstance);
 
             return btInfo;
