@@ -33,10 +33,9 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                     // the value comes back as an int. A value of 1 means integrated security only,
                     // and 0 means mixed mode.
                     int securityMode = (int)sqlCommand.ExecuteScalar();
-                    // As written, 0 maps to Windows and any other value maps to Mixed, so the two
-                    // modes come out the other way round from the 0/1 meaning above. Check callers
-                    // before swapping them.
-                    if (securityMode == 0)
+                    // 1 maps to Windows and any other value maps to Mixed, matching the 0/1
+                    // meaning above.
+                    if (securityMode == 1)
                         return SqlAuthenticationMode.Windows;
                     else
                         return SqlAuthenticationMode.Mixed;
