@@ -78,8 +78,8 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
             depend.bt360DatabaseConfiguration = SqlInstanceHelper.GetDatabaseInformation(connectionString);
 
             webInfo = depend.bt360WebConfiguration;
-            // biztalkInfo is built from the first environment only. As a result, every
-            // environment's permission checks run against that database and instance.
+            // biztalkInfo is built from the first environment only; Validate checks each
+            // environment against its own database, instance and groups.
             biztalkInfo = info;
             dbConfig = depend.bt360DatabaseConfiguration;
             monitorConfig = depend.bt360MonitoringConfiguration;
@@ -104,7 +104,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
         /// </summary>
         private static void Validate(ConfiguredEnviroments env, string iisPassword, string monitorPassword, string analyticsPassword)
         {
-            BizTalkMgmtDbPermissionCheck bizMgmtPerCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(biztalkInfo.bizTalkMgmtDb, biztalkInfo.bizTalkMgmtSqlInstance);
+            BizTalkMgmtDbPermissionCheck bizMgmtPerCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(env.databaseName, env.sqlInstanceName);
             SQLInstanceCheck sqlInstance = new SQLInstanceCheck { bizTalkMgmtDbPermissionCheck = bizMgmtPerCheck };
 
             EnvironmentInfo env1 = new EnvironmentInfo
@@ -119,19 +119,19 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
             // checked against the directory and SQL. A null identity would throw here.
             if (webInfo != null && webInfo.applicationPoolConfig != null && webInfo.applicationPoolConfig.appPoolIdentity.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                ActiveDirectoryCheck perminssionCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                ActiveDirectoryCheck perminssionCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                 env1.iisAppPoolIdentityCheck = perminssionCheck;
             }
 
             if (monitorConfig != null && monitorConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                ActiveDirectoryCheck monitoringPermissionCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                ActiveDirectoryCheck monitoringPermissionCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                 env1.monitoringServiceIdentityCheck = monitoringPermissionCheck;
             }
 
             if (analyticsConfig != null && analyticsConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                ActiveDirectoryCheck analyticsPermissionCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                ActiveDirectoryCheck analyticsPermissionCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                 env1.analyticsServiceIdentityCheck = analyticsPermissionCheck;
             }
 
@@ -182,7 +182,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
 
                     // The comparison uses > 0, so a scriptProcessor that begins with the .NET
                     // version string does not count as a match.
-                    foreach (IISHandlerMapping map in webInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings)
+                    foreach (IISHandlerMapping map in webInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings ?? Enumerable.Empty<IISHandlerMapping>())
                     {
                         if (map.scriptProcessor.IndexOf(webInfo.applicationPoolConfig.appPoolNETVersion, StringComparison.OrdinalIgnoreCase) > 0)
                         {
@@ -190,9 +190,9 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                             break;
                         }
                     }
-                    // Having no mappings is reported as StackChange instead of Error. This check
+                    // An empty (not null) mapping list is reported as StackChange instead of Error. This check
                     // runs after the loop and overrides it.
-                    if (webInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
+                    if (webInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings != null && webInfo.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
                     {
                         iisCheck.renreTroAppPoolConfigured = PermissionStatus.StackChange;
                     }

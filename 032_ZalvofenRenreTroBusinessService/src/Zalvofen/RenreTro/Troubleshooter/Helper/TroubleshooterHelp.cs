@@ -197,9 +197,8 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
             monitorPassword = RenreTroAESClient.Decrypt(monitorPassword);
             analyticsPassword = RenreTroAESClient.Decrypt(analyticsPassword);
 
-            // The SQL instance and database come from the first environment, so every environment
-            // gets the same permission check.
-            BizTalkMgmtDbPermissionCheck permCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(biztalkInfo.bizTalkMgmtDb, biztalkInfo.bizTalkMgmtSqlInstance);
+            // Each environment is checked against its own SQL instance, database and groups.
+            BizTalkMgmtDbPermissionCheck permCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(env.databaseName, env.sqlInstanceName);
             SQLInstanceCheck sqlInstCheck = new SQLInstanceCheck { bizTalkMgmtDbPermissionCheck = permCheck };
             var enviromentCheck = new EnvironmentInfo { sqlInstanceCheck = sqlInstCheck, iisCheck = iisCheck, hotFixCheck = hotFixCheck };
             env.enviromentCheck = enviromentCheck;
@@ -210,7 +209,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
                 // case-insensitive match anywhere in the name counts.
                 if (webInfo.applicationPoolConfig != null && webInfo.applicationPoolConfig.appPoolIdentity.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
                 {
-                    var iisAppPoolIdentityCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                    var iisAppPoolIdentityCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                     enviromentCheck.iisAppPoolIdentityCheck = iisAppPoolIdentityCheck;
                 }
             }
@@ -219,7 +218,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
             {
                 if (monitorConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
                 {
-                    var monitoringIdentityCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                    var monitoringIdentityCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                     enviromentCheck.monitoringServiceIdentityCheck = monitoringIdentityCheck;
                 }
             }
@@ -228,7 +227,7 @@ namespace Zalvofen.RenreTro.Troubleshooter.Helper
             {
                 if (analyticsConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
                 {
-                    var analyticsServiceIdentityCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups);
+                    var analyticsServiceIdentityCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups);
                     enviromentCheck.analyticsServiceIdentityCheck = analyticsServiceIdentityCheck;
                 }
             }
