@@ -113,9 +113,9 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
         /// </summary>
         private static void Validate(ConfiguredEnviroments env, string iisPassword, string monitorPassword, string analyticsPassword, bool isIISAccountGMSA, bool isMonitoringAccountGMSA, bool isAnalyticsAccountGMSA)
         {
-            // The permission check uses the management database and instance of the first
-            // environment for every environment, since biztalkInfo is set only once.
-            BizTalkMgmtDbPermissionCheck sqlInstanceCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(biztalkInfo.bizTalkMgmtDb,  biztalkInfo.bizTalkMgmtSqlInstance);
+            // The permission check uses the management database and instance of the environment
+            // being validated.
+            BizTalkMgmtDbPermissionCheck sqlInstanceCheck = SqlInstanceHelper.GetBizTalkMgmtDbPermissionCheck(env.databaseName,  env.sqlInstanceName);
             SQLInstanceCheck sqlCheck = new SQLInstanceCheck()
             {
                 bizTalkMgmtDbPermissionCheck = sqlInstanceCheck
@@ -131,17 +131,17 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
             // case. A null identity here would throw.
             if (webInfo != null && webInfo.applicationPoolConfig != null && webInfo.applicationPoolConfig.appPoolIdentity.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase)== -1)
             {
-                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups, isIISAccountGMSA);
+                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(webInfo.applicationPoolConfig.appPoolIdentity, iisPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups, isIISAccountGMSA);
                 enviromentCheck.iisAppPoolIdentityCheck = adCheck;
             }
             if (monitorConfig != null && monitorConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups, isMonitoringAccountGMSA);
+                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(monitorConfig.serviceAccount, monitorPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups, isMonitoringAccountGMSA);
                 enviromentCheck.monitoringServiceIdentityCheck = adCheck;
             }
             if (analyticsConfig != null && analyticsConfig.serviceAccount.IndexOf("LocalSystem", StringComparison.OrdinalIgnoreCase) == -1)
             {
-                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", biztalkInfo.bizTalkMgmtSqlInstance, biztalkInfo.bizTalkMgmtDb, ntGroups, isAnalyticsAccountGMSA);
+                ActiveDirectoryCheck adCheck = ADHelper.GetUserPermissionsInfo(analyticsConfig.serviceAccount, analyticsPassword, "", env.sqlInstanceName, env.databaseName, env.ntGroups, isAnalyticsAccountGMSA);
                 enviromentCheck.analyticsServiceIdentityCheck = adCheck;
             }
 
@@ -208,8 +208,8 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
                         iisCheck.handlerMappingsConfigured = PermissionStatus.Error;
                     }
 
-                    // A null mapping list passes the check above but would throw here.
-                    foreach(IISHandlerMapping iisMapping in webConfig.applicationPoolConfig.virtualDirectorySvcHandleMappings )
+                    // A null mapping list is iterated as an empty one here.
+                    foreach(IISHandlerMapping iisMapping in webConfig.applicationPoolConfig.virtualDirectorySvcHandleMappings ?? Enumerable.Empty<IISHandlerMapping>())
                     {
                         // The result must be greater than 0, so a match at the very start of the
                         // script processor path is not counted as a match.
@@ -220,7 +220,7 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows.Helpers
                         }                       
                     }
                     // An empty mapping list turns the result into Warning instead of Error.
-                    if (webConfig.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
+                    if (webConfig.applicationPoolConfig.virtualDirectorySvcHandleMappings != null && webConfig.applicationPoolConfig.virtualDirectorySvcHandleMappings.Count() == 0)
                     {
                         iisCheck.renreTroAppPoolConfigured = PermissionStatus.Warning;
                     }
