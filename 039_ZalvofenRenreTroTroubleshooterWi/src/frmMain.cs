@@ -510,6 +510,10 @@ namespace Zalvofen.RenreTro.TroubleshooterWindows
                 userName = parsedDomainNames[1];
                 domainName = parsedDomainNames[0];
             }
+            else
+            {
+                userName = fullName;
+            }
             if (domainName == "." || string.IsNullOrEmpty(domainName))
             {
                 domainName = Environment.MachineName;
