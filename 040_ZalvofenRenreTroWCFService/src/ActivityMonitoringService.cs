@@ -164,13 +164,23 @@ namespace Zalvofen.RenreTro.WCFService
         [OperationContract]
         public ExecuteActivitySearchResponse ExecuteQuery(ExecuteActivitySearchRequest request)
         {
-            // Unlike the other operations there is no try/catch here, so any exception from
-            // impersonation or the search reaches WCF as a fault instead of an error response with
-            // success set to false.
-            using (var impersonationContext = IdentityHelper.GetIdentity().Impersonate())
+            // As in the other operations, any exception from impersonation or the search becomes
+            // an error response with success set to false.
+            try
             {
-                // The whole request goes to the business layer, which builds and runs the search.
-                return new ActivityMonitoringBusinessService(request.context.environmentSettings).ExecuteQuery(request);
+                using (var impersonationContext = IdentityHelper.GetIdentity().Impersonate())
+                {
+                    // The whole request goes to the business layer, which builds and runs the search.
+                    return new ActivityMonitoringBusinessService(request.context.environmentSettings).ExecuteQuery(request);
+                }
+            }
+            catch (Exception exception)
+            {
+                return new ExecuteActivitySearchResponse
+                {
+                    success = false,
+                    errors = ExceptionHelper.CreateBaseErrors(exception)
+                };
             }
         }
     }
