@@ -732,11 +732,11 @@ namespace Zalvofen.RenreTro.WCFService
         }
 
         /// <summary>
-        /// This method is static, so it uses no instance state. The wrapper behaves the same way as
-        /// in the instance methods.
+        /// This method uses no instance state. The wrapper behaves the same way as
+        /// in the other instance methods.
         /// </summary>
         [OperationContract]
-        public static GetAllErrorsAndWarningsForAlarmsResponse GetAllErrorsAndWarningsForAlarms(BizTalkEnvironmentSetting environment, StringList alarmNames)
+        public GetAllErrorsAndWarningsForAlarmsResponse GetAllErrorsAndWarningsForAlarms(BizTalkEnvironmentSetting environment, StringList alarmNames)
         {
             try
             {
