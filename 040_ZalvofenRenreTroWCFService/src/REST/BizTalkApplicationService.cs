@@ -614,8 +614,11 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     // A failed status change is retried once after a two-second pause, and the
                     // request is resent unchanged.
                     System.Threading.Thread.Sleep(2000);
-                    return BizTalkApplicationBusinessService.ChangeSendPortStatus(request.context.environmentSettings, request.applicationName,
-                        request.sendPorts, request.operation);
+                    using (IdentityHelper.GetIdentity().Impersonate())
+                    {
+                        return BizTalkApplicationBusinessService.ChangeSendPortStatus(request.context.environmentSettings, request.applicationName,
+                            request.sendPorts, request.operation);
+                    }
                 }
                 catch
                 {
@@ -699,8 +702,11 @@ namespace Zalvofen.RenreTro.WCFService.REST
                     // A failed group status change is retried once after a two-second pause, and
                     // the request is resent unchanged.
                     System.Threading.Thread.Sleep(2000);
-                    return BizTalkApplicationBusinessService.ChangeSendPortGroupStatus(request.context.environmentSettings, request.applicationName,
-                    request.sendPortGroups, request.operation);
+                    using (IdentityHelper.GetIdentity().Impersonate())
+                    {
+                        return BizTalkApplicationBusinessService.ChangeSendPortGroupStatus(request.context.environmentSettings, request.applicationName,
+                        request.sendPortGroups, request.operation);
+                    }
                 }
                 catch
                 {
