@@ -38,6 +38,7 @@ namespace Zalvofen.RenreTro.WCFService
         #endregion
 
         #region Rules Engine Vocabulary Service
+        [OperationContract]
         public GetAllVocabulariesResponse GetAllVocabularies(BizTalkEnvironmentSetting settings)
         {
             try
