@@ -12,7 +12,7 @@ namespace RenreTro.Web.Controllers
         {
             // Application state is shared by every user and request, so this records the site for
             // the whole application, not for one session.
-            HttpContext.Application.Add("Site", siteId);
+            HttpContext.Application["Site"] = siteId;
             string appMode = ConfigurationManager.AppSettings["applicationType"] ?? "local";
             ViewBag.appMode = appMode;
             ViewBag.RequestToken = TokenHeaderValue();
