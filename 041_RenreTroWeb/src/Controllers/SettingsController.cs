@@ -11,7 +11,7 @@ namespace RenreTro.Web.Controllers
         public ActionResult Index(string siteId)
         {
             // Application state is shared across all users, as on the knowledge base page.
-            HttpContext.Application.Add("Site", siteId);
+            HttpContext.Application["Site"] = siteId;
             string appMode = ConfigurationManager.AppSettings["applicationType"] ?? "local";
             ViewBag.appMode = appMode;
             ViewBag.RequestToken = TokenHeaderValue();
