@@ -468,7 +468,7 @@ namespace Zalvofen.BizTalkNoS.Addin
         {
             List<string> ReferenceList = new List<string>();
             string src = filename + ".cs";
-            if (!File.Exists(filename)) return null;
+            if (!File.Exists(filename) || !File.Exists(src)) return null;
             string[] ss = File.ReadAllLines(src);
             string line;
             string typenamew;
@@ -657,7 +657,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                     XmlDocument xdoc = new XmlDocument();
                     xdoc.LoadXml(sdata);
                     extension = ".xml";
-                    sdata = "<?xml version=\"1.0\"?> " + sdata;// to set the xml version if other than 1.0
+                    if (!(xdoc.FirstChild is XmlDeclaration))
+                        sdata = "<?xml version=\"1.0\"?> " + sdata;// to set the xml version if other than 1.0
                     string filepath = assdirectory + Path.GetFileNameWithoutExtension(inputinstance) + "_" + System.Guid.NewGuid().ToString() + extension;
                     File.WriteAllText(filepath, sdata);
                     System.Diagnostics.Process.Start("IExplore.exe", filepath);
@@ -718,29 +719,32 @@ namespace Zalvofen.BizTalkNoS.Addin
             string ass = "";
             foreach (XmlNode docSpecNode in docSpecNodes)
             {
-                try
+                foreach (string specText in docSpecNode.InnerText.Split('|'))
                 {
-                    int pos1 = docSpecNode.InnerText.IndexOf(',');
-                    if (pos1 < 0)
+                    try
                     {
-                        msgspec = docSpecNode.InnerText.Trim();
-                        ass = assemblypath;
-                    }
-                    else
-                    {
-                        int pos2 = docSpecNode.InnerText.IndexOf(',', pos1 + 1) - 1;
-                        msgspec = docSpecNode.InnerText.Substring(0, docSpecNode.InnerText.IndexOf(',')).Trim();
-                        ass = assdirectory + docSpecNode.InnerText.Substring(pos1 + 1, pos2 - pos1).Trim() + ".dll";
-                    }
+                        int pos1 = specText.IndexOf(',');
+                        if (pos1 < 0)
+                        {
+                            msgspec = specText.Trim();
+                            ass = assemblypath;
+                        }
+                        else
+                        {
+                            int pos2 = specText.IndexOf(',', pos1 + 1) - 1;
+                            msgspec = specText.Substring(0, specText.IndexOf(',')).Trim();
+                            ass = assdirectory + specText.Substring(pos1 + 1, pos2 - pos1).Trim() + ".dll";
+                        }
 
-                    // Each entry is "TypeName|AssemblyPath". TestPipeline splits it at the first
-                    // '|', so a type name must not contain '|'.
-                    ReferenceList.Add(msgspec + '|' + ass);
-                }
-                catch (Exception ex)
-                {
-                    LoggerHelper.Info(LoggingArea.Artifact, "ArtifactsHelper.getspecandassnamefrompipeline: " + ex.Message);
-                    MessageBox.Show("Cannot extract docspec from pipeline.");
+                        // Each entry is "TypeName|AssemblyPath". TestPipeline splits it at the first
+                        // '|', so a type name must not contain '|'.
+                        ReferenceList.Add(msgspec + '|' + ass);
+                    }
+                    catch (Exception ex)
+                    {
+                        LoggerHelper.Info(LoggingArea.Artifact, "ArtifactsHelper.getspecandassnamefrompipeline: " + ex.Message);
+                        MessageBox.Show("Cannot extract docspec from pipeline.");
+                    }
                 }
             }
             return ReferenceList;
