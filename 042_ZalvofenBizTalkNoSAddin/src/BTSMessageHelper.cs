@@ -15,13 +15,15 @@ namespace Zalvofen.BizTalkNoS.Addin
             try
             {
                 StreamReader streamReader = new StreamReader(data);
-                StreamWriter streamWriter = new StreamWriter(path);
-                streamWriter.Write(streamReader.ReadToEnd());
-                streamWriter.Flush();
-                // Rewinds the source so the caller can read the same content again. This requires
-                // a seekable stream; if the stream cannot seek, the exception goes to the log.
-                data.Seek(0, SeekOrigin.Begin);
-                streamWriter.Close();
+                using (StreamWriter streamWriter = new StreamWriter(path))
+                {
+                    streamWriter.Write(streamReader.ReadToEnd());
+                    streamWriter.Flush();
+                    // Rewinds the source so the caller can read the same content again. This requires
+                    // a seekable stream; if the stream cannot seek, the exception goes to the log.
+                    data.Seek(0, SeekOrigin.Begin);
+                    streamWriter.Close();
+                }
             }
             catch (Exception e)
             {
