@@ -559,7 +559,14 @@ namespace Zalvofen.BizTalkNoS.Addin
         {
             try
             {
-                BizTalkNoSPackage pack = new BizTalkNoSPackage();
+                IVsShell shell = Package.GetGlobalService(typeof(SVsShell)) as IVsShell;
+                Guid packageGuid = typeof(BizTalkNoSPackage).GUID;
+                IVsPackage loadedPackage = null;
+                if (shell != null)
+                {
+                    shell.IsPackageLoaded(ref packageGuid, out loadedPackage);
+                }
+                BizTalkNoSPackage pack = loadedPackage as BizTalkNoSPackage;
                 ToolWindowPane window = pack.FindToolWindow(typeof(twOrchestrationUserControlDependencies), 0, true);
                 if ((null == window) || (null == window.Frame))
                 {
