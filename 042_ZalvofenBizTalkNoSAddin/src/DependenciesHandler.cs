@@ -26,6 +26,8 @@ namespace Zalvofen.BizTalkNoS.Addin
         /// </summary>
         bool bopenitinwindows = false;
         bool openArtifacts = false;
+        HashSet<string> visitedExternal = new HashSet<string>();
+        HashSet<string> visitedInternal = new HashSet<string>();
         /// <summary>
         /// Cleared just before the heuristic switch. Any helper that finds something sets it true,
         /// so the "none found" message appears only when every helper run by that case came up
@@ -210,6 +212,9 @@ namespace Zalvofen.BizTalkNoS.Addin
                 // Reset so the next helper that finds something asks the open question again for
                 // this command.
                 bopenitinwindows = false;
+                openArtifacts = false;
+                visitedExternal.Clear();
+                visitedInternal.Clear();
 
                 var artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName == "1234567890qwertyuiopasdfghjkl");
 
@@ -303,11 +308,11 @@ namespace Zalvofen.BizTalkNoS.Addin
                         // the prefix empty instead of throwing.
                         if (typeNameSelectedSchema.LastIndexOf(".") >= 0)
                             typeNamePrefixSchema = typeNameSelectedSchema.Substring(0, typeNameSelectedSchema.LastIndexOf("."));
-                        artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNameSelected) || d.projectItem.FileNames[0].Contains(typeNameSelected) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNameSelected));
+                        artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(itemname) || d.projectItem.FileNames[0].Contains(itemname) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(itemname));
                         HeuristicHAHS(artifactsSolution);
-                        if (typeNameSelectedSchema.Length > 0)
+                        if (typeNamePrefixSchema.Length > 0)
                         {
-                            artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNameSelectedSchema) || d.projectItem.FileNames[0].Contains(typeNameSelectedSchema) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNameSelectedSchema));
+                            artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNamePrefixSchema) || d.projectItem.FileNames[0].Contains(typeNamePrefixSchema) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNamePrefixSchema));
                             HeuristicHAHS(artifactsSolution);
                         }
                         break;
@@ -319,11 +324,11 @@ namespace Zalvofen.BizTalkNoS.Addin
                         // Same split for the schema name. For an empty schema name this is
                         // Substring(0, 0), which gives an empty string and does not throw.
                         typeNamePrefixSchema = typeNameSelectedSchema.Substring(typeNameSelectedSchema.LastIndexOf(".") + 1, ((typeNameSelectedSchema.Length - 1) - typeNameSelectedSchema.LastIndexOf(".")));
-                        artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNameSelected) || d.projectItem.FileNames[0].Contains(typeNameSelected) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNameSelected));
+                        artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(itemname) || d.projectItem.FileNames[0].Contains(itemname) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(itemname));
                         HeuristicHAHS(artifactsSolution);
-                        if (typeNameSelectedSchema.Length > 0)
+                        if (typeNamePrefixSchema.Length > 0)
                         {
-                            artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNameSelectedSchema) || d.projectItem.FileNames[0].Contains(typeNameSelectedSchema) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNameSelectedSchema));
+                            artifactsSolution = _solutionHelper.listSolutionItems.Where(d => d.itemTypeName.Contains(typeNamePrefixSchema) || d.projectItem.FileNames[0].Contains(typeNamePrefixSchema) || File.ReadAllText(d.projectItem.FileNames[0]).Contains(typeNamePrefixSchema));
                             HeuristicHAHS(artifactsSolution);
                         }
                         if (nl != null)
@@ -414,7 +419,8 @@ namespace Zalvofen.BizTalkNoS.Addin
         /// <summary>
         /// Starting from the selected node, this finds hierarchy entries whose father equals its
         /// type name. It selects each matching child and then recurses into that child, walking the
-        /// dependency chain downward. Recursion stops when a node has no father entries.
+        /// dependency chain downward. Recursion stops when a node has no father entries or was walked
+        /// already in this command.
         /// </summary>
         private void HEURISTIC_Internal_Dependencies(UIHierarchyItem uIHierarchyItemSelected)
         {
@@ -432,6 +438,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                 {
                     typeNameSelected = commonHelper.GetRealSchemaTypeNameFromSchemaWithRootNodeInSolutionList(typeNameSelected);
                 }
+                if (!visitedInternal.Add(typeNameSelected))
+                    return;
                 var UIHierarchyItemSelectedInternalDependencies = _solutionHelper.listitemHierarchy.Where(d => d.itemTNFather == typeNameSelected);
                 string itemname = "";
                 if (UIHierarchyItemSelectedInternalDependencies.Count() > 0)
@@ -520,6 +528,9 @@ namespace Zalvofen.BizTalkNoS.Addin
                     if (typeNameSelected.Length == 0)
                         return;
                 }
+
+                if (!visitedExternal.Add(typeNameSelected))
+                    return;
 
                 // The substring match can also catch longer names that contain this one. Distinct
                 // keeps each father name once.
