@@ -375,8 +375,8 @@ namespace Zalvofen.BizTalkNoS.Addin
         internal static bool isVerbose()
         {
             // This reads the value from the 64-bit or 32-bit registry view depending on the
-            // process; a missing key returns null, so ToString throws here.
-            return Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\BTSG\BizTalkNoSAddin\", "BeVerbose", 0).ToString() == "1";
+            // process; a missing key returns null, which is treated as not verbose.
+            return Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\BTSG\BizTalkNoSAddin\", "BeVerbose", 0)) == "1";
         }
 
         internal static string GetBTSSQLConnection(string server, string database)
