@@ -290,9 +290,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                 drReceivePorts = TSQLcommandReceive.ExecuteReader();
                 drRSendPorts = TSQLcommandSend.ExecuteReader();
 
-                // Both lists are rebuilt for every call. If the query throws before this point,
-                // the lists from the previous artifact stay in place and are reported again; on
-                // the first call they stay null.
+                // Both lists are rebuilt for every call. If any step throws, both lists are left
+                // empty.
                 atfifatc_receiveports = new Receiveports();
                 while (drReceivePorts.Read())
                 {
@@ -386,6 +385,15 @@ namespace Zalvofen.BizTalkNoS.Addin
             {
                 LoggerHelper.Error(LoggingArea.Metrics, "MetricsAndReportsArtifacts.TSQGetInformationPorts:" + ex.Message);
                 GlobalHelper.VerboseMessage("MetricsAndReportsArtifacts.TSQGetInformationPorts", ex.Message, null);
+                atfifatc_receiveports = new Receiveports();
+                atfifatc_sendports = new Sendports();
+            }
+            finally
+            {
+                if (drReceivePorts != null && !drReceivePorts.IsClosed)
+                    drReceivePorts.Close();
+                if (drRSendPorts != null && !drRSendPorts.IsClosed)
+                    drRSendPorts.Close();
             }
         }
 

@@ -896,17 +896,19 @@ namespace Zalvofen.BizTalkNoS.Addin
                 }
 
                 this.logInOutputWindow("TSQLGetInformationPorts", "Orchestration metrics---Ports information done..." + orchestrationame);
-
-                // The readers are closed only on success; if an exception happens midway they stay
-                // open on the caller's connections.
-                if (!this.drReceivePorts.IsClosed) this.drReceivePorts.Close();
-                if (!this.drRSendPorts.IsClosed) this.drRSendPorts.Close();
             }
            
             catch (Exception ex)
             {
                 LoggerHelper.Error(LoggingArea.Metrics, "MetricsAndReportsOrchestration.TSQLGetInformationPorts:" + ex.Message);
                 GlobalHelper.VerboseMessage("MetricsAndReportsOrchestration.TSQLGetInformationPorts", ex.Message, null);
+            }
+            finally
+            {
+                // The readers are closed on success and on failure alike, so the caller's
+                // connections stay usable for the next report.
+                if (this.drReceivePorts != null && !this.drReceivePorts.IsClosed) this.drReceivePorts.Close();
+                if (this.drRSendPorts != null && !this.drRSendPorts.IsClosed) this.drRSendPorts.Close();
             }
         }
 
