@@ -262,8 +262,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                         Msql_S = tsql_SendPorts.Replace("@WHERE", Msql_SWHERE);
                         break;
                     case ArtifactType.Pipeline:
-                        Msql_RWHERE = " and ReceivePort.ReceivePipeline = '" + sqltypename + "' or ReceivePort.SendPipeline = '" + sqltypename + "'";
-                        Msql_SWHERE = " and SendPort.ReceivePipeline = '" + sqltypename + "' or SendPort.SendPipeline = '" + sqltypename + "'";
+                        Msql_RWHERE = " and (ReceivePort.ReceivePipeline = '" + sqltypename + "' or ReceivePort.SendPipeline = '" + sqltypename + "')";
+                        Msql_SWHERE = " and (SendPort.ReceivePipeline = '" + sqltypename + "' or SendPort.SendPipeline = '" + sqltypename + "')";
                         Msql_R = tsql_ReceivePorts.Replace("@WHERE", Msql_RWHERE);
                         Msql_S = tsql_SendPorts.Replace("@WHERE", Msql_SWHERE);
                         break;

@@ -116,8 +116,11 @@ namespace Zalvofen.BizTalkNoS.Addin
                         detail.AppendLine(reportHandler.ReportHeaderDetail(reportHandler.addImageFromType(idep.itemTNChildType, false) + " Name: " + typeNameSelectedChild + " " + HTMLGetHyperlinkFileArtifatc(typeNameSelectedChild, false)));
                         // This overwrites the port lists loaded for the selected artifact. They
                         // were already written, so nothing is lost.
-                        TSQLGetInformationPorts(idep.itemTNChild, idep.itemTNChildType);
-                        PortInterestedByThisArtifact(detail,0);
+                        if (idep.itemTNChildType != ArtifactType.none)
+                        {
+                            TSQLGetInformationPorts(idep.itemTNChild, idep.itemTNChildType);
+                            PortInterestedByThisArtifact(detail,0);
+                        }
                     }
                 }
                 else
@@ -326,6 +329,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                 // With no type, the method returns before the lists are replaced, so the lists
                 // from the previous call remain.
                 if (type == ArtifactType.none) { return; }
+                atfifatc_receiveports = new Receiveports();
+                atfifatc_sendports = new Sendports();
                 switch (type)
                 {
                     case ArtifactType.Map:
@@ -337,8 +342,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                         Receive_ArtifatcStandBySend_T_SQLFin = Receive_ArtifatcStandBySend_T_SQL.Replace("@WHERE", Receive_ArtifatcStandBySend_T_SQL_where);
                         break;
                     case ArtifactType.Pipeline:
-                        Receive_ArtifatcStandByReceive_T_SQL_where = " and ReceivePort.ReceivePipeline = @typename" + " or ReceivePort.SendPipeline = @typename";
-                        Receive_ArtifatcStandBySend_T_SQL_where = " and SendPort.ReceivePipeline = @typename" + " or SendPort.SendPipeline = @typename";
+                        Receive_ArtifatcStandByReceive_T_SQL_where = " and (ReceivePort.ReceivePipeline = @typename" + " or ReceivePort.SendPipeline = @typename)";
+                        Receive_ArtifatcStandBySend_T_SQL_where = " and (SendPort.ReceivePipeline = @typename" + " or SendPort.SendPipeline = @typename)";
                         Receive_ArtifatcStandByReceive_T_SQLFin = Receive_ArtifatcStandByReceive_T_SQL.Replace("@WHERE", Receive_ArtifatcStandByReceive_T_SQL_where);
                         Receive_ArtifatcStandBySend_T_SQLFin = Receive_ArtifatcStandBySend_T_SQL.Replace("@WHERE", Receive_ArtifatcStandBySend_T_SQL_where);
                         break;
@@ -448,13 +453,16 @@ namespace Zalvofen.BizTalkNoS.Addin
                 }
                 logInOutputWindow("TSQLGetInformationPorts", "Circular metrics---Ports information done..." + typename);
 
-                // The readers are closed here only on success. If an exception is thrown, they
-                // stay open and the next query on the same connection fails.
-                if (!drReceivePorts.IsClosed) drReceivePorts.Close();
-                if (!drRSendPorts.IsClosed) drRSendPorts.Close();
             }
             catch (Exception ex)
             { GlobalHelper.VerboseMessage("MetricsAndReportsArtifactsCircular.TSQLGetInformationPorts", ex.Message); LoggerHelper.Error(LoggingArea.Metrics, "MetricsAndReportsArtifactsCircular.TSQLGetInformationPorts:" + ex.Message);}
+            finally
+            {
+                // The readers are closed whether or not an exception is thrown, so the next query
+                // on the same connection can run.
+                if (drReceivePorts != null && !drReceivePorts.IsClosed) drReceivePorts.Close();
+                if (drRSendPorts != null && !drRSendPorts.IsClosed) drRSendPorts.Close();
+            }
         }
 
         /// <summary>
