@@ -226,7 +226,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                     XmlNodeList xnodeList2 = msgSubNodes.SelectNodes("./om:Element", this.mgr);
                     if (xnodeList2.Count > 0) innested++;
                     this.SetOrchestrationMetrics(msgSubNodes, innested, ref solutionMetrics);
-                    innested--;
+                    if (xnodeList2.Count > 0) innested--;
                 }
             }
             catch (Exception ex)
@@ -803,9 +803,10 @@ namespace Zalvofen.BizTalkNoS.Addin
                 string mapCode = "";
                 string mapCodeInput = "";
                 // For example, "transform (a, b) = M.Map" gives "a, b". If the text is missing,
-                // IndexOf gives -1, the arithmetic goes wrong, and Substring throws, leaving both
-                // outputs empty.
-                mapCodeInput = this.artifactCode.Substring(this.artifactCode.IndexOf("transform (") + "transform (".Length, (this.artifactCode.IndexOf(") = " + classname) - this.artifactCode.IndexOf("transform (") - "transform (".Length));
+                // IndexOf gives -1 and LastIndexOf throws, leaving both outputs empty.
+                int mapInputEnd = this.artifactCode.IndexOf(") = " + classname);
+                int mapInputStart = this.artifactCode.LastIndexOf("transform (", mapInputEnd) + "transform (".Length;
+                mapCodeInput = this.artifactCode.Substring(mapInputStart, mapInputEnd - mapInputStart);
                 int startPos = this.artifactCode.IndexOf(classname + " (") + classname.Length + " (".Length;
                 // The search starts one character after startPos to find the closing ");" of this
                 // call.
