@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
+using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Azure.LogicApps;
 using SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects;
 using SELVETRO.Plugin.Common;
 using SELVETRO.Plugin.Env.HostInstances;
 using SELVETRO.Plugin.Env.HostInstances.Common.EntityObjects;
+using SELVETRO.Plugin.HostThrottling;
+using SELVETRO.Plugin.HostThrottling.Common;
 using SELVETRO.Plugin.NTServices;
 using SELVETRO.Plugin.NTServices.Common.EntityObjects;
 using Xunit;
@@ -58,6 +61,24 @@ namespace RenreTro.Tests
             };
             AssertSaveRejected(new LogicAppsMonitor(), MonitorGroupType.AzureServices, "Subscription", "LogicApps",
                 MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml), MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml));
+        }
+
+        // Host throttling's check, with the analytics throttling job running: a configured host that the environment lacks
+        // (here WMI lists no host) is Critical, and the check says which.
+        [Fact]
+        public void HostThrottlingReportsAConfiguredHostTheEnvironmentLacks()
+        {
+            Sql("IF NOT EXISTS (SELECT 1 FROM selvetro_analytics_service WHERE ServiceType = 'ThrottlingActivity') INSERT INTO selvetro_analytics_service ([ServiceType],[PollingInterval]) VALUES ('ThrottlingActivity',60);" +
+                "UPDATE selvetro_analytics_service SET IsPaused = 0, IsRunning = 1 WHERE ServiceType = 'ThrottlingActivity'");
+            var config = new MonitoringHostThrottlings { new HostThrottlingMonitorProcess { Id = Guid.NewGuid(), Name = "BizTalkServerApplication", IsMonitoringRequired = true } };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new HostThrottlingMonitor()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.BizTalkEnvironment, "Group",
+                "HostThrottling", MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+            Assert.Equal("There is no Host/Host Instance(s) in the environment with the configured name(BizTalkServerApplication).", Assert.Single(issues).IssueDescription);
         }
     }
 }

@@ -186,5 +186,32 @@ namespace RenreTro.Tests
             Assert.Equal("5", location.ThresholdConditions[1].actualValue);
             Assert.Contains(helper.Issues, issue => issue.IssueType == IssueType.Warning && issue.ArtifactName == "Inbox");
         }
+
+        // A mask with a wildcard before the rest of the name counts the files whose name matches it: *1.txt is a1.txt only.
+        [Fact]
+        public void SftpCountsFilesMatchingAMaskWithALeadingWildcard()
+        {
+            var location = new MonitoringSFTP
+            {
+                Id = Guid.NewGuid(), Name = "Inbox", ServerAddress = "127.0.0.1", SftpPort = 2222, SftpUser = "renretro",
+                SftpPassword = new Zalvofen.RenreTro.BusinessService.Utility.RenreTroAES().EncryptToString("renretro"),
+                ClientAuthenticationMode = "Password", AcceptAnySSHserverHostKey = true, FolderLocation = ServersDirectory + "/sftp/inbox", FileMask = "*1.txt",
+                ConnectionTimeOut = 10, CanMonitor = true,
+                ThresholdConditions = new SFTPMonitorThresholdConditions
+                {
+                    new SFTPMonitorThresholdCondition
+                    {
+                        id = Guid.NewGuid(), metric = SFTPMonitorThresholdMetric.FileCount, thresholdOperator = SFTPMonitorThresholdOperator.IsEqual,
+                        expectedValue = "0", IssueType = IssueType.Warning, additionalCondition = new SFTPMonitorAdditionalThresholdConditions()
+                    }
+                }
+            };
+
+            new SFTPHelper().ThresholdChecks(location, null);
+
+            Assert.Null(location.MonitorErrorDetails);
+            Assert.Equal(1, location.FileCount);
+            Assert.Equal(MonitorStatus.Healthy, location.MonitorStatus);
+        }
     }
 }

@@ -55,6 +55,23 @@ namespace RenreTro.Tests
             Assert.Equal(BizTalkProtocolType.Telnet, read.AvailabilityCheckProtocolType);
         }
 
+        // A saved config that holds no server list gets the group's servers (from its management database), unmonitored.
+        [Fact]
+        public void BizTalkServerAvailabilityAddsTheGroupsServersToAConfigWithoutAList()
+        {
+            IB360MonitorPlugin plugin = new SELVETRO.Plugin.BizTalkServerAvailability.BizTalkServerAvailability();
+            var environment = new SELVETRO.Plugin.Common.BizTalkEnvironmentSetting { Id = Guid.NewGuid().ToString(), Name = "Test", MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "localhost" };
+            var config = new BizTalkServersAvailabilityMonitor { AvailabilityCheckProtocolType = BizTalkProtocolType.Telnet, AlertType = BizTalkAlertType.AnyServer };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), environment, MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkServerAvailability",
+                MonitorConfigSerializer.Serialize(config, PluginDataFormat.Json), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Unknown, status);
+            Assert.Empty(issues);
+        }
+
         [Fact]
         public void SqlServerAvailabilitySaveDropsUnmonitoredOrphans()
         {
