@@ -11,6 +11,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using SELVETRO.Common.EntityObjects.Notifier.ExternalNotifications;
 using SELVETRO.Notifier.Common;
+using SELVETRO.Notifier.Common.Extensions;
 using Xunit;
 
 namespace RenreTro.Tests
@@ -53,6 +54,30 @@ namespace RenreTro.Tests
             var message = Assert.Single(messages);
             Assert.Equal("BTS01", message.monitorGroupName);
             Assert.Equal("Error", Assert.Single(Assert.Single(message.monitors).messages).type);
+        }
+
+        // The channels' HTTP handler: a proxy section with a user, a password and a domain, and no default-credentials entry,
+        // gives the proxy those credentials.
+        [Fact]
+        public void ProxySectionCredentialsReachTheProxy()
+        {
+            Func<string, string, CustomNotificationChannelSettings> setting = (name, value) => new CustomNotificationChannelSettings { Name = name, Value = value };
+            var channels = new List<CustomNotificationChannel>
+            {
+                new CustomNotificationChannel
+                {
+                    Name = "proxySettings",
+                    Data = new List<CustomNotificationChannelSettings>
+                    {
+                        setting("useProxy", "true"), setting("ServerName", "127.0.0.1"), setting("PortName", "3128"),
+                        setting("UserName", "svc-notify"), setting("Password", "secret"), setting("DomainName", "CORP")
+                    }
+                }
+            };
+
+            var credential = channels.GetHttpHandler().Proxy.Credentials.GetCredential(new Uri("http://127.0.0.1:3128/"), "Basic");
+
+            Assert.Equal(new[] { "svc-notify", "secret", "CORP" }, new[] { credential.UserName, credential.Password, credential.Domain });
         }
 
         // The ServiceNow channel (004) as 032's AlertServiceManagement loads it: the DLL's bytes, the class with an
