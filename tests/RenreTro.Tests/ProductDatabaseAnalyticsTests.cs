@@ -61,6 +61,41 @@ namespace RenreTro.Tests
             Assert.Equal(0, (int)Sql("SELECT COUNT(*) FROM selvetro_analytics_ha WHERE RegisteredServer=@p0", Environment.MachineName));
         }
 
+        // A tick whose job throws (the artifact job meets an environment that is no longer active, which its licence
+        // lookup does not find) leaves the activity's timer running, so the job runs again on the next tick.
+        [Fact]
+        public void ActivityTimerRunsOnAfterATickWhoseJobThrows()
+        {
+            Guid inactive = AddEnvironment();
+            Sql("UPDATE selvetro_admin_BizTalkEnvironment SET IsActive = 0 WHERE EnvironmentId=@p0", inactive);
+            ActivateAnalytics("ArtifactTrackerActivity");
+            object activity = Activator.CreateInstance(Analytics.GetType("Zalvofen.RenreTro.Analytics.ActivitiesMain.ArtifactTrackerActivity", true), true);
+            Call(activity, "StartActivity", int.MaxValue, 60000);
+            try
+            {
+                Assert.ThrowsAny<Exception>(() => Call(activity, "TimerElapsed", null, null));
+                Assert.True(((System.Timers.Timer)activity.GetType().GetProperty("Timer").GetValue(activity)).Enabled);
+            }
+            finally
+            {
+                Call(activity, "StopActivity");
+                Sql("DELETE FROM selvetro_admin_BizTalkEnvironment WHERE EnvironmentId=@p0", inactive);
+            }
+        }
+
+        // A monthly report on day 31 runs on the last day of a shorter month, and a run on 31 March reports from the
+        // previous run on 28 February.
+        [Fact]
+        public void MonthlyReportOnDay31RunsOnTheLastDayOfShorterMonths()
+        {
+            object job = Activator.CreateInstance(Analytics.GetType("Zalvofen.RenreTro.Analytics.ActivitiesImpl.Reporting.ReportingActivityImpl", true), true);
+            var schedule = new ReportingSchedule { scheduleType = (long)SchedulerType.Monthly, monthlyScheduleDate = 31, scheduleTime = "090000" };
+
+            Assert.Equal(20230430090000L, (long)Call(job, "GetNextRunTime", schedule, new DateTime(2023, 4, 10, 8, 0, 0), false));
+            Assert.Equal(20230630090000L, (long)Call(job, "GetNextRunTime", schedule, new DateTime(2023, 5, 31, 10, 0, 0), true));
+            Assert.Equal(20230228090000L, (long)Call(job, "GetPreviousRunTime", schedule, new DateTime(2023, 3, 31, 9, 0, 0)));
+        }
+
         // The performance job expands the counter of each monitored server into the environment's counters; without a
         // licence it collects nothing, and behind the check it stores each counter's value, which
         // GetPerformanceMetricData serves by the counter's friendly names. (Mono reads a remote server's counters as 0.)
