@@ -30,6 +30,21 @@ namespace RenreTro.Tests
                 new object[] { deployment.majorRevision, deployment.minorRevision, deployment.status, deployment.timestamp });
         }
 
+        // SavePolicy hands the policy's rules language to the engine's store as bytes: a name with a letter outside ASCII
+        // reaches the store as it was typed.
+        [Fact]
+        public void PolicyNamedWithANonAsciiLetterIsStoredInTheEngineUnderThatName()
+        {
+            string environment = AddEnvironment().ToString(), policy = "Prüfung" + Guid.NewGuid().ToString("N");
+            object composer = Activator.CreateInstance(typeof(RestHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.BRE.BusinessRuleComposer", true),
+                BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { RestHelper.EnrichBizTalkEnvironmentSetting(environment) }, null);
+
+            Call(composer, "SavePolicy", environment, null, policy, "1", "0",
+                "<brl xmlns=\"http://schemas.microsoft.com/businessruleslanguage/2002\"><ruleset name=\"" + policy + "\"><version major=\"1\" minor=\"0\" /></ruleset></brl>");
+
+            Assert.Contains(policy, (BREPolicyEngineNameList)Call(composer, "GetAllPoliciesFromEngine", environment));
+        }
+
         // An application's policies are its resources in the management database (adpl_sat, a row per version), deployed as
         // the rules database's history has them. Behind their licence checks, GetPoliciesForApplication lists the policy
         // and BizTalkApplicationService GetRulePolicies (032's ExplorerOMManager) its versions with the deployed one;

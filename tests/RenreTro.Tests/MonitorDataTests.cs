@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using Xunit;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
@@ -60,6 +61,28 @@ namespace RenreTro.Tests
 
             var read = (EventLogDataCollection)Call(typeof(AEVDb), "GetEventLogData", environment.ToString(), "[Type] IN ('Error') AND [EnvironmentId] = '{2}'", 10, new List<string> { computer });
             Assert.Equal(EventLogDataImageType.Error, Assert.Single(read).imageType);
+        }
+
+        // An event viewer search made of two groups, (Type is Error) or (Type is Warning), with no condition of its own
+        // besides the groups: its where clause joins the groups, and the search finds the error and the warning.
+        [Fact]
+        public void EventViewerSearchOfTwoGroupsFindsTheEventsOfEither()
+        {
+            Guid environment = AddEnvironment();
+            string computer = "EV" + Guid.NewGuid().ToString("N");
+            var events = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(Engine.GetType("Zalvofen.RenreTro.InfoTrack.DataStructure.EventLogData")));
+            foreach (string type in new[] { "Error", "Warning", "Information" })
+                events.Add(New("Zalvofen.RenreTro.InfoTrack.DataStructure.EventLogData", new { ServerId = Guid.NewGuid(), EnvironmentId = environment, EventLog = "Application",
+                    Type = type, TimeStamp = DateTime.UtcNow, Source = "BizTalk Server", Category = "None", EventId = "5753",
+                    User = "N/A", Computer = computer, PhysicalServer = computer, Message = "An event.", RecordNumber = 7u }));
+            Call(Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Database.DatabaseHelper"), "LogToDb", events);
+            Func<string, CompositeFilter> typeIs = type => new CompositeFilter { compositeFilterLogicalOperator = CompositeFilterLogicalOperator.And, filterDescriptorCollection = new FilterDescriptorCollection
+                { new FilterDescriptor { member = "Type", memberType = FilterMemberType.String, filterOperator = FilterOperator.IsEqualTo, value = type } } };
+            var filter = new CompositeFilter { compositeFilterLogicalOperator = CompositeFilterLogicalOperator.Or, compositeFilterCollection = new CompositeFilterCollection { typeIs("Error"), typeIs("Warning") } };
+
+            var read = (EventLogDataCollection)Call(typeof(AEVDb), "GetEventLogData", environment.ToString(), CompositeFilter.GetWhereClauseString(filter), 10, new List<string> { computer });
+
+            Assert.Equal(new[] { "Error", "Warning" }, read.Select(e => e.imageType.ToString()).OrderBy(t => t));
         }
     }
 }

@@ -179,6 +179,30 @@ namespace RenreTro.Tests
             Assert.Contains("\"Impact\"", (string)channel["serializedAlarmPropertiesSchema"]);
         }
 
+        // A library in the Notifier folder that holds no channel, such as a channel's dependency, is passed over: only
+        // the channels are registered, and the list is given.
+        [Fact]
+        public void NotificationChannelsPassOverALibraryInTheNotifierFolderThatIsNoChannel()
+        {
+            string user = SignInAsSuperUser();
+            string library = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb/Notifier/Newtonsoft.Json.dll");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Newtonsoft.Json.dll"), library, true);
+            try
+            {
+                Sql("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel");
+
+                var answer = Request("/Services.REST/AlertService.svc/GetNotificationChannels", user, null);
+
+                var channels = JObject.Parse(answer.Item2)["notificationChannels"];
+                Assert.Contains(channels, c => (string)c["dllName"] == "SELVETRO.Notifier.ServiceNowNotification.dll");
+                Assert.DoesNotContain(channels, c => (string)c["dllName"] == "Newtonsoft.Json.dll");
+            }
+            finally
+            {
+                File.Delete(library);
+            }
+        }
+
         // AnalyticsDataService UploadFile stores a custom widget in the web app's images folder, which serves it.
         [Fact]
         public void UploadedWidgetIsStoredInTheImagesFolderAndServedFromIt()
