@@ -69,6 +69,45 @@ namespace RenreTro.Tests
             Assert.ThrowsAny<Exception>(() => AdminBusinessService.MaintainUserAccessPolicy(request, "TESTDOMAIN\\admin"));
         }
 
+        // A user added to a second environment keeps the profile they have, and removed from one environment keeps it
+        // while they still belong to the other.
+        [Fact]
+        public void UserInTwoEnvironmentsKeepsTheirProfileWhenAddedToOneAndRemovedFromTheOther()
+        {
+            SignInAsSuperUser();
+            string first = AddEnvironment().ToString(), second = AddEnvironment().ToString(), user = "user" + Guid.NewGuid().ToString("N");
+            Func<string, UserAccessPolicyOperation, MaintainUserAccessPolicyRequest> request = (environmentId, operation) => new MaintainUserAccessPolicyRequest
+            {
+                context = new BaseRequestContext { environmentSettings = new BizTalkEnvironmentSetting { id = environmentId } },
+                domain = "TESTDOMAIN", userName = user, operation = operation, userAccessPolicy = new UserAccessPolicy { canAccessMBV = true }
+            };
+            Assert.True(AdminBusinessService.MaintainUserAccessPolicy(request(first, UserAccessPolicyOperation.Add), "TESTDOMAIN\\admin").success);
+            Sql("UPDATE selvetro_admin_UserProfile SET FirstName='Ada', Email='ada@example.com' WHERE DomainName='TESTDOMAIN' AND UserOrRoleName=@p0", user);
+
+            Assert.True(AdminBusinessService.MaintainUserAccessPolicy(request(second, UserAccessPolicyOperation.Add), "TESTDOMAIN\\admin").success);
+            Assert.Equal("ada@example.com", AdminBusinessService.GetUserList(second).users.Single().profile.email);
+
+            Assert.True(AdminBusinessService.MaintainUserAccessPolicy(request(first, UserAccessPolicyOperation.Delete), "TESTDOMAIN\\admin").success);
+            Assert.Empty(AdminBusinessService.GetUserList(first).users);
+            var profile = AdminBusinessService.GetUserList(second).users.Single().profile;
+            Assert.Equal(new[] { "Ada", "ada@example.com" }, new[] { profile.firstName, profile.email });
+        }
+
+        // A global property stored with an empty value and saved again with a value is read back with that value, and
+        // stays one row.
+        [Fact]
+        public void GlobalPropertyStoredEmptyAndSavedAgainIsReadBackWithItsValue()
+        {
+            Type adminDb = typeof(AdminBusinessService).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.AdminDb", true);
+            string key = "SERVER_DOWNLOAD_PATH_" + Guid.NewGuid().ToString("N");
+            Call(adminDb, "UpdateGlobalPropertyValue", key, "");
+
+            Call(adminDb, "UpdateGlobalPropertyValue", key, @"\\files\renretro");
+
+            Assert.Equal(@"\\files\renretro", Call(adminDb, "GetGlobalPropertyValue", key));
+            Assert.Equal(1, Sql("SELECT COUNT(*) FROM selvetro_admin_GlobalProperties WHERE SettingKey=@p0", key));
+        }
+
         // The default user access policy that a new install holds is updated and read back; the stored policy is put
         // back afterwards, as other tests may add users with it.
         [Fact]

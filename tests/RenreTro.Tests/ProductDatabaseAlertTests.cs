@@ -96,6 +96,50 @@ namespace RenreTro.Tests
             Assert.Equal("{\"second\":2}", mapping.serializedMonitorConfig);
         }
 
+        // An alarm's alerts queued for two notification channels: the channel history filtered on one channel's name
+        // (AlertService GetAlertHistoryByNC, behind its licence check) lists that channel's alert.
+        [Fact]
+        public void NotificationChannelHistoryFilteredOnAChannelListsItsAlerts()
+        {
+            var environment = RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
+            var alarm = new UserAlarm { alarmId = Guid.NewGuid().ToString(), name = "Orders late", commaSeparatedEmails = "", commaSeparatedSMSNumbers = "", eventId = "", daysOfWeek = new DaysOfWeek(), timeOfDays = new TimeOfDays() };
+            MonitoringDb.CreateUserAlarm(environment, "TESTDOMAIN", "tester", alarm);
+            Guid teams = Guid.NewGuid(), slack = Guid.NewGuid();
+            string name = "Teams" + teams.ToString("N").Substring(0, 8);
+            Sql("INSERT INTO selvetro_alert_notify_GlobalNotificationChannel (ChannelId, ChannelName) VALUES (@p0, @p1), (@p2, 'Slack');" +
+                "INSERT INTO selvetro_alert_notify_ToBeNotified (ExecutionId, EnvironmentId, AlarmId, ChannelId, CreatedDateTime) VALUES (NEWID(), @p3, @p4, @p0, GETUTCDATE()), (NEWID(), @p3, @p4, @p2, GETUTCDATE())",
+                teams, name, slack, Guid.Parse(environment.id), Guid.Parse(alarm.alarmId));
+            try
+            {
+                var filter = new CompositeFilter { filterDescriptorCollection = new FilterDescriptorCollection { new FilterDescriptor { member = "ChannelName", filterOperator = FilterOperator.IsEqualTo, value = name, memberType = FilterMemberType.String } } };
+
+                var history = (AlertHistoryByNCCollection)Call(typeof(MonitoringDb), "GetAlertHistoryByNC", environment, CompositeFilter.GetWhereClauseString(filter), 10);
+
+                Assert.Equal(new[] { name + " Orders late" }, history.Select(h => h.channelName + " " + h.alarmName));
+            }
+            finally
+            {
+                Sql("DELETE FROM selvetro_alert_notify_GlobalNotificationChannel WHERE ChannelId IN (@p0, @p1)", teams, slack);
+            }
+        }
+
+        // The SQL Servers an environment monitors are one of its additional monitoring settings; saving an empty list
+        // removes that setting and keeps the others (its BizTalk group dashboard settings).
+        [Fact]
+        public void EmptySqlServerListRemovesOnlyThatSettingOfTheEnvironment()
+        {
+            var environment = new BizTalkEnvironmentSetting { id = AddEnvironment().ToString() };
+            Type adminDb = typeof(MonitoringDb).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.AdminDb", true);
+            Sql("INSERT INTO selvetro_alert_AdditionalMonitoringSections (Id, EnvironmentId, SettingKey, SettingValue) VALUES (NEWID(), @p0, 'BIZTALK_GROUP_DASHBOARD_SETTINGS', '<settings/>')", Guid.Parse(environment.id));
+            Call(adminDb, "UpdateConfiguredSQLServerNames", environment, new SQLServerNodeNames { new SQLServerNodeName { serverName = "SQL01" } });
+            Assert.Equal(new[] { "SQL01" }, (StringList)Call(adminDb, "GetConfiguredSQLServerName", environment));
+
+            Call(adminDb, "UpdateConfiguredSQLServerNames", environment, new SQLServerNodeNames());
+
+            Assert.Null(Call(adminDb, "GetConfiguredSQLServerName", environment));
+            Assert.Equal("<settings/>", Sql("SELECT SettingValue FROM selvetro_alert_AdditionalMonitoringSections WHERE EnvironmentId=@p0 AND SettingKey='BIZTALK_GROUP_DASHBOARD_SETTINGS'", Guid.Parse(environment.id)));
+        }
+
         // The same through 034's data code, as the folder plug-ins save their configuration with the program's
         // connection string; a statement the server cannot run surfaces there as a SqlException.
         [Fact]
