@@ -65,6 +65,34 @@ namespace RenreTro.Tests
             Assert.InRange((int)Sql("SELECT NextRunDate FROM selvetro_st_Schedules WHERE Id=@p0", id), yesterday, later);
         }
 
+        // A schedule saved without an end date runs on: the ScheduledTask job gives it a next run instead of marking
+        // it expired.
+        [Fact]
+        public void ScheduleWithoutEndDateIsGivenANextRunByTheScheduledTaskJob()
+        {
+            Guid environment = AddEnvironment(), alarm = Guid.NewGuid();
+            string name = "NE" + environment.ToString("N").Substring(0, 8), env = environment.ToString();
+            Sql("INSERT INTO selvetro_alert_Alarm ([Id],[EnvironmentId],[Name]) VALUES (@p0,@p1,@p2)", alarm, environment, name);
+            var schedule = new Schedule
+            {
+                scheduleName = name, scheduleType = "D", setDailyInterval = 1, summary = "Every hour",
+                setSubday = new SubDayFrequency { isRecurring = true, occursEvery = new TimeFrequency { unit = TimeFrequencyUnit.HH, interval = 1 } },
+                setDuration = new ActivePeriod { startDate = DateTime.UtcNow.ToString("yyyyMMdd"), isAllDay = true }
+            };
+            var task = new ProcessMonitorTask
+            {
+                name = name, messageCount = 5, messageOperator = MinMessagesOperator.GreaterThan,
+                monitoringPorts = new ProcessMonitorPorts { new ProcessMonitorPort { portName = "OrdersIn", portUrl = "FILE://in/*.xml", portType = ProcessMonitorPortType.ReceivePort } }
+            };
+            int id = (int)Call(typeof(SchedulerDb), "InsertData", @"DOMAIN\alice", (ScheduleData)Call(Mapper, "MapSchedule", schedule, env),
+                (ProcessMonitorTaskData)Call(Mapper, "MapProcesssMonitorTask", task, name, env));
+
+            RunActivity("ScheduledTaskActivity");
+
+            Assert.InRange((int)Sql("SELECT NextRunDate FROM selvetro_st_Schedules WHERE Id=@p0", id),
+                int.Parse(DateTime.UtcNow.AddDays(-1).ToString("yyyyMMdd")), int.Parse(DateTime.UtcNow.AddDays(2).ToString("yyyyMMdd")));
+        }
+
         // The purge job runs each module's procedure as PurgeDataActivityImpl does (a bare name, asynchronously);
         // with the policies SetPurgingPolicy stores, rows older than the policy go and newer rows stay.
         [Fact]
