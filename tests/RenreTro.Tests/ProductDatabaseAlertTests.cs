@@ -140,6 +140,26 @@ namespace RenreTro.Tests
             Assert.Equal("<settings/>", Sql("SELECT SettingValue FROM selvetro_alert_AdditionalMonitoringSections WHERE EnvironmentId=@p0 AND SettingKey='BIZTALK_GROUP_DASHBOARD_SETTINGS'", Guid.Parse(environment.id)));
         }
 
+        // An alarm's IBM MQ monitor configuration with two queues of one application lists both queues in the alarm's
+        // artifact mappings (AlertService GetUserAlarmArtifactsMapping).
+        [Fact]
+        public void IbmMqQueuesOfOneApplicationAreAllListedInTheAlarmsArtifactMappings()
+        {
+            var environment = RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
+            string alarmId = Guid.NewGuid().ToString();
+            var queues = new SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects.MonitoringIBMMQueues();
+            foreach (string queue in new[] { "ORDERS.IN", "ORDERS.OUT" })
+                queues.Add(new SELVETRO.Plugin.Queues.IBMMQ.Common.EntityObjects.MonitoringIBMMQueue { applicationName = "Orders", queueName = queue, queueManagerName = "QM1" });
+            bool isNewMap;
+            Assert.True(MonitoringDb.ManageAlertMonitorConfig("TESTDOMAIN", "tester", environment, alarmId, "Queues", "QM1", "IBMMQ",
+                SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(queues, SELVETRO.Plugin.Common.PluginDataFormat.Xml), out isNewMap));
+
+            var mapping = Assert.Single(((UserAlarmArtifactsMappings)Call(typeof(RestHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Utility.AlarmMappingsHelper", true),
+                "GetUserAlarmArtifactsMapping", environment, alarmId)).queuesMappings);
+
+            Assert.Equal(new[] { "ORDERS.IN", "ORDERS.OUT" }, mapping.ibmmqMappings.Select(queue => queue.queueName).OrderBy(name => name));
+        }
+
         // The same through 034's data code, as the folder plug-ins save their configuration with the program's
         // connection string; a statement the server cannot run surfaces there as a SqlException.
         [Fact]
