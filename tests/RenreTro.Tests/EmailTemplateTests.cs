@@ -17,9 +17,12 @@ namespace RenreTro.Tests
         private static readonly Assembly Engine = Assembly.Load("Zalvofen.RenreTro.InfoTrack");
 
         // The mail job behind its licence check: an alarm read as the job reads it, without a template of its own, in test
-        // mode, and one group report with an issue; its mail is the default template's HTML.
-        [Fact]
-        public void AlarmWithoutItsOwnTemplateIsMailedInTheDefaultTemplate()
+        // mode, and one group report with an issue; its mail is the default template's HTML, also when the alarm's
+        // description holds XML markup characters.
+        [Theory]
+        [InlineData(null)]
+        [InlineData("Orders & invoices <EU>")]
+        public void AlarmWithoutItsOwnTemplateIsMailedInTheDefaultTemplate(string description)
         {
             // The engine also fills its HTML template (Templates beside it, copied beside the tests by their project); it names
             // it with a backslash, which Mono maps only under MONO_IOMAP (as the service runs), so the test puts it under that name.
@@ -27,7 +30,7 @@ namespace RenreTro.Tests
             Call(Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common.FolderStructure"), "CheckAndCreateDirectoryStructure");
             Guid environment = AddEnvironment(), alarmId = Guid.NewGuid();
             string name = "Orders" + alarmId.ToString("N").Substring(0, 8), environmentName = (string)Sql("SELECT Name FROM selvetro_admin_BizTalkEnvironment WHERE EnvironmentId=@p0", environment);
-            Sql("INSERT INTO selvetro_alert_Alarm ([Id],[EnvironmentId],[Name],[CommaSeparatedEmails],[IsTestMode]) VALUES (@p0,@p1,@p2,'ops@example.com',1)", alarmId, environment, name);
+            Sql("INSERT INTO selvetro_alert_Alarm ([Id],[EnvironmentId],[Name],[CommaSeparatedEmails],[IsTestMode],[Description]) VALUES (@p0,@p1,@p2,'ops@example.com',1,@p3)", alarmId, environment, name, (object)description ?? DBNull.Value);
             object alarm = Assert.Single((IEnumerable)Call(Engine.GetType("Zalvofen.RenreTro.InfoTrack.Utility.Database.DatabaseHelper"), "GetAlarmsToBeTriggered", environment.ToString()));
             var issue = new BE.Issue { description = "BizTalkServerApplication is stopped", type = BE.IssueType.Warning };
             var biztalk = new BE.MonitorGroupReport { monitorStatus = BE.MonitorStatus.Warn, updatedMonitoringData = new BE.MonitorGroupData { name = "BizTalk", monitorStatus = BE.MonitorStatus.Warn,
