@@ -73,5 +73,18 @@ namespace RenreTro.Tests
             Assert.Equal(PermissionStatus.Unknown, permissions.BizTalkDbVersion);
             Assert.Single(permissions.ExceptionDetails);
         }
+
+        [Fact]
+        public void EachEnvironmentsManagementDatabaseIsCheckedOnItsOwnInstance()
+        {
+            ConfigurationInformation config = NewConfiguration("localhost,1");
+            config.bt360ConfigEnviroments.Add(new ConfiguredEnviroments { enviromentName = "Test", sqlInstanceName = "localhost", databaseName = "BizTalkMgmtDb" });
+            ConfigurationInformation result = new TroubleshooterHelp().ValidateEnviroments(config, "", "", "", null, false, false, false);
+
+            // The second environment's database answers (the stand-in keeps no grants), though the first one's cannot be reached.
+            BizTalkMgmtDbPermissionCheck permissions = result.bt360ConfigEnviroments[1].enviromentCheck.sqlInstanceCheck.bizTalkMgmtDbPermissionCheck;
+            Assert.Empty(permissions.ExceptionDetails);
+            Assert.Equal(PermissionStatus.NotOk, permissions.adm_OtherDatabases);
+        }
     }
 }
