@@ -150,6 +150,25 @@ public class AddinTests
             }
     }
 
+    // The circular report's external part lists, under the map, the orchestration that uses it; the orchestration's ports are
+    // not queried (no port query is written for an orchestration), so the map's own ports are not listed a second time under it.
+    [Fact]
+    public void Circular_report_does_not_repeat_the_map_ports_under_the_orchestration_that_uses_it()
+    {
+        string app = Deploy("Orders" + Guid.NewGuid().ToString("N").Substring(0, 8));
+        string map = Path.Combine(Path.GetTempPath(), app + ".OrderToInvoice.btm");
+        File.WriteAllText(map, "<mapsource />");
+        var solution = new SolutionHelper();
+        solution.listitemHierarchy.Add(new ItemHierarchy { itemTNFather = app + ".Process", itemTNFatherType = ArtifactType.Orchestration, itemTNChild = app + ".OrderToInvoice", itemTNChildType = ArtifactType.Map });
+        using (SqlConnection conn1 = OpenManagementDatabase(), conn2 = OpenManagementDatabase())
+        {
+            string html = new MetricsAndReportsArtifactsCircular(map, solution, conn1, conn2).loadArtifactMetricsOUT(app + ".OrderToInvoice", ArtifactType.Map, "Transform ", map);
+
+            Assert.Contains("Name: " + app + ".Process", html);
+            Assert.Equal(new[] { 1, 1 }, new[] { app + "In<", app + "Out<" }.Select(port => html.Split(new[] { port }, StringSplitOptions.None).Length - 1).ToArray());
+        }
+    }
+
     // The critical dependencies report reads the ports, maps, documents and pipelines of the other applications.
     [Fact]
     public void Critical_dependency_texts_return_the_ports_of_other_applications()

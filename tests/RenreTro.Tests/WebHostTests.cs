@@ -113,6 +113,38 @@ namespace RenreTro.Tests
             Assert.Contains("<GetAllConfiguredEnvironmentsResponse xmlns=\"" + ns + "\"><GetAllConfiguredEnvironmentsResult", answer.Item2);
         }
 
+        // An activity search on a configured environment that the licence refuses answers, as the other operations do, a response
+        // that carries the refusal with success false, not a SOAP fault.
+        [Fact]
+        public void SoapActivitySearchAnswersTheRefusalInItsResponse()
+        {
+            const string ns = "http://services.example/renretro/services/1.0", common = "http://www.zalvofen.co.uk/renretro/schemas/entity/common/1.0";
+            var answer = Request("/Services/ActivityMonitoringService.svc", Account,
+                "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><ExecuteQuery xmlns=\"" + ns + "\"><request xmlns:c=\"" + common + "\">" +
+                "<c:context><c:environmentSettings><c:id>" + AddEnvironment() + "</c:id><c:mgmtDbName>BizTalkMgmtDb</c:mgmtDbName><c:mgmtDbSqlInstanceName>localhost</c:mgmtDbSqlInstanceName>" +
+                "</c:environmentSettings></c:context></request></ExecuteQuery></s:Body></s:Envelope>",
+                "\"" + ns + "/ActivityMonitoringService/ExecuteQuery\"");
+
+            Assert.Equal(200, answer.Item1);
+            Assert.Contains("<description>Valid License Required.</description>", answer.Item2);
+            Assert.Contains("<success xmlns=\"" + common + "\">false</success>", answer.Item2);
+        }
+
+        // The alarms' errors-and-warnings operation and the rules engine's vocabulary operation are operations of their SOAP
+        // services: each answers an envelope with its response.
+        [Theory]
+        [InlineData("AlertService", "http://services.example/renretro/services/1.0", "GetAllErrorsAndWarningsForAlarms")]
+        [InlineData("RulesEngineService", "http://www.services-vendor.example/renretro/services/1.0", "GetAllVocabularies")]
+        public void SoapOperationAnswersWithItsResponse(string service, string ns, string operation)
+        {
+            var answer = Request("/Services/" + service + ".svc", Account,
+                "<s:Envelope xmlns:s=\"http://schemas.xmlsoap.org/soap/envelope/\"><s:Body><" + operation + " xmlns=\"" + ns + "\"/></s:Body></s:Envelope>",
+                "\"" + ns + "/" + service + "/" + operation + "\"");
+
+            Assert.Equal(200, answer.Item1);
+            Assert.Contains("<" + operation + "Response xmlns=\"" + ns + "\"><" + operation + "Result", answer.Item2);
+        }
+
         // As under IIS, an empty body is a message without body, so an operation without parameters answers it; a body
         // of no type gets an error status; neither stops the service.
         [Fact]
