@@ -285,6 +285,31 @@ namespace RenreTro.Tests
             Assert.Equal(portal.esbDBConnectionString, Call(Business.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.EsbExceptionDb", true), "GetConnectionString", env));
         }
 
+        // The ESB dashboard's hourly faults of one application (ESBManagementService's GetFaultCountOverTimeByAppService, behind
+        // its licence check) from the environment's exception database: two services that fault in the same two hours
+        // make one series each.
+        [Fact]
+        public void EsbFaultsOverTimeOfAnApplicationMakeOneSeriesPerService()
+        {
+            SignInAsSuperUser();
+            string env = AddEnvironment().ToString(), application = "App" + env.Substring(0, 8);
+            Call(typeof(AdminDb), "UpdateEsbExceptionDbConfig", env, new ESBPortalSetting
+            {
+                esbDBConnectionString = "Data Source=localhost;Initial Catalog=EsbExceptionDb;Integrated Security=SSPI", esbSoapUrl = "", esbWcfUrl = "",
+                esbItinerarySoapUrl = "", esbItineraryWcfUrl = "", esbHTTPReceiveLocationUrl = "", esbConfiguredHTTPReceiveLocations = ""
+            });
+            DateTime now = DateTime.UtcNow;
+            foreach (var hoursAgo in new[] { 2, 1 })
+                foreach (var service in new[] { "Billing", "Orders" })
+                    SqlOn("EsbExceptionDb", "INSERT INTO Fault (FaultID, Application, ServiceName, [DateTime]) VALUES (NEWID(), @p0, @p1, @p2)", application, service, now.AddHours(-hoursAgo));
+
+            FaultCountOverTimeByService series = Zalvofen.RenreTro.BusinessService.V2.ESB.ESBStatistics.GetFaultCountOverTimeByAppService(
+                now.AddHours(-3).ToString("yyyy-MM-dd'T'HH:mm:ss.fff"), application, env);
+
+            Assert.Equal(new List<string> { "Billing", "Orders" }, series.ConvertAll(s => s.serviceName));
+            Assert.All(series, s => Assert.Equal(2, s.faultOverTimeList.Count));
+        }
+
         private static object New(Assembly assembly, string type, params object[] args) =>
             Activator.CreateInstance(assembly.GetType(type, true), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
 
