@@ -285,6 +285,28 @@ namespace RenreTro.Tests
             Assert.Equal(portal.esbDBConnectionString, Call(Business.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.EsbExceptionDb", true), "GetConnectionString", env));
         }
 
+        // A message flow's pipeline node on a two-way receive port (EnvironmentDb's GetArtifactInfo, which GetFlowNodes calls)
+        // reads the port's last stored binding: each receive location with its own address and pipelines.
+        [Fact]
+        public void FlowNodeOfATwoWayReceivePortReadsEachLocationFromItsBinding()
+        {
+            SignInAsSuperUser();
+            Guid env = AddEnvironment();
+            string port = "Port" + env.ToString("N").Substring(0, 8);
+            Sql("INSERT INTO selvetro_analytics_artifact_versions ([Id],[EnvironmentId],[artifactName],[artifactType],[artifactId],[DateModified],[version],[bindingInformation],[appName]) " +
+                "VALUES (NEWID(),@p0,@p1,'Receive Port',@p1,GETUTCDATE(),1,@p2,'Orders')", env, port,
+                "<ReceivePort Name=\"" + port + "\" IsTwoWay=\"true\"><ReceiveLocations>" +
+                "<ReceiveLocation Name=\"A\"><Address>http://a/</Address><ReceivePipeline Name=\"ReceiveA\" /><SendPipeline Name=\"SendA\" /></ReceiveLocation>" +
+                "<ReceiveLocation Name=\"B\"><Address>http://b/</Address><ReceivePipeline Name=\"ReceiveB\" /><SendPipeline Name=\"SendB\" /></ReceiveLocation>" +
+                "</ReceiveLocations><ApplicationName>Orders</ApplicationName></ReceivePort>");
+            var setting = Zalvofen.RenreTro.BusinessService.Main.Rest.RestHelper.EnrichBizTalkEnvironmentSetting(env.ToString());
+
+            var artifact = (ArtifactInfo)Call(new EnvironmentDb(), "GetArtifactInfo", new FlowNodesData { serviceType = "Pipeline", portName = port, appName = "Orders" }, setting);
+
+            Assert.Equal(new List<string> { "http://a/", "http://b/" }, artifact.receivePort.receiveLocations.ConvertAll(l => l.address));
+            Assert.Equal(new List<string> { "ReceiveA", "ReceiveB" }, artifact.receivePort.receiveLocations.ConvertAll(l => l.receivePipeline.name));
+        }
+
         // The ESB dashboard's hourly faults of one application (ESBManagementService's GetFaultCountOverTimeByAppService, behind
         // its licence check) from the environment's exception database: two services that fault in the same two hours
         // make one series each.
