@@ -552,7 +552,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 {
                     // Schema names may carry a root node, so when no exact match is found a second
                     // lookup uses the name without its last segment.
-                    IEnumerable<string> _listSolutionItems = solh.listSolutionItems.Where(d => d.itemTypeName == typname).Select(d => d.projectItem.get_FileNames((short)0)).Select(d => d);
+                    IEnumerable<string> _listSolutionItems = solh.listSolutionItems.Where(d => d.itemTypeName == typname).Select(d => d.projectItem.get_FileNames((short)1)).Select(d => d);
                     foreach (string schemala in _listSolutionItems)
                     {
                         schematypname = schemala.ToString();
@@ -567,7 +567,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                     if (schematypname.Length == 0)
                     {
                         string newtypname = typname.Substring(0, typname.LastIndexOf('.'));
-                        _listSolutionItems = solh.listSolutionItems.Where(d => d.itemTypeName == newtypname).Select(d => d.projectItem.get_FileNames((short)0)).Select(d => d);
+                        _listSolutionItems = solh.listSolutionItems.Where(d => d.itemTypeName == newtypname).Select(d => d.projectItem.get_FileNames((short)1)).Select(d => d);
                         foreach (string schemala in _listSolutionItems)
                         {
                             schematypname = schemala.ToString();
@@ -581,7 +581,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 else
                 {
                     IEnumerable<string> _listSolutionItems = solh.listSolutionItems.Where(d => d.itemTypeName == typname)
-                                                           .Select(d => d.projectItem.get_FileNames((short)0)).Select(d => d);
+                                                           .Select(d => d.projectItem.get_FileNames((short)1)).Select(d => d);
                     foreach (string schemala in _listSolutionItems)
                     {
                         schematypname = schemala.ToString();

@@ -649,7 +649,7 @@ namespace Zalvofen.BizTalkNoS.Addin
             {
                 if (isschema && typname.Length > 0)
                 {
-                    var filelistforschemas = from d in this.solh.listSolutionItems where (d.itemTypeName == typname) select d.projectItem.get_FileNames(0).ToString();
+                    var filelistforschemas = from d in this.solh.listSolutionItems where (d.itemTypeName == typname) select d.projectItem.get_FileNames(1).ToString();
 
                     foreach (var file in filelistforschemas)
                     {
@@ -667,7 +667,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                     if (uri.Length == 0)
                     {
                         string newtypname = typname.Substring(0, typname.LastIndexOf('.'));
-                        var filelistforschemasAlOrch = from d in this.solh.listSolutionItems where (d.itemTypeName == newtypname) select d.projectItem.get_FileNames(0).ToString();
+                        var filelistforschemasAlOrch = from d in this.solh.listSolutionItems where (d.itemTypeName == newtypname) select d.projectItem.get_FileNames(1).ToString();
                         foreach (var file in filelistforschemasAlOrch)
                         {
                             uri = file.ToString();
@@ -680,7 +680,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 }
                 else
                 {
-                    var filelist = from d in this.solh.listSolutionItems where (d.itemTypeName == typname) select d.projectItem.get_FileNames(0).ToString();
+                    var filelist = from d in this.solh.listSolutionItems where (d.itemTypeName == typname) select d.projectItem.get_FileNames(1).ToString();
                     foreach (var file in filelist)
                     {
                         uri = file.ToString();

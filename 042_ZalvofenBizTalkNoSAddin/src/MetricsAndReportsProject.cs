@@ -514,7 +514,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 {
                     var sol = solh.listSolutionItems
                               .Where(d => d.itemTypeName == typname)
-                              .Select(d => d.projectItem.FileNames[0]);
+                              .Select(d => d.projectItem.FileNames[1]);
                     foreach (string proj in sol)
                     {
                         tmpprojfilename = proj.ToString();
@@ -528,7 +528,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                         var newtypname = typname.Substring(0, typname.LastIndexOf('.'));
                         var sol2 = solh.listSolutionItems
                                    .Where(d => d.itemTypeName == newtypname)
-                                   .Select(d => d.projectItem.FileNames[0]);
+                                   .Select(d => d.projectItem.FileNames[1]);
                         foreach (string proj in sol2)
                         {
                             tmpprojfilename = proj.ToString();
@@ -541,7 +541,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                 {
                     var sol = solh.listSolutionItems
                               .Where(d => d.itemTypeName == typname)
-                              .Select(d => d.projectItem.FileNames[0]);
+                              .Select(d => d.projectItem.FileNames[1]);
                     foreach (string proj in sol)
                     {
                         tmpprojfilename = proj.ToString();

@@ -224,7 +224,7 @@ namespace Zalvofen.BizTalkNoS.Addin
 					var orchlist = solutionHelper.listSolutionItems.Where(d => d.artType ==  Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Orchestration && d.containProject.Name == PRJitemtypename).Distinct();
 					foreach ( Zalvofen.BizTalkNoS.EntityObjects.ItemSolution orchitem in orchlist)
 					{
-						MetricsAndReportsOrchestration mando = new MetricsAndReportsOrchestration(orchitem.projectItem.FileNames[0], SqlConnectionObject1, SqlConnectionObject2);
+						MetricsAndReportsOrchestration mando = new MetricsAndReportsOrchestration(orchitem.projectItem.FileNames[1], SqlConnectionObject1, SqlConnectionObject2);
 						mando.solh = solutionHelper;
 						logInOutputWindow("Orchestration reflection and metric..." + orchitem.itemTypeName);
 						// The solution metrics are passed by reference so each orchestration can
@@ -240,11 +240,11 @@ namespace Zalvofen.BizTalkNoS.Addin
 					foreach (Zalvofen.BizTalkNoS.EntityObjects.ItemSolution mapitem in maplist)
 					{
 						logInOutputWindow("Transformation reflection..."  + mapitem.itemTypeName);
-						MetricsAndReportsArtifacts mandra = new MetricsAndReportsArtifacts(mapitem.projectItem.FileNames[0], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);
+						MetricsAndReportsArtifacts mandra = new MetricsAndReportsArtifacts(mapitem.projectItem.FileNames[1], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);
 						// The shared complexity field is passed by reference and is never reset,
 						// so it keeps growing across maps, schemas and pipelines and across
 						// repeated commands on this handler.
-						htmlcontent = mandra.loadArtifactMetrics(mapitem.itemTypeName,  Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Map, "Transform ", mapitem.projectItem.FileNames[0], ref complexity);
+						htmlcontent = mandra.loadArtifactMetrics(mapitem.itemTypeName,  Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Map, "Transform ", mapitem.projectItem.FileNames[1], ref complexity);
 						sbuilderreflection.AppendLine(htmlcontent + "<br/>");
 						SolutionMetric.GBTotalMaps += 1;
 						SolutionMetric.GBTotalArtifatcs += 1;
@@ -252,7 +252,7 @@ namespace Zalvofen.BizTalkNoS.Addin
 						logInOutputWindow("Transformation metric..." + mapitem.itemTypeName);
 						// Functoid and link counts are read from the map file separately from the
 						// HTML section and added to the solution totals.
-						solutionHelper.GetLongMapMetrics(mapitem.projectItem.FileNames[0], ref lfunctoids, ref llinks);
+						solutionHelper.GetLongMapMetrics(mapitem.projectItem.FileNames[1], ref lfunctoids, ref llinks);
 						SolutionMetric.GBTotalFunctoidsMapsShape += lfunctoids;
 						SolutionMetric.GBTotalLinksMapsShape += llinks;
 					}
@@ -262,8 +262,8 @@ namespace Zalvofen.BizTalkNoS.Addin
 					foreach (Zalvofen.BizTalkNoS.EntityObjects.ItemSolution schemaitem in schemalist)
 					{
 						logInOutputWindow("Schemas reflection..." + schemaitem.itemTypeName);
-						MetricsAndReportsArtifacts mandrsc = new MetricsAndReportsArtifacts(schemaitem.projectItem.FileNames[0], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);
-						htmlcontent = mandrsc.loadArtifactMetrics(schemaitem.itemTypeName, Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Schema, "Schema ", schemaitem.projectItem.FileNames[0], ref complexity);
+						MetricsAndReportsArtifacts mandrsc = new MetricsAndReportsArtifacts(schemaitem.projectItem.FileNames[1], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);
+						htmlcontent = mandrsc.loadArtifactMetrics(schemaitem.itemTypeName, Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Schema, "Schema ", schemaitem.projectItem.FileNames[1], ref complexity);
 						sbuilderreflection.AppendLine(htmlcontent + "<br/>");
 						SolutionMetric.GBTotalSchemas += 1;
 						SolutionMetric.GBTotalArtifatcs += 1;
@@ -274,8 +274,8 @@ namespace Zalvofen.BizTalkNoS.Addin
 					foreach (Zalvofen.BizTalkNoS.EntityObjects.ItemSolution pipelineitem in pipelinelist)
 					{
 						logInOutputWindow("Pipelines reflection..." + pipelineitem.itemTypeName);
-						MetricsAndReportsArtifacts mandrpip = new MetricsAndReportsArtifacts(pipelineitem.projectItem.FileNames[0], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);  
-						htmlcontent = mandrpip.loadArtifactMetrics(pipelineitem.itemTypeName, Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Pipeline, "Pipeline ", pipelineitem.projectItem.FileNames[0],ref complexity);
+						MetricsAndReportsArtifacts mandrpip = new MetricsAndReportsArtifacts(pipelineitem.projectItem.FileNames[1], solutionHelper, SqlConnectionObject1, SqlConnectionObject2);  
+						htmlcontent = mandrpip.loadArtifactMetrics(pipelineitem.itemTypeName, Zalvofen.BizTalkNoS.EntityObjects.ArtifactType.Pipeline, "Pipeline ", pipelineitem.projectItem.FileNames[1],ref complexity);
 						sbuilderreflection.AppendLine(htmlcontent + "<br/>");
 						SolutionMetric.GBTotalPipelines += 1;
 						SolutionMetric.GBTotalArtifatcs += 1;
@@ -368,7 +368,7 @@ namespace Zalvofen.BizTalkNoS.Addin
 				string executionpath = "";
 				string assembly_db_name = "";
 				// Fills executionpath and assembly_db_name by reference; executionpath must point
-				// to a loadable assembly, or LoadFrom below throws and the whole report is
+				// to an assembly, or reading its name below throws and the whole report is
 				// abandoned through the catch.
 				pkg.GetAssemblyofAcriveProject(ref executionpath, ref assembly_db_name);
 				EnvDTE.Project selProject = (item.Object as EnvDTE.Project);
@@ -387,9 +387,9 @@ namespace Zalvofen.BizTalkNoS.Addin
 				string sqlsp = Zalvofen.BizTalkNoS.Addin.Properties.Resources.CriticalDEPSendPorts;
 
 				string application_db_name = "SAMPLE_DEMO_APPLICATION";
-				// LoadFrom loads the built project assembly into the Visual Studio process, and it
-				// stays loaded for the life of the process.
-				System.Reflection.Assembly SelectedAssembly = System.Reflection.Assembly.LoadFrom(executionpath);
+				// Only the assembly name of the built project is read; the assembly itself is not
+				// loaded into the Visual Studio process.
+				System.Reflection.AssemblyName SelectedAssembly = System.Reflection.AssemblyName.GetAssemblyName(executionpath);
 				string selectedAssemblyName = SelectedAssembly.FullName.Substring(0, (SelectedAssembly.FullName.IndexOf(",")));
 				bool critical_dependenccies_exists = false;
 
