@@ -60,11 +60,11 @@ namespace Zalvofen.BizTalkNoS.Addin
                 // alone records whether they apply.
                 GlobalHelper.gatewayProxy.useDefaultCredential  = chAuthentication.Checked ? false : true;
                
-                // A blank port keeps the stored port. Only digits can be typed, but a ten-digit
-                // value above 2147483647 makes Convert.ToInt32 throw.
-                if (txtPort.Text.Trim() != string.Empty)
+                // A blank port, or one that is not a number from 0 to 65535, keeps the stored port.
+                int port;
+                if (int.TryParse(txtPort.Text.Trim(), out port) && port >= 0 && port <= 65535)
                 {
-                    GlobalHelper.gatewayProxy.port              = Convert.ToInt32(txtPort.Text);
+                    GlobalHelper.gatewayProxy.port              = port;
                 }
                 GlobalHelper.gatewayProxy.pacURI                =  txtPACURI.Text;
                 
@@ -185,6 +185,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                     
                     if (!GlobalHelper.gatewayProxy.useDefaultCredential)
                     {
+                        chAuthentication.Checked = true;
                         if (GlobalHelper.gatewayProxy.domain != null)
                         {
                             txtDomain.Text = GlobalHelper.gatewayProxy.domain;
