@@ -85,7 +85,7 @@ namespace Zalvofen.BizTalkNoS.Addin
         /// </summary>
         public static EnvDTE.Project GetSelectedProject()
         {
-            IntPtr pHierarchy, pSelectionContainer;
+            IntPtr pHierarchy = IntPtr.Zero, pSelectionContainer = IntPtr.Zero;
             object selectedObject = null;
             EnvDTE.Project selectedProject = null;
             try
@@ -115,6 +115,13 @@ namespace Zalvofen.BizTalkNoS.Addin
             catch (Exception ex1)
             {
                 LoggerHelper.Fatal(LoggingArea.General, string.Format("SelectionEventsHandler.GetSelectedProject() Error : \n {0} at \n {1}", ex1.Message, ex1.StackTrace));
+            }
+            finally
+            {
+                if (pHierarchy != IntPtr.Zero)
+                    Marshal.Release(pHierarchy);
+                if (pSelectionContainer != IntPtr.Zero)
+                    Marshal.Release(pSelectionContainer);
             }
             return selectedProject;
         }
