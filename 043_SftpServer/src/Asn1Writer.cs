@@ -292,6 +292,7 @@ internal sealed class Asn1Writer {
       }
     }
     else {
+      indefinite = false;
       length = first;
     }
   }
@@ -389,7 +390,7 @@ internal sealed class Asn1Writer {
     WriteEmpty(5);
   }
   internal void WriteOid(string oid, int type) {
-    WriteOid(ParseOid(oid), 6);
+    WriteOid(ParseOid(oid), type);
   }
   internal void WriteOid(string oid) {
     WriteOid(ParseOid(oid), 6);
