@@ -1123,10 +1123,12 @@ namespace SftpServer
 					{
 						// User certificate store
 						case 0:
+							this.UserStoreCombo.SelectedItem = BufferHelper.BytesToString(certificate.GetStore());
 							this.SelectCertificate(this.UserCertList, certificate);
 							break;
 						// System certificate store
 						case 1:
+							this.SystemStoreCombo.SelectedItem = BufferHelper.BytesToString(certificate.GetStore());
 							this.SelectCertificate(this.SystemCertList, certificate);
 							break;
 						// PFX File
