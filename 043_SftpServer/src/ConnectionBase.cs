@@ -524,8 +524,14 @@ internal abstract class ConnectionBase : BindPolicy, IConnection {
       }
       ProcessReceive();
     }
-    catch {
+    catch (ConnectionException ex) {
+      OnFault(ex);
+    }
+    catch (System.ObjectDisposedException) {
     } // stream can be closed already
+    catch (System.Exception ex) {
+      OnFault(new ConnectionException(ex));
+    }
   }
 
   private void DrainBuffer(bool checkState) {
