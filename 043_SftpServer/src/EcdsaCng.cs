@@ -178,6 +178,8 @@ internal sealed class EcdsaCng : EcdsaBase {
     if (p.S != null) {
       privateKey = new byte[p.S.Length];
       Array.Copy(p.S, 0, privateKey, 0, privateKey.Length);
+    } else {
+      privateKey = null;
     }
     curveIndex = p.u;
   }
@@ -280,6 +282,8 @@ internal sealed class EcdsaCng : EcdsaBase {
       privateKey = new byte[p];
       aa += p;
       Array.Copy(a, aa, privateKey, 0, privateKey.Length);
+    } else {
+      privateKey = null;
     }
   }
 
