@@ -110,7 +110,7 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         result = CryptoHelper.L(input.D(publicExponent, modulus));
         if (result.Length < KeySizeValue / 8) {
             padded = new byte[KeySizeValue / 8];
-            HashtableHelper.x(result, 0, padded, 1, result.Length);
+            HashtableHelper.x(result, 0, padded, padded.Length - result.Length, result.Length);
             result = padded;
         }
         return result;
@@ -219,7 +219,7 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         } else         if (hash != null) {
             labelHash = hash.ComputeHash(label);
         } else {
-            labelHash = emptySha1Hash;
+            labelHash = SHA1.Create().ComputeHash(label);
         }
         for (index = 0; ((index < hashLength)); index++) {
             check |= (db[index] ^ labelHash[index]);
@@ -340,7 +340,7 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         } else         if (hash != null) {
             labelHash = hash.ComputeHash(label);
         } else {
-            labelHash = emptySha1Hash;
+            labelHash = SHA1.Create().ComputeHash(label);
         }
         offset = 0;
         Array.Copy((Array)labelHash, 0, (Array)db, offset, labelHash.Length);
@@ -433,12 +433,12 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         parameters = new RSAParameters();
         parameters.Modulus = modulus.D();
         parameters.Exponent = CryptoHelper.L(publicExponent);
-        parameters.P = CryptoHelper.L(primeP);
-        parameters.Q = CryptoHelper.L(primeQ);
-        parameters.DP = CryptoHelper.L(exponentP);
-        parameters.DQ = CryptoHelper.L(exponentQ);
-        parameters.InverseQ = CryptoHelper.L(inverseQ);
         if (includePrivateParameters) {
+            parameters.P = CryptoHelper.L(primeP);
+            parameters.Q = CryptoHelper.L(primeQ);
+            parameters.DP = CryptoHelper.L(exponentP);
+            parameters.DQ = CryptoHelper.L(exponentQ);
+            parameters.InverseQ = CryptoHelper.L(inverseQ);
             parameters.D = CryptoHelper.L(privateExponent);
         }        return parameters;
     }
@@ -467,6 +467,7 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         modulus = newModulus;
         publicExponent = newExponent;
         privateExponent = newPrivateExponent;
+        primeP = primeQ = exponentP = exponentQ = inverseQ = null;
         if (parameters.P != null && ((parameters.P.Length > 0))) {
             primeP = new BigNumber(1, parameters.P);
         }        if (parameters.Q != null && ((parameters.Q.Length > 0))) {
@@ -650,6 +651,11 @@ internal sealed class PaddedRsaAlgorithm : RSA {
             }        }        if (prefix != md5Sha1Prefix) {
             if (((decoded[position++] != 0))) {
                 return false;
+            }
+            for (index = 0; ((index < prefix.Length)); index++) {
+                if (((decoded[position + index] != prefix[index]))) {
+                    return false;
+                }
             }        } else {
             position++;
         }        position += prefix.Length;
