@@ -133,7 +133,10 @@ namespace SftpServer {
 					found = entry;
 				}
 			}
-			// Throws a NullReferenceException when nothing matches, because found stays null.
+			// Returns null when nothing matches.
+			if (found == null) {
+				return null;
+			}
 			return FileStore.e(found.Certificate);
 		}
 
