@@ -1757,12 +1757,12 @@ internal class ProxyTcpClient : ConnectionContext, IProxyClientEvents, IProxyEve
       if(lineComplete && (data.Length==0 || data[0]==13)) {
         try {
           // Index 9 is the first digit of the status code in "HTTP/1.x 200 ...". 50 is '2', which
-          // means success, and 52 is '4', which means failure. A status line too short to index is
+          // means success, and any other digit means failure. A status line too short to index is
           // caught and reported as the same firewall error.
           if(statusLine[9]==50) {
             OnTunnelEstablished();
           }else {
-            if(statusLine[9]==52) {
+            if(statusLine[9]!=50) {
               throw new ConnectionException(118, "Firewall error. " + BufferHelper.g(statusLine, this.errorEncoding) + ".");
             }
           }
@@ -1884,6 +1884,9 @@ internal class ProxyTcpClient : ConnectionContext, IProxyClientEvents, IProxyEve
           this.proxyState = 3;
           connection.SetSuspended(false);
           connection.SetDelimiter(BindPolicy.hc);
+          if(this.contentLength==0) {
+            goto case 4;
+          }
         }
         string name = HeaderParser.Ry(line);
         string value = HeaderParser.Rv(line);
