@@ -251,6 +251,10 @@ namespace SftpServer {
         sshClient.I(channel, forwardHost, forwardPort, connection.GetRemoteHost(), connection.GetRemotePort());
       } catch (Exception ex) {
         OnNotice(1201, "Error forwarding connection: " + ConnectionException.Y(ex));
+        if (connectionChannels.ContainsKey(connectionId)) {
+          channelConnections.Remove(connectionChannels[connectionId]);
+          connectionChannels.Remove(connectionId);
+        }
         connection.ConnectCore(false, false);
       }
     }
