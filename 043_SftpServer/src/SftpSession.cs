@@ -513,7 +513,7 @@ internal sealed class SftpSession : SshServerConnection {
       ReopenFile(path, virtpaths, arrAttr[i], errcode);
       longnames[i] = virtpaths[0];
       asPath[i] = currentLongName;
-      if(errcode[0] == 1) {
+      if(errcode[0] == 1 || errcode[0] == 9) {
         filecount=i;
         break;
       }
@@ -1135,6 +1135,8 @@ internal sealed class SftpSession : SshServerConnection {
         catch (System.IO.IOException e) {
           m = "Can't read from file \"" + hand.I() + "\": " + ConnectionException.Y(e);
           OnNotice(305, m);
+          errCode[0] = 4;  // failure
+          SetUserName(m);
         }
       }
       this.NotifyRead(GetConnectionId(), DisconnectAll(), handle, offset, length, errCode);
