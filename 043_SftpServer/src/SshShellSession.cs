@@ -244,6 +244,7 @@ internal sealed class SshShellSession : SecureShellClient, ISshEventSink {
 		try
 		{
 			SetStreamMode(ModeIdle);
+			hj = null;
 			SendCommand(command);
 		} 
 		finally
