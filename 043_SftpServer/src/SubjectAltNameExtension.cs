@@ -75,7 +75,9 @@ namespace SftpServer {
             }
             // The decoded tag is stored with bit 0x80 set, so a tag of 7 becomes 0x87.
             K = tag | 0x80;
-            // Tags 3, 4, 5 and 8 and above leave element null, so this line throws for them.
+            // Tags 3, 4, 5 and 8 and above leave element null; they are not decoded here.
+            if (element == null)
+                return start;
             element.F(Y(data, offset));
             offset = element.Decode(data, offset);
             ok = element.O;
