@@ -108,10 +108,9 @@ namespace SftpServer {
 				try {
 					RuntimeContext.r();
 					ThreadPool.QueueUserWorkItem(resolveRemoteCallback, remoteResolveToken);
-					// This wait ends only when an address arrives. A failed lookup sets
-					// RuntimeContext.hj and leaves remoteAddress null. The local wait checks hj as
-					// well; this loop does not.
-					while (remoteAddress == null)
+					// This wait ends when an address arrives or a failed lookup sets
+					// RuntimeContext.hj and leaves remoteAddress null, as in the local wait.
+					while (remoteAddress == null && RuntimeContext.hj == null)
 					{
 						RuntimeContext.ML();
 					}
