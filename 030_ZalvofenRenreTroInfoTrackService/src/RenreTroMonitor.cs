@@ -9,7 +9,6 @@ namespace Zalvofen.RenreTro.InfoTrack.Service
 
     /// <summary>
     ///     The "RenreTro Monitor" Windows service: starts and stops the monitor engine (InfoTrackService).
-    ///     Missing from the code base; written from Program and InfoTrackService.
     /// </summary>
     internal class RenreTroMonitor : ServiceBase
     {

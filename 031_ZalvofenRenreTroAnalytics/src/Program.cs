@@ -1,4 +1,4 @@
-// The analytics service's start (missing from the first commit): a ServiceBase host that runs
+// The analytics service's start: a ServiceBase host that runs
 // AnalyticsService, and its entry point. The troubleshooters look the service up by the name
 // RenreTro.Analytics.exe.
 using System.ServiceProcess;

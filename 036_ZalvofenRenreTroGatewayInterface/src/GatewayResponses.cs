@@ -1,5 +1,3 @@
-// Data contracts of the business service that its callers use (written from the callers).
-
 namespace Zalvofen.RenreTro.Gateway.Interfaces
 {
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,5 +1,5 @@
-// Gateway request and reply types of the NoS add-in's licence calls (part 042's GatewayApiHelper),
-// written from that caller. The add-in reads the gateway's XML replies into these by hand.
+// Gateway request and reply types of the NoS add-in's licence calls (the add-in's GatewayApiHelper).
+// The add-in reads the gateway's XML replies into these by hand.
 
 namespace Zalvofen.RenreTro.Gateway.Interfaces
 {

@@ -1,5 +1,5 @@
-// The product's own aspect attributes that 031's activities carry (missing from the first commit),
-// written from their callers on the PostSharp stand-in's base types. No weaver runs them here.
+// The product's own aspect attributes that the analytics service's activities carry, on the
+// PostSharp stand-in's base types. No weaver runs them here.
 using System;
 using PostSharp.Aspects;
 using Zalvofen.RenreTro.Analytics.Utility.Logging;

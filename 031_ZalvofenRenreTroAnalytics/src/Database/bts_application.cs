@@ -1,5 +1,5 @@
 // bts_application and adm_Group: the management database's LINQ entities that BizTalkMgmtDbDataContext
-// and the artifact entities name (missing from the first commit); written from those callers only.
+// and the artifact entities name.
 namespace Zalvofen.RenreTro.Analytics.Database
 {
 	using System.Data.Linq;

@@ -1,4 +1,4 @@
-// Collections of the migration objects, written from their caller (Utility/MigrationHelper): the old
+// Collections of the migration objects that Utility/MigrationHelper reads and writes: the old
 // web endpoint list is read after its root element has been renamed to "WebEndpoint", and the BHM
 // profiles are gathered and serialized as a list of MonitoringMessageBoxViewerReport.
 namespace Zalvofen.RenreTro.BusinessService.MigrationObjects

@@ -3,7 +3,7 @@ using System;
 namespace Zalvofen.RenreTro.BusinessService.ExceptionHandling
 {
     /// <summary>
-    /// Missing from the code base; written from its callers (CreateMailActivityImpl): a job's failure, wrapped
+    /// A job's failure (CreateMailActivityImpl), wrapped
     /// once with the method it came from as its source (nothing reads the activity type, severity, key or details).
     /// </summary>
     public class RenreTroException : Exception

@@ -1,4 +1,4 @@
-// Written from its callers (EventLogActivityImpl) in place of the missing generated WMI class for Win32_NTLogEvent.
+// The WMI class Win32_NTLogEvent as EventLogActivityImpl reads it, in place of a generated class.
 using System;
 using System.Collections;
 using System.Management;

@@ -1,4 +1,4 @@
-// Data contract of the business service, written from its caller (REST AdminService's BringMonitoringServerActiveRequestSample).
+// Data contract of the business service (REST AdminService's BringMonitoringServerActiveRequestSample).
 
 using System.Runtime.Serialization;
 

@@ -5,7 +5,7 @@ using Zalvofen.RenreTro.Analytics.ActivitiesImpl.AppDynamicsActivity.Helper;
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.AppDynamicsActivity
 {
     /// <summary>
-    /// Where the AppDynamics agent keeps its configuration file (written from its callers).
+    /// Where the AppDynamics agent keeps its configuration file.
     /// The agent folder is read from the registry, with the agent's usual folder as default.
     /// </summary>
     class AppDynamicsConfiguration

@@ -14,7 +14,7 @@ using B360Database = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Dat
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.MappingActivity
 {
     /// <summary>
-    /// The message pattern job that MappingActivity runs (missing from the first commit). For each configured environment
+    /// The message pattern job that MappingActivity runs. For each configured environment
     /// whose licence allows message flow, it reads the links between receive ports, orchestrations and send ports from
     /// the management database (BizTalkMgmtDB.GetPublishSubscribeMessageFlow and GetOrchestrationFlows) and adds the
     /// links not stored yet to selvetro_analytics_flows. Links that share a port or an orchestration are one flow and

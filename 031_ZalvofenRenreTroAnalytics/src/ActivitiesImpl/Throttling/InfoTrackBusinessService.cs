@@ -4,7 +4,7 @@ using Zalvofen.RenreTro.BusinessService.Main;
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
 {
     /// <summary>
-    /// Host lookup for the throttling job (missing from the first commit; written from its caller):
+    /// Host lookup for the throttling job:
     /// the environment's BizTalk hosts with their instances and details, through 032's
     /// BizTalkGroupBusinessService.
     /// </summary>

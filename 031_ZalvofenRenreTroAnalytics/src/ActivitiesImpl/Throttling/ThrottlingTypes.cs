@@ -1,8 +1,7 @@
 namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
 {
     /// <summary>
-    /// The stage a throttling row belongs to (missing from the first commit; written from
-    /// ThrottlingActivityImpl, which stores the name).
+    /// The stage a throttling row belongs to (ThrottlingActivityImpl stores the name).
     /// </summary>
     internal enum ThrottlingType
     {
@@ -11,8 +10,7 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.Throttling
     }
 
     /// <summary>
-    /// Values of the "Message publishing/delivery throttling state" counters (missing from the first
-    /// commit; written from ThrottlingActivityImpl, with the numbers the host-throttling plug-in's
+    /// Values of the "Message publishing/delivery throttling state" counters, with the numbers the host-throttling plug-in's
     /// Publish/DeliveryThrottlingMonitorThresholdMetric enums give them).
     /// </summary>
     internal enum ThrottlingState

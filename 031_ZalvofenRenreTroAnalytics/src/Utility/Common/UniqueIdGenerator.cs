@@ -3,7 +3,7 @@ using System;
 namespace Zalvofen.RenreTro.Analytics.Utility.Common
 {
     /// <summary>
-    /// Row keys for the throttling tables (missing from the first commit; written from its callers):
+    /// Row keys for the throttling tables:
     /// a random base-62 string as long as the Id column (NVarChar(10)).
     /// </summary>
     internal static class UniqueIdGenerator

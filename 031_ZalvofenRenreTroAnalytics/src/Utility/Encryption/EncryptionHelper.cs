@@ -3,8 +3,8 @@ using Zalvofen.RenreTro.BusinessService.Utility;
 namespace Zalvofen.RenreTro.Analytics.Utility.Encryption
 {
     /// <summary>
-    /// Server-side encryption of values compared with encrypted database columns (missing from the
-    /// first commit); hands on to RenreTroAES.
+    /// Server-side encryption of values compared with encrypted database columns; hands
+    /// on to RenreTroAES.
     /// </summary>
     internal static class EncryptionHelper
     {

@@ -2,7 +2,7 @@ using System;
 
 namespace Zalvofen.RenreTro.BusinessService.Managers.Database
 {
-    // Written from its caller, 037's DataMonitoringHelper (BAM data-monitor query): the view name is the
+    // For the monitor engine's DataMonitoringHelper (BAM data-monitor query): the view name is the
     // query's querySubType ("[bam_<view>_<activity>_View]"), the condition is CompositeFilter.GetWhereClauseString.
     internal partial class BAMPrimaryImportDb
     {

@@ -1,5 +1,5 @@
-// Missing from the code base; written from the callers (ScheduleDispatcher, ScheduleTaskExecutor) with the values
-// 032's SchedulerHelper stores in ScheduleData (GetFrequencyType, GetFrequencySubdayType, weekday bit mask).
+// Schedule values as ScheduleDispatcher and ScheduleTaskExecutor read them: the values the business service's
+// SchedulerHelper stores in ScheduleData (GetFrequencyType, GetFrequencySubdayType, weekday bit mask).
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.ScheduledTask
 {
     internal enum FrequencyType

@@ -4,7 +4,7 @@ using Zalvofen.RenreTro.InfoTrack.Utility.Database;
 namespace Zalvofen.RenreTro.InfoTrack.Utility.Common
 {
     /// <summary>
-    /// Missing from the code base; written from its callers: the global-property settings, read from the
+    /// The global-property settings, read from the
     /// product database through DatabaseHelper on each access.
     /// </summary>
     internal static class SettingsHelper

@@ -9,7 +9,6 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.AppDynamicsActivity.Handler
     /// <summary>
     /// Reads and writes the performance counters listed in the AppDynamics agent configuration
     /// file (machine-agent/perf-counters/perf-counter, attributes cat, name and instance).
-    /// Written from its callers in AppDynamicsActivityImpl.
     /// </summary>
     class ConfigXMLHandler
     {

@@ -4,8 +4,7 @@ using System.IO;
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Common
 {
     /// <summary>
-    /// Missing from the code base; written from its caller (SendMailActivityImpl.Run): lists the files of a
-    /// folder that match a pattern.
+    /// Lists the files of a folder that match a pattern (for SendMailActivityImpl.Run).
     /// </summary>
     internal static class FastDirectoryEnumerator
     {

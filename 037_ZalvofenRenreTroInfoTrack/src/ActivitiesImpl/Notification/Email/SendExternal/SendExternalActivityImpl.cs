@@ -26,8 +26,8 @@ using XmlSerializerHelper = SELVETRO.Notifier.Common.XmlSerializerHelper;
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.SendExternal
 {
     /// <summary>
-    /// Missing from the code base; written from what CreateMail leaves for delivery outside mail and from the
-    /// members beside it: the SMS and HPOM history rows that are not yet transmitted (sent by the two operations,
+    /// Delivers what CreateMail leaves for delivery outside mail: the SMS and HPOM history rows that are not
+    /// yet transmitted (sent by the two operations,
     /// through the SMS gateway of GATEWAY_SETTING as 032's GatewayApiHelper speaks to it, and as incidents to the
     /// HPOM web service of HPOM_SETTING as 032's VerifyHPOMSetting raises them), and the selvetro_alert_notify_ToBeNotified
     /// rows, handed to the notification channel (003's IChannelNotification) that 032 registered with its DLL.

@@ -16,7 +16,7 @@ using FolderStructure = Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.
 namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.SystemAlert
 {
     /// <summary>
-    /// Missing from the code base; written from its settings and table: on the SYSTEM_ALERT_SCHEDULE (daily, weekly
+    /// On the SYSTEM_ALERT_SCHEDULE (daily, weekly
     /// or monthly at scheduleTime; nextRunTime kept in the setting as 031's reporting job keeps its schedules), the
     /// triggers of SYSTEM_ALERT_TRIGGER are evaluated. For LicenseExpirationTrigger, each environment licence that
     /// has expired or expires before the next run is mailed to the admin users (ADMIN_USERS_EMAIL, through the
