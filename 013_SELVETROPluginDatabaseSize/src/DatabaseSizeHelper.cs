@@ -74,8 +74,8 @@ namespace SELVETRO.Plugin.DatabaseSize
                 // above.
                 foreach (var threshold in monitoringDatabase.thresholdConditions)
                 {
-                    ((Issue)threshold).IssueType = IssueType.Error;
-                    ((Issue)threshold).IssueDescription = $"The database {monitoringDatabase.databaseName} is not reachable.";
+                    threshold.IssueType = IssueType.Error;
+                    threshold.IssueDescription = $"The database {monitoringDatabase.databaseName} is not reachable.";
                 }
             }
         }
@@ -184,17 +184,17 @@ namespace SELVETRO.Plugin.DatabaseSize
         {
             if (ConditionCheck(threshold))
             {
-                threshold.monitorStatus = GetMonitorStatus(((Issue)threshold).IssueType);
-                ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = GetThresholdDesc(threshold);
-                ((Issue)threshold).OptionalDetails = GetOptionalDetails();
+                threshold.monitorStatus = GetMonitorStatus(threshold.IssueType);
+                threshold.ArtifactName = databaseSize.databaseName;
+                threshold.IssueDescription = GetThresholdDesc(threshold);
+                threshold.OptionalDetails = GetOptionalDetails();
             }
             else
             {
                 threshold.monitorStatus = MonitorStatus.Healthy;
-                ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = MonitorStatus.Healthy.ToString();
-                ((Issue)threshold).OptionalDetails = GetOptionalDetails();
+                threshold.ArtifactName = databaseSize.databaseName;
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
+                threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
         }
@@ -225,17 +225,17 @@ namespace SELVETRO.Plugin.DatabaseSize
                 // descriptions feed into the combined issue text in FillIssues.
                 if (status)
                 {
-                    ((Issue)threshold.additionalCondition[i]).IssueType = ((Issue)threshold).IssueType;
-                    ((Issue)threshold.additionalCondition[i]).ArtifactName = databaseSize.databaseName;
-                    ((Issue)threshold.additionalCondition[i]).IssueDescription = GetThresholdDesc(threshold.additionalCondition[i]);
-                    ((Issue)threshold.additionalCondition[i]).OptionalDetails = GetOptionalDetails();
+                    threshold.additionalCondition[i].IssueType = threshold.IssueType;
+                    threshold.additionalCondition[i].ArtifactName = databaseSize.databaseName;
+                    threshold.additionalCondition[i].IssueDescription = GetThresholdDesc(threshold.additionalCondition[i]);
+                    threshold.additionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
                 else
                 {
-                    ((Issue)threshold.additionalCondition[i]).IssueType = ((Issue)threshold).IssueType;
-                    ((Issue)threshold.additionalCondition[i]).ArtifactName = databaseSize.databaseName;
-                    ((Issue)threshold.additionalCondition[i]).IssueDescription = MonitorStatus.Healthy.ToString();
-                    ((Issue)threshold.additionalCondition[i]).OptionalDetails = GetOptionalDetails();
+                    threshold.additionalCondition[i].IssueType = threshold.IssueType;
+                    threshold.additionalCondition[i].ArtifactName = databaseSize.databaseName;
+                    threshold.additionalCondition[i].IssueDescription = MonitorStatus.Healthy.ToString();
+                    threshold.additionalCondition[i].OptionalDetails = GetOptionalDetails();
                 }
             }
 
@@ -248,17 +248,17 @@ namespace SELVETRO.Plugin.DatabaseSize
             dt.Rows.Add(dr);
             if ((bool)dr[0])
             {
-                threshold.monitorStatus = GetMonitorStatus(((Issue)threshold).IssueType);
-                ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = GetThresholdDesc(threshold);
-                ((Issue)threshold).OptionalDetails = GetOptionalDetails();
+                threshold.monitorStatus = GetMonitorStatus(threshold.IssueType);
+                threshold.ArtifactName = databaseSize.databaseName;
+                threshold.IssueDescription = GetThresholdDesc(threshold);
+                threshold.OptionalDetails = GetOptionalDetails();
             }
             else
             {
                 threshold.monitorStatus = MonitorStatus.Healthy;
-                ((Issue)threshold).ArtifactName = databaseSize.databaseName;
-                ((Issue)threshold).IssueDescription = MonitorStatus.Healthy.ToString();
-                ((Issue)threshold).OptionalDetails = GetOptionalDetails();
+                threshold.ArtifactName = databaseSize.databaseName;
+                threshold.IssueDescription = MonitorStatus.Healthy.ToString();
+                threshold.OptionalDetails = GetOptionalDetails();
             }
             FillIssues(threshold);
         }
@@ -373,7 +373,7 @@ namespace SELVETRO.Plugin.DatabaseSize
             // The unit label is appended only for the DataFileSize metric. The other metrics show
             // just the number.
             size = threshold.metric == DatabaseSizeThresholdMetric.DataFileSize ? threshold.sizeSuffix.Description() : string.Empty;
-            return string.Format($"{((Issue)threshold).ArtifactName} - {threshold.metric.Description()}({threshold.actualValue}) is {threshold.thresholdOperator.Description()} to expected value {threshold.expectedValue} {size}");
+            return string.Format($"{threshold.ArtifactName} - {threshold.metric.Description()}({threshold.actualValue}) is {threshold.thresholdOperator.Description()} to expected value {threshold.expectedValue} {size}");
         }
 
         private string GetThresholdDesc(DatabaseSizeAdditionalThresholdCondition threshold)
@@ -404,16 +404,16 @@ namespace SELVETRO.Plugin.DatabaseSize
             {
                 Issue issue = new Issue()
                 {
-                    ArtifactName = ((Issue)threshold).ArtifactName,
-                    OptionalDetails = ((Issue)threshold).OptionalDetails,
-                    IssueType = ((Issue)threshold).IssueType,
-                    IssueDescription = ((Issue)threshold).IssueDescription
+                    ArtifactName = threshold.ArtifactName,
+                    OptionalDetails = threshold.OptionalDetails,
+                    IssueType = threshold.IssueType,
+                    IssueDescription = threshold.IssueDescription
                 };
 
                 issue.IssueDescription = issue.IssueDescription + " " + threshold.operation.ToString();
                 for (int i = 0; i < threshold.additionalCondition.Count; i++)
                 {
-                    issue.IssueDescription = issue.IssueDescription + " " + ((Issue)threshold.additionalCondition[i]).IssueDescription.ToString();
+                    issue.IssueDescription = issue.IssueDescription + " " + threshold.additionalCondition[i].IssueDescription.ToString();
                     if (threshold.additionalCondition.Count != i + 1)
                     {
                         issue.IssueDescription = issue.IssueDescription + " " + threshold.additionalCondition[i].operation.ToString();
@@ -423,7 +423,7 @@ namespace SELVETRO.Plugin.DatabaseSize
             }
             else
             {
-                issues.Add((Issue)threshold);
+                issues.Add(threshold);
             }
         }
     }
