@@ -1171,7 +1171,7 @@ CREATE TABLE [dbo].[selvetro_kb_ThrottlingTags] (
 )
 GO
 
--- Scheduled tasks: 032 SchedulerDb.cs, MonitoringDb.3.cs; 037 DatabaseHelper.cs
+-- Scheduled tasks: 032 SchedulerDb.cs, MonitoringDb.UserAlarmChanges.cs; 037 DatabaseHelper.cs
 CREATE TABLE [dbo].[selvetro_st_Schedules] (
     [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [Name] nvarchar(256) NOT NULL,
@@ -1342,7 +1342,7 @@ BEGIN
 END
 GO
 
--- Reports: 032/033 ReportingDB.cs, MigrationHelper.6.cs, ImportExportManagement.7.cs; 031 ReportingActivityImpl.cs
+-- Reports: 032/033 ReportingDB.cs, MigrationHelper.Reports.cs, ImportExportManagement.ReportsAndDashboards.cs; 031 ReportingActivityImpl.cs
 CREATE TABLE [dbo].[selvetro_report_Schedules] (
     [Id] int IDENTITY(1,1) NOT NULL PRIMARY KEY,
     [EnvironmentId] uniqueidentifier NOT NULL,
@@ -1636,7 +1636,7 @@ CREATE TABLE [dbo].[selvetro_analytics_service] (
 )
 GO
 
--- 031 Database/selvetro_analytics_ha.cs, HeartBeatActivityImpl.cs, BaseActivity.cs; 032 EnvironmentDb.cs, AdminDb.7.cs
+-- 031 Database/selvetro_analytics_ha.cs, HeartBeatActivityImpl.cs, BaseActivity.cs; 032 EnvironmentDb.cs, AdminDb.AnalyticsDependencies.cs
 CREATE TABLE [dbo].[selvetro_analytics_ha] (
     [Id] uniqueidentifier NOT NULL DEFAULT NEWID() PRIMARY KEY,
     [RegisteredServer] nvarchar(150) NOT NULL,
@@ -2128,7 +2128,7 @@ END
 GO
 
 -- Purge (037 PurgeDataActivityImpl.cs, DatabaseHelper.cs PurgeData) calls a procedure per module; each runs this one with
--- the module's name. The policy of each module is the selvetro_admin_PurgePolicies row that 032 AdminDb.2.cs
+-- the module's name. The policy of each module is the selvetro_admin_PurgePolicies row that 032 AdminDb.GlobalSettingReads.cs
 -- SetPurgePolicy writes (MonitoringModule = enum name, TimeLength, TimeUnit = Day/Week/Month); without one nothing goes.
 CREATE PROCEDURE [dbo].[sp_selvetro_admin_PurgePolicies] @monitoringModule nvarchar(50)
 AS

@@ -8,7 +8,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main
 {
     /// <summary>
     /// The LicenseProvider attribute names the provider that license checks on this type go
-    /// through; its members are in GraphDataBusinessService.2.cs.
+    /// through; its members are in GraphDataBusinessService.ThrottlingAndPulseMonitoring.cs.
     /// </summary>
     [LicenseProvider(typeof(RenreTroLicenseProvider))]
     public partial class GraphDataBusinessService

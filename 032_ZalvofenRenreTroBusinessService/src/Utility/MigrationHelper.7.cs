@@ -1,6 +1,0 @@
-namespace Zalvofen.RenreTro.BusinessService.Utility
-{
-    public partial class MigrationHelper
-    {
-    }
-}
