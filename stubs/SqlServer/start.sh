@@ -78,7 +78,7 @@ load() {   # <Database> <script>
   echo "start.sh: creating $1 from $2"
   mono "$exe" --data "$data" --load "$1" "$2" || { echo "start.sh: $1 was not created" >&2; rm -f "$data/$1.db"; failed=1; }
 }
-load RenreTro "$root/034_ZalvofenRenreTroCommonDatabase/Schema/RenreTro.sql"
+load RenreTro "$root/Zalvofen.RenreTro.Common.Database/Schema/RenreTro.sql"
 for f in "$here"/databases/*.sql; do load "$(basename "$f" .sql)" "$f"; done
 
 # The listener.

@@ -25,7 +25,7 @@ namespace RenreTro.Tests
 
             public Host()
             {
-                string webApp = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb"));
+                string webApp = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../RenreTro.Web"));
                 process = Process.Start(new ProcessStartInfo("mono", "bin/RenreTro.Web.Host.exe 8391 " + webApp)
                 {
                     WorkingDirectory = webApp, UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true,
@@ -217,7 +217,7 @@ namespace RenreTro.Tests
         public void NotificationChannelsPassOverALibraryInTheNotifierFolderThatIsNoChannel()
         {
             string user = SignInAsSuperUser();
-            string library = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb/Notifier/Newtonsoft.Json.dll");
+            string library = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../RenreTro.Web/Notifier/Newtonsoft.Json.dll");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Newtonsoft.Json.dll"), library, true);
             try
             {
@@ -240,7 +240,7 @@ namespace RenreTro.Tests
         public void UploadedWidgetIsStoredInTheImagesFolderAndServedFromIt()
         {
             string name = "widget-" + Guid.NewGuid().ToString("N") + ".svg";
-            string stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../041_RenreTroWeb/images/custom-widgets", name);
+            string stored = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../RenreTro.Web/images/custom-widgets", name);
             try
             {
                 var upload = Request("/Services.REST/AnalyticsDataService.svc/UploadFile?fileName=" + name + "&filePath=CustomWidgets", Account, "<svg/>", contentType: "application/octet-stream");
