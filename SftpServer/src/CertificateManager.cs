@@ -851,10 +851,10 @@ namespace SftpServer
                 }
 
                 // Now we're ready to sign the request
-                request.Signature.P.K = "1.2.840.113549.1.1.5"; // SHA1WithRSA
+                request.Signature.P.K = CertHelper.Hr(GetSignatureAlgorithm());
 
                 // Sign it up
-                byte[] sig = RSAProvider.SignData(request.Body.F(), new System.Security.Cryptography.SHA1CryptoServiceProvider());
+                byte[] sig = RSAProvider.SignData(request.Body.F(), GetSignatureAlgorithm());
                 byte[] sigBytes = new byte[sig.Length + 1];
                 System.Array.Copy(sig, 0, sigBytes, 1, sig.Length);
                 request.SignatureValue.L = sigBytes;

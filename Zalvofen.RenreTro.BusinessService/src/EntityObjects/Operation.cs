@@ -9,7 +9,7 @@ namespace Zalvofen.RenreTro.BusinessService.EntityObjects
     [DataContract(Namespace = "http://www.vendor.example/renretro/schemas/entity/query/1.0")]
     public enum Operation
     {
-        [EnumMember(Value = "Enumerate ")]
+        [EnumMember(Value = "Enumerate")]
         Enumerate,
 
         [EnumMember]
