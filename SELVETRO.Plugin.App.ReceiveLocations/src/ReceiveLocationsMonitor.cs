@@ -220,9 +220,9 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
                 return MonitorStatus.NotConfigured;
             }
 
-            // Where every entry is Ignore, there is nothing to check, and NotConfigured is returned rather
-            // than Healthy.
-            if (monitorededReceiveLocations.All(x => x.expectedState == ExpectedMonitoringState.Ignore))
+            // Where every entry is Ignore with no process monitoring, there is nothing to check, and
+            // NotConfigured is returned rather than Healthy.
+            if (monitorededReceiveLocations.All(x => x.expectedState == ExpectedMonitoringState.Ignore && x.processMonitorConfigCollection == null))
             {
                 return MonitorStatus.NotConfigured; // No monitoring is enabled
             }

@@ -196,9 +196,8 @@ namespace SELVETRO.Plugin.App.SendPorts
                 return MonitorStatus.NotConfigured;
             }
 
-            // When every port is Ignore, the monitor is not in use, even if process monitoring is
-            // configured on some ports.
-            if (configuredSendPorts.All(x => x.expectedState == ExpectedMonitoringState.Ignore))
+            // When every port is Ignore with no process monitoring, the monitor is not in use.
+            if (configuredSendPorts.All(x => x.expectedState == ExpectedMonitoringState.Ignore && x.processMonitorConfigCollection == null))
             {
                 return MonitorStatus.NotConfigured;
             }

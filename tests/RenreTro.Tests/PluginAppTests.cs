@@ -41,6 +41,19 @@ namespace RenreTro.Tests
             Assert.Equal(expectedCurrentState, currentState());
         }
 
+        // Runs the check of an application whose artifacts are all left to Ignore but have process monitoring set: global
+        // tracking is off in the management database, so the process monitoring check reports that it cannot count.
+        private static void AssertProcessMonitoringChecked<T>(IB360MonitorPlugin plugin, string application, string monitorName, T config)
+        {
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = plugin.GetMonitorStatus(Guid.NewGuid(), Environment, MonitorGroupType.Application, application, monitorName,
+                MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+            Assert.StartsWith("Global Tracking is disabled", Assert.Single(issues).IssueDescription);
+        }
+
         [Fact]
         public void ReceiveLocationNotInExpectedStateIsReported()
         {
@@ -81,6 +94,27 @@ namespace RenreTro.Tests
                         expectedState = Sp.ExpectedMonitoringState.Started, setToExpectedState = autoCorrect, maxAutoCorrectRetry = 5 }
                 },
                 () => Catalog().SendPorts[application + "Out"].Status.ToString(), "Bound");
+        }
+
+        [Fact]
+        public void ProcessMonitoringOfIgnoredReceiveLocationsAndSendPortsIsChecked()
+        {
+            string application = DeployApplication();
+
+            AssertProcessMonitoringChecked(new SELVETRO.Plugin.App.ReceiveLocations.ReceiveLocationsMonitor(), application, "ReceiveLocations",
+                new Rl.MonitoringReceiveLocationCollection
+                {
+                    new Rl.MonitoringReceiveLocation { name = application + "In.File", receivePortName = application + "In", address = @"C:\in\*.xml", isPrimary = true,
+                        expectedState = Rl.ExpectedMonitoringState.Ignore,
+                        processMonitorConfigCollection = new Rl.ProcessMonitorConfigCollection { new Rl.ProcessMonitorConfig { name = "Orders", csvMonitoringDays = "MON" } } }
+                });
+            AssertProcessMonitoringChecked(new SELVETRO.Plugin.App.SendPorts.SendPortsMonitor(), application, "SendPorts",
+                new Sp.MonitoringSendPortCollection
+                {
+                    new Sp.MonitoringSendPort { name = application + "Out", applicationName = application, status = Sp.PortStatus.Bound,
+                        expectedState = Sp.ExpectedMonitoringState.Ignore,
+                        processMonitorConfigCollection = new Sp.ProcessMonitorConfigCollection { new Sp.ProcessMonitorConfig { name = "Orders", csvMonitoringDays = "MON" } } }
+                });
         }
     }
 }
