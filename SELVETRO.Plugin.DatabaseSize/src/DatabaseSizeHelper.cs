@@ -48,11 +48,10 @@ namespace SELVETRO.Plugin.DatabaseSize
                     foreach (var threshold in monitoringDatabase.thresholdConditions)
                     {
                         ThresholdCheck(threshold);
-                        // Once a Warning is recorded it stays, and a later Error cannot replace
-                        // it. Before that, any non-Healthy status overwrites the current state, so
-                        // the last such status wins.
+                        // Once a Critical is recorded it stays. Before that, any non-Healthy status
+                        // overwrites the current state, so the last such status wins.
                         if (threshold.monitorStatus != MonitorStatus.Healthy
-                            && state != MonitorStatus.Warning)
+                            && state != MonitorStatus.Critical)
                             state = threshold.monitorStatus;
                     }
                     monitoringDatabase.monitorStatus = state;

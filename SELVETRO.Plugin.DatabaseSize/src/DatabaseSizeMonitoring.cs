@@ -93,8 +93,8 @@ namespace SELVETRO.Plugin.DatabaseSize
 
         /// <summary>
         /// NotConfigured when there are no databases. Otherwise it uses the same fold as
-        /// ThresholdChecks: a Warning is kept once set, and any other non-Healthy status takes the
-        /// last one seen.
+        /// ThresholdChecks: a Critical is kept once set, and otherwise the last non-Healthy status
+        /// seen wins.
         /// </summary>
         public MonitorStatus GetOverAllMonitoringStatus(MonitoringDatabaseSizes databaseSizes)
         {
@@ -105,7 +105,7 @@ namespace SELVETRO.Plugin.DatabaseSize
                 for (int i = 0; i < databaseSizes.Count; i++)
                 {
                     if (databaseSizes[i].monitorStatus != MonitorStatus.Healthy
-                        && state != MonitorStatus.Warning)
+                        && state != MonitorStatus.Critical)
                         state = databaseSizes[i].monitorStatus;
                 }
             }

@@ -149,6 +149,37 @@ namespace RenreTro.Tests
             Assert.True(double.Parse(issue.IssueDescription.Split('(', ' ')[5]) > 0);
         }
 
+        // A breached Error threshold makes its database Critical after a breached Warning one, and a Critical database makes
+        // the monitor Critical after a Warning database.
+        [Fact]
+        public void DatabaseSizeBreachedErrorThresholdOutweighsAnEarlierWarning()
+        {
+            Func<IssueType, DatabaseSizeThresholdCondition> overZero = type => new DatabaseSizeThresholdCondition
+            {
+                id = Guid.NewGuid(), IssueType = type, metric = DatabaseSizeThresholdMetric.DataFileSize, thresholdOperator = DatabaseSizeThresholdOperator.IsGreaterThan,
+                expectedValue = "0", sizeSuffix = DatabaseSizeSuffix.KB, additionalCondition = new DatabaseSizeAdditionalThresholdConditions()
+            };
+            var config = new MonitoringDatabaseSizes
+            {
+                new MonitoringDatabaseSize
+                {
+                    id = Guid.NewGuid(), sqlInstanceName = "localhost", databaseName = "msdb", thresholdConditions = new DatabaseSizeThresholdConditions { overZero(IssueType.Warning) }
+                },
+                new MonitoringDatabaseSize
+                {
+                    id = Guid.NewGuid(), sqlInstanceName = "localhost", databaseName = "master",
+                    thresholdConditions = new DatabaseSizeThresholdConditions { overZero(IssueType.Warning), overZero(IssueType.Error) }
+                }
+            };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new DatabaseSizeMonitoring()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.SqlServerInstance, "localhost",
+                "Database Size", MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Critical, status);
+        }
+
         // A configured database on an instance that does not answer (a port on 127.0.0.1 the test opened and closed again)
         // is marked orphaned and raises an error issue.
         [Fact]
