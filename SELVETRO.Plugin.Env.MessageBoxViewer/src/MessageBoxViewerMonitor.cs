@@ -131,9 +131,8 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
             return GetOverAllMonitoringStatus(configuredMonitoringBHMProfiles);
         }
         /// <summary>
-        /// Once a profile is Critical the result stays Critical; otherwise the last profile's
-        /// status wins. For example, Warning (orphaned) then Healthy gives Healthy, but Critical then Healthy
-        /// gives Critical.
+        /// Once a profile is Critical the result stays Critical; otherwise the last non-Healthy
+        /// profile's status wins, so Warning (orphaned) then Healthy gives Warning.
         /// </summary>
         private static MonitorStatus GetOverAllMonitoringStatus(MonitoringBHMProfileCollection bhmProfiles)
         {
@@ -144,7 +143,7 @@ namespace SELVETRO.Plugin.Env.MessageBoxViewer
                 monitoringOverAllStatus = MonitorStatus.Healthy;
                 foreach (MonitoringMessageBoxViewerReport profileItem in bhmProfiles)
                 {
-                    if (monitoringOverAllStatus != MonitorStatus.Critical)
+                    if (profileItem.monitorStatus != MonitorStatus.Healthy && monitoringOverAllStatus != MonitorStatus.Critical)
                     {
                         monitoringOverAllStatus = profileItem.monitorStatus;
                     }

@@ -295,5 +295,34 @@ namespace RenreTro.Tests
             Assert.Equal(2, profile.maxCriticalErrors);
             Assert.Equal(5, profile.maxNonCriticalErrors);
         }
+
+        // A profile that is gone (orphaned, Warning) is still reported when a healthy profile, scheduled and never run, follows it.
+        [Fact]
+        public void BizTalkHealthMonitorOrphanedProfileIsNotHiddenByALaterHealthyOne()
+        {
+            SetGlobalProperty("BHM_TOOL_DIRECTORY", AppDomain.CurrentDomain.BaseDirectory);
+            Guid environment = AddEnvironment(), profile = Guid.NewGuid();
+            Sql("INSERT INTO selvetro_bhm_Profiles ([Id],[EnvironmentId],[ProfileFileName],[ProfileName],[ProfileConfig]) VALUES (@p0,@p1,'Daily.xml','Daily','<Profile/>')", profile, environment);
+            Sql("INSERT INTO selvetro_bhm_Schedule ([Id],[EnvironmentId],[SelectedProfiles],[DaysOfWeek],[TimesOfDay],[RunNow]) VALUES (@p0,@p1,@p2,'','',0)",
+                Guid.NewGuid(), environment, "[\"" + profile + "\"]");
+            var setting = new BizTalkEnvironmentSetting
+            {
+                Id = environment.ToString(), Name = (string)Sql("SELECT Name FROM selvetro_admin_BizTalkEnvironment WHERE EnvironmentId=@p0", environment),
+                MgmtDbName = "BizTalkMgmtDb", MgmtDbSqlInstanceName = "localhost"
+            };
+            var profiles = new MonitoringBHMProfileCollection
+            {
+                new MonitoringMessageBoxViewerReport { profileId = Guid.NewGuid().ToString(), profileName = "Weekly", maxCriticalErrors = 2, maxNonCriticalErrors = 5 },
+                new MonitoringMessageBoxViewerReport { profileId = profile.ToString(), profileName = "Daily", maxCriticalErrors = 2, maxNonCriticalErrors = 5 }
+            };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new MessageBoxViewerMonitor()).GetMonitorStatus(Guid.NewGuid(), setting, MonitorGroupType.BizTalkEnvironment, "Test", "BizTalkHealthMonitor",
+                MonitorConfigSerializer.Serialize(profiles, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Warning, status);
+            Assert.StartsWith("Weekly: The profile is not accessible.", Assert.Single(issues).IssueDescription);
+        }
     }
 }
