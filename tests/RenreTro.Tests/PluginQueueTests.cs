@@ -33,6 +33,26 @@ namespace RenreTro.Tests
             Assert.Equal("Error: MQRC_Q_MGR_NOT_AVAILABLE", queue.monitorErrorDetails);
         }
 
+        // Queues checked within the polling interval keep the status of their last run: a queue that warned is not hidden by
+        // a healthy queue after it.
+        [Fact]
+        public void IbmMqQueueWarningIsNotHiddenByALaterHealthyQueue()
+        {
+            Sql("INSERT INTO selvetro_admin_PollingInterval ([EnvironmentId],[MonitoringModule],[PollingInterval]) VALUES (@p0,'IBMQueue',60)", PluginEnvironment.Id.ToUpper());
+            Func<string, MonitorStatus, MonitoringIBMMQueue> lastRun = (name, status) => new MonitoringIBMMQueue
+            {
+                id = Guid.NewGuid(), queueName = name, queueManagerName = "QM1", canMonitor = true, monitorStatus = status, lastRunState = status, lastRunTime = DateTime.UtcNow, issue = new List<Issue>()
+            };
+            var config = MonitorConfigSerializer.Serialize(new MonitoringIBMMQueues { lastRun("ORDERS.IN", MonitorStatus.Warning), lastRun("ORDERS.OUT", MonitorStatus.Healthy) }, PluginDataFormat.Json);
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            var status = ((IB360MonitorPlugin)new IBMMQMonitor()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.Queues, "Queues", "IBMMQ", config,
+                out issues, out isAutoCorrected, null);
+
+            Assert.Equal(MonitorStatus.Warning, status);
+        }
+
         // The Service Bus queue config arrives with the connection string encrypted for the client and is saved for the
         // server; the engine's PluginHandler finds the plug-in by its name in the "plugins" folder. The namespace cannot
         // be reached (Azure is a host), so the queue is reported as orphaned, and again on the run from the stored config.

@@ -38,10 +38,9 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                     foreach(var threshold in monitoringQueue.thresholdConditions) {
                         ThresholdCheck(threshold);
 
-                        // Once any threshold yields Warning the overall status stays Warning,
-                        // even if a later one is Critical; otherwise the last non-normal status
-                        // checked wins, so order of thresholdConditions matters.
-                        if(threshold.monitorStatus != MonitorStatus.Healthy && overallStatus != MonitorStatus.Warning) {
+                        // Once any threshold yields Critical the overall status stays Critical;
+                        // otherwise the last non-normal status checked wins.
+                        if(threshold.monitorStatus != MonitorStatus.Healthy && overallStatus != MonitorStatus.Critical) {
                             overallStatus = threshold.monitorStatus;
                         }
                     }

@@ -165,7 +165,8 @@ namespace SELVETRO.Plugin.Queues.IBMMQ
                             status = MonitorStatus.Critical;
                         }
                     }
-                    else if (queues[count].monitorStatus != MonitorStatus.Unknown && status != MonitorStatus.Critical)
+                    else if (queues[count].monitorStatus != MonitorStatus.Unknown && status != MonitorStatus.Critical
+                        && (queues[count].monitorStatus != MonitorStatus.Healthy || status == MonitorStatus.Unknown))
                     {
                         status = queues[count].monitorStatus;
                     }
