@@ -109,7 +109,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             try {
                 // The queue is opened for inquire so depth and backout name can be read, and for
                 // browse so the first message can be inspected without removing it.
-                queue = qMgr.AccessQueue(monitoringQueue.queueName, MQC.MQOO_BIND_ON_OPEN + MQC.MQOO_INQUIRE + MQC.MQOO_OUTPUT + MQC.MQOO_BROWSE + MQC.MQOO_INPUT_AS_Q_DEF);
+                queue = qMgr.AccessQueue(monitoringQueue.queueName, MQC.MQOO_BIND_ON_OPEN + MQC.MQOO_INQUIRE + MQC.MQOO_BROWSE);
                 // Browsing the first message with no message or correlation id filter gives the
                 // oldest message in queue order, whose put time drives the message age.
                 gmo.Options = MQC.MQGMO_BROWSE_FIRST;
