@@ -433,7 +433,7 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 					isValid = modified.Item1.Equals(queue.size) && modified.Item2.Equals(queue.sizeSuffix);
 					break;
 				case ThresholdOperator.IsNotEqual:
-					isValid = !modified.Item1.Equals(queue.size) && !modified.Item2.Equals(queue.sizeSuffix);
+					isValid = !(modified.Item1.Equals(queue.size) && modified.Item2.Equals(queue.sizeSuffix));
 					break;
 				case ThresholdOperator.IsGreaterThan:
 					isValid = queue.size > modified.Item1 && (queue.sizeSuffix.Equals(modified.Item2) || queue.sizeSuffix > modified.Item2);
