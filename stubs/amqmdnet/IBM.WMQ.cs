@@ -9,9 +9,7 @@ namespace IBM.WMQ
     public static class MQC
     {
         // The stand-in's own distinct option flags; no queue manager reads them here.
-        public const int MQOO_INPUT_AS_Q_DEF = 1;
         public const int MQOO_BROWSE = 2;
-        public const int MQOO_OUTPUT = 4;
         public const int MQOO_INQUIRE = 8;
         public const int MQOO_BIND_ON_OPEN = 16;
         public const int MQGMO_BROWSE_FIRST = 32;
