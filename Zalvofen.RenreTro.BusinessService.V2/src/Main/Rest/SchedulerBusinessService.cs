@@ -177,9 +177,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
         public static GetDataMonitorScheduleResponse GetDataMonitorSchedule(string environmentId, string scheduleId)
         {
             BizTalkEnvironmentSetting environmentSetting = RestHelper.EnrichBizTalkEnvironmentSetting(environmentId);
-            // This method is authorized with the process monitor schedule operation, not a data
-            // monitor one.
-            ApiSecurityHelper.ValidateApiOperationAuthorization(environmentSetting, SchedulerServiceOperation.GetProcessMonitorSchedule);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(environmentSetting, SchedulerServiceOperation.GetDataMonitorSchedule);
             ScheduleData scheduleData = SchedulerDb.GetScheduleData(int.Parse(scheduleId));
             if (scheduleData.id == 0)
                 throw new Exception("ScheduleId does not exist");

@@ -182,8 +182,7 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
 
         public static GetDataMonitorScheduleResponse GetDataMonitorSchedule(string environmentId, string scheduleId)
         {
-            // This checks the GetProcessMonitorSchedule permission, not a data monitor one.
-            ApiSecurityHelper.ValidateApiOperationAuthorization(RestHelper.EnrichBizTalkEnvironmentSetting(environmentId), SchedulerServiceOperation.GetProcessMonitorSchedule);
+            ApiSecurityHelper.ValidateApiOperationAuthorization(RestHelper.EnrichBizTalkEnvironmentSetting(environmentId), SchedulerServiceOperation.GetDataMonitorSchedule);
 
             ScheduleData scheduleData = B360Database.SchedulerDb.GetScheduleData(int.Parse(scheduleId));
             if (scheduleData.id == 0)
