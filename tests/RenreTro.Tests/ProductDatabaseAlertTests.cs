@@ -194,5 +194,24 @@ namespace RenreTro.Tests
             Assert.False(refused.success);
             Assert.Contains("Invalid object name 'selvetro_alert_NoSuchTable'.", refused.errors[0].description);
         }
+
+        // A query that selects into a table or truncates one is refused by its keyword before it runs (AlertService
+        // ValidateDatabaseQuery), and is not stored as a custom query (BizTalkGroupService ManageCustomSQLQuery, behind
+        // its licence check).
+        [Fact]
+        public void DatabaseQueryThatSelectsIntoOrTruncatesATableIsRefusedAndNotStored()
+        {
+            SignInAsSuperUser();
+            Func<string, AlertServiceResponse> validate = query => Zalvofen.RenreTro.BusinessService.Main.AlertBusinessService.ValidateDatabaseQuery(
+                new DatabaseQuery { sqlInstanceName = "localhost", sqlDatabaseName = "RenreTro", sqlQuery = query });
+            const string selectInto = "SELECT Title INTO #Titles FROM selvetro_kb_Article";
+
+            Assert.Contains("reserved keyword: INTO ", validate(selectInto).errors[0].description);
+            Assert.Contains("reserved keyword: TRUNCATE ", validate("TRUNCATE TABLE #Titles; SELECT COUNT(*) FROM #Titles").errors[0].description);
+            var environment = new BizTalkEnvironmentSetting { id = AddEnvironment().ToString() };
+            var refused = Assert.ThrowsAny<Exception>(() => Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.CustomSqlDb.InsertCustomSQLQuery(environment,
+                new CustomSQLQuery { name = "Titles", sqlInstance = "localhost", database = "RenreTro", authenticationMode = "WindowsAuthentication", userName = "", password = "", sqlQuery = selectInto }, "TESTDOMAIN", "tester", true));
+            Assert.Contains("reserved keyword: INTO ", refused.Message);
+        }
     }
 }

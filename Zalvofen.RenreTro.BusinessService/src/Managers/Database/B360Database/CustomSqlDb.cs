@@ -547,7 +547,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
             var sqlQuery = UtilityHelper.StripComments(query.sqlQuery.ToUpperInvariant());
 
-            var pattern = @"\b(ALTER|CREATE|DELETE|DROP|INSERT( +INTO){0,1}|MERGE|UPDATE|SET|DBCC)\b";
+            var pattern = @"\b(ALTER|CREATE|DELETE|DROP|INSERT( +INTO){0,1}|INTO|MERGE|TRUNCATE|UPDATE|SET|DBCC)\b";
 
             if (!sqlQuery.Contains("SELECT") && !sqlQuery.Contains("EXEC") && !sqlQuery.Contains("EXECUTE"))
                 throw new Exception("Invalid SQL query, missing either 'SELECT' or 'EXEC(UTE)' in sql statement");

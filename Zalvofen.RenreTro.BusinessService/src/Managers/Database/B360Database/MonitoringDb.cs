@@ -276,7 +276,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         public static string CustomSQLQueryValidation(string query)
         {
             string queryString = DbMethodsHelper.StripComments(query.ToUpperInvariant());
-            const string forbiddenKeywordsPattern = @"\b(ALTER|CREATE|DELETE|DROP|INSERT( +INTO){0,1}|MERGE|UPDATE|SET|DBCC)\b";
+            const string forbiddenKeywordsPattern = @"\b(ALTER|CREATE|DELETE|DROP|INSERT( +INTO){0,1}|INTO|MERGE|TRUNCATE|UPDATE|SET|DBCC)\b";
             BaseResponse result = new BaseResponse();
             string errorMessage = String.Empty;
             if (!(queryString.Contains("SELECT") || queryString.Contains("EXEC") || queryString.Contains("EXECUTE")))
