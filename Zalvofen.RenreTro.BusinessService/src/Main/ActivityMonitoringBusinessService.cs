@@ -392,6 +392,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main
                     }
                     else
                     {
+                        if (!new BAMPrimaryImportDb(environmentSetting).GetReferenceDocuments(new GetReferenceDocumentsRequest { activityName = request.activityName, activityInstanceID = relatedDocument.activityID })
+                            .Any(stored => stored.referenceName == relatedDocument.referenceName && stored.referenceData == relatedDocument.referenceData))
+                            throw new ArgumentException("Invalid reference data " + relatedDocument.referenceData);
                         string targetSourcePath = Path.Combine(targetPath, Path.GetFileName(relatedDocument.referenceData));
                         File.Copy(relatedDocument.referenceData, targetSourcePath, true);
                         LoggingHelper.Info(LoggingArea.General, "Files have zipped for downloading.");

@@ -135,6 +135,9 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
                     }
                     else
                     {
+                        if (!new BAMPrimaryImportDb(setting).GetReferenceDocuments(new GetReferenceDocumentsRequest { activityName = request.activityName, activityInstanceID = item.activityID })
+                            .Any(stored => stored.referenceName == item.referenceName && stored.referenceData == item.referenceData))
+                            throw new ArgumentException("Invalid reference data " + item.referenceData);
                         var filePathDest = Path.Combine(destinationDir, Path.GetFileName(item.referenceData));
                         File.Copy(item.referenceData, filePathDest, true);
                         LoggingHelper.Info(LoggingArea.BAM, "Files have zipped for downloading.");
