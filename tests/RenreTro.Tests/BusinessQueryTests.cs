@@ -88,6 +88,29 @@ namespace RenreTro.Tests
             Assert.Equal(1, (int)Call(managementDb, "GetSuspendedInstancesCountInAllMessageBoxes", application, null));
         }
 
+        // A subscriptions search filtered on a subscription type with "not equal" lists the subscriptions of the other
+        // type, as the query service's search of each message box (ops_LoadSubscriptions) reads them. The service lists
+        // the message boxes through WMI, which Mono cannot enumerate, so the test starts at the search of one box.
+        [Fact]
+        public void SubscriptionsFilteredOnNotActivationListOnlyInstanceSubscriptions()
+        {
+            string name = "Sub" + Guid.NewGuid().ToString("N");
+            SqlOn("BizTalkMsgBoxDb", "INSERT INTO Subscription (nvcName, uidInstanceID) VALUES (@p0 + 'Activation', NULL), (@p0 + 'Instance', NEWID())", name);
+            var query = new QueryRequest
+            {
+                queryType = QueryType.Subscriptions,
+                compositeFilter = new CompositeFilter { filterDescriptorCollection = new FilterDescriptorCollection
+                {
+                    new FilterDescriptor { member = "Subscription Type", memberType = FilterMemberType.String, filterOperator = FilterOperator.IsNotEqualTo, value = "Activation Subscription" }
+                } }
+            };
+            object queries = System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(Zalvofen.RenreTro.BusinessService.Managers.Database.Queries.SubscriptionDetailsQueries));
+
+            var subscriptions = (SubscriptionDetails)Call(queries, "ops_LoadSubscriptions", "localhost", "BizTalkMsgBoxDb", new Dictionary<Guid, string>(), new Dictionary<Guid, string>(), query, 10000);
+
+            Assert.Equal(new[] { name + "Instance" }, subscriptions.Where(s => s.Name.StartsWith(name)).Select(s => s.Name));
+        }
+
         // SQL Server refuses a parameterized query whose parameter comes without value, as SqlClient sends a null value:
         // the count's application filter with a null name.
         [Fact]

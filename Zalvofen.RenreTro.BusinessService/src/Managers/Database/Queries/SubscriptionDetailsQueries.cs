@@ -367,8 +367,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
                 {
                     parameter.subscriptionTypeOperator = CommonQueries.ConvertFilterOperatorToBizTalkOperator(desc.filterOperator);
 
-                    // For "not equal" the operator sent is still "equal" with the same type; any
-                    // other operator keeps its converted operator and leaves the type at 0.
+                    // The procedure takes one type only, so "not equal" is sent as "equal" with the
+                    // other type; any other operator keeps its converted operator and leaves the type at 0.
                     if (desc.filterOperator == FilterOperator.IsEqualTo)
                     {
                         parameter.subscriptionType = (int)CommonQueries.ConvertSubscriptionTypeConstantToEnum(desc.value);
@@ -376,7 +376,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.Queries
                     else if (desc.filterOperator == FilterOperator.IsNotEqualTo)
                     {
                         parameter.subscriptionTypeOperator = CommonQueries.ConvertFilterOperatorToBizTalkOperator(FilterOperator.IsEqualTo);
-                        parameter.subscriptionType = (int)CommonQueries.ConvertSubscriptionTypeConstantToEnum(desc.value);
+                        parameter.subscriptionType = (int)(CommonQueries.ConvertSubscriptionTypeConstantToEnum(desc.value) == SubscriptionsType.ActivationSubscription
+                            ? SubscriptionsType.InstanceSubscription : SubscriptionsType.ActivationSubscription);
                     }
                 }
             }
