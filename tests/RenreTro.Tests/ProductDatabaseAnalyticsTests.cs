@@ -285,6 +285,18 @@ namespace RenreTro.Tests
             Assert.Equal(portal.esbDBConnectionString, Call(Business.GetType("Zalvofen.RenreTro.BusinessService.Managers.Database.EsbExceptionDb", true), "GetConnectionString", env));
         }
 
+        // AdminService ValidateEsbPortalSetting's check (behind its licence check) reports a portal URL that is not an
+        // absolute URL, or whose scheme no web request serves, as a bad URL and goes on to the other settings.
+        [Fact]
+        public void EsbPortalUrlsMalformedOrOfAnUnsupportedSchemeAreReportedAsBad()
+        {
+            var result = (ESBPortalSettingValidationResult)Call(Business.GetType("Zalvofen.RenreTro.BusinessService.Utility.AdminHelper", true), "ValidatePortalSetting",
+                new ESBPortalSetting { esbSoapUrl = "esb/soap", esbWcfUrl = "esbwcf://esb/wcf", esbDBConnectionString = "" });
+
+            Assert.False(result.isEsbSoapOnRampUrlGood || result.isEsbWcfOnRampUrlGood);
+            Assert.EndsWith("ESB Database Connection String is mandatory, supplied value is null or empty", result.exceptionDetail);
+        }
+
         // A message flow's pipeline node on a two-way receive port (EnvironmentDb's GetArtifactInfo, which GetFlowNodes calls)
         // reads the port's last stored binding: each receive location with its own address and pipelines.
         [Fact]

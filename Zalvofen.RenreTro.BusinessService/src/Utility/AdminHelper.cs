@@ -86,7 +86,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                 urlException = string.Empty;
                 return true;
             }
-            catch (System.Net.WebException ex)
+            catch (Exception ex) when (ex is WebException || ex is UriFormatException || ex is NotSupportedException)
             {
                 urlException = ex.Message;
                 return false;
