@@ -61,5 +61,25 @@ namespace RenreTro.Tests
             Assert.Equal(new object[] { application + "In.File", RecurrenceType.None, 1 },
                 new object[] { location.name, location.recurrenceSchedule.recurrenceSchType, location.recurrenceSchedule.recurInterval });
         }
+
+        // A standby whose log shipping jobs exist, but whose restore job has not run yet, reports its job history as
+        // UNKNOWN with a warning naming that job.
+        [Fact]
+        public void StandbyHealthWithAJobNotRunYetReportsUnknownHistory()
+        {
+            string database = "Mgmt" + Guid.NewGuid().ToString("N");
+            string backupJob = "BTS Log Shipping - Get Backup History (DBServer: \"localhost\", DBName: \"" + database + "\")";
+            string restoreJob = "BTS Log Shipping - Restore Databases (DBServer: \"localhost\", DBName: \"" + database + "\")";
+            Guid job = Guid.NewGuid();
+            SqlOn("msdb", @"INSERT INTO sysjobs (job_id, name) VALUES (@p0, @p1), (NEWID(), @p2);
+                INSERT INTO sysjobhistory (job_id, step_id, run_status, run_date, run_time) VALUES (@p0, 0, 1, 20240101, 10000)", job, backupJob, restoreJob);
+            var args = new object[] { new BizTalkEnvironmentSetting { mgmtDbSqlInstanceName = "localhost", mgmtDbName = database }, "localhost", null };
+
+            var health = (BackupStandbyHealthDetail)Call(typeof(BizTalkApplicationBusinessService).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Utility.BackupJobHelper", true),
+                "GetStandByBackupHealthDetail", args);
+
+            Assert.Equal(new object[] { ChoiceYesNoUnknown.YES, ChoiceYesNoUnknown.UNKNOWN }, new object[] { health.isRestoreJobsEnabled, health.isJobHistoryHealthy });
+            Assert.Contains(((BaseWarnings)args[2]).Select(w => w.description), m => m.EndsWith(restoreJob));
+        }
     }
 }

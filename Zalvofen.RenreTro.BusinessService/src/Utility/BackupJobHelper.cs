@@ -148,14 +148,21 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
                     var logShipBackupJobHistoryRecords = Managers.Database.Environment.GetSQLJobHistoryRecords(standbySqlInstanceName, log_shipping_backup_history, 3);
                     var logShipRestoreJobHistoryRecords = Managers.Database.Environment.GetSQLJobHistoryRecords(standbySqlInstanceName, log_shipping_restore_databases, 3);
                     var lastFiveHistoryRecords = new SQLJobHistoryRecords();
-                    // AddRange would throw if either history call returned null. The live check
-                    // guards against that, but this one does not.
-                    lastFiveHistoryRecords.AddRange(logShipBackupJobHistoryRecords);
-                    lastFiveHistoryRecords.AddRange(logShipRestoreJobHistoryRecords);
-                    backupHealth.lastFiveHistoryRecords = lastFiveHistoryRecords;
-    
-                    var isJobHistoryHealthy = lastFiveHistoryRecords.All(s => s.status == SQLJobStatus.Succeeded);
-                    backupHealth.isJobHistoryHealthy = (isJobHistoryHealthy ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
+                    // A history call returns null when its job has no runs yet. As in the live
+                    // check, the history check then stays UNKNOWN with a warning.
+                    if (logShipBackupJobHistoryRecords != null && logShipRestoreJobHistoryRecords != null)
+                    {
+                        lastFiveHistoryRecords.AddRange(logShipBackupJobHistoryRecords);
+                        lastFiveHistoryRecords.AddRange(logShipRestoreJobHistoryRecords);
+                        backupHealth.lastFiveHistoryRecords = lastFiveHistoryRecords;
+
+                        var isJobHistoryHealthy = lastFiveHistoryRecords.All(s => s.status == SQLJobStatus.Succeeded);
+                        backupHealth.isJobHistoryHealthy = (isJobHistoryHealthy ? ChoiceYesNoUnknown.YES : ChoiceYesNoUnknown.NO);
+                    }
+                    else
+                    {
+                        warnings.Add(ErrorsWarningsHelper.CreateWarning("There are no history records found for the job." + (logShipBackupJobHistoryRecords == null ? log_shipping_backup_history : log_shipping_restore_databases)));
+                    }
                 }
                 else
                 {
