@@ -11,6 +11,9 @@ using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main.Rest;
 using Zalvofen.RenreTro.BusinessService.V2.Main.Rest;
 using Rl = SELVETRO.Plugin.App.ReceiveLocations.Common.EntityObjects;
+using Dk = SELVETRO.Plugin.Disks.Common.EntityObjects;
+using BE = Zalvofen.RenreTro.BusinessService.EntityObjects;
+using MonitoringDb = Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.MonitoringDb;
 
 namespace RenreTro.Tests
 {
@@ -119,6 +122,38 @@ namespace RenreTro.Tests
 
             Assert.True(isAutoCorrected, string.Join("\n", issues.Select(i => i.IssueDescription)));
             Assert.Equal(false, SqlOn("BizTalkMgmtDb", "SELECT Disabled FROM adm_ReceiveLocation WHERE Name = @p0", application + "In.File"));
+        }
+
+        // The group dashboard (AlertService GetGlobalAlarmStatus after its licence check) names, for each disk issue of
+        // the group alarm's last run, the alarm whose Disks configuration holds that disk.
+        [Fact]
+        public void GroupDashboardGivesEachDiskIssueTheAlarmOfItsDisk()
+        {
+            var environment = RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
+            MonitoringDb.ManageBizTalkGroupDashboardConfiguration(new BizTalkGroupDashboardSettings { environmentId = environment.id, isDashboardEnabled = true, artifactTypes = "BizTalk" });
+            foreach (string disk in new[] { "Data", "Logs" })
+            {
+                var alarm = new UserAlarm { alarmId = Guid.NewGuid().ToString(), name = disk + " disk", commaSeparatedEmails = "", commaSeparatedSMSNumbers = "", eventId = "", daysOfWeek = new DaysOfWeek(), timeOfDays = new TimeOfDays() };
+                MonitoringDb.CreateUserAlarm(environment, "TESTDOMAIN", "tester", alarm);
+                MonitoringDb.ManageAlertMonitorConfig("TESTDOMAIN", "tester", environment, alarm.alarmId, "BizTalk", "BTS01", "Disks",
+                    MonitorConfigSerializer.Serialize(new Dk.MonitoringDisks { new Dk.MonitoringDisk { driveDeviceID = disk[0] + ":", driveLetter = disk[0] + ":", volumeName = disk, errorLevel = 10, warningLevel = 20 } }), out _);
+            }
+            object dashboard = Activator.CreateInstance(typeof(RestHelper).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Alert.BizTalkGroupConfigurationManagement", true), environment);
+            Call(dashboard, "GetBizTalkGroupLatestData");
+            var run = new MonitorGroupData
+            {
+                name = "BizTalk", monitorStatus = BE.MonitorStatus.Critical, monitorGroups = new MonitorGroups { new MonitorGroup { name = "BTS01", monitorStatus = BE.MonitorStatus.Critical, monitors = new Monitors {
+                    new BE.Monitor { name = "Disks", monitorStatus = BE.MonitorStatus.Critical, issues = new Issues {
+                        new BE.Issue { artifactName = "Data", type = BE.IssueType.Error, description = "Data(D:) is below the error level" },
+                        new BE.Issue { artifactName = "Logs", type = BE.IssueType.Warning, description = "Logs(L:) is below the warning level" } } } } } }
+            };
+            Sql("INSERT INTO selvetro_alert_MonitorExecution ([ExecutionId],[EnvironmentId],[AlarmId],[MonitorGroupType],[MonitorStatus],[ExecutionResult],[LastExecutionTime]) VALUES (NEWID(),@p0,@p1,'BizTalk','Critical',@p2,GETUTCDATE())",
+                Guid.Parse(environment.id), Guid.Parse(MonitoringDb.CheckAlarmExistorNot("BizTalk Group Alarm", environment.id)), XmlSerializerHelper.Serialize(run).OuterXml);
+
+            var data = (MonitoringDataList)Call(dashboard, "GetBizTalkGroupLatestData");
+
+            var issues = Assert.Single(Assert.Single(Assert.Single(data).monitorGroupData.monitorGroups).monitors).issues;
+            Assert.Equal(new[] { "Data: Data disk", "Logs: Logs disk" }, issues.Select(i => i.artifactName + ": " + i.alarmName));
         }
     }
 }

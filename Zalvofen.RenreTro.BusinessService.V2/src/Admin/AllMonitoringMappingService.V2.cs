@@ -117,9 +117,13 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                     .Deserialize<MonitoringDisks>(filteredMapping.serializedMonitorConfig);
                             foreach (MonitoringDisk disk in disks)
                             {
-                                var alarm = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
-                                issue.alarmId = alarm.alarmId;
-                                issue.alarmName = alarm.alarmName;
+                                // A disk issue is reported under the configured volume name.
+                                if (disk.volumeName == issue.artifactName)
+                                {
+                                    var alarm = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
+                                    issue.alarmId = alarm.alarmId;
+                                    issue.alarmName = alarm.alarmName;
+                                }
                             }
 
                             break;

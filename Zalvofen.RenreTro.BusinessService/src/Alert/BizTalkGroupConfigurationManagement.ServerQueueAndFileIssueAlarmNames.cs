@@ -187,9 +187,9 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
             return monitor.issues;
         }
         /// <summary>
-        /// Unlike the queue and file mappers, Disks and System Resources assign the mapping's alarm
-        /// without checking the issue against the configuration. Any issue is then tagged with the
-        /// last such mapping in the list.
+        /// Unlike the queue and file mappers, System Resources assigns the mapping's alarm without
+        /// checking the issue against the configuration. Any issue is then tagged with the last
+        /// such mapping in the list.
         /// </summary>
         private Issues MapAlarmNameWithBizTalkAndSqlServerIssues(List<MappingSection> filteredMappings, Monitor monitor)
         {
@@ -203,16 +203,18 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                     AlarmCount alarmCount;
                     switch (filteredMapping.pluginName)
                     {
-                            // The alarm is assigned once per configured disk, so the result is the
-                            // same for one disk or many. With an empty disk list nothing is
-                            // assigned.
+                            // A disk issue is reported under the configured volume name, so the
+                            // alarm is assigned only by a mapping that configures that disk.
                             case "Disks":
                             List<MonitoringDisk> mappedDiskConfig = (List<MonitoringDisk>)MonitorConfigSerializer.Deserialize<MonitoringDisks>(filteredMapping.serializedMonitorConfig);
                             foreach (var mappedDiskConfigs in mappedDiskConfig)
                             {
-                                alarmCount = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
-                                issue.alarmId = alarmCount.alarmId;
-                                issue.alarmName = alarmCount.alarmName;
+                                if (mappedDiskConfigs.volumeName == issue.artifactName)
+                                {
+                                    alarmCount = alarmNames.Find(a => a.alarmId == filteredMapping.alarmId);
+                                    issue.alarmId = alarmCount.alarmId;
+                                    issue.alarmName = alarmCount.alarmName;
+                                }
                             }
                             break;
                         case "NTService":
