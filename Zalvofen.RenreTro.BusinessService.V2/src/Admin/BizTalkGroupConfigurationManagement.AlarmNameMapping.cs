@@ -100,10 +100,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                             {
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
-                                                            else
-                                                            {
-                                                                issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
-                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
                                                         break;
 
@@ -120,10 +120,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                             {
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
-                                                            else
-                                                            {
-                                                                issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
-                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
                                                         break;
                                                     case "Orchestrations":
@@ -138,10 +138,10 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                             {
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
-                                                            else
-                                                            {
-                                                                issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
-                                                            }
+                                                        }
+                                                        else
+                                                        {
+                                                            issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
                                                         break;
                                                     // Service instance issues get their alarm names, but
