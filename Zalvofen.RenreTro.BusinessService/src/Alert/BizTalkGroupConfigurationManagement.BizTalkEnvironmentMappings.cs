@@ -64,14 +64,14 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
 					List<MonitoringBizTalkHostInstance> stoppedHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.Stopped);
 					List<MonitoringBizTalkHostInstance> disabledHostInstances = initialDeserializedData.FindAll((MonitoringBizTalkHostInstance r) => r.expectedState == ExpectedMonitoringState.Disabled);
 
-					// A warning entry is added only when no entry with the same name is already
-					// present. This makes an OK entry win over a warning or alarm entry for the
-					// same service instance.
+					// A Stopped entry is added only when no entry with the same name is already
+					// present. This makes a Started entry win over a Stopped or Disabled entry for
+					// the same host instance.
 					configuredHostInstances.AddRange(stoppedHostInstances.Where((MonitoringBizTalkHostInstance stoppedHostInstance) => configuredHostInstances.All((MonitoringBizTalkHostInstance configHostInstance) => configHostInstance.name != stoppedHostInstance.name)));
-					// Alarm entries come last, so they survive only for names that have no OK or
-					// warning entry.
+					// Disabled entries come last, so they survive only for names that have no
+					// Started or Stopped entry.
 					configuredHostInstances.AddRange(disabledHostInstances.Where((MonitoringBizTalkHostInstance disabledHostInstance) => configuredHostInstances.All((MonitoringBizTalkHostInstance configHostInstance) => configHostInstance.name != disabledHostInstance.name)));
-					// Keeps one entry per name and expected state. For example, two OK entries
+					// Keeps one entry per name and expected state. For example, two Started entries
 					// named "A" that come from two sections collapse into one.
 					add.AddRange(configuredHostInstances.GroupBy(c => c.name).SelectMany(listOne => listOne.GroupBy(s => s.expectedState), (listOne, listTwo) => listTwo.First()));
 
