@@ -307,10 +307,11 @@ namespace SELVETRO.Plugin.Env.HostInstances
             var nonClusteredHostInstanceIssues = IsNonClusteredHostInstancesHealthy(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, nonClusteredHostInstances, hostInstancesInEnvironment, out isAutoCorrected);
             issues.AddRange(nonClusteredHostInstanceIssues);
 
-            // This call assigns isAutoCorrected again, so the value returned to the caller comes
-            // from the cluster check.
+            // The caller is told of an auto-correction made by either check.
+            bool isClusterAutoCorrected;
             var clusteredHostInstanceIssues = IsClusteredHostInstancesHealthy(alarmId, environment, monitorGroupType, monitorGroupName, monitorName, clusteredHostInstances, hostInstancesInEnvironment,
-                                                                              out isAutoCorrected);
+                                                                              out isClusterAutoCorrected);
+            isAutoCorrected = isAutoCorrected || isClusterAutoCorrected;
             issues.AddRange(clusteredHostInstanceIssues);
 
 
