@@ -332,10 +332,10 @@ namespace SELVETRO.Plugin.App.ReceiveLocations
 
             foreach (var p in processMonitorConfigCollection)
             {
-                // Runs only on configured days. A business day ending at 24 is checked at hour 0
-                // of the next day, so yesterday's three-letter day name is matched then, not
-                // today's. Outside hour 0 a day ending at 24 never passes this test.
-                if (((hourNow > 0) && (p.businessDayEnd < 24) && p.csvMonitoringDays.ToUpper().Contains(dayNow.ToUpper())) || ((hourNow == 0) && (p.businessDayEnd == 24) && p.csvMonitoringDays.ToUpper().Contains(dayYesterday.ToUpper())))
+                // Runs only on configured days. A business day ending at 24 is also checked at
+                // hour 0 of the next day, so yesterday's three-letter day name is matched then, not
+                // today's.
+                if (((hourNow > 0) && (p.businessDayEnd <= 24) && p.csvMonitoringDays.ToUpper().Contains(dayNow.ToUpper())) || ((hourNow == 0) && (p.businessDayEnd == 24) && p.csvMonitoringDays.ToUpper().Contains(dayYesterday.ToUpper())))
                 {
                     //1 day monitoring
                     if (p.monitoringType == ProcessMonitoringType.Daily)

@@ -320,11 +320,11 @@ namespace SELVETRO.Plugin.App.SendPorts
             foreach (ProcessMonitorConfig config in configCollection)
             {
                 // Config windows are matched by three-letter weekday prefixes within the
-                // monitoring days list. A window ending before midnight is checked on its own day
-                // at any hour after midnight. A window with businessDayEnd 24 is checked only at
-                // hour 0, against the previous weekday. For example, at 00:xx on Tuesday, a
-                // 24-ending window applies if the days list contains "Mon".
-                if ((CurrentHourOfDay > 0 && config.businessDayEnd < 24 && config.csvMonitoringDays.ToUpper().Contains(CurrentDayOfWeek.ToUpper())) ||
+                // monitoring days list. A window is checked on its own day at any hour after
+                // midnight. A window with businessDayEnd 24 is also checked at hour 0, against the
+                // previous weekday. For example, at 00:xx on Tuesday, a 24-ending window applies
+                // if the days list contains "Mon".
+                if ((CurrentHourOfDay > 0 && config.businessDayEnd <= 24 && config.csvMonitoringDays.ToUpper().Contains(CurrentDayOfWeek.ToUpper())) ||
                     (CurrentHourOfDay == 0 && config.businessDayEnd == 24 && config.csvMonitoringDays.ToUpper().Contains(PreviousDayOfWeek.ToUpper())))
                 {
                     if (config.monitoringType == ProcessMonitoringType.Daily)

@@ -54,6 +54,31 @@ namespace RenreTro.Tests
             Assert.StartsWith("Global Tracking is disabled", Assert.Single(issues).IssueDescription);
         }
 
+        // Runs the plug-in's process monitoring check of one artifact against the tracking database that the management
+        // database names (no message is tracked there): its hourly window is short, so one issue is raised.
+        private static void AssertHourlyShortfallReported<T>(IB360MonitorPlugin plugin, T artifact)
+        {
+            object trackingDatabase = Call(plugin.GetType().Assembly.GetType(plugin.GetType().Namespace + ".Helper"), "GetTrackingDatabaseDetails", Environment);
+            var issues = (IEnumerable<Issue>)Call(plugin.GetType(), "ProcessMonitorCheck", trackingDatabase, artifact);
+
+            Assert.Contains("every hour", Assert.Single(issues).IssueDescription);
+        }
+
+        // A business day from 0 to 24 is checked every hour, whatever the hour of the run.
+        [Fact]
+        public void HourlyProcessMonitoringOfABusinessDayEndingAt24ReportsAShortfall()
+        {
+            const string everyDay = "SUN,MON,TUE,WED,THU,FRI,SAT";
+            AssertHourlyShortfallReported(new SELVETRO.Plugin.App.ReceiveLocations.ReceiveLocationsMonitor(),
+                new Rl.MonitoringReceiveLocation { name = "Orders.File", receivePortName = "Orders", address = @"C:\in\*.xml",
+                    processMonitorConfigCollection = new Rl.ProcessMonitorConfigCollection { new Rl.ProcessMonitorConfig { name = "Orders", csvMonitoringDays = everyDay,
+                        monitoringType = Rl.ProcessMonitoringType.Hourly, businessDayStart = 0, businessDayEnd = 24, minimumInstCount = 1 } } });
+            AssertHourlyShortfallReported(new SELVETRO.Plugin.App.SendPorts.SendPortsMonitor(),
+                new Sp.MonitoringSendPort { name = "Orders", isDynamic = true,
+                    processMonitorConfigCollection = new Sp.ProcessMonitorConfigCollection { new Sp.ProcessMonitorConfig { name = "Orders", csvMonitoringDays = everyDay,
+                        monitoringType = Sp.ProcessMonitoringType.Hourly, businessDayStart = 0, businessDayEnd = 24, minimumInstCount = 1 } } });
+        }
+
         [Fact]
         public void ReceiveLocationNotInExpectedStateIsReported()
         {
