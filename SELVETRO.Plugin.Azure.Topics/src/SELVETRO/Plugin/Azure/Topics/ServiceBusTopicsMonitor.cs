@@ -326,7 +326,7 @@ namespace SELVETRO.Plugin.Azure.Topics
 
                 for (var index = 0; index < topics.Count; index++)
                 {
-                    if ((topics[index].monitorStatus != MonitorStatus.Healthy) && (status != MonitorStatus.Critical))
+                    if ((topics[index].monitorStatus != MonitorStatus.Healthy) && (status != MonitorStatus.Critical) && (status != MonitorStatus.Warning || topics[index].monitorStatus == MonitorStatus.Critical))
                     {
                         status = topics[index].monitorStatus;
                     }
@@ -337,7 +337,7 @@ namespace SELVETRO.Plugin.Azure.Topics
                         {
                             if (subscription?.monitorStatus != MonitorStatus.Healthy)
                             {
-                                if (subscription?.monitorStatus != MonitorStatus.NotConfigured && status != MonitorStatus.Critical)
+                                if (subscription?.monitorStatus != MonitorStatus.NotConfigured && status != MonitorStatus.Critical && (status != MonitorStatus.Warning || subscription.monitorStatus == MonitorStatus.Critical))
                                 {
                                     status = subscription.monitorStatus;
                                 }
