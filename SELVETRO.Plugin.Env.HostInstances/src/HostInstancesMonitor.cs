@@ -394,7 +394,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                                 {
                                     // Will Reset the Auto-correct count.
                                     DatabaseManager.ResetAutoCorrectCount(alarmId, new Guid(environment.Id), monitorGroupType, monitorGroupName, monitorName,
-                                        curr.name, string.Empty);
+                                        curr.name, configuredService.serverName);
                                     LoggingHelper.Info(PluginName.HostInstances, string.Format("Auto correct has been reset for artifact Result:{0}, based on configured time Configured{1}", configuredService.name, configuredService.resetAutoCorrectDurationInMinutes));
                                     isReset = true;
                                 }
@@ -514,7 +514,7 @@ namespace SELVETRO.Plugin.Env.HostInstances
                                             {
                                                 // Will Reset the Auto-correct count.
                                                 DatabaseManager.ResetAutoCorrectCount(alarmId, new Guid(environment.Id), monitorGroupType, monitorGroupName, monitorName,
-                                                    biztalkServers.name, string.Empty);
+                                                    biztalkServers.name, biztalkServers.serverName);
                                                 LoggingHelper.Info(PluginName.HostInstances, string.Format("Auto correct has been reset for artifact Result:{0}, based on configured time Configured{1}", biztalkServers.name, biztalkServers.resetAutoCorrectDurationInMinutes));
                                             }
                                         }
