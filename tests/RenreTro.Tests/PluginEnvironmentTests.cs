@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
 using SELVETRO.Common.EntityObjects.Plugin;
 using SELVETRO.Plugin.Azure.LogicApps;
 using SELVETRO.Plugin.Azure.LogicApps.Common.EntityObjects;
@@ -66,14 +64,12 @@ namespace RenreTro.Tests
                 MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml), MonitorConfigSerializer.Serialize(config(), PluginDataFormat.Xml));
         }
 
-        // The Service Bus topics plug-in (as the solution builds it; the engine loads it from its plugins folder): the
-        // monitor's overall status is the worst of its topics' and subscriptions', so a topic in Warning is not hidden by a
-        // later topic or subscription in Unknown.
+        // The Service Bus topics plug-in: the monitor's overall status is the worst of its topics' and subscriptions', so a
+        // topic in Warning is not hidden by a later topic or subscription in Unknown.
         [Fact]
         public void ServiceBusTopicsOverallStatusKeepsAnEarlierWarning()
         {
-            object monitor = Activator.CreateInstance(Assembly.LoadFrom(Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,
-                "../../../../SELVETRO.Plugin.Azure.Topics/bin/Debug/SELVETRO.Plugin.Azure.Topics.dll"))).GetType("SELVETRO.Plugin.Azure.Topics.ServiceBusTopicsMonitor"));
+            var monitor = new SELVETRO.Plugin.Azure.Topics.ServiceBusTopicsMonitor();
             Func<MonitorStatus, MonitoringServiceBusTopic> topic = status => new MonitoringServiceBusTopic { name = status.ToString(), monitorStatus = status };
             var subscribed = topic(MonitorStatus.Healthy);
             subscribed.subscriptions = new MonitoringSubscriptions { new MonitoringSubscription { name = "audit", monitorStatus = MonitorStatus.Unknown } };
