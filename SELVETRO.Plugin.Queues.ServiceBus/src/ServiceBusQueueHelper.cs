@@ -415,7 +415,8 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 
 		/// <summary>
 		/// The size number and the suffix are compared as separate parts, so both must be
-		/// normalised to the same formatting first. Between and NotBetween are never met for size.
+		/// normalised to the same formatting first; the ordering operators rank the suffix first and
+		/// compare the numbers only when the suffixes match. Between and NotBetween are never met for size.
 		/// </summary>
 		private bool ValidateSize(ThresholdOperator thresholdOperator, string expectedValue, QueueSizeSuffix sizeSuffix)
 		{
@@ -436,16 +437,16 @@ namespace SELVETRO.Plugin.Queues.ServiceBus
 					isValid = !(modified.Item1.Equals(queue.size) && modified.Item2.Equals(queue.sizeSuffix));
 					break;
 				case ThresholdOperator.IsGreaterThan:
-					isValid = queue.size > modified.Item1 && (queue.sizeSuffix.Equals(modified.Item2) || queue.sizeSuffix > modified.Item2);
+					isValid = queue.sizeSuffix > modified.Item2 || (queue.sizeSuffix.Equals(modified.Item2) && queue.size > modified.Item1);
 					break;
 				case ThresholdOperator.IsGreaterThanEqual:
-					isValid = queue.size >= modified.Item1 && !(queue.sizeSuffix < modified.Item2);
+					isValid = queue.sizeSuffix > modified.Item2 || (queue.sizeSuffix.Equals(modified.Item2) && queue.size >= modified.Item1);
 					break;
 				case ThresholdOperator.IsLessThan:
-					isValid = queue.size < modified.Item1 && (queue.sizeSuffix.Equals(modified.Item2) || queue.sizeSuffix < modified.Item2);
+					isValid = queue.sizeSuffix < modified.Item2 || (queue.sizeSuffix.Equals(modified.Item2) && queue.size < modified.Item1);
 					break;
 				case ThresholdOperator.IsLessThanEqual:
-					isValid = queue.size <= modified.Item1 && !(queue.sizeSuffix > modified.Item2);
+					isValid = queue.sizeSuffix < modified.Item2 || (queue.sizeSuffix.Equals(modified.Item2) && queue.size <= modified.Item1);
 					break;
 				case ThresholdOperator.IsNotBetween:
 				case ThresholdOperator.IsBetween:
