@@ -55,7 +55,11 @@ namespace SELVETRO.PluginSqlServerAvailability
             }
 
             // If the environment returns no names and the stored config had none, SqlServers is
-            // still null here and this throws.
+            // still null here and becomes an empty list.
+            if (sQLServersAvailabilityMonitor.SqlServers == null)
+            {
+                sQLServersAvailabilityMonitor.SqlServers = new List<SqlServerEntity>();
+            }
             sQLServersAvailabilityMonitor.SqlServers.ForEach(sql =>
             {
                 // A server is orphaned when it is in the config but no longer reported by the
@@ -275,10 +279,14 @@ namespace SELVETRO.PluginSqlServerAvailability
                 return MonitorStatus.NotConfigured;
             }
             SQLServersAvailabilityMonitor sqlServerMonitor = MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(serializedConfig);
+            if (sqlServerMonitor.SqlServers == null)
+            {
+                sqlServerMonitor.SqlServers = new List<SqlServerEntity>();
+            }
 
             List<string> sqlServerNames = DatabaseManager.GetSQLServerName(new Guid(environment.Id));
-            // Unlike the config builder, this assumes both the name list and the stored SqlServers
-            // list are non-null and does not skip empty names.
+            // Unlike the config builder, this does not skip empty names; the name list is never
+            // null (no stored list gives an empty one).
             foreach (string server in sqlServerNames)
             {
                 if (!sqlServerMonitor.SqlServers.Any(sql => string.Equals(sql.ServerName, server)))

@@ -119,6 +119,27 @@ namespace RenreTro.Tests
             Assert.Equal("The Server SQL01 does Not Exist in the Environment", Assert.Single(issues).IssueDescription);
         }
 
+        // A new environment stores no SQL server list: a config without a server list (a new monitor, or one the user cleared)
+        // is built and checked as one with no servers, not monitored.
+        [Fact]
+        public void SqlServerAvailabilityConfigWithoutAServerListIsNotConfigured()
+        {
+            IB360MonitorPlugin plugin = new SqlServerAvailability();
+            MonitorStatus status;
+            var built = plugin.GetSerializedMonitorConfig(PluginEnvironment, null, MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability",
+                out status, PluginDataFormat.Json, null);
+            Assert.Equal(MonitorStatus.NotConfigured, status);
+            Assert.Empty(MonitorConfigSerializer.Deserialize<SQLServersAvailabilityMonitor>(built).SqlServers);
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            status = plugin.GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.BizTalkEnvironment, "Test", "SqlServerAvailability",
+                MonitorConfigSerializer.Serialize(new SQLServersAvailabilityMonitor { AlertType = SqlAlertType.AnyServer }, PluginDataFormat.Json),
+                out issues, out isAutoCorrected, null);
+            Assert.Equal(MonitorStatus.NotConfigured, status);
+            Assert.Empty(issues);
+        }
+
         // The data file of a database on the instance has a size: more than 0 KB is reported, more than 1 GB is not.
         [Fact]
         public void DatabaseSizeReportsTheSizeOfADatabase()
