@@ -136,6 +136,28 @@ namespace RenreTro.Tests
             Assert.Single(data.dataPoints);
         }
 
+        // Two averaging counters of one name (as two expanded rows of one counter load) are each sampled by the
+        // one-second collector, so each reports the mean of its own samples. (A counter of this machine: Mono reads a
+        // remote server's counters as 0.)
+        [Fact]
+        public void AveragingCountersOfTheSameNameAreEachSampled()
+        {
+            Guid environment = Guid.NewGuid();
+            var first = new PerfCounter(environment, 1, ".", "Mono Memory", "", "Total Physical Memory", PerfCounterType.Average, "bytes");
+            var second = new PerfCounter(environment, 2, ".", "Mono Memory", "", "Total Physical Memory", PerfCounterType.Average, "bytes");
+            try
+            {
+                System.Threading.Thread.Sleep(2500);
+                Assert.True((float)Call(first, "get_Value") > 0);
+                Assert.True((float)Call(second, "get_Value") > 0);
+            }
+            finally
+            {
+                first.Dispose();
+                second.Dispose();
+            }
+        }
+
         // Mapping: an unlicensed environment is not mapped; behind the licence check the job stores each link of the
         // management database once, however often it runs, and links that share a port or orchestration are one flow.
         // The service reads its connection string from RenreTro.Analytics.exe.config, so the activity runs in an

@@ -52,10 +52,11 @@ namespace Zalvofen.RenreTro.Analytics.ActivitiesImpl.PerfDataSvc
 
             lock (_averageCounters)
             {
-                // Only the first counter with a given environment, server, category, instance and
-                // counter name is added for sampling.
+                // Only the first counter with a given expanded id, environment, server, category,
+                // instance and counter name is added for sampling.
                 if (!_averageCounters.Any(counter =>
-                    counter.EnvironmentId == environmentId
+                    counter.PerfCounterExpandedId == perfCounterExpandedId
+                    && counter.EnvironmentId == environmentId
                     && counter.ServerName == serverName
                     && counter.CategoryName == categoryName
                     && counter.InstanceName == instanceName
