@@ -40,22 +40,7 @@ namespace RenreTro.Tests
             for (int i = 0; i < files; i++)
                 File.WriteAllText(Path.Combine(folder, i + ".txt"), "order");
             Guid environment = AddEnvironment(), alarm = AddAlarm(environment, "IsAlertASAP");
-            string config = new FileMonitoring().ManageSerializedMonitorConfig(null, null, MonitorConfigSerializer.Serialize(new FileMonitoringProcessList
-            {
-                new FileMonitoringProcess
-                {
-                    Id = Guid.NewGuid(), Name = "Inbox", FolderLocation = folder, FileMask = "*.txt", CanMonitor = true,
-                    ThresholdConditions = new FileMonitorThresholdConditions
-                    {
-                        new FileMonitorThresholdCondition
-                        {
-                            Id = Guid.NewGuid(), Metric = FileMonitorThresholdMetric.FileCount, ThresholdOperator = FileMonitorThresholdOperator.IsGreaterThan,
-                            ExpectedValue = "2", IssueType = IssueType.Error, AdditionalCondition = new FileMonitorAdditionalThresholdConditions()
-                        }
-                    }
-                }
-            }, PluginDataFormat.Json), MonitorGroupType.FileLocation, "Folders", "File", PluginDataFormat.Json, out _, null);
-            CommonMonitoringDb.ManageAlertMonitorConfig(environment.ToString(), alarm.ToString(), "FileLocation", "Folders", "File", config, out _);
+            AddFolderMonitor(environment, alarm, "Folders", folder, IssueType.Error);
 
             RunAlarm(environment, alarm);
 
@@ -68,6 +53,29 @@ namespace RenreTro.Tests
 
             AssertAlerted(alarm, violated ? "Error" : null);
             Directory.Delete(folder, true);
+        }
+
+        // Two folder groups of the alarm, each folder over its limit of 2: one counts it an error, the other a warning. The
+        // File Location report is stored as Critical, the worse of the two.
+        [Fact]
+        public void FolderGroupsInErrorAndInWarningAreStoredAsCritical()
+        {
+            Guid environment = AddEnvironment(), alarm = AddAlarm(environment, "IsAlertASAP");
+            var folders = Enumerable.Range(0, 2).Select(i => Path.Combine(Path.GetTempPath(), "renretro-alarm-" + Guid.NewGuid().ToString("N"))).ToArray();
+            foreach (string folder in folders)
+            {
+                Directory.CreateDirectory(folder);
+                for (int i = 0; i < 3; i++)
+                    File.WriteAllText(Path.Combine(folder, i + ".txt"), "order");
+            }
+            AddFolderMonitor(environment, alarm, "Inbox", folders[0], IssueType.Error);
+            AddFolderMonitor(environment, alarm, "Outbox", folders[1], IssueType.Warning);
+
+            RunAlarm(environment, alarm);
+
+            Assert.Equal("Critical", Sql("SELECT MonitorStatus FROM selvetro_alert_MonitorExecution WHERE AlarmId=@p0 AND MonitorGroupType='FileLocation'", alarm));
+            foreach (string folder in folders)
+                Directory.Delete(folder, true);
         }
 
         // A process monitor on a send port that should have sent more than 5 messages in its window, with global
@@ -133,6 +141,27 @@ namespace RenreTro.Tests
             Assert.StartsWith("AUTO CORRECTION alert. RenreTro ", (string)Sql("SELECT EmailSubject FROM selvetro_alert_History_Email WHERE AlarmId=@p0", alarm));
             Assert.StartsWith("AUTO CORRECTION. Env: ", (string)Sql("SELECT MessageText FROM selvetro_alert_History_SMS WHERE AlarmId=@p0", alarm));
             AssertAlerted(alarm, "AutoCorrected");
+        }
+
+        // A File monitor of the alarm in the group, on the folder's *.txt files: more than 2 is an issue of the given type.
+        private static void AddFolderMonitor(Guid environment, Guid alarm, string group, string folder, IssueType issueType)
+        {
+            string config = new FileMonitoring().ManageSerializedMonitorConfig(null, null, MonitorConfigSerializer.Serialize(new FileMonitoringProcessList
+            {
+                new FileMonitoringProcess
+                {
+                    Id = Guid.NewGuid(), Name = group, FolderLocation = folder, FileMask = "*.txt", CanMonitor = true,
+                    ThresholdConditions = new FileMonitorThresholdConditions
+                    {
+                        new FileMonitorThresholdCondition
+                        {
+                            Id = Guid.NewGuid(), Metric = FileMonitorThresholdMetric.FileCount, ThresholdOperator = FileMonitorThresholdOperator.IsGreaterThan,
+                            ExpectedValue = "2", IssueType = issueType, AdditionalCondition = new FileMonitorAdditionalThresholdConditions()
+                        }
+                    }
+                }
+            }, PluginDataFormat.Json), MonitorGroupType.FileLocation, group, "File", PluginDataFormat.Json, out _, null);
+            CommonMonitoringDb.ManageAlertMonitorConfig(environment.ToString(), alarm.ToString(), "FileLocation", group, "File", config, out _);
         }
 
         // An hourly schedule of the alarm with the task, stored as the scheduler service stores it, and a run of it

@@ -460,7 +460,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
         }
 
         /// <summary>
-        /// Precedence is PluginUnreacable, then Warning, then Error. After that the result is Ok if
+        /// Precedence is PluginUnreacable, then Error, then Warning. After that the result is Ok if
         /// every status is Ok or NoMonitorsConfigured. An empty list gives Ok, since 0 equals 0.
         /// </summary>
         internal static BusinessService.EntityObjects.MonitorStatus GetOverallStatus(List<MonitorStatus> overallStatuses)
@@ -468,11 +468,11 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             if (overallStatuses.Where(c => c == MonitorStatus.PluginUnreacable).Any())
                 return BusinessService.EntityObjects.MonitorStatus.PluginUnreacable;
 
-            if (overallStatuses.Where(c => c == MonitorStatus.Warning).Any())
-                return BusinessService.EntityObjects.MonitorStatus.Warning;
-
             if (overallStatuses.Where(c => c == MonitorStatus.Error).Any())
                 return BusinessService.EntityObjects.MonitorStatus.Critical;
+
+            if (overallStatuses.Where(c => c == MonitorStatus.Warning).Any())
+                return BusinessService.EntityObjects.MonitorStatus.Warning;
 
             var statuses = overallStatuses.Where(c => c == MonitorStatus.Ok || c == MonitorStatus.NoMonitorsConfigured);
             if (overallStatuses.Count() == statuses.Count())
