@@ -249,9 +249,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Throttling
         private static void LogRateThrottling(string throttlingId, Guid environmentId, ThrottlingType throttlingType, string serverName, string hostName, int overdrive)
         {
 
-            int incomingRate = (int)GetCounterValue(throttlingId, environmentId, throttlingType, ThrottlingPerformanceCategory.MessagingAgentCounter, ThrottlingPerfCounter.MessagePublishingIncomingRate, hostName, serverName);
+            int incomingRate = (int)GetCounterValue(throttlingId, environmentId, throttlingType, ThrottlingPerformanceCategory.MessagingAgentCounter, throttlingType == ThrottlingType.Delivery ? ThrottlingPerfCounter.MessageDeliveryIncomingRate : ThrottlingPerfCounter.MessagePublishingIncomingRate, hostName, serverName);
 
-            int outgoingRate = (int)GetCounterValue(throttlingId, environmentId, throttlingType, ThrottlingPerformanceCategory.MessagingAgentCounter, ThrottlingPerfCounter.MessagePublishingOutgoingRate, hostName, serverName);
+            int outgoingRate = (int)GetCounterValue(throttlingId, environmentId, throttlingType, ThrottlingPerformanceCategory.MessagingAgentCounter, throttlingType == ThrottlingType.Delivery ? ThrottlingPerfCounter.MessageDeliveryOutgoingRate : ThrottlingPerfCounter.MessagePublishingOutgoingRate, hostName, serverName);
 
             // This is the value read from the host's throttling settings, or -1 when it could not
             // be read.
