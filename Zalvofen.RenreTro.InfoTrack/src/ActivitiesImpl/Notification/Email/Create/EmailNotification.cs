@@ -69,7 +69,10 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
             var htmlData = HtmlEmailHelper.GetNotificationHtmlTemplate(emailTemplate.emailFormat, alarm);
 
             BE.MonitoringDataList latestMonitoringData = B360Database.MonitoringDb.GetLatestMonitoringData(environmentSetting, alarm.AlarmId);
-            BE.MonitoringDataList globalTresholdMonitoringData = B360Database.MonitoringDb.GetLatestMonitoringData(environmentSetting, alarm.AlarmId);
+            // The global thresholds are the environment's global alarm's (the BizTalk group alarm); an environment
+            // without one has none to merge.
+            string globalAlarmId = B360Database.MonitoringDb.CheckAlarmExistorNot("BizTalk Group Alarm", environmentSetting.id);
+            BE.MonitoringDataList globalTresholdMonitoringData = string.IsNullOrEmpty(globalAlarmId) ? null : B360Database.MonitoringDb.GetLatestMonitoringData(environmentSetting, globalAlarmId);
 
             // Monitor groups from this second read are merged into the first list only when their
             // group type is not there yet, so each group type appears once in the serialized
