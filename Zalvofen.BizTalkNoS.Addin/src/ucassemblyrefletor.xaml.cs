@@ -1659,7 +1659,7 @@ namespace Zalvofen.BizTalkNoS.Addin
 
         private void comboBoxENV_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
         {
-            GetSelectedEnvironmentSettings(cmbEnvironment.Text);
+            GetSelectedEnvironmentSettings(cmbEnvironment.SelectedItem as string ?? string.Empty);
         }
 
         private void cmbApplication_SelectedIndexChanged(object sender, SelectionChangedEventArgs e)
