@@ -409,7 +409,7 @@ namespace SftpServer
                     }
                     else if (certificate.wU() == 2)
                     {
-                        sw.oA("");
+                        sw.oA("ssh-dss");
                         DsaPublicKey dsaKey = (DsaPublicKey) certificate.fG();
                         sw.oX(dsaKey.ov().od().D());
                         sw.oX(dsaKey.ov().oh().D());
@@ -435,7 +435,7 @@ namespace SftpServer
                         }
                         else if (certificate.wU() == 2)
                         {
-                            publicKey = "ssh-dsa ";
+                            publicKey = "ssh-dss ";
                         }
                         publicKey = publicKey + BufferHelper.Hb(BufferHelper.j(sw.T()));
                         publicKey = publicKey.Replace("\r\n", "");

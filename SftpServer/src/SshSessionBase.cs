@@ -2009,7 +2009,7 @@ namespace SftpServer
 			else
 			{
 				System.Security.Cryptography.DSAParameters dsa = (System.Security.Cryptography.DSAParameters)(key);
-				packet.oA("");
+				packet.oA("ssh-dss");
 				packet.oX(new BigNumber(1, dsa.P).D());
 				packet.oX(new BigNumber(1, dsa.Q).D());
 				packet.oX(new BigNumber(1, dsa.G).D());
