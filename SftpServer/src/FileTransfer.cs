@@ -369,7 +369,7 @@ namespace SftpServer
 
         Version = packet.Y();
 
-        IsDirectory = (Version & 2) == 2;
+        IsDirectory = Version == 2;
       }
       if ((Flags & 1) == 1)
       {
