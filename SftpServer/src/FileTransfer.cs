@@ -634,7 +634,7 @@ namespace SftpServer
 
     public string GetPermissionString()
     {
-      byte[] chars = BufferHelper.HK("");
+      byte[] chars = BufferHelper.HK("-rwxrwxrwx");
       if (IsDirectory == true || GetVersion() == 2)
       {
         chars[0] = (byte)100;
