@@ -435,10 +435,9 @@ bool[] authenticated = new bool[1];
 	if (!BufferHelper.w(method, "none")) {
 		allowedMethods = BufferHelper.x(methods[0], ",");
 		hasSignature = false;
-		// A method missing from the allowed list is refused. authenticated[0] stays false, so a
-		// second failure packet is also sent at the bottom of the loop.
+		// A method missing from the allowed list is refused. authenticated[0] stays false, so the
+		// one failure packet for it is sent at the bottom of the loop.
 		if (!BufferHelper.c(allowedMethods, method)) {
-			SendAuthFailure(methods, false);
 		} else  if (BufferHelper.w(method, "password")) {
 			hasSignature = request.Q();
 			RequestAuthentication(user, service, method, request.c(), authenticated, partialSuccess, methods, "");
