@@ -386,7 +386,7 @@ namespace Zalvofen.BizTalkNoS.Addin
 				string sqlrp = Zalvofen.BizTalkNoS.Addin.Properties.Resources.CriticalDEPReceivePorts;
 				string sqlsp = Zalvofen.BizTalkNoS.Addin.Properties.Resources.CriticalDEPSendPorts;
 
-				string application_db_name = "SAMPLE_DEMO_APPLICATION";
+				string application_db_name = pkg.GetBizTalkApplicationName(projectFullName + ".user");
 				// Only the assembly name of the built project is read; the assembly itself is not
 				// loaded into the Visual Studio process.
 				System.Reflection.AssemblyName SelectedAssembly = System.Reflection.AssemblyName.GetAssemblyName(executionpath);
