@@ -756,17 +756,15 @@ namespace Zalvofen.BizTalkNoS.Addin
                                 assembliesFolderPath = assref.ExtractOrchestrationAssembly(server, database, application, lstArtifactSelected) + bizTalkAssemblyFolder;
                                 lstAssembliesOrch = assref.GetExtractAssemblyInformation(assembliesFolderPath);
                                 // This is a nested loop over deployed orchestrations and extracted
-                                // assemblies. For each orchestration, the first extracted assembly
-                                // is used whenever the orchestration was selected, and the inner
-                                // loop then breaks. The file is therefore written once, from
-                                // lstAssembliesOrch's first assembly name, whichever assembly
-                                // actually holds it.
+                                // assemblies. For each selected orchestration, the extracted
+                                // assembly whose full name is the orchestration's assembly is used,
+                                // and the inner loop then breaks, so the file is written once.
                                 foreach (var orchestration in orchestrations.OrderBy(o => o.FullName).ToList())
                                 {
                                     foreach (var assembly in lstAssembliesOrch)
                                     {
                                         var orch = lstArtifactSelected.FirstOrDefault(a => a.artifactName.Equals(orchestration.FullName) && a.assemblyName.Equals(orchestration.BtsAssembly.DisplayName));
-                                        if (orch != null)
+                                        if (orch != null && AssemblyName.GetAssemblyName(assembly.assemblyName).FullName == orchestration.BtsAssembly.DisplayName)
                                         {
                                             string fn;
                                             ReportDetails detailsreport = new ReportDetails() { artifactName = orchestration.FullName };
@@ -801,7 +799,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                                     foreach (var assembly in lstAssembliesTransform)
                                     {
                                         var tr = lstArtifactSelected.FirstOrDefault(a => a.artifactName.Equals(transform.FullName) && a.assemblyName.Equals(transform.BtsAssembly.DisplayName));
-                                        if (tr != null)
+                                        if (tr != null && AssemblyName.GetAssemblyName(assembly.assemblyName).FullName == transform.BtsAssembly.DisplayName)
                                         {
                                             string fn;
                                             ReportDetails detailsreport = new ReportDetails() { artifactName = transform.FullName };
@@ -836,7 +834,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                                         if (!extractedSchemaFromAssembly.Any(a => a.artifactName.Equals(schema.FullName) && a.assemblyName.Equals(schema.BtsAssembly.DisplayName)))
                                         {
                                             var sc = lstArtifactSelected.FirstOrDefault(a => a.artifactName.Equals(schema.FullName) && a.assemblyName.Trim() == schema.BtsAssembly.DisplayName.Trim());
-                                            if (sc != null)
+                                            if (sc != null && AssemblyName.GetAssemblyName(assembly.assemblyName).FullName == schema.BtsAssembly.DisplayName)
                                             {
                                                 extractedSchemaFromAssembly.Add(new ArtifactDetails() { artifactName = schema.FullName, assemblyName = schema.BtsAssembly.DisplayName });
                                                 string fn;
@@ -868,7 +866,7 @@ namespace Zalvofen.BizTalkNoS.Addin
                                     foreach (var assembly in lstAssembliesPipeline)
                                     {
                                         var pip = lstArtifactSelected.FirstOrDefault(a => a.artifactName.Equals(pipeline.FullName) && a.assemblyName.Trim() == pipeline.BtsAssembly.DisplayName.Trim());
-                                        if (pip != null)
+                                        if (pip != null && AssemblyName.GetAssemblyName(assembly.assemblyName).FullName == pipeline.BtsAssembly.DisplayName)
                                         {
                                             string fn;
                                             ReportDetails detailsreport = new ReportDetails() { artifactName = pipeline.FullName };
