@@ -161,9 +161,13 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                 try {
                     backoutqueue = qMgr.AccessQueue(backoutQueueName, MQC.MQOO_INQUIRE);
                 }
-                catch(MQException) {
-                    // A backout queue that cannot be opened fails the whole check without setting
-                    // an error status or details, and the queue manager is left connected.
+                catch(MQException ex) {
+                    // A backout queue that cannot be opened fails the whole check with an error
+                    // status and details, and the queue manager is disconnected.
+                    LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing backout queue: " + ex.Message);
+                    monitoringQueue.monitorStatus = MonitorStatus.Critical;
+                    monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
+                    qMgr.Disconnect();
                     return false;
                 }
 
