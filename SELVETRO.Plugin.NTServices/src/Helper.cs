@@ -392,8 +392,8 @@ namespace SELVETRO.Plugin.NTServices
             sc.MachineName = serverName;
             sc.ServiceName = serviceName;
             sc.Start();
-            // Blocks with no timeout until the service reports Running.
-            sc.WaitForStatus(ServiceControllerStatus.Running);
+            // Blocks until the service reports Running, for at most 20 seconds.
+            sc.WaitForStatus(ServiceControllerStatus.Running, TimeSpan.FromMilliseconds(20000));
         }
 
         private static void StopNTService(string serverName, string serviceName)
@@ -402,8 +402,8 @@ namespace SELVETRO.Plugin.NTServices
             sc.MachineName = serverName;
             sc.ServiceName = serviceName;
             sc.Stop();
-            // Blocks with no timeout until the service reports Stopped.
-            sc.WaitForStatus(ServiceControllerStatus.Stopped);
+            // Blocks until the service reports Stopped, for at most 20 seconds.
+            sc.WaitForStatus(ServiceControllerStatus.Stopped, TimeSpan.FromMilliseconds(20000));
         }
 
         #endregion
