@@ -20,13 +20,13 @@ namespace SELVETRO.Plugin.DatabaseSize
 
         /// <summary>
         /// Scales by 1024 raised to the suffix's underlying integer value, after multiplying by 8.
-        /// Example: 1,048,576 with a suffix valued 2 gives 1,048,576 * 8 / 1,048,576 = 8. Zero and
-        /// Bytes come back unchanged.
+        /// Example: 1,048,576 with a suffix valued 2 gives 1,048,576 * 8 / 1,048,576 = 8. Zero
+        /// comes back unchanged, and Bytes only multiplied by 8.
         /// </summary>
         public static double convertbytetoUnits(this double value, DatabaseSizeSuffix suffix)
         {
             if (value == 0) return value;
-            if (suffix == DatabaseSizeSuffix.bytes) return value;
+            if (suffix == DatabaseSizeSuffix.bytes) return value * 8;
             return Math.Round(value * 8 / Math.Pow(1024, (int)suffix), 2);
         }
     }

@@ -201,6 +201,34 @@ namespace RenreTro.Tests
             Assert.Equal(MonitorStatus.Critical, status);
         }
 
+        // A data file size in bytes is 1024 times its size in KB (the query counts 8 KB pages).
+        [Fact]
+        public void DatabaseSizeInBytesIs1024TimesTheSizeInKB()
+        {
+            Func<DatabaseSizeSuffix, DatabaseSizeThresholdCondition> overZero = suffix => new DatabaseSizeThresholdCondition
+            {
+                id = Guid.NewGuid(), IssueType = IssueType.Error, metric = DatabaseSizeThresholdMetric.DataFileSize, thresholdOperator = DatabaseSizeThresholdOperator.IsGreaterThan,
+                expectedValue = "0", sizeSuffix = suffix, additionalCondition = new DatabaseSizeAdditionalThresholdConditions()
+            };
+            var config = new MonitoringDatabaseSizes
+            {
+                new MonitoringDatabaseSize
+                {
+                    id = Guid.NewGuid(), sqlInstanceName = "localhost", databaseName = "master",
+                    thresholdConditions = new DatabaseSizeThresholdConditions { overZero(DatabaseSizeSuffix.bytes), overZero(DatabaseSizeSuffix.KB) }
+                }
+            };
+
+            List<Issue> issues;
+            bool isAutoCorrected;
+            ((IB360MonitorPlugin)new DatabaseSizeMonitoring()).GetMonitorStatus(Guid.NewGuid(), PluginEnvironment, MonitorGroupType.SqlServerInstance, "localhost",
+                "Database Size", MonitorConfigSerializer.Serialize(config, PluginDataFormat.Xml), out issues, out isAutoCorrected, null);
+
+            var sizes = issues.Select(issue => double.Parse(issue.IssueDescription.Split('(', ' ')[5])).ToList();
+            Assert.Equal(2, sizes.Count);
+            Assert.Equal(sizes[1] * 1024, sizes[0]);
+        }
+
         // A configured database on an instance that does not answer (a port on 127.0.0.1 the test opened and closed again)
         // is marked orphaned and raises an error issue.
         [Fact]
