@@ -400,9 +400,9 @@ namespace SELVETRO.Plugin.BizTalkServerAvailability
 
             if (!result)
             {
-                // GetServerStatus sets ErrorLevel to an empty string before every probe, so each
-                // probed server is non-null here; reachable ones carry an empty description.
-                var unavailableServers = monitoredServers.Where(server => server.ErrorLevel != null);
+                // GetServerStatus sets ErrorLevel to an empty string before every probe, so only
+                // servers that failed this probe carry a description here.
+                var unavailableServers = monitoredServers.Where(server => !string.IsNullOrEmpty(server.ErrorLevel));
                 if (unavailableServers != null)
                 {
                     foreach (var unavailableServerinfo in unavailableServers)

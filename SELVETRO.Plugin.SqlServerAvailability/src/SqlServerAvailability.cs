@@ -101,6 +101,7 @@ namespace SELVETRO.PluginSqlServerAvailability
 
             foreach (var server in monitoringActivatedSqlServers)
             {
+                server.ErrorLevel = null;
                 GetServerStatus(server, sqlServerMonitor.AvailabilityCheckProtocolType, proxySettings);
             }
 
@@ -118,8 +119,8 @@ namespace SELVETRO.PluginSqlServerAvailability
             if (!isAnyServerAvailable)
             {
                 // Despite the name, this selects servers that carry an error message, that is, the
-                // failed ones. ErrorLevel is never cleared on success, so a message from an
-                // earlier probe can persist and be reported again.
+                // failed ones. ErrorLevel is cleared before each probe, so only this probe's
+                // failures are reported.
                 var monitorsWithAtleastOneSuccess = monitoringActivatedSqlServers.Where(server => server.ErrorLevel != null);
 
                 if (monitorsWithAtleastOneSuccess != null)

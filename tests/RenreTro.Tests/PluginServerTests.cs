@@ -140,6 +140,45 @@ namespace RenreTro.Tests
             Assert.Empty(issues);
         }
 
+        // Of two monitored servers, one answers a ping and one does not: only the one that is down is reported, not the one
+        // that answers with the message of an earlier failed probe still in the config.
+        [Fact]
+        public void SqlServerAvailabilityReportsOnlyTheServerThatIsDown()
+        {
+            var config = new SQLServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = SqlProtocolType.Ping, AlertType = SqlAlertType.AnyServer,
+                SqlServers = new List<SqlServerEntity>
+                {
+                    new SqlServerEntity { ServerName = "127.0.0.1", IsMonitoringRequired = true, ErrorLevel = "Could not able connect the server 127.0.0.1.Ping Status :TimedOut" },
+                    new SqlServerEntity { ServerName = "nohost.invalid", IsMonitoringRequired = true }
+                }
+            };
+            var arguments = new object[] { null, null, config, null };
+
+            Assert.Equal(MonitorStatus.Critical, (MonitorStatus)Call(typeof(SqlServerAvailability), "GetMonitorStatus", arguments));
+            Assert.Contains("nohost.invalid", Assert.Single((List<Issue>)arguments[0]).IssueDescription);
+        }
+
+        // The same for the integration server's servers.
+        [Fact]
+        public void BizTalkServerAvailabilityReportsOnlyTheServerThatIsDown()
+        {
+            var config = new BizTalkServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = BizTalkProtocolType.Ping, AlertType = BizTalkAlertType.AnyServer,
+                BizTalkServers = new List<BizTalkServerEntity>
+                {
+                    new BizTalkServerEntity { ServerName = "127.0.0.1", IsMonitoringRequired = true },
+                    new BizTalkServerEntity { ServerName = "nohost.invalid", IsMonitoringRequired = true }
+                }
+            };
+            var arguments = new object[] { null, null, config, null };
+
+            Assert.Equal(MonitorStatus.Critical, (MonitorStatus)Call(typeof(SELVETRO.Plugin.BizTalkServerAvailability.BizTalkServerAvailability), "GetMonitorStatus", arguments));
+            Assert.Contains("nohost.invalid", Assert.Single((List<Issue>)arguments[0]).IssueDescription);
+        }
+
         // The data file of a database on the instance has a size: more than 0 KB is reported, more than 1 GB is not.
         [Fact]
         public void DatabaseSizeReportsTheSizeOfADatabase()
