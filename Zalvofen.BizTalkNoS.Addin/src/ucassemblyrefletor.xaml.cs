@@ -1384,10 +1384,10 @@ namespace Zalvofen.BizTalkNoS.Addin
                 // string. Two such pipelines therefore always compare equal.
                 if (pipelineType != PipelineType.ReceiveOrchestration)
                 {
-                    // A type other than Receive or Send leaves PolicyFilePath set to an empty
-                    // string.
-                    if (pipelineType == PipelineType.Receive) { strPolicyFilePath = "BTSReceivePolicy.xml"; }
-                    if (pipelineType == PipelineType.Send) { strPolicyFilePath = "BTSTransmitPolicy.xml"; }
+                    // A type other than a receive or send pipeline leaves PolicyFilePath set to
+                    // an empty string.
+                    if (pipelineType == PipelineType.ReceivePipeline) { strPolicyFilePath = "BTSReceivePolicy.xml"; }
+                    if (pipelineType == PipelineType.SendPipeline) { strPolicyFilePath = "BTSTransmitPolicy.xml"; }
                     XmlDocument xmlPipeline = new XmlDocument();
                     // XmlResolver is set to null so that loading the pipeline XML resolves no
                     // external entities or DTDs.
