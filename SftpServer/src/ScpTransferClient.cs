@@ -388,8 +388,7 @@ NotifyStateChanged();
 // A new buffer each pass keeps chunks already handed to the progress event from being overwritten.
 byte[] buffer = new byte[1024];
 int read = source.Read(buffer, 0, buffer.Length);
-// Stopping on a negative read ends the loop when the stream runs out before the declared size, for
-// example when GetLength failed and left the size at 0.
+// Stopping on a negative read ends the loop when the stream runs out before the declared size.
 if (read < 0) break;
 SendChannelData(channel, buffer, 0, read);
 ((ConnectionContext) this).ResetIdleTime(0);
@@ -441,7 +440,8 @@ long length = 0L;
 try {
 length = uploadStream.GetLength();
 }
-catch (System.IO.IOException) {
+catch (System.IO.IOException ex) {
+throw new ConnectionException(305, "Cannot read file: " + ConnectionException.Describe(ex));
 }
 this.UpdateFileTimes("", true);
 SendFile(uploadStream, "", GetFileName(target), GetDirectoryName(target), length);
