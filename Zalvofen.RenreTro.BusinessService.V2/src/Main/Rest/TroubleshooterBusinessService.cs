@@ -105,6 +105,9 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Main.Rest
             TroubleshooterHelp objTroubleShooter = new TroubleshooterHelp();
             ConfigurationInformation config = new ConfigurationInformation();
 
+            // Validation that comes before any configuration read since the start runs one first,
+            // for its connection string.
+            if (connectionString == null) GetConfigurationInformation();
             //get configured enviroments
             config = objTroubleShooter.ValidateEnviroments(data.configuration, data.iisPassword, data.monitorPassword, data.analyticsPassword, connectionString);
 

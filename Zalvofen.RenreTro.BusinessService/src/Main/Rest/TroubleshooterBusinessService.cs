@@ -24,8 +24,8 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
         private static Components comp;
         private static Dependencies depend;
         /// <summary>
-        /// Written only by GetConfigurationInformation; ValidateConfiguration reads it, so
-        /// validation sees null until a configuration read has run.
+        /// Written only by GetConfigurationInformation; ValidateConfiguration reads it, and runs
+        /// a configuration read first while it is still null.
         /// </summary>
         private static string connectionString;
 
@@ -89,7 +89,9 @@ namespace Zalvofen.RenreTro.BusinessService.Main.Rest
             Troubleshooter.Helper.TroubleshooterHelp help = new Troubleshooter.Helper.TroubleshooterHelp();
             ConfigurationInformation res = new ConfigurationInformation();
             // The passwords come from the request rather than from stored state, and the
-            // connection string is the one cached by the last configuration read.
+            // connection string is the one cached by the last configuration read, which runs
+            // here first when none has run since the start.
+            if (connectionString == null) GetConfigurationInformation();
             res = help.ValidateEnviroments(data.configuration, data.iisPassword, data.monitorPassword,data.analyticsPassword, connectionString);
             return new ValidateConfigurationResponse() { success = true, configuration = res };
 
