@@ -11,7 +11,8 @@ namespace Zalvofen.RenreTro.BusinessService.V2.ESB
         [MessageBodyMember(Namespace = "", Order = 0)]
         public object part;
 
-        public object itinerary;
+        [MessageHeader(Name = "Itinerary", Namespace = "http://schemas.microsoft.biztalk.practices.esb.com/itinerary")]
+        public Itinerary itinerary;
 
         public SubmitRequestRequest()
         {
