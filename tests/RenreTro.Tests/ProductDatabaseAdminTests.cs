@@ -4,6 +4,7 @@ using Xunit;
 using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Main;
+using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace RenreTro.Tests
 {
@@ -129,6 +130,21 @@ namespace RenreTro.Tests
             {
                 AdminBusinessService.UpdateDefaultUserAccessPolicy(stored);
             }
+        }
+
+        // A personal dashboard is not created under the name of a global dashboard of the same environment and type: the
+        // global one is given back and no second row is stored.
+        [Fact]
+        public void PersonalDashboardNamedAsAGlobalOneIsNotStoredAgain()
+        {
+            string environment = AddEnvironment().ToString(), user = "user" + Guid.NewGuid().ToString("N");
+            Sql("INSERT INTO selvetro_admin_UserProfile ([DomainName],[UserOrRoleName]) VALUES ('TESTDOMAIN',@p0)", user);
+            Assert.NotNull(DashboardDb.CreateUserDashboard("TESTDOMAIN", "admin", new Dashboard { environmentId = environment, name = "Overview", type = "Home", isGlobalDashboard = true }));
+
+            var created = DashboardDb.CreateUserDashboard("TESTDOMAIN", user, new Dashboard { environmentId = environment, name = "Overview", type = "Home" });
+
+            Assert.True(created.isGlobalDashboard);
+            Assert.Equal(1, Sql("SELECT COUNT(*) FROM selvetro_admin_UserProfile_Dashboards WHERE EnvironmentId=@p0", Guid.Parse(environment)));
         }
 
         private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)

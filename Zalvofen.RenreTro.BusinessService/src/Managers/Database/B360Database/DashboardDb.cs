@@ -281,13 +281,11 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
             }
             else
             {
-                // A personal name clashes with the user's own dashboards and with rows stored
-                // under the all-zero GUID user id. Both are matched only when IsGlobalDashboard is
-                // 0.
+                // A personal name clashes with the user's own dashboards and with the global ones,
+                // stored under the all-zero GUID user id.
                 checkDashboardExistsQuery = string.Format(@"SELECT COUNT(DashboardName) FROM {0}
                                           WHERE [EnvironmentId] = @environmentId
 												      AND [DashboardName] = @dashboardName                                          
-                                          AND [IsGlobalDashboard]=@isGlobalDashboard
                                           AND ([UserId] = (SELECT [Id] FROM {1} 
 	                                        WHERE [DomainName] = @domainName AND [UserOrRoleName] = @userOrRoleName)
                                           OR [UserId] = @globalDashboardName)
