@@ -147,6 +147,20 @@ namespace RenreTro.Tests
             Assert.Equal(1, Sql("SELECT COUNT(*) FROM selvetro_admin_UserProfile_Dashboards WHERE EnvironmentId=@p0", Guid.Parse(environment)));
         }
 
+        // The ESB portal check of a database connection string with a misspelt keyword reports the database as not
+        // reachable, with the reason (ValidateEsbPortalSetting sits behind the licence check, so the test starts at the
+        // check it calls).
+        [Fact]
+        public void EsbPortalCheckOfAConnectionStringWithAnUnknownKeywordGivesItsReason()
+        {
+            Type adminHelper = typeof(AdminBusinessService).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Utility.AdminHelper", true);
+
+            var result = (ESBPortalSettingValidationResult)Call(adminHelper, "ValidatePortalSetting", new ESBPortalSetting { esbDBConnectionString = "Server=localhost;Databse=EsbExceptionDb" });
+
+            Assert.False(result.isEsbDbConnectionGood);
+            Assert.Contains("databse", result.exceptionDetail, StringComparison.OrdinalIgnoreCase);
+        }
+
         private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)
         {
             return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };

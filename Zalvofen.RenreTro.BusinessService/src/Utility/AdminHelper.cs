@@ -95,19 +95,19 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
 
         private static bool IsValidDatabaseConnection(string connectionString, out string connectionException)
         {
-            using (var connection = new SqlConnection(connectionString))
+            connectionException = string.Empty;
+            try
             {
-                connectionException = string.Empty;
-                try
+                using (var connection = new SqlConnection(connectionString))
                 {
                     connection.Open();
                     return true;
                 }
-                catch (SqlException ex)
-                {
-                    connectionException = ex.Message;
-                    return false;
-                }
+            }
+            catch (Exception ex) when (ex is SqlException || ex is ArgumentException)
+            {
+                connectionException = ex.Message;
+                return false;
             }
         }
     }
