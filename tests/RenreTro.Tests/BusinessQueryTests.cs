@@ -8,10 +8,11 @@ using Xunit;
 using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
+using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
 
 namespace RenreTro.Tests
 {
-    // The message-box queries of 032's business layer.
+    // The message-box and event log queries of 032's business layer.
     public class BusinessQueryTests
     {
         // A message-box search reaches the product database (the environment, the licence) before it builds its
@@ -109,6 +110,21 @@ namespace RenreTro.Tests
             var subscriptions = (SubscriptionDetails)Call(queries, "ops_LoadSubscriptions", "localhost", "BizTalkMsgBoxDb", new Dictionary<Guid, string>(), new Dictionary<Guid, string>(), query, 10000);
 
             Assert.Equal(new[] { name + "Instance" }, subscriptions.Where(s => s.Name.StartsWith(name)).Select(s => s.Name));
+        }
+
+        // The event viewer of a group whose management database names no server (GetAllServersInGroup gives an empty
+        // list) finds no event and offers no filter value, as no event is of its servers.
+        [Fact]
+        public void EventViewerOfAGroupWithoutServersFindsNoEvent()
+        {
+            Guid environment = AddEnvironment();
+            Sql("INSERT INTO selvetro_ev_EventLogData ([EnvironmentId],[EventLog],[Type],[TimeStamp],[Source],[Computer],[RecordNumber]) VALUES (@p0,'Application','Error',GETUTCDATE(),'BizTalk Server','BTS01',1)", environment);
+
+            var events = (EventLogDataCollection)Call(typeof(AEVDb), "GetEventLogData", environment.ToString(), null, 10, new List<string>());
+            var sources = (List<string>)Call(typeof(AEVDb), "GetDistinctEventLogDataColumn", EventLogFilterColumn.Source, new List<string>());
+
+            Assert.Empty(events);
+            Assert.Empty(sources);
         }
 
         // SQL Server refuses a parameterized query whose parameter comes without value, as SqlClient sends a null value:

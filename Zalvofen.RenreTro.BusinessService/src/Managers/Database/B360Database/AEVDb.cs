@@ -194,7 +194,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
 
             serverCondition = serverCondition.TrimEnd('o', 'r', ' ');
 
-            return serverCondition;
+            // No server in the group matches no event.
+            return serverCondition.Length > 0 ? serverCondition : "1 = 0";
         }
     }
 }
