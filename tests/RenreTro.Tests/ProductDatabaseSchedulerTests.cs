@@ -93,6 +93,31 @@ namespace RenreTro.Tests
                 int.Parse(DateTime.UtcNow.AddDays(-1).ToString("yyyyMMdd")), int.Parse(DateTime.UtcNow.AddDays(2).ToString("yyyyMMdd")));
         }
 
+        // The data monitoring dashboard filtered on a data monitor type and on process monitoring ("-1") lists that type's
+        // results, whichever place the filter gives process monitoring.
+        [Fact]
+        public void DashboardFilteredOnADataMonitorTypeAndProcessMonitoringListsTheDataMonitorResults()
+        {
+            Guid environment = AddEnvironment();
+            string name = "DM" + environment.ToString("N").Substring(0, 8);
+            Sql(@"DECLARE @s int, @a int;
+                INSERT INTO selvetro_alert_Alarm ([Id],[EnvironmentId],[Name]) VALUES (NEWID(),@p0,@p1);
+                INSERT INTO selvetro_st_Schedules ([Name],[FreqType],[FreqInterval],[FreqSubdayType],[FreqSubdayInterval],[FreqRelativeInterval],[FreqRecurrenceFactor],[ActiveStartDate],[ActiveEndDate],[ActiveStartTime],[ActiveEndTime],[Summary],[EnvironmentId],[NextRunDate],[NextRunTime])
+                VALUES (@p1,4,1,8,1,0,0,20200101,99991231,0,235959,'Every hour',@p0,0,0); SET @s = SCOPE_IDENTITY();
+                INSERT INTO selvetro_st_ScheduleActivity ([ScheduleId],[NextRunDate],[NextRunTime]) VALUES (@s,0,0); SET @a = SCOPE_IDENTITY();
+                INSERT INTO selvetro_st_DataMonitorTasks ([Name],[ScheduleId],[AlarmId],[MessageWarningCount],[MessageWarningOperator],[MessageErrorCount],[MessageErrorOperator],[QueryType],[QuerySubType],[SerializedCompositeFilter],[SendDetailInNotification],[IsActionRequired],[ActionWhen])
+                VALUES (@p1,@s,(SELECT [Id] FROM selvetro_alert_Alarm WHERE [Name]=@p1),1,0,2,0,0,'SuspendedServiceInstances','',0,0,'');
+                INSERT INTO selvetro_st_DataMonitorResults ([ActivityId],[DataMonitorTaskId],[FromDate],[ToDate],[ExpectedMessageWarningCount],[ExpectedMessageWarningOperator],[ExpectedMessageErrorCount],[ExpectedMessageErrorOperator],[ActualCount],[QueryType],[QuerySubType],[MonitorStatus],[MonitorResult],[IsTaskActionTaken],[DateCreated],[ExecutionId])
+                VALUES (@a,SCOPE_IDENTITY(),@p2,@p2,1,0,2,0,3,0,'SuspendedServiceInstances',0,'',0,@p2,NEWID())", environment, name, DateTime.UtcNow.AddHours(-1));
+
+            foreach (var types in new[] { new StringList { "0", "-1" }, new StringList { "-1", "0" } })
+            {
+                var filter = new DataMonitoringDashboardFilter { maxMatch = 10, alarms = new StringList(), monitoringStatus = new StringList(), dataMonitoringTypes = types };
+                var results = (ConsoliatedDataMonitorStatusesByDateRange)Call(typeof(SchedulerDb), "GetConsoliatedDataMonitorStatusesByDateRange", environment.ToString(), filter, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow);
+                Assert.Equal(name, Assert.Single(results).scheduleName);
+            }
+        }
+
         // The purge job runs each module's procedure as PurgeDataActivityImpl does (a bare name, asynchronously);
         // with the policies SetPurgingPolicy stores, rows older than the policy go and newer rows stay.
         [Fact]

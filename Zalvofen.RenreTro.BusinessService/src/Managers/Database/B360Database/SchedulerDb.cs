@@ -1571,7 +1571,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 consolidatedDataMonitorResults.AddRange(processMonitorResults);
             }
 
-            if (Array.IndexOf(dataMonitoringDashboardFilter.dataMonitoringTypes.ToArray(), "-1") != 1)
+            if (dataMonitoringDashboardFilter.dataMonitoringTypes.Exists(type => type != "-1") || dataMonitoringDashboardFilter.dataMonitoringTypes.Count <= 0)
             {
                 using (SqlConnection connection = new SqlConnection(RenreTroConnectionString))
                 {
