@@ -1,5 +1,7 @@
 using System;
+using System.Reflection;
 using System.Threading;
+using Newtonsoft.Json;
 using Xunit;
 using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
@@ -116,6 +118,23 @@ namespace RenreTro.Tests
                 var results = (ConsoliatedDataMonitorStatusesByDateRange)Call(typeof(SchedulerDb), "GetConsoliatedDataMonitorStatusesByDateRange", environment.ToString(), filter, DateTime.UtcNow.AddDays(-1), DateTime.UtcNow);
                 Assert.Equal(name, Assert.Single(results).scheduleName);
             }
+        }
+
+        // A daily maintenance window saved without an end date goes on: once the day's window has passed, the maintenance
+        // check that the mail job makes moves it to its next day instead of ending it.
+        [Fact]
+        public void DailyMaintenanceWithoutEndDateMovesOnToItsNextDay()
+        {
+            Guid environment = AddEnvironment();
+            DateTime yesterday = DateTime.UtcNow.Date.AddDays(-1);
+            string configuration = JsonConvert.SerializeObject(new AlertMaintenanceScheduleConfiguration
+                { recurrenceStartDate = yesterday.ToString("yyyyMMdd"), recurrenceStartTime = "00:00:00", recurrenceEndTime = "23:59:59", frequency = "Daily", maintenanceDurationUnit = 1 });
+            Sql("INSERT INTO selvetro_alert_Maintenance ([EnvironmentId],[Name],[StartDateTime],[ExpiryDateTime],[IsOneTimeSchedule],[ScheduleConfiguration]) VALUES (@p0,'Nightly',@p1,@p2,0,@p3)",
+                environment, yesterday, yesterday.AddSeconds(86399), configuration);
+
+            Call(Assembly.Load("Zalvofen.RenreTro.InfoTrack").GetType("Zalvofen.RenreTro.InfoTrack.Utility.Database.DatabaseHelper", true), "IsEnvironmentUnderMaintenance", environment.ToString());
+
+            Assert.Equal(yesterday.AddDays(1), Sql("SELECT StartDateTime FROM selvetro_alert_Maintenance WHERE EnvironmentId=@p0", environment));
         }
 
         // The purge job runs each module's procedure as PurgeDataActivityImpl does (a bare name, asynchronously);

@@ -381,8 +381,9 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
         }
 
         /// <summary>
-        /// Empty bounds default to 20000101 for the start and 20150101 for the end. Only colons are
-        /// removed, so a date with dashes throws.
+        /// Empty bounds default to 20000101 for the start and 99991230 for the end, the last date
+        /// whose end of day (240000) still fits a DateTime. Only colons are removed, so a date with
+        /// dashes throws.
         /// </summary>
         public static int GetDateFromString(string activityDate, bool isStart)
         {
@@ -390,7 +391,7 @@ namespace Zalvofen.RenreTro.BusinessService.Utility
             {
                 if (isStart)
                 { return 20000101; }
-                else { return 20150101; }
+                else { return 99991230; }
             }
             return Int32.Parse(activityDate.Replace(":", ""));
         }
