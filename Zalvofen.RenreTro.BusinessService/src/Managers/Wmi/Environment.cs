@@ -300,8 +300,8 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Wmi
 
         /// <summary>
         /// Asks the given name for its own computer name. It is treated as physical only when that
-        /// name matches exactly; the string comparison is ordinal and case-sensitive. Failures give
-        /// false and an empty out value.
+        /// name matches; computer names are compared ignoring case. Failures give false and an
+        /// empty out value.
         /// </summary>
         internal static bool IsPhysicalServerName(string virtualServerName, out string physicalServerName)
         {
@@ -317,7 +317,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Wmi
                 {
                     physicalServerName = Convert.ToString(managementObject["Name"]).Trim();
                 }
-                return physicalServerName == virtualServerName;
+                return string.Equals(physicalServerName, virtualServerName, StringComparison.OrdinalIgnoreCase);
             }
             catch (Exception ex)
             {
