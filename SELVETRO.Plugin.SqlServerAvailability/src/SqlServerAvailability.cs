@@ -224,8 +224,8 @@ namespace SELVETRO.PluginSqlServerAvailability
 
                         // Timeout for the telnet connect, set before Connect so it applies to it.
                         telnet.Timeout = 10;
-                        // No port is passed, so the component's default remote port is used, not
-                        // the SQL Server port.
+                        // The SQL Server port is probed, not the component's default telnet port.
+                        telnet.RemotePort = 1433;
                         telnet.Connect(sqlserverEntity.ServerName);
                         sqlserverEntity.Status =(telnet.Connected);
 

@@ -1,8 +1,8 @@
 // Stand-in for nsoftware.BribeNex.Telnet (an outside Telnet component): the connect check the
 // BizTalk and SQL server availability plug-ins make. It hands on to TcpClient: Connect opens a TCP
-// connection to the host's Telnet port (23) within Timeout seconds, and Connected tells whether it
-// stands. A firewall with a Host is used as an HTTP CONNECT tunnel (the callers set only its Host,
-// Port, User and Password).
+// connection to the host's RemotePort (the Telnet port, 23, unless set) within Timeout seconds, and
+// Connected tells whether it stands. A firewall with a Host is used as an HTTP CONNECT tunnel (the
+// callers set only its Host, Port, User and Password, and RemotePort).
 using System;
 using System.IO;
 using System.Net.Sockets;
@@ -19,6 +19,7 @@ namespace nsoftware.BribeNex
         public string RuntimeLicense { get; set; }
         public Firewall Firewall { get; set; } = new Firewall();
         public int Timeout { get; set; } = 60;
+        public int RemotePort { get; set; } = TelnetPort;
 
         public bool Connected
         {
@@ -31,7 +32,7 @@ namespace nsoftware.BribeNex
             client = new TcpClient();
             try
             {
-                if (!client.ConnectAsync(tunnel ? Firewall.Host : host, tunnel ? Firewall.Port : TelnetPort).Wait(Timeout > 0 ? Timeout * 1000 : System.Threading.Timeout.Infinite))
+                if (!client.ConnectAsync(tunnel ? Firewall.Host : host, tunnel ? Firewall.Port : RemotePort).Wait(Timeout > 0 ? Timeout * 1000 : System.Threading.Timeout.Infinite))
                 {
                     throw new TimeoutException("Timeout connecting to " + host + ".");
                 }
@@ -42,7 +43,7 @@ namespace nsoftware.BribeNex
             }
             if (tunnel)
             {
-                string request = "CONNECT " + host + ":" + TelnetPort + " HTTP/1.1\r\nHost: " + host + ":" + TelnetPort + "\r\n";
+                string request = "CONNECT " + host + ":" + RemotePort + " HTTP/1.1\r\nHost: " + host + ":" + RemotePort + "\r\n";
                 if (!string.IsNullOrEmpty(Firewall.User))
                 {
                     request += "Proxy-Authorization: Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(Firewall.User + ":" + Firewall.Password)) + "\r\n";

@@ -160,6 +160,20 @@ namespace RenreTro.Tests
             Assert.Contains("nohost.invalid", Assert.Single((List<Issue>)arguments[0]).IssueDescription);
         }
 
+        // The telnet check probes the SQL Server port, where the SQL Server stand-in listens on 127.0.0.1.
+        [Fact]
+        public void SqlServerAvailabilityTelnetCheckReachesTheSqlServerPort()
+        {
+            var config = new SQLServersAvailabilityMonitor
+            {
+                AvailabilityCheckProtocolType = SqlProtocolType.Telnet, AlertType = SqlAlertType.AnyServer,
+                SqlServers = new List<SqlServerEntity> { new SqlServerEntity { ServerName = "127.0.0.1", IsMonitoringRequired = true } }
+            };
+            var arguments = new object[] { null, null, config, null };
+
+            Assert.Equal(MonitorStatus.Healthy, (MonitorStatus)Call(typeof(SqlServerAvailability), "GetMonitorStatus", arguments));
+        }
+
         // The same for the integration server's servers.
         [Fact]
         public void BizTalkServerAvailabilityReportsOnlyTheServerThatIsDown()
