@@ -25,7 +25,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
         }
 
         /// <summary>
-        /// Thresholds run only when the queue was reached and had a message; otherwise
+        /// Thresholds run only when the queue (and its backout queue) was reached; otherwise
         /// InitializeQueue has already set status and error details. Having no thresholds is an
         /// error.
         /// </summary>
@@ -86,7 +86,7 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             }
             #region LoggingForIncorrectPropertiesIfAnyIBMMQ
             MQQueueManager qMgr;
-            MQQueue queue;
+            MQQueue queue = null;
             MQMessage msg = new MQMessage();
             MQGetMessageOptions gmo = new MQGetMessageOptions();
             var propsList = string.Empty;
@@ -120,22 +120,23 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
             catch(MQException ex) {
                 #region FixingTheInvalidErrorCode
                 // An empty queue makes the browse fail with no-message-available; this is treated
-                // as a normal state, but the method still returns false so no thresholds are
-                // evaluated and lastRun is not updated.
+                // as a normal state: the depths are still read and the thresholds run, with a
+                // message age of 0.
                 if(ex.Message == "MQRC_NO_MSG_AVAILABLE" || ex.Message == "2033") {
                     LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
                     monitoringQueue.monitorStatus = MonitorStatus.Healthy;
                     monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
-                    qMgr.Disconnect(); // MQRC_2033 - No message availble | 2033
-                    return false;
+                    msg.PutDateTime = DateTimeHelper.GetUTCDateTime(); // MQRC_2033 - No message availble | 2033
                 }
                 #endregion
-                LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
-                monitoringQueue.isOrphaned = true;
-                monitoringQueue.monitorStatus = MonitorStatus.Critical;
-                monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
-                qMgr.Disconnect();
-                return false;
+                else {
+                    LoggingHelper.Error(PluginName.IBMMQ, "Exception while accessing queue: " + ex.Message);
+                    monitoringQueue.isOrphaned = true;
+                    monitoringQueue.monitorStatus = MonitorStatus.Critical;
+                    monitoringQueue.monitorErrorDetails = "Error: " + ex.Message;
+                    qMgr.Disconnect();
+                    return false;
+                }
             }
 
             monitoringQueue.isOrphaned = false;
@@ -463,8 +464,6 @@ namespace SELVETRO.Plugin.Queues.IBMMQ {
                         break;
                     }
                 case IssueType.Warning: {
-                        // A warning issue maps to Warning, which ThresholdChecks treats as sticky
-                        // for the overall status.
                         status = MonitorStatus.Warning;
                         break;
                     }
