@@ -360,7 +360,8 @@ internal sealed class PaddedRsaAlgorithm : RSA {
         if (((!StringHelper.Hi(mgfHashName)))) {
             try {
                 mgf.t(mgfHashName);
-            } catch (Exception) {
+            } catch (Exception ex) {
+                throw new CryptographicException("Unsupported MGF hash algorithm: " + mgfHashName + ".", ex);
             }
         }
         seed = CryptoHelper.h(random, hashLength);
