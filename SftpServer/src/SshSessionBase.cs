@@ -2590,13 +2590,13 @@ namespace SftpServer
 
         if(inState == 1)
         {
-          count = IsGcmDecryption() ? 4 : (int)(System.Math.Min(remaining, decryptBlockSize - inRead));
+          count = (int)(System.Math.Min(remaining, (IsGcmDecryption() ? 4 : decryptBlockSize) - inRead));
 
           ReadIncoming(data, offset, count);
           offset += count;
           remaining -= count;
 
-          if(!(IsGcmDecryption()) && inRead < decryptBlockSize)
+          if(inRead < (IsGcmDecryption() ? 4 : decryptBlockSize))
           {
             continue;
           }
