@@ -1407,7 +1407,8 @@ namespace Zalvofen.BizTalkNoS.Addin
                             xmlAttribute.Value = xmlPolicyFileNode.Attributes["stageId"].Value;
                         }
                         // When no PolicyFileStage child exists, RemoveChild receives null and
-                        // throws. The catch then yields an empty string for the whole pipeline.
+                        // throws. The catch then yields null, which checkdifferences reports as an
+                        // error.
                         xmlNode.RemoveChild(xmlPolicyFileNode);
                         xmlNode.Attributes.Append(xmlAttribute);
                     }
@@ -1425,6 +1426,7 @@ namespace Zalvofen.BizTalkNoS.Addin
             catch (Exception ex)
             {
                 LoggerHelper.Info(LoggingArea.Artifact, "ucassemblyrefletor.ProcessPipelineData : " + ex.Message);
+                strFinalXML = null;
             }
             return strFinalXML;
         }
