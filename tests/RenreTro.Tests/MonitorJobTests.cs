@@ -60,6 +60,15 @@ namespace RenreTro.Tests
             Assert.IsType<Exception>(Record.Exception(() => Call(handler, "GetMonitorStatus", arguments)));
         }
 
+        // A monitor group type whose group list is there but empty has nothing to run, so its report is Ok.
+        [Fact]
+        public void ReportOfAnEmptyGroupListIsOk()
+        {
+            Type reports = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create.MonitorGroupReportGenerator");
+            var data = new BE.MonitorGroupData { name = "Application", monitorGroups = new BE.MonitorGroups() };
+            Assert.Equal(BE.MonitorStatus.Ok, ((BE.MonitorGroupReport)Call(reports, "ConstructReport", null, new BE.BizTalkEnvironmentSetting(), null, data, null)).monitorStatus);
+        }
+
         [Fact]
         public void BhmRunsTheScheduledProfileThroughTheToolAndStoresItsReport()
         {

@@ -84,7 +84,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
 
             StringBuilder builder = new StringBuilder();
 
-            var firstMonitorGroup = monitorGroupData.monitorGroups[0];
+            var firstMonitorGroup = monitorGroupData.monitorGroups.FirstOrDefault();
 
             foreach (var monitorGroup in monitorGroupData.monitorGroups)
             {
