@@ -69,6 +69,14 @@ namespace RenreTro.Tests
             Assert.Equal(BE.MonitorStatus.Ok, ((BE.MonitorGroupReport)Call(reports, "ConstructReport", null, new BE.BizTalkEnvironmentSetting(), null, data, null)).monitorStatus);
         }
 
+        // An environment whose holiday calendar no longer exists is not on holiday, and the alarm job goes on.
+        [Fact]
+        public void EnvironmentWhoseHolidayCalendarIsGoneIsNotOnHoliday()
+        {
+            Type job = Engine.GetType("Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create.CreateMailActivityImpl");
+            Assert.Equal(false, Call(job, "IsBusinessHolidayOn", Guid.NewGuid().ToString(), new BE.EnvironmentBusinessHolidayCalendar { businessHolidayCalendarId = int.MaxValue }));
+        }
+
         [Fact]
         public void BhmRunsTheScheduledProfileThroughTheToolAndStoresItsReport()
         {

@@ -1121,13 +1121,13 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.Notification.Email.Create
                     return true;
                 }
 
-                foreach (KeyValuePair keyValuePair in businessHolidayCalendar?.serializedBusinessHolidayCalendar.keyValuePairList)
+                foreach (KeyValuePair keyValuePair in businessHolidayCalendar?.serializedBusinessHolidayCalendar.keyValuePairList ?? new KeyValuePairList())
                 {
                     // Keys are read as "Month day", for example "January 26". The month is
                     // compared to the invariant English month name, ignoring case and surrounding
                     // spaces. A non-numeric day makes Convert.ToInt32 throw.
                     var keyArray = keyValuePair.key?.Split(' ');
-                    if (keyArray.Length > 1)
+                    if (keyArray?.Length > 1)
                     {
                         var day = Convert.ToInt32(keyArray[1]);
                         var month = keyArray[0];
