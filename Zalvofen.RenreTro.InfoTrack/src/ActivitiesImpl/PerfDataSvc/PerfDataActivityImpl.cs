@@ -106,7 +106,8 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
         private bool RefreshPerfDataPerServerCollection()
         {
             // A server is added only if it has counter configuration and answers a ping. It is
-            // removed only when it no longer appears in the database list.
+            // removed when it no longer appears in the database list, or when its collector failed
+            // to initialize, so that a later run creates a new one.
             List<Utility.DataStructures.Server> monitoredServerCollection = DatabaseHelper.GetPerfDataMonitoredServers();
 
             foreach (Utility.DataStructures.Server monitoredServer in monitoredServerCollection)
@@ -159,7 +160,7 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
             // being iterated.
             foreach (PerfDataPerServer tempPerfDataPerServer in _perfDataPerServerCollection.ToList())
             {
-                if (!(monitoredServerCollection.Where(c => c.ServerId == tempPerfDataPerServer.Id)).Any())
+                if (tempPerfDataPerServer.InitializeFailed || !(monitoredServerCollection.Where(c => c.ServerId == tempPerfDataPerServer.Id)).Any())
                 {
                     _perfDataPerServerCollection.Remove(tempPerfDataPerServer);
                 }

@@ -29,8 +29,9 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
             this.Id = server.ServerId;
             DelegatePerfDataPerServerInitialize asyncCall = Initialize;
             // Runs Initialize on a pool thread so the constructor returns at once; until it
-            // finishes, only the counters added so far are sampled.
-            asyncCall.BeginInvoke(null, null);
+            // finishes, only the counters added so far are sampled. If it throws, the completion
+            // callback marks the collector failed, and the next refresh replaces it.
+            asyncCall.BeginInvoke(InitializeAsyncCompleted, null);
         }
 
         internal void CollectPerfDataAsync()
@@ -45,6 +46,21 @@ namespace Zalvofen.RenreTro.InfoTrack.ActivitiesImpl.PerfDataSvc
         }
 
         public Guid Id { get; set; }
+
+        internal bool InitializeFailed { get; private set; }
+
+        private void InitializeAsyncCompleted(IAsyncResult result)
+        {
+            try
+            {
+                ((DelegatePerfDataPerServerInitialize)((AsyncResult)result).AsyncDelegate).EndInvoke(result);
+            }
+            catch (Exception ex)
+            {
+                Logger.Fatal(InfotrackServiceType.PerfDataActivity, string.Format("{0} Server:{1} Failed to initialize perf counters: {2}", className, _server.ServerName, ex.Message));
+                InitializeFailed = true;
+            }
+        }
 
         private static void GetPerfDataAsyncCompleted(IAsyncResult result)
         {
