@@ -161,6 +161,34 @@ namespace RenreTro.Tests
             Assert.Contains("databse", result.exceptionDetail, StringComparison.OrdinalIgnoreCase);
         }
 
+        // The group dashboard (032's BizTalkGroupConfigurationManagement) maps the alarms of a server whose event log
+        // check warns without any issue: that check keeps no alarm, and the disk issue beside it still gets its alarm.
+        [Fact]
+        public void GroupDashboardMapsAlarmsBesideACheckWithoutIssues()
+        {
+            var environment = Zalvofen.RenreTro.BusinessService.Main.Rest.RestHelper.EnrichBizTalkEnvironmentSetting(AddEnvironment().ToString());
+            MonitoringDb.ManageBizTalkGroupDashboardConfiguration(new BizTalkGroupDashboardSettings { environmentId = environment.id, isDashboardEnabled = true, artifactTypes = "BizTalk" });
+            var alarm = new UserAlarm { alarmId = Guid.NewGuid().ToString(), name = "Data disk", commaSeparatedEmails = "", commaSeparatedSMSNumbers = "", eventId = "", daysOfWeek = new DaysOfWeek(), timeOfDays = new TimeOfDays() };
+            MonitoringDb.CreateUserAlarm(environment, "TESTDOMAIN", "tester", alarm);
+            MonitoringDb.ManageAlertMonitorConfig("TESTDOMAIN", "tester", environment, alarm.alarmId, "BizTalk", "BTS01", "Disks", SELVETRO.Plugin.Common.MonitorConfigSerializer.Serialize(
+                new SELVETRO.Plugin.Disks.Common.EntityObjects.MonitoringDisks { new SELVETRO.Plugin.Disks.Common.EntityObjects.MonitoringDisk { driveDeviceID = "D:", driveLetter = "D:", volumeName = "Data", errorLevel = 10, warningLevel = 20 } }), out _);
+            object dashboard = Activator.CreateInstance(typeof(AdminBusinessService).Assembly.GetType("Zalvofen.RenreTro.BusinessService.Alert.BizTalkGroupConfigurationManagement", true), environment);
+            Call(dashboard, "GetBizTalkGroupLatestData");
+            var run = new MonitorGroupData
+            {
+                name = "BizTalk", monitorStatus = MonitorStatus.Critical, monitorGroups = new MonitorGroups { new MonitorGroup { name = "BTS01", monitorStatus = MonitorStatus.Critical, monitors = new Monitors {
+                    new Monitor { name = "Disks", monitorStatus = MonitorStatus.Critical, issues = new Issues { new Issue { artifactName = "Data", type = IssueType.Error, description = "Data(D:) is below the error level" } } },
+                    new Monitor { name = "EventLogs", monitorStatus = MonitorStatus.Warning, issues = new Issues() } } } }
+            };
+            Sql("INSERT INTO selvetro_alert_MonitorExecution ([ExecutionId],[EnvironmentId],[AlarmId],[MonitorGroupType],[MonitorStatus],[ExecutionResult],[LastExecutionTime]) VALUES (NEWID(),@p0,@p1,'BizTalk','Critical',@p2,GETUTCDATE())",
+                Guid.Parse(environment.id), Guid.Parse(MonitoringDb.CheckAlarmExistorNot("BizTalk Group Alarm", environment.id)), SELVETRO.Plugin.Common.XmlSerializerHelper.Serialize(run).OuterXml);
+
+            var monitors = Assert.Single(Assert.Single((MonitoringDataList)Call(dashboard, "GetBizTalkGroupLatestData")).monitorGroupData.monitorGroups).monitors;
+
+            Assert.Equal("Data disk", Assert.Single(monitors.Single(m => m.name == "Disks").issues).alarmName);
+            Assert.Null(monitors.Single(m => m.name == "EventLogs").alarmId);
+        }
+
         private static AdminServiceRequest Request(BizTalkEnvironmentSetting setting)
         {
             return new AdminServiceRequest { context = new BaseRequestContext { callerReference = "test", environmentSettings = setting } };

@@ -81,7 +81,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             // With exactly one issue, its alarmId becomes the
                                                             // check's alarmId without any comparison.
@@ -101,7 +101,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -121,7 +121,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -139,7 +139,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -195,7 +195,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (azureServiceIssuedArtifact.issues.Count == 1)
                                                         {
                                                             azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -210,7 +210,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (azureServiceIssuedArtifact.issues.Count == 1)
                                                         {
                                                             azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -258,7 +258,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1)
                                                         {
                                                             bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -273,7 +273,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1)
                                                         {
                                                             bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -288,7 +288,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1)
                                                         {
                                                             bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -306,7 +306,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1)
                                                         {
                                                             bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -324,7 +324,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1)
                                                         {
                                                             bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                         }
@@ -368,7 +368,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                         sqlInstanceIssuedArtifact.alarmId = sqlInstanceIssuedArtifact.issues[0].alarmId;
                                                     }
                                                 }
-                                                else
+                                                else if (sqlInstanceIssuedArtifact.issues.Count == 1)
                                                 {
                                                     sqlInstanceIssuedArtifact.alarmId = sqlInstanceIssuedArtifact.issues[0].alarmId;
                                                 }
@@ -413,7 +413,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -428,7 +428,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -443,7 +443,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -491,7 +491,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -506,7 +506,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -523,7 +523,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -538,7 +538,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -585,7 +585,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -600,7 +600,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -617,7 +617,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -632,7 +632,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -678,7 +678,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -693,7 +693,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -708,7 +708,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }
@@ -754,7 +754,7 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else
+                                                        else if (issuedArtifact.issues.Count == 1)
                                                         {
                                                             issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                         }

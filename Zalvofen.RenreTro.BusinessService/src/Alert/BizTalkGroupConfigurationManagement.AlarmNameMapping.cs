@@ -69,13 +69,10 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                         issuedArtifact.issues = MapAlarmNameWithApplicationArtifactIssues(alarmDetails, issuedArtifact);
                                                         // Rollup rule: the artifact takes the shared alarm
                                                         // id when every issue carries the same one, or when
-                                                        // there is at most one issue. For alarm ids [A, A]
-                                                        // or [A] the artifact gets A. For [A, A, B] the
-                                                        // artifact keeps whatever alarm id it already had.
-                                                        // The else branch covers a count of 0 as well as 1
-                                                        // and reads issues[0], so on an empty list it throws
-                                                        // ArgumentOutOfRangeException and stops the whole
-                                                        // walk.
+                                                        // there is exactly one issue. For alarm ids [A, A]
+                                                        // or [A] the artifact gets A. For [A, A, B], or no
+                                                        // issue, the artifact keeps whatever alarm id it
+                                                        // already had.
                                                         if (issuedArtifact.issues.Count > 1)
                                                         {
                                                             Issue issueDetail = issuedArtifact.issues.First();
@@ -91,7 +88,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     // Same rollup as ReceiveLocations, applied to send
                                                     // ports.
@@ -106,7 +103,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     // Same rollup as ReceiveLocations, applied to send
                                                     // port groups.
@@ -121,7 +118,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     // Same rollup as ReceiveLocations, applied to
                                                     // orchestrations.
@@ -136,7 +133,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     // This is the only application artifact whose issues
                                                     // are mapped without a rollup. The artifact's own
@@ -185,8 +182,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                 {
                                                     case "LogicApps":
                                                         azureServiceIssuedArtifact.issues = MapAlarmNameWithAzureServicesIssues(alarmDetails, azureServiceIssuedArtifact);
-                                                        // Same one-alarm rollup as above. An empty issues
-                                                        // list would throw at issues[0] in the else branch.
+                                                        // Same one-alarm rollup as above.
                                                         if (azureServiceIssuedArtifact.issues.Count > 1)
                                                         {
                                                             Issue issueDetail = azureServiceIssuedArtifact.issues.First();
@@ -196,7 +192,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
+                                                        else if (azureServiceIssuedArtifact.issues.Count == 1) { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "ApiApps":
                                                         azureServiceIssuedArtifact.issues = MapAlarmNameWithAzureServicesIssues(alarmDetails, azureServiceIssuedArtifact);
@@ -209,7 +205,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
+                                                        else if (azureServiceIssuedArtifact.issues.Count == 1) { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "AzureServiceBusTopics":
                                                         azureServiceIssuedArtifact.issues = MapAlarmNameWithAzureServicesIssues(alarmDetails, azureServiceIssuedArtifact);
@@ -222,7 +218,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
+                                                        else if (azureServiceIssuedArtifact.issues.Count == 1) { azureServiceIssuedArtifact.alarmId = azureServiceIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -270,7 +266,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "WebEndpoints":
                                                         bizTalkEnvironmentIssuedArtifact.issues = MapAlarmNameWithBizTalkEnvironmentIssues(alarmDetails, bizTalkEnvironmentIssuedArtifact);
@@ -283,7 +279,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "HostThrottling":
                                                         bizTalkEnvironmentIssuedArtifact.issues = MapAlarmNameWithBizTalkEnvironmentIssues(alarmDetails, bizTalkEnvironmentIssuedArtifact);
@@ -296,7 +292,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     // The name match is exact, so the space must be
                                                     // present for this case to be taken.
@@ -311,7 +307,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "BizTalkHealthMonitor":
                                                         bizTalkEnvironmentIssuedArtifact.issues = MapAlarmNameWithBizTalkEnvironmentIssues(alarmDetails, bizTalkEnvironmentIssuedArtifact);
@@ -324,7 +320,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "Database Size":
                                                         bizTalkEnvironmentIssuedArtifact.issues = MapAlarmNameWithBizTalkEnvironmentIssues(alarmDetails, bizTalkEnvironmentIssuedArtifact);
@@ -337,7 +333,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
+                                                        else if (bizTalkEnvironmentIssuedArtifact.issues.Count == 1) { bizTalkEnvironmentIssuedArtifact.alarmId = bizTalkEnvironmentIssuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -367,8 +363,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                             {
                                                 List<MappingSection> alarmDetails = alarmMappings.sqlInstance.FindAll(a => a.pluginName == sqlInstanceIssuedArtifact.name && a.groupName == sqlInstance.name);
                                                 // The mapped issues replace the existing list before
-                                                // the rollup reads it. The else branch below again
-                                                // needs at least one issue.
+                                                // the rollup reads it.
                                                 sqlInstanceIssuedArtifact.issues = MapAlarmNameWithSqlInstancesIssues(alarmDetails, sqlInstanceIssuedArtifact);
                                                 // Same rule: one issue, or all issues sharing the
                                                 // first issue's alarm id, sets the artifact's alarm
@@ -382,7 +377,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                         sqlInstanceIssuedArtifact.alarmId = sqlInstanceIssuedArtifact.issues[0].alarmId;
                                                     }
                                                 }
-                                                else { sqlInstanceIssuedArtifact.alarmId = sqlInstanceIssuedArtifact.issues[0].alarmId; }
+                                                else if (sqlInstanceIssuedArtifact.issues.Count == 1) { sqlInstanceIssuedArtifact.alarmId = sqlInstanceIssuedArtifact.issues[0].alarmId; }
                                             }
                                         }
                                     }
@@ -423,7 +418,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "AzureServiceBusQueue":
                                                         issuedArtifact.issues = MapAlarmNameWithQueuesIssues(alarmDetails, issuedArtifact);
@@ -436,7 +431,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "IBMMQ":
                                                         issuedArtifact.issues = MapAlarmNameWithQueuesIssues(alarmDetails, issuedArtifact);
@@ -449,7 +444,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -497,7 +492,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "NTService":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -510,7 +505,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "System Resources":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -523,7 +518,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "EventLogs":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -536,7 +531,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -580,7 +575,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "NTService":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -593,7 +588,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "System Resources":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -606,7 +601,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "EventLogs":
                                                         issuedArtifact.issues = MapAlarmNameWithBizTalkAndSqlServerIssues(alarmDetails, issuedArtifact);
@@ -619,7 +614,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -663,7 +658,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "FTP":
                                                         issuedArtifact.issues = MapAlarmNameWithFileIssues(alarmDetails, issuedArtifact);
@@ -676,7 +671,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                     case "SFTP":
                                                         issuedArtifact.issues = MapAlarmNameWithFileIssues(alarmDetails, issuedArtifact);
@@ -689,7 +684,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
@@ -735,7 +730,7 @@ namespace Zalvofen.RenreTro.BusinessService.Alert
                                                                 issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId;
                                                             }
                                                         }
-                                                        else { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
+                                                        else if (issuedArtifact.issues.Count == 1) { issuedArtifact.alarmId = issuedArtifact.issues[0].alarmId; }
                                                         break;
                                                 }
                                             }
