@@ -89,11 +89,11 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                             ntServiceConfig.currentAutoCorrectCount = 0;
                         });
 
-                        // Only RUNNING and STOPPED entries are kept; entries with any other
+                        // Only Running and Stopped entries are kept; entries with any other
                         // expected state are left out of the saved configuration.
-                        configuredNTServices.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.RUNNING));
+                        configuredNTServices.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.Running));
 
-                        var stoppedNTServices = initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.STOPPED);
+                        var stoppedNTServices = initialDeserializedData.FindAll(r => r.expectedState == ExpectedMonitoringState.Stopped);
 
                         // A stopped entry is added only when no entry with the same name is
                         // already in the list. Running entries were added first, so when servers
