@@ -152,12 +152,12 @@ namespace Zalvofen.RenreTro.BusinessService.V2.Admin
                             sqlJobsConfig.currentAutoCorrectCount = 0;
                         });
 
-                        configuredSqlJobs.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.RUNNING));
+                        configuredSqlJobs.AddRange(initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Enabled));
 
-                        var stoppedSqlJobs = initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.STOPPED);
+                        var stoppedSqlJobs = initialDeserializedData.FindAll(r => r.expectedState == ExpectedSqlJobState.Disabled);
 
-                        // Jobs follow the same rule as services: a stopped job is dropped when a
-                        // running job with the same name is already listed.
+                        // Jobs follow the same rule as services: a disabled job is dropped when an
+                        // enabled job with the same name is already listed.
                         configuredSqlJobs.AddRange(stoppedSqlJobs.Where(stoppedSqlJob => configuredSqlJobs.All(configSqlJob => configSqlJob.name != stoppedSqlJob.name)));
 
                         var distinctConfiguredSqlJobs = new MonitoringSqlJobs();
