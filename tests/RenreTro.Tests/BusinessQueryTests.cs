@@ -9,6 +9,7 @@ using static RenreTro.Tests.Product;
 using Zalvofen.RenreTro.BusinessService.EntityObjects;
 using Zalvofen.RenreTro.BusinessService.Managers.Database;
 using Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database;
+using IdentityHelper = Zalvofen.RenreTro.BusinessService.Utility.IdentityHelper;
 
 namespace RenreTro.Tests
 {
@@ -125,6 +126,31 @@ namespace RenreTro.Tests
 
             Assert.Empty(events);
             Assert.Empty(sources);
+        }
+
+        // The server audit, and its count, asked for without a filter by a user who may manage BizTalk services only (not
+        // a super user) give the audit of BizTalk servers only.
+        [Fact]
+        public void ServerAuditWithoutFilterOfAUserManagingBizTalkServicesOnlyGivesBizTalkServers()
+        {
+            Guid environment = AddEnvironment();
+            string user = IdentityHelper.GetExecutingUser(), domain = IdentityHelper.GetDomainName(user), name = IdentityHelper.GetUserName(user);
+            Sql("INSERT INTO selvetro_governance_Server ([Id],[EnvironmentId],[ServerType],[ServerName],[ServiceName],[ActivityDateTime]) VALUES (NEWID(),@p0,'BizTalk','BTS01','BTSSvc',GETUTCDATE()), (NEWID(),@p0,'Sql','SQL01','MSSQLSERVER',GETUTCDATE())", environment);
+            var setting = EnvironmentDb.GetConfiguredEnvironment(environment.ToString());
+            Sql("DELETE FROM selvetro_admin_AdminUserOrRole WHERE DomainName=@p0 AND UserOrRoleName=@p1", domain, name);
+            try
+            {
+                UserAccessPolicyDb.AddUserAccessPolicy(setting, domain, name, "", false, new UserAccessPolicy { canManageBizTalkNTServices = true }, user);
+
+                var audit = (ServerAuditCollection)Call(typeof(GovernanceAuditDb), "GetServerAuditData", setting, null, 10, 1);
+
+                Assert.Equal(new[] { "BTS01" }, audit.Select(a => a.serverName));
+                Assert.Equal(1L, Call(typeof(GovernanceAuditDb), "GetAuditArtifactsCount", GovernanceAuditType.Server, setting, null));
+            }
+            finally
+            {
+                SignInAsSuperUser();
+            }
         }
 
         // SQL Server refuses a parameterized query whose parameter comes without value, as SqlClient sends a null value:

@@ -430,7 +430,7 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
         internal static CompositeFilter GetServerAuditFilter(BizTalkEnvironmentSetting environment, CompositeFilter serverfilter)
         {
 
-            var serverAuditFilter = serverfilter;
+            var serverAuditFilter = serverfilter ?? new CompositeFilter { filterDescriptorCollection = new FilterDescriptorCollection() };
 
             if (serverAuditFilter?.filterDescriptorCollection?.Count == 0 ||
                 serverAuditFilter?.filterDescriptorCollection?.FirstOrDefault(objDescriptor => objDescriptor.member.Equals("ServerType")) == null)
