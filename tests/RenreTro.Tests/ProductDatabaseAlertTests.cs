@@ -213,5 +213,16 @@ namespace RenreTro.Tests
                 new CustomSQLQuery { name = "Titles", sqlInstance = "localhost", database = "RenreTro", authenticationMode = "WindowsAuthentication", userName = "", password = "", sqlQuery = selectInto }, "TESTDOMAIN", "tester", true));
             Assert.Contains("reserved keyword: INTO ", refused.Message);
         }
+
+        // An environment whose holiday calendar no longer exists is not on holiday (the store behind AlertService
+        // CheckBusinessHolidayIsOn, which stops at the licence check).
+        [Fact]
+        public void EnvironmentWhoseHolidayCalendarIsGoneIsNotOnHoliday()
+        {
+            Guid environment = AddEnvironment();
+            Sql("INSERT INTO selvetro_alert_BusinessHolidayCalendar ([EnvironmentId],[CalendarId]) VALUES (@p0,32000)", environment);
+
+            Assert.Equal(false, Call(typeof(Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database.AdminDb), "CheckIsBusinessHolidayOn", environment.ToString()));
+        }
     }
 }

@@ -322,13 +322,13 @@ namespace Zalvofen.RenreTro.BusinessService.Managers.Database.B360Database
                 }
 
                 // The calendar's key/value list is walked until the first match, which ends the
-                // search.
-                foreach (var item in businessCalendar?.serializedBusinessHolidayCalendar.keyValuePairList)
+                // search. A calendar that no longer exists has no list, so no holiday.
+                foreach (var item in businessCalendar?.serializedBusinessHolidayCalendar.keyValuePairList ?? new KeyValuePairList())
                 {
-                    // Keys without a space give a single element and are skipped by the length
-                    // check below.
+                    // Keys without a space give a single element, and missing keys none; both are
+                    // skipped by the length check below.
                     var splittedDateItem = item.key?.Split(' ');
-                    if (splittedDateItem.Length > 1)
+                    if (splittedDateItem?.Length > 1)
                     {
                         // Convert.ToInt32 throws if the text after the first space is not a whole
                         // number.
